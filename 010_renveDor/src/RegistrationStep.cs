@@ -1,0 +1,12 @@
+namespace renveDor
+{
+    /// <summary>
+    /// Names the steps of product registration.
+    /// </summary>
+    public enum RegistrationStep
+    {
+        Registration,
+        Verification,
+        ShowData,
+    }
+}

@@ -1,0 +1,7 @@
+using System.Runtime.ExceptionServices;
+using System.Security;
+using std;
+
+namespace std
+{
+}
