@@ -10,6 +10,11 @@ namespace landaRex
 {
     public class PathUtil
     {
+        /// <summary>
+        /// The cursor folder relative to the program file, as the commands pass it to GetCursor.
+        /// </summary>
+        public static string Path2BasePath = "..\\..\\config\\Cursors\\";
+
         public static string  RelativePathTo(string fromDirectory, string toPath) 
         {
             if (fromDirectory == null)
