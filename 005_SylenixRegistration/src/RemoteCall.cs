@@ -113,7 +113,7 @@ namespace Sylenix.Registration
             // The document is assigned before Load. If the reply is not well-formed XML,
             // GetDocument still returns a non-null, empty document.
             document = response;
-            response.Load(Answer);
+            try { response.Load(Answer); } finally { _response.Close(); }
 
             //Registration Download
             if (function == "http/httpexportregistrationdata.php")

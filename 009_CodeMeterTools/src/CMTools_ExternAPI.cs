@@ -5,7 +5,6 @@ namespace CodeMeterTools
     using System.IO;
     using System.Text;
     using System.Threading;
-    using WibuCmNET;
 
     /// <summary>
     /// Public available calls for tools which import this dll
@@ -24,7 +23,47 @@ namespace CodeMeterTools
             NoChanges,
             Updated,
             Activated,
-            ProcessFailed
+            ProcessFailed,
+
+            // Spellings the licence center uses, each the state it equals. It marks a ticket it
+            // has just activated TUPD_ACC_CREDITED and shows NEW tickets opened; nothing sets
+            // TO_ADD or TO_DELETE.
+            NONE = NotDefined,
+            NOCHANGES = NoChanges,
+            TicketUpToDate = NoChanges,
+            UPDATED = Updated,
+            TicketUpdated = Updated,
+            ACTIVATED = Activated,
+            TicketActivated = Activated,
+            NEW = Activated,
+            TUPD_ACC_CREDITED = Activated,
+            ERR = ProcessFailed,
+            UpdateError = ProcessFailed,
+            TO_ADD = 5,
+            TO_DELETE = 6
+        }
+
+        /// <summary>
+        /// Codes of UpdateDongle.
+        /// </summary>
+        public enum eUpdateDongleResult
+        {
+            SUCCESS = 0,
+            DONGLE_NO_INVALID = 1,
+            FAILED_READ_TICKETS = 2,
+            FAILED_DONGLE_CONTEXT = 3
+        }
+
+        /// <summary>
+        /// Codes of ReturnTicket.
+        /// </summary>
+        public enum eTicketReturnResult
+        {
+            SUCCESS = 0,
+            DONGLE_NO_INVALID = 1,
+            TICKET_NO_INVALID = 2,
+            FAILED_UPDATE_CONTEXT = 3,
+            FAILED_RETURN = 4
         }
 
         #region ExternAPI
