@@ -105,7 +105,7 @@ namespace zalviNor {
 
         /// <summary>Returns the main application window.</summary>
         /// <returns>The main application window.</returns>
-        public static Window GetMainAppWindow() {
+        public static System.Windows.Window GetMainAppWindow() {
             return Application.Current.MainWindow;
         }
 

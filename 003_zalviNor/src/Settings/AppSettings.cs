@@ -15,6 +15,8 @@ using InformationBox = InfoBox.CustomMessageBox;
 
 namespace zalviNor.Settings
 {
+    using Properties = landaRex.Data.Properties;
+
     /// <summary>
     /// Process-wide settings store. All state is static, so every access through Instance sees the
     /// same properties, backup and transaction mode.

@@ -389,7 +389,7 @@ namespace zalviNor.Controls.CustomControls
             this.CommandBindings.Add(cmdBind_Exe);
 
             MenuItem copy = new MenuItem();
-            Image img = new Image();
+            System.Windows.Controls.Image img = new System.Windows.Controls.Image();
             img.Source = ImageConverter.ConvertImage("copy.bmp");
             img.Width = 18;
             img.Height = 18;

@@ -7,6 +7,7 @@ using System.Windows.Markup;
 using landaRex;
 using Sylenix.Utils;
 using InfoBox;
+using StringConverter = Sylenix.Utils.StringConverter;
 
 namespace zalviNor.Controls.CustomControls {
     /// <summary>Class that implements a CustomNumericUpDown UserControl for use within dialogs and views.</summary>
@@ -23,6 +24,8 @@ namespace zalviNor.Controls.CustomControls {
             Integer = 0,
             Double = 1,
             RegularExpInteger = 2,
+            IntegerMode = Integer,
+            DoubleMode = Double,
             RegularExpDouble = 3
         }
 

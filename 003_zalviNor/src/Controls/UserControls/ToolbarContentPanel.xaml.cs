@@ -15,7 +15,7 @@ namespace zalviNor.Controls.UserControls
     /// </summary>
     public partial class ToolbarContentPanel : UserControl
     {
-        public enum InteractionType { EventButton, ContentPage, DropDownMenu };
+        public enum InteractionType { EventButton, ContentPage, DropDownMenu, Action = EventButton, DialogBox = EventButton, NOTHING = EventButton, Once = EventButton, Dynamic = ContentPage };
 
         public delegate void ToolbarButtonClickHandler(string identifier);
         public event ToolbarButtonClickHandler ToolbarButtonClickEvent;
@@ -23,7 +23,7 @@ namespace zalviNor.Controls.UserControls
         public delegate void ToolbarPageChangedHandler(string identifier);
         public event ToolbarPageChangedHandler ToolbarPageChangedEvent;
 
-        public enum ToolbarSide { Left, Right };
+        public enum ToolbarSide { Left, Right, RIGHT = Right };
 
         /// <summary>
         /// Maps a page identifier to its panel. Add throws on a duplicate identifier.
