@@ -19,6 +19,7 @@ namespace InfoBox
 
         readonly CheckBox mCheckBox;
         readonly InformationBoxResult mCloseResult;
+        readonly Button mDefaultButton;
 
         public InformationBoxResult Result { get; private set; }
 
@@ -90,7 +91,7 @@ namespace InfoBox
                 if (i == defaultIndex)
                 {
                     AcceptButton = button;
-                    ActiveControl = button;
+                    mDefaultButton = button;
                 }
                 if (result == InformationBoxResult.Cancel)
                 {
@@ -112,6 +113,13 @@ namespace InfoBox
             Size size = GetPreferredSize(Size.Empty);
             StartPosition = FormStartPosition.Manual;
             Location = new Point(bounds.Left + (bounds.Width - size.Width) / 2, bounds.Top + (bounds.Height - size.Height) / 2);
+        }
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            if (mDefaultButton != null)
+                mDefaultButton.Select();
         }
 
         void ButtonClicked(InformationBoxResult result)
