@@ -17,7 +17,12 @@ namespace zalviNor.Tests
         {
             // The programs keep settings.xml in the user's data folder of their app name; AppSettings
             // holds one instance per process, so this is the only test that initializes it.
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "zalviNorTestsHome"));
+            string home = Path.Combine(Path.GetTempPath(), "zalviNorTestsHome");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+            // Mono cannot read folder ACLs, so the folder check reports an error box: it answers at
+            // once, and its owner is set because a test has no WPF main window.
+            Environment.SetEnvironmentVariable(InfoBox.InformationBox.NonInteractiveVariable, "1");
+            InfoBox.InformationBoxForm.WndNative = new System.Windows.Forms.NativeWindow();
             string folder = Globals.GetAppUserDataPath("zalviNorTests");
             string file = Path.Combine(folder, "settings.xml");
             try
@@ -49,6 +54,8 @@ namespace zalviNor.Tests
             finally
             {
                 Directory.Delete(folder, true);
+                if (Directory.Exists(home))
+                    Directory.Delete(home, true);
             }
         }
 
