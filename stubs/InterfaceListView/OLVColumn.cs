@@ -64,7 +64,7 @@ namespace InterfaceListView
             set { mIsVisible = value; }
         }
 
-        public object GetValue(object rowObject)
+        internal object GetValue(object rowObject)
         {
             if (AspectGetter != null)
                 return AspectGetter(rowObject);
@@ -95,7 +95,7 @@ namespace InterfaceListView
             return value;
         }
 
-        public string GetStringValue(object rowObject)
+        internal string GetStringValue(object rowObject)
         {
             object value = GetValue(rowObject);
             if (AspectToStringConverter != null)
@@ -104,7 +104,7 @@ namespace InterfaceListView
         }
 
         /// <summary>Writes an edited value back through the property named by AspectName.</summary>
-        public void PutValue(object rowObject, object newValue)
+        internal void PutValue(object rowObject, object newValue)
         {
             if (rowObject == null || string.IsNullOrEmpty(AspectName))
                 return;
