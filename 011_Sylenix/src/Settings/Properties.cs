@@ -111,6 +111,11 @@ namespace Sylenix.Dental
 
         #region transactions
 
+        protected int TransactionDepth
+        {
+            get { return mTransactions.Count; }
+        }
+
         public virtual void StartTransaction()
         {
             mTransactions.Add(new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase));
