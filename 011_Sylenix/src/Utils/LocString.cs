@@ -15,10 +15,10 @@ namespace Sylenix.Utils
     /// name compared without case, e.g. "English" for "english"), else "&lt;folder&gt;/&lt;file&gt;".
     /// The encoding comes from the byte order mark (UTF-16 LE, UTF-16 BE or UTF-8, as
     /// valneVex.AppLogic.MultiLanguageUtil detects it), else the system ANSI code page. Each line
-    /// holds "StringId=Text"; blank lines and lines starting with '#' or ';' are skipped; in the
-    /// text "\n" stands for a line break, "\t" for a tab and "\\" for a backslash. With an
-    /// overlay id set, the entries of "&lt;overlay&gt;_&lt;file&gt;" in the same folder replace
-    /// those of the base file.
+    /// holds "StringId=Text" (blanks around the id and before the text are ignored); blank lines
+    /// and lines starting with '#' or ';' are skipped; in the text "\n" stands for a line break,
+    /// "\t" for a tab and "\\" for a backslash. With an overlay id set, the entries of
+    /// "&lt;overlay&gt;_&lt;file&gt;" in the same folder replace those of the base file.
     /// </summary>
     public class LocString : IDisposable
     {
@@ -230,7 +230,7 @@ namespace Sylenix.Utils
                     if (eq <= 0)
                         continue;
                     string id = trimmed.Substring(0, eq).Trim();
-                    table[id] = Unescape(trimmed.Substring(eq + 1));
+                    table[id] = Unescape(trimmed.Substring(eq + 1).TrimStart());
                 }
             }
         }
