@@ -31,6 +31,8 @@ namespace Sylenix.Dental
 
         private string mFileName;
         private bool mLoading;
+        // A clone is a working copy: it never writes the file.
+        private bool mIsCopy;
 
         protected PersistentProperties(string fileName)
         {
@@ -91,8 +93,15 @@ namespace Sylenix.Dental
 
         private void AutoSave()
         {
-            if (!mLoading && TransactionDepth == 0)
+            if (!mLoading && !mIsCopy && TransactionDepth == 0)
                 Save();
+        }
+
+        public override Properties Clone()
+        {
+            PersistentProperties copy = (PersistentProperties)base.Clone();
+            copy.mIsCopy = true;
+            return copy;
         }
 
         /// <summary>
