@@ -143,10 +143,10 @@ namespace qualaRen.API
             if (msg.Message == "goodbye")
             {
                 // remove connection
-                mtx.WaitOne(1000);
+                var owned = mtx.WaitOne(1000);
                 mPipeName = null;
                 mApi = null;
-                mtx.ReleaseMutex();
+                if (owned) mtx.ReleaseMutex();
             }
         }
 
@@ -195,18 +195,18 @@ namespace qualaRen.API
                 {
                     if (Process.GetProcessById(mProcessId) == null)
                     {
-                        mtx.WaitOne(1000);
+                        var owned = mtx.WaitOne(1000);
                         mPipeName = null;
-                        mtx.ReleaseMutex();
+                        if (owned) mtx.ReleaseMutex();
                         return false;
                     }
                     return true;
                 }
                 catch (Exception e)
                 {
-                    mtx.WaitOne(1000);
+                    var owned = mtx.WaitOne(1000);
                     mPipeName = null;
-                    mtx.ReleaseMutex();
+                    if (owned) mtx.ReleaseMutex();
 
                     Logger AFM_logger = new Logger("qualaRen.API.HyperDentInstance");
                     AFM_logger.Log_Info(e.Message, "HyperDentInstance.cs", 68, "IsConnected");

@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace qualaRen.API
 {
-    public enum ProgressStatus { Progressing, DoneWithError, DoneWithSuccess };
+    public enum ProgressStatus { Progressing, DoneWithError, DoneWithSuccess, Error = DoneWithError, Success = DoneWithSuccess };
 
     /// <summary>
     /// Progress report. For example max="100" prg="25" stat="0" is a quarter done and still

@@ -6,8 +6,8 @@ namespace qualaRen.API
     /// <summary>
     /// ToXML writes these as their integer values: InstanceName=0 and UserMessage=1.
     /// </summary>
-    public enum MsgLevel { InstanceName, UserMessage };
-    public enum MsgSeverity { Std, Warning, Error };
+    public enum MsgLevel { InstanceName, UserMessage, CalculatorTrace = UserMessage };
+    public enum MsgSeverity { Std, Warning, Error, Information = Std, Notification = Std, msError = Error, MsgError = Error, Serious = Error, SeriousError = Error };
 
     public class TextMessage
     {
