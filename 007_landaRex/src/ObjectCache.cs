@@ -149,7 +149,7 @@ namespace landaRex
             {
                 try
                 {
-                    iRetVal = new Bitmap(filePath);
+                    iRetVal = new Bitmap(new MemoryStream(File.ReadAllBytes(filePath)));
                     if (makeTransparent == true)
                         iRetVal.MakeTransparent(Color.FromArgb(0xff, 0x00, 0xff));
                 }
