@@ -1,0 +1,45 @@
+// Stands in for the native engine core of the kernel (not in the tree): the state the
+// interactive controls share. There is no rendering here, so nothing is ever under the mouse:
+// a control only keeps what it is told.
+namespace fmGraphics
+{
+    public struct screenPoint
+    {
+        public uint x;
+        public uint y;
+
+        public screenPoint(uint x, uint y)
+        {
+            this.x = x;
+            this.y = y;
+        }
+    }
+
+    public struct sceneControl
+    {
+        public bool mAttached;
+        /// <summary>The last mouse position and pick size the control was given.</summary>
+        public screenPoint mHover;
+        public uint mSelSize;
+
+        public void Hover(uint x, uint y, uint selSize)
+        {
+            mHover = new screenPoint(x, y);
+            mSelSize = selSize;
+        }
+
+        public void AttachToScene() { mAttached = true; }
+        public void DetachFromScene() { mAttached = false; }
+    }
+
+    /// <summary>The handle of a move/rotate control under the mouse.</summary>
+    public enum eMoveRotOperation
+    {
+        kNone,
+        kMoveXY,
+        kMoveX,
+        kMoveY,
+        kMoveZ,
+        kRotateCenter
+    }
+}
