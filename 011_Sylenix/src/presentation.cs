@@ -12,7 +12,7 @@ namespace Sylenix
 {
     namespace Dental
     {
-        public class Presentation : Utils.WrappedUnmanaged
+        public partial class Presentation : Utils.WrappedUnmanaged
         {
             /// <summary>
             /// Attaches this wrapper to the native presentation given by mSelf. A zero id leaves

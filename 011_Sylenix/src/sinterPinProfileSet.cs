@@ -57,7 +57,7 @@ namespace Sylenix
         /// <summary>
         /// Singleton.
         /// </summary>
-        public class SinterPinProfileSet : System.IDisposable
+        public partial class SinterPinProfileSet : System.IDisposable
         {
             /// <summary>
             /// Pointer to a shared singleton instance. Dispose destroys the set for every user, not

@@ -4,7 +4,7 @@ using Sylenix.Graphics;
 
 namespace Sylenix.Dental
 {
-    public class Blank : DomainObject
+    public partial class Blank : DomainObject
     {
         /// <summary>
         /// Binds this wrapper to the native blank through its touch-object ID; a zero ID leaves it

@@ -2,7 +2,7 @@ using System;
 
 namespace Sylenix.Dental
 {
-    public class MaterialSet: IDisposable
+    public partial class MaterialSet: IDisposable
     {
         #region Native Method
 

@@ -4,7 +4,7 @@ using Sylenix.Utils;
 
 namespace Sylenix.Dental
 {
-  public class ObjectMessageItem 
+  public partial class ObjectMessageItem 
   {
     private LocString mLoc;
     private MessageSeverity mSev;

@@ -91,7 +91,7 @@ namespace Sylenix.Dental
   /// <summary>
   /// This class holds named blank geometries.
   /// </summary>
-  public class BlankGeometrySet : IDisposable
+  public partial class BlankGeometrySet : IDisposable
   {
     private unsafe fmdental.blankGeometrySet* mpInstance = null;
     /// <summary>
@@ -156,7 +156,7 @@ namespace Sylenix.Dental
   /// <summary>
   /// This class holds named blank types.
   /// </summary>
-  public class BlankTypeSet : IDisposable
+  public partial class BlankTypeSet : IDisposable
   {
     private unsafe fmdental.blankTypeSet* mpInstance = null;
     /// <summary>

@@ -177,7 +177,7 @@ namespace Sylenix.Dental
     /// <summary>
     /// This class holds named mill settings.
     /// </summary>
-    public class MillStrategyProfileSet : IDisposable
+    public partial class MillStrategyProfileSet : IDisposable
     {
         private unsafe fmdental.namedProfileSet* mpInstance = null;
         /// <summary>

@@ -1,0 +1,116 @@
+using System;
+using fmdental;
+using fmUtils;
+
+namespace Sylenix
+{
+    namespace Dental
+    {
+        // The draw and edit controls free their native control when they are released (the
+        // paths each first-commit Dispose(bool) takes).
+
+        public partial class PartDrawControl
+        {
+            ~PartDrawControl()
+            {
+                Dispose(false);
+            }
+
+            protected virtual unsafe void Dispose(bool disposing)
+            {
+                NativeAllocator.Delete(mpControl);
+                mpControl = null;
+            }
+        }
+
+        public partial class PrepDrawControl
+        {
+            private unsafe void managedDisposeFinalizer()
+            {
+                if (mpControl != null)
+                    prepDrawControl.Destroy(mpControl);
+                mpControl = null;
+            }
+        }
+
+        public partial class PreplineEditControl
+        {
+            ~PreplineEditControl()
+            {
+                Dispose(false);
+            }
+
+            protected virtual unsafe void Dispose(bool disposing)
+            {
+                NativeAllocator.Delete(mpControl);
+                mpControl = null;
+            }
+        }
+
+        public partial class SinterPinTopPlaneControl
+        {
+            private unsafe void managedDisposeFinalizer()
+            {
+                NativeAllocator.Delete(mpControl);
+                mpControl = null;
+            }
+        }
+
+        public partial class ScrewChannelDrawControl
+        {
+            ~ScrewChannelDrawControl()
+            {
+                Dispose(false);
+            }
+
+            private unsafe void ReleaseUnmanaged()
+            {
+                if (mpControl != null)
+                    veltezo.screwChannelDrawControl.Destroy(mpControl);
+                mpControl = null;
+            }
+        }
+
+        public partial class ConnectorSetControl
+        {
+            ~ConnectorSetControl()
+            {
+                Dispose(false);
+            }
+
+            private unsafe void gsp()
+            {
+                NativeAllocator.Delete(mpControl);
+                mpControl = null;
+            }
+        }
+
+        public partial class TraverseSetControl
+        {
+            ~TraverseSetControl()
+            {
+                Dispose(false);
+            }
+
+            private unsafe void gsr()
+            {
+                NativeAllocator.Delete(mpControl);
+                mpControl = null;
+            }
+        }
+
+        public partial class SLMSupportPinEditControl
+        {
+            ~SLMSupportPinEditControl()
+            {
+                Dispose(false);
+            }
+
+            protected virtual unsafe void Dispose(bool disposing)
+            {
+                NativeAllocator.Delete(mpControl);
+                mpControl = null;
+            }
+        }
+    }
+}
