@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Sylenix.Geo;
 
 namespace Sylenix.Graphics
 {
@@ -33,7 +34,11 @@ namespace Sylenix.Graphics
         public MoveRotationControl(Scene scene)
         {
             mScene = scene;
+            BaseSystem = new Matrix3d();
         }
+
+        /// <summary>The coordinate system the handles are placed in (the identity at first).</summary>
+        public Matrix3d BaseSystem { get; set; }
 
         public double XSize { get; set; }
         public double YSize { get; set; }

@@ -1,4 +1,3 @@
-using Sylenix.Math;
 using System;
 
 namespace Sylenix.Dental

@@ -1,13 +1,9 @@
 // Namespaces the first-commit files import that hold no type of their own (fmGeo of the native
-// core, its older spelling fmDental, and Sylenix.Math).
+// core and the older spelling fmDental).
 namespace fmGeo
 {
 }
 
 namespace fmDental
-{
-}
-
-namespace Sylenix.Math
 {
 }
