@@ -56,7 +56,7 @@ namespace qualaRen
 
             this.mImCancel = PathUtil.GetBitmap("..\\..\\config\\Images\\", valneVex.Globals.imageButtonRemove, true);
 
-            qualaRenForm appForm = qualaRen.Globals.GetApplicationForm();
+            fmHyperDentForm appForm = qualaRen.Globals.GetApplicationForm();
             this.mStatusLabel = appForm.StatusLabel;
             this.mStatusProgressBar = appForm.StatusProgressBar;
             // The status bar controls are shared with the application form and are only borrowed

@@ -10,13 +10,10 @@ using Sylenix.Utils;
 using valneVex.Components;
 using valneVex.Commands;
 using valneVex.AppLogic;
-using fmUtils.NET;
-using fmGeo.NET;
 
 using landaRex;
 
 using qualaRen.API;
-using fmIPC.NET;
 
 using InfoBox;
 
@@ -137,7 +134,7 @@ namespace qualaRen
                 mSelectedParts[i] = selParts[i];
 
             String modelDatabase = null;
-            qualaRenForm appForm = Globals.GetApplicationForm();
+            fmHyperDentForm appForm = Globals.GetApplicationForm();
             if(appForm != null && appForm.mModelDatabase != null)
                 modelDatabase = appForm.mModelDatabase.Filename;
             // The model database file name may be null when the application form or its database
@@ -674,7 +671,7 @@ namespace qualaRen
         /// </summary>
         private void CalculationStatusEnded()
         {
-            qualaRenForm appForm = Globals.GetApplicationForm();
+            fmHyperDentForm appForm = Globals.GetApplicationForm();
             if (mCC != null && mCC.Model != null && mCC.ModelView != null)
             {
                 // save model automatically

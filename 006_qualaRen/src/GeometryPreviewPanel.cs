@@ -9,14 +9,11 @@ using System.Windows.Forms;
 using valneVex.Components;
 using valneVex.AppLogic;
 using valneVex.Windows;
-using valneVex.Windows.Forms;
 using valneVex.Windows.Dialogs;
 using landaRex;
-using OpenGLHandler;
 using Sylenix.Graphics;
 using Sylenix.Dental;
 using Sylenix.Geo;
-using GRVUtilities;
 
 using valneVex.Graphics;
 
@@ -28,7 +25,6 @@ using WeifenLuo.WinFormsUI;
 
 namespace qualaRen
 {
-  using valneVex.Windows.Forms;
 
   /// <summary>
   /// Panel to preview a geometry file.

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using landaRex;
-using fmNURBSAPI;
 using fmUtils;
 using Sylenix.Dental;
 using valneVex;

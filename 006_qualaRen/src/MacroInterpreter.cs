@@ -7,7 +7,6 @@ using System.Threading;
 using Sylenix.Utils;
 using Sylenix.Dental;
 using Sylenix.Geo;
-using zennoVik.PipeData;
 
 using valneVex.Commands;
 using landaRex;
@@ -21,7 +20,7 @@ namespace qualaRen
     {
         private XmlDocument xmlDocument = new XmlDocument();
         private XmlNode xmlNode;
-        private qualaRenForm hdform;
+        private fmHyperDentForm hdform;
         private string mLoadFile;
         private bool mContinueExecution = true;
         private bool mDeleteAfterExec;
@@ -196,7 +195,7 @@ namespace qualaRen
         /// Runs a command list that comes in as an XML node, for example from a pipe request.
         /// commandNode is the first command, and its following siblings run after it.
         /// </summary>
-        public void SetCommand(XmlNode commandNode, qualaRenForm form)
+        public void SetCommand(XmlNode commandNode, fmHyperDentForm form)
         {
             hdform = form;
             xmlNode = commandNode;
@@ -209,7 +208,7 @@ namespace qualaRen
         /// matched without regard to case. mLoadFile is kept so that relative part paths and the
         /// delete-after-exec option can refer to it.
         /// </summary>
-        public void Load(string file, qualaRenForm form)
+        public void Load(string file, fmHyperDentForm form)
         {
             hdform = form;
             mLoadFile = file;
@@ -229,7 +228,7 @@ namespace qualaRen
         /// Dispatches one command element by its tag name, ignoring case. Unknown names are ignored
         /// without any error.
         /// </summary>
-        public void Execute(XmlNode node, qualaRenForm form)
+        public void Execute(XmlNode node, fmHyperDentForm form)
         {
             // CamOrder macro file language
 
@@ -320,7 +319,7 @@ namespace qualaRen
         }
 
         // AsyncMacro
-        public void SetAsyncMacrofile(XmlNode cmdnode, qualaRenForm form)
+        public void SetAsyncMacrofile(XmlNode cmdnode, fmHyperDentForm form)
         {
             // Stores the path of the last file child in the form. Execution here does not read it.
             string file = null;
@@ -340,7 +339,7 @@ namespace qualaRen
         }
 
         // ExecMacro
-        public void ExecMacrofile(XmlNode cmdnode, qualaRenForm form)
+        public void ExecMacrofile(XmlNode cmdnode, fmHyperDentForm form)
         {
             // Only the first file child is used; any later ones are ignored.
             string file = null;
@@ -372,14 +371,14 @@ namespace qualaRen
         }
 
         // NewProject
-        public void NewProject(XmlNode cmdnode, qualaRenForm form)
+        public void NewProject(XmlNode cmdnode, fmHyperDentForm form)
         {
             form.NewModel(ProjectType.immediate);
         }
 
 
         // SetProjectFile
-        public void SetProjectFile(XmlNode cmdnode, qualaRenForm form)
+        public void SetProjectFile(XmlNode cmdnode, fmHyperDentForm form)
         {
             // When several file children are given, the last one wins.
             string file = null;
@@ -407,7 +406,7 @@ namespace qualaRen
 
 
         // SaveProject
-        public void SaveProject(XmlNode cmdnode, qualaRenForm form)
+        public void SaveProject(XmlNode cmdnode, fmHyperDentForm form)
         {
             string file = null;
 
@@ -430,7 +429,7 @@ namespace qualaRen
         }
 
         // SaveProjectCopy
-        public void SaveProjectCopy(XmlNode cmdnode, qualaRenForm form)
+        public void SaveProjectCopy(XmlNode cmdnode, fmHyperDentForm form)
         {
             string file = null;
 
@@ -453,7 +452,7 @@ namespace qualaRen
         }
 
         // CreateProjectInfoFile
-        public void CreateProjectInfoFile(XmlNode cmdnode, qualaRenForm form)
+        public void CreateProjectInfoFile(XmlNode cmdnode, fmHyperDentForm form)
         {
             string file = null;
 
@@ -477,7 +476,7 @@ namespace qualaRen
         }
 
         // OpenProject
-        public void OpenProject(XmlNode cmdnode, qualaRenForm form)
+        public void OpenProject(XmlNode cmdnode, fmHyperDentForm form)
         {
             // If no file child is given, the command does nothing.
             string file = null;
@@ -499,7 +498,7 @@ namespace qualaRen
         }
 
         // OpenBlank
-        public void OpenBlank(XmlNode cmdnode, qualaRenForm form)
+        public void OpenBlank(XmlNode cmdnode, fmHyperDentForm form)
         {
             // The file child gives the blank name here, not a path. externalid is the other way to
             // choose the blank.
@@ -545,7 +544,7 @@ namespace qualaRen
         // CreateBlank
         // leaves the Blank in the model.
         // Creates a Blank with a certain size but does not cut it.
-        public void CreateBlank(XmlNode cmdnode, qualaRenForm form)
+        public void CreateBlank(XmlNode cmdnode, fmHyperDentForm form)
         {
             // A blank is created only when type names a known blank type. It is also skipped while
             // a model database is open.
@@ -632,7 +631,7 @@ namespace qualaRen
         }
 
         // ModifyBlankScaling
-        public void ModifyBlankScaling(XmlNode cmdnode, qualaRenForm form)
+        public void ModifyBlankScaling(XmlNode cmdnode, fmHyperDentForm form)
         {
             // Changes the scaling of the blank that is already in the model. The defaults and the
             // 0.001 floor are the same as in CreateBlank.
@@ -678,7 +677,7 @@ namespace qualaRen
         }
 
         // RemoveBlank
-        public void RemoveBlank(XmlNode cmdnode, qualaRenForm form)
+        public void RemoveBlank(XmlNode cmdnode, fmHyperDentForm form)
         {
             // Removes matching entries from the model database. deleteoutput and deleteproject
             // take integers, and any nonzero value counts as true.
@@ -754,7 +753,7 @@ namespace qualaRen
         }
 
         // ClearSelection
-        public void ClearSelection(XmlNode cmdnode, qualaRenForm form)
+        public void ClearSelection(XmlNode cmdnode, fmHyperDentForm form)
         {
             // A null selection clears the current selection.
             SetSelection cmd = new SetSelection();
@@ -764,7 +763,7 @@ namespace qualaRen
         }
 
         // SelectParts
-        public void SelectParts(XmlNode cmdnode, qualaRenForm form)
+        public void SelectParts(XmlNode cmdnode, fmHyperDentForm form)
         {
             // Builds one selection from all name and property children and replaces the current
             // selection with it. A part matching several criteria is added again.
@@ -847,7 +846,7 @@ namespace qualaRen
         }
 
         //Delete Parts
-        public void DeleteParts(XmlNode cmdnode, qualaRenForm form)
+        public void DeleteParts(XmlNode cmdnode, fmHyperDentForm form)
         {            
             // Part names match ignoring case here, unlike in SelectParts and LockParts.
             if (form != null && form.Model != null)
@@ -926,7 +925,7 @@ namespace qualaRen
         }
 
         // LockParts
-        public void LockParts(XmlNode cmdnode, qualaRenForm form)
+        public void LockParts(XmlNode cmdnode, fmHyperDentForm form)
         {
             // The user lock is always set. The tool path flag is set as well only when the tplock
             // attribute is exactly "1".
@@ -1015,7 +1014,7 @@ namespace qualaRen
         }
 
         // UnlockParts
-        public void UnlockParts(XmlNode cmdnode, qualaRenForm form)
+        public void UnlockParts(XmlNode cmdnode, fmHyperDentForm form)
         {
             // Both flags are cleared by default. An attribute whose value is exactly "0" keeps the
             // matching flag unchanged.
@@ -1108,7 +1107,7 @@ namespace qualaRen
         }
 
         // LoadMachinetool
-        public void LoadMachinetool(XmlNode cmdnode, qualaRenForm form)
+        public void LoadMachinetool(XmlNode cmdnode, fmHyperDentForm form)
         {
             // A name child selects a machine tool by its exact name.
             string name = null;
@@ -1155,7 +1154,7 @@ namespace qualaRen
         }
 
         // LoadFixture
-        public void LoadFixture(XmlNode cmdnode, qualaRenForm form)
+        public void LoadFixture(XmlNode cmdnode, fmHyperDentForm form)
         {
             string name = null;
 
@@ -1195,7 +1194,7 @@ namespace qualaRen
         }
 
         // SetSetting
-        public void SetSetting(XmlNode cmdnode, qualaRenForm form)
+        public void SetSetting(XmlNode cmdnode, fmHyperDentForm form)
         {
             string name = null;
             string val = null;
@@ -1243,7 +1242,7 @@ namespace qualaRen
         }
 
         // LoadParts
-        public void LoadParts(XmlNode cmdnode, qualaRenForm form)
+        public void LoadParts(XmlNode cmdnode, fmHyperDentForm form)
         {
             // Loads every file or filename child as a part and selects all of the loaded parts
             // afterwards. Result lists each path that was loaded.
@@ -1404,7 +1403,7 @@ namespace qualaRen
         }
 
         // SetBaseTransformation
-        public void SetBaseTransformation(XmlNode cmdnode, qualaRenForm form)
+        public void SetBaseTransformation(XmlNode cmdnode, fmHyperDentForm form)
         {
             try
             {
@@ -1427,7 +1426,7 @@ namespace qualaRen
         }
 
         // SetTiltTransformation
-        public void SetTiltTransformation(XmlNode cmdnode, qualaRenForm form)
+        public void SetTiltTransformation(XmlNode cmdnode, fmHyperDentForm form)
         {
             try
             {
@@ -1448,7 +1447,7 @@ namespace qualaRen
         }
 
         // SetNestingTransformation
-        public void SetNestingTransformation(XmlNode cmdnode, qualaRenForm form)
+        public void SetNestingTransformation(XmlNode cmdnode, fmHyperDentForm form)
         {
             try
             {
@@ -1469,7 +1468,7 @@ namespace qualaRen
         }
 
         // RotatePartsForSingleConnect
-        public void RotatePartsForSingleConnect(XmlNode cmdnode, qualaRenForm form)
+        public void RotatePartsForSingleConnect(XmlNode cmdnode, fmHyperDentForm form)
         {
             try
             {
@@ -1502,7 +1501,7 @@ namespace qualaRen
         // read source material connector profile from attributes
         // if one can't be found, use the standard material connector
         private ConnectorProfile ReadConnectorProfileFromAttribs(
-                XmlAttributeCollection cmdattribs, qualaRenForm form)
+                XmlAttributeCollection cmdattribs, fmHyperDentForm form)
         {
             // When profilename is given, it must match a profile name exactly, and otherwise null
             // is returned. Only when it is absent or empty is the default profile for the model
@@ -1544,7 +1543,7 @@ namespace qualaRen
 
 
         // CreateDefaultConnectors
-        public void CreateDefaultConnectors(XmlNode cmdnode, qualaRenForm form)
+        public void CreateDefaultConnectors(XmlNode cmdnode, fmHyperDentForm form)
         {
             try
             {
@@ -1566,7 +1565,7 @@ namespace qualaRen
         }
 
         // CreateSingleConnectors
-        public void CreateSingleConnectors(XmlNode cmdnode, qualaRenForm form)
+        public void CreateSingleConnectors(XmlNode cmdnode, fmHyperDentForm form)
         {
             try
             {
@@ -1616,7 +1615,7 @@ namespace qualaRen
 
 
         // CreateSingleConnector
-        public void CreateSingleConnector(XmlNode cmdnode, qualaRenForm form)
+        public void CreateSingleConnector(XmlNode cmdnode, fmHyperDentForm form)
         {
             try
             {
@@ -1676,7 +1675,7 @@ namespace qualaRen
         }
 
         // CreateFreeSingleConnector
-        public void CreateFreeSingleConnector(XmlNode cmdnode, qualaRenForm form)
+        public void CreateFreeSingleConnector(XmlNode cmdnode, fmHyperDentForm form)
         {
             try
             {
@@ -1761,7 +1760,7 @@ namespace qualaRen
         }
 
         // CreateFreeSingleTraverse
-        public void CreateFreeSingleTraverse(XmlNode cmdnode, qualaRenForm form)
+        public void CreateFreeSingleTraverse(XmlNode cmdnode, fmHyperDentForm form)
         {
             try
             {
@@ -1844,7 +1843,7 @@ namespace qualaRen
         }
 
         // CreateSingleScrewchannelConnector
-        public void CreateSingleScrewchannelConnector(XmlNode cmdnode, qualaRenForm form)
+        public void CreateSingleScrewchannelConnector(XmlNode cmdnode, fmHyperDentForm form)
         {
             try
             {
@@ -1872,7 +1871,7 @@ namespace qualaRen
         }
 
         // AssignProperty
-        public void AssignProperty(XmlNode cmdnode, qualaRenForm form)
+        public void AssignProperty(XmlNode cmdnode, fmHyperDentForm form)
         {
             string key = null;
             string val = null;
@@ -1906,7 +1905,7 @@ namespace qualaRen
         }
 
         // MinimizeHeight
-        public void MinimizeHeight(XmlNode cmdnode, qualaRenForm form)
+        public void MinimizeHeight(XmlNode cmdnode, fmHyperDentForm form)
         {
             // The defaults are a limit of 10 and a step of 1. A rotaxis value other than x or y
             // keeps NoAxisAlignment.
@@ -1949,7 +1948,7 @@ namespace qualaRen
         }
 
         // Calculate
-        public void Calculate(XmlNode cmdnode, qualaRenForm form)
+        public void Calculate(XmlNode cmdnode, fmHyperDentForm form)
         {
             // start to calculate
             CalculateToolpaths cmd = new CalculateToolpaths();
@@ -1972,7 +1971,7 @@ namespace qualaRen
         }
 
         // ZoomAll
-        public void ZoomAll(XmlNode cmdnode, qualaRenForm form)
+        public void ZoomAll(XmlNode cmdnode, fmHyperDentForm form)
         {
             try
             {
@@ -1990,7 +1989,7 @@ namespace qualaRen
         /// assigned only when the current machine tool passes the template's filters, or when there
         /// is no filter list or no tool.
         /// </summary>
-        public void SetTemplate(XmlNode cmdnode, qualaRenForm form)
+        public void SetTemplate(XmlNode cmdnode, fmHyperDentForm form)
         {
             try
             {
@@ -2082,7 +2081,7 @@ namespace qualaRen
         }
 
         // ShowWindow
-        private void ShowWindow(XmlNode cmdnode, qualaRenForm form)
+        private void ShowWindow(XmlNode cmdnode, fmHyperDentForm form)
         {
             if (cmdnode == null || form == null)
                 return;

@@ -51,7 +51,7 @@ namespace qualaRen
         #endregion MemberAttributes
 
         #region ConstructorsDestructors
-        public ObjectPanel(qualaRenForm form, DomainModel model, WeifenLuo.WinFormsUI.Docking.DockPanel dockpanel, ToolStripPanel topToolstripPanel)
+        public ObjectPanel(fmHyperDentForm form, DomainModel model, WeifenLuo.WinFormsUI.Docking.DockPanel dockpanel, ToolStripPanel topToolstripPanel)
         {
             // The font is set before InitializeComponent so that font-based autoscaling
             // (AutoScaleMode.Font) measures against the message box font rather than the inherited
@@ -810,7 +810,7 @@ namespace qualaRen
             // in focus-force mode. This method never disables it.
             if (!mToolBar.Enabled && mPartListBox.SelectedIndex != -1)
             {
-                qualaRenForm form = Globals.GetApplicationForm();
+                fmHyperDentForm form = Globals.GetApplicationForm();
                 if (form != null)
                 {
                     if (!form.InFocusForceMode())

@@ -12,12 +12,10 @@ using valneVex.Graphics;
 using valneVex.Settings;
 
 using Sylenix;
-using Sylenix.GRVWrapper;
 using Sylenix.Graphics;
 using landaRex;
 
 using qualaRen.Commands;
-using qualaRen.Commands.UndoRedo;
 using qualaRen.Settings;
 
 using Sylenix.Dental;

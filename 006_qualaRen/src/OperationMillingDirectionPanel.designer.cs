@@ -6,7 +6,6 @@ namespace qualaRen
     using landaRex;
     using valneVex;
     using valneVex.Components;
-    using qualaRenAPI.Interface;
 
     partial class OperationMillingDirectionPanel
     {

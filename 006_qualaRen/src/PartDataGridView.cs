@@ -12,7 +12,6 @@ using Sylenix.Utils;
 using InfoBox;
 using valneVex;
 using valneVex.AppLogic;
-using valneVex.AppLogic.Logger;
 using valneVex.Windows.Dialogs;
 using landaRex;
 

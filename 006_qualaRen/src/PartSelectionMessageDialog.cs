@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using valneVex.Forms;
 using Sylenix.Dental;
 
 namespace qualaRen

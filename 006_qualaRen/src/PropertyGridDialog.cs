@@ -7,7 +7,6 @@ using System.ComponentModel;
 using landaRex;
 using valneVex.AppLogic;
 using Sylenix.Dental;
-using valneVex.UIEventArgs;
 using valneVex;
 
 namespace qualaRen

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 
 using Sylenix.Dental;
-using fmHyperDent.DomainLogic;
 using System.Drawing.Printing;
 
 namespace qualaRen

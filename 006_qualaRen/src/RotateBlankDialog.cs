@@ -5,7 +5,7 @@ using System.Drawing;
 
 using valneVex.AppLogic;
 using valneVex.Components;
-using valneVex.Globals;
+using static valneVex.Globals;
 using valneVex.Windows.Dialogs;
 
 namespace qualaRen

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
 using valneVex;
-using valneVex.Windows.Controls;
 using valneVex.Windows.Dialogs;
 using valneVex.External.Components.PropertyGrid.EggHeadCafe;
 

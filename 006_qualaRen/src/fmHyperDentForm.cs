@@ -22,18 +22,15 @@ using landaRex;
 using valneVex;
 using valneVex.AppLogic;
 using valneVex.Graphics;
-using valneVex.OperationPanel;
 using valneVex.Commands;
 using valneVex.Components;
 using valneVex.Toolbars;
 using valneVex.Windows.Splash;
 
 using qualaRen.API ;
-using qualaRen.Toolbars;
 using qualaRen.ToolBars ;
 using qualaRen.Commands;
 using qualaRen.AppLogic ;
-using fmHyperDent.OperationPanel ;
 
 using PipeManager = fmIPC.PipeServer.PipeManager ;
 using fmIPC.PipeServer;
@@ -1473,9 +1470,9 @@ namespace qualaRen
 				ShowOperation.ShowOperationWindowEvent += new ShowOperation.ShowOperationWindowHandler(ShowOperationWindow);
 				ShowOperation.ChangeOperationWindowEvent += new ShowOperation.ChangeOperationWindowHandler(ChangeOperationWindow);
 
-				if ( mStatusStrip != null && mStatusStrip.GetType() == typeof(Toolbars.HyperDentStatusStrip) )
+				if ( mStatusStrip != null && mStatusStrip.GetType() == typeof(ToolBars.HyperDentStatusStrip) )
 				{
-					(mStatusStrip as Toolbars.HyperDentStatusStrip).Model = Model ;
+					(mStatusStrip as ToolBars.HyperDentStatusStrip).Model = Model ;
 				}
 
 				if ( mRightAlignTopToolStrip != null && mRightAlignTopToolStrip.GetType() == typeof(ToolBars.HyperDentRightAlignToolStrip) )

@@ -3,15 +3,12 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Sylenix.Dental;
-using Sylenix.Debug;
 using Sylenix.Geo;
 using Sylenix.Graphics;
 using Sylenix.Utils;
-using Sylenix.Screening.ICC;
 
 using valneVex.AppLogic;
 using valneVex.Commands;
-using valneVex.Universal;
 
 using InfoBox;
 

@@ -1,7 +1,6 @@
 using System.Text;
 
 using Sylenix.Dental;
-using Sylenix.Debug;
 using Sylenix.Geo;
 using Sylenix.Utils;
 

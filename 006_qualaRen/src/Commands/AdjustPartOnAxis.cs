@@ -1,7 +1,6 @@
 using Sylenix.Dental;
 using Sylenix.Geo;
 using Sylenix.Graphics;
-using Sylenix.Screening.ICC;
 
 using valneVex;
 using valneVex.AppLogic;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 
-using qualaRen.AppLogic.NestedParts;
 
 using valneVex.AppLogic;
 using valneVex.Commands;

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.IO;
 using WeifenLuo.WinFormsUI.Docking;
 
-using qualaRen.AppLogic.NestedParts;
 using valneVex.AppLogic;
 using valneVex.Commands;
 using valneVex.DockPanel;

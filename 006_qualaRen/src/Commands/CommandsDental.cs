@@ -5,8 +5,6 @@ using valneVex;
 using valneVex.AppLogic;
 using valneVex.Commands;
 using valneVex.Components;
-using valneVex.Expert;
-using valneVex.Expert.Dental;
 using valneVex.Windows.Dialogs;
 using Sylenix.Dental;
 using Sylenix.Geo;

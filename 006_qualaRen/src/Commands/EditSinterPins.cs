@@ -4,7 +4,6 @@ using valneVex.Commands;
 using valneVex.AppLogic;
 using Sylenix.Dental;
 using landaRex;
-using fmInterface;
 
 namespace qualaRen.Commands
 {

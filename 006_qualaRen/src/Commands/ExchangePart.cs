@@ -9,7 +9,6 @@ using valneVex.Components;
 using valneVex.Windows.Dialogs;
 using Sylenix.Dental;
 using Sylenix.Utils;
-using valneVex.Colors;
 using landaRex;
 
 namespace qualaRen.Commands

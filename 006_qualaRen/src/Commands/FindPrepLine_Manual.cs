@@ -4,12 +4,9 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Sylenix.Dental;
-using Sylenix.Toolkit.Geo;
 using Sylenix.Utils;
 using Sylenix.Graphics;
 
-using Sylenix.Tools;
-using Sylenix.Graphics.UI;
 
 using valneVex.Commands;
 

@@ -7,7 +7,6 @@ using valneVex.AppLogic;
 
 using Sylenix.Dental;
 using Sylenix.Graphics;
-using Sylenix.Providers.MillProvider.Utils;
 
 namespace qualaRen.Commands
 {

@@ -15,7 +15,6 @@ using valneVex.Components;
 
 using landaRex;
 
-using Sylenix.Tools;
 
 namespace qualaRen.Commands
 {

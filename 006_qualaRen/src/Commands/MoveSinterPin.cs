@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Sylenix.Dental;
-using Sylenix.Functors;
 using Sylenix.Graphics;
 using Sylenix.Utils;
 using valneVex.AppLogic;

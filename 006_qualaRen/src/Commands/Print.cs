@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using valneVex.AppLogic;
 using valneVex.Commands;
 using valneVex.Components;
-using valneVex.PropertyGridBasePanel;
+using static valneVex.PropertyGridBasePanel;
 using valneVex.Windows.Dialogs;
 using qualaRen.AppLogic;
 using Sylenix.Utils;

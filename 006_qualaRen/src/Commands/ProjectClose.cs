@@ -5,7 +5,6 @@ namespace qualaRen.Commands {
 	using valneVex.Windows.Dialogs;
 
 	using Sylenix.Dental;
-	using Sylenix.Geometry;
 	using Sylenix.Graphics;
 
 	public class ProjectClose : ProjectNew {

@@ -8,7 +8,6 @@ namespace qualaRen.Commands {
 	using valneVex.Components;
 
 	using Sylenix.Dental;
-	using Sylenix.Geometry;
 	using Sylenix.Graphics;
 	using Sylenix.Utils;
 

@@ -7,7 +7,6 @@ using valneVex.Components;
 
 namespace qualaRen.Commands {
 	using Sylenix.Dental;
-	using Sylenix.Geometry;
 	using Sylenix.Graphics;
 	using Sylenix.Utils;
 	using InfoBox;

@@ -8,12 +8,10 @@ namespace qualaRen.Commands {
 	using valneVex.AppLogic;
 	using valneVex.Components;
 	using valneVex.Commands;
-	using valneVex.Rendering;
 	using valneVex.Windows;
 	using valneVex.Windows.Dialogs;
 
 	using Sylenix.Dental;
-	using Sylenix.Geometry;
 	using Sylenix.Graphics;
 	using Sylenix.Utils;
 

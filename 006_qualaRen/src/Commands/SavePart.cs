@@ -11,7 +11,6 @@ namespace qualaRen.Commands {
   using valneVex.Windows.Dialogs;
 
 	using Sylenix.Dental;
-  using Sylenix.Geometry;
   using Sylenix.Graphics;
 	using Sylenix.Utils;
 

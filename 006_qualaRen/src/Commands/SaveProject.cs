@@ -11,7 +11,6 @@ namespace qualaRen.Commands {
 
 
 	using Sylenix.Dental;
-	using Sylenix.Geometry;
 	using Sylenix.Graphics;
 	using Sylenix.Utils;
 

@@ -6,7 +6,6 @@ using System.IO;
 using valneVex.AppLogic;
 using landaRex;
 using valneVex.Windows.Dialogs;
-using qualaRen.Dialogs.Landmarks;
 using Sylenix.Utils;
 using System.Drawing;
 using System.Drawing.Imaging;

@@ -3,7 +3,6 @@ using System.Text;
 using qualaRen.AppLogic;
 using valneVex.Commands;
 using valneVex.Components;
-using valneVex.Configuration;
 
 using Sylenix.Dental;
 using Sylenix.Graphics;

@@ -5,14 +5,11 @@ using System.Windows.Forms;
 
 using Sylenix.Dental;
 using Sylenix.Geo;
-using Sylenix.Globals;
 using Sylenix.Graphics;
-using Sylenix.Model;
 using Sylenix.Utils;
 
 using valneVex.AppLogic;
 using valneVex.Commands;
-using valneVex.Operations;
 using valneVex.Windows.Dialogs;
 using landaRex;
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Sylenix.Utils;
 using valneVex.Commands;
 using Sylenix.Graphics;
-using Sylenix.Mathematics;
 using Sylenix.Geo;
 using Sylenix.Dental;
 using landaRex;

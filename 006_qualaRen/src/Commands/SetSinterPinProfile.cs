@@ -4,7 +4,6 @@ using valneVex.Commands;
 using valneVex.AppLogic;
 using System.Windows.Forms;
 using Sylenix.Dental;
-using fmUtils.Log;
 using Sylenix.Graphics;
 using Sylenix.Utils;
 using landaRex;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Sylenix.Graphics;
-using Sylenix.Graphics.MoveRotationControl;
+using static Sylenix.Graphics.MoveRotationControl;
 using Sylenix.Dental;
 using valneVex.Commands;
 using valneVex.AppLogic;

@@ -7,11 +7,9 @@ using Sylenix.Geo;
 using Sylenix.Dental;
 using Sylenix.Graphics;
 using valneVex.Commands;
-using valneVex.App;
 using valneVex.AppLogic;
 using valneVex.Components;
 using Sylenix.Utils;
-using fmUtils = Sylenix.Utils;
 
 namespace qualaRen.Commands {
 	/// <summary>

@@ -5,14 +5,12 @@ using valneVex;
 using valneVex.AppLogic;
 using valneVex.Commands;
 using valneVex.Components;
-using valneVex.Helpers;
 using valneVex.Windows.Dialogs;
 
 using landaRex;
 
 using Sylenix.Dental;
 using Sylenix.Geo;
-using Sylenix.Globals;
 using Sylenix.Graphics;
 using Sylenix.Utils;
 

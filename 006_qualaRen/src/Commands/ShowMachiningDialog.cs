@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using valneVex.Commands;
 using valneVex.AppLogic;
 
-using Sylenix.Globals;
 using Sylenix.Graphics;
 
 using landaRex;
@@ -13,7 +12,6 @@ using Sylenix.Utils;
 using valneVex;
 
 
-using valneVex.Operations;
 using valneVex.Windows.Dialogs;
 
 namespace qualaRen.Commands

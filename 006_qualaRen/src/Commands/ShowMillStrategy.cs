@@ -10,7 +10,6 @@ using InfoBox;
 using System.Drawing;
 using valneVex.Windows.Dialogs;
 using valneVex.AppLogic;
-using fmHyperDent.Customization.Custom_Dialogs;
 
 namespace qualaRen.Commands
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using CustomControls.Controls;
 using CustomControls.OS;
 using fmGraphics;
-using fmHyperDent.HyperDENTMessages;
 using valneVex.Commands;
 using valneVex.Components;
 using valneVex.Windows.Dialogs;
@@ -14,7 +13,6 @@ using landaRex;
 using valneVex.AppLogic;
 
 using Sylenix.Dental;
-using Sylenix.Geometry;
 using Sylenix.Graphics;
 using Sylenix.Utils;
 

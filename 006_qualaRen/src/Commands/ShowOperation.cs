@@ -1,5 +1,4 @@
 using Sylenix.Dental;
-using Sylenix.Debug;
 using Sylenix.Graphics;
 
 using valneVex;

@@ -1,10 +1,8 @@
 using System.Windows.Forms;
-using fmHyperDent.HyperDENTMessages;
 
 using valneVex.Commands;
 
 using Sylenix.Dental;
-using Sylenix.Geometry;
 
 using valneVex.AppLogic;
 

@@ -8,7 +8,6 @@ using Sylenix.Dental;
 using Sylenix.Utils;
 
 using valneVex;
-using valneVex.Model;
 using valneVex.Commands;
 using valneVex.Components;
 using valneVex.Windows.Dialogs;

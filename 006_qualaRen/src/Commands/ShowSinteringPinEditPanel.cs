@@ -2,9 +2,7 @@ using System.Windows.Forms;
 
 using Sylenix.Geo;
 using Sylenix.Graphics;
-using Sylenix.Globals;
 using Sylenix.Dental;
-using Sylenix.Model;
 
 using valneVex;
 using valneVex.Commands;

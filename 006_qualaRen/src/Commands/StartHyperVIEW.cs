@@ -2,7 +2,6 @@ using System;
 using System.Text;
 //
 using qualaRen;
-using fmHyperDentAPI;
 
 using valneVex.Commands;
 using Sylenix.Utils;

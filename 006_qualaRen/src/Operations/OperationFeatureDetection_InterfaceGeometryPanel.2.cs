@@ -6,11 +6,7 @@ using System.Globalization;
 using Sylenix.Dental;
 using Sylenix.Geo;
 using qualaRen.Commands;
-using fmHyperDent.DomainObjectExtension;
-using valneVex.Commands.CustomCommands;
 using valneVex.Components;
-using valneVex.Events;
-using valneVex.Geometry;
 using valneVex.Settings.Panels;
 using WeifenLuo.WinFormsUI.Docking;
 

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Sylenix.Dental;
-using qualaRen.Operations.Data;
 using valneVex;
 using valneVex.Components;
 using valneVex.External.Components;

@@ -7,17 +7,15 @@ using Sylenix.Dental;
 using Sylenix.Utils;
 
 using qualaRen.Commands;
-using qualaRen.Components.NavigationPanel;
+using static qualaRen.Components.NavigationPanel;
 
 using valneVex;
 using valneVex.Commands;
 using valneVex.Settings;
 using valneVex.Windows.Dialogs;
-using valneVex.Dental.Commands.Visualization;
 
 using landaRex;
 
-using Sylenix.Dental.Commands.Visualization;
 
 
 namespace qualaRen.Operations

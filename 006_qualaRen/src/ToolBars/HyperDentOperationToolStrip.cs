@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Sylenix.Dental;
-using fmGraphics.Shading;
-using valneVex.Interfaces;
-using valneVex.Properties;
 using valneVex.Toolbars;
 using valneVex;
-using valneVex.Commands_Child;
 using valneVex.AppLogic;
 
 namespace qualaRen.ToolBars

@@ -1,10 +1,6 @@
 using System.Windows.Forms;
 using Sylenix.Dental;
-using Sylenix.Dental.DentalManufacturing;
-using valneVex.ChildWindows;
 using valneVex.AppLogic;
-using valneVex.Commands_Child;
-using valneVex.Properties;
 using valneVex.Toolbars;
 using valneVex;
 

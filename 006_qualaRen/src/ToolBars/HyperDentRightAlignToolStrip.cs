@@ -2,14 +2,8 @@ using System;
 using System.Windows.Forms;
 using Sylenix.Dental;
 using landaRex;
-using fmDental;
-using fmGraphics.Dental;
 using valneVex.AppLogic;
-using valneVex.ChildWindows;
 using System.Drawing;
-using valneVex.CustomForms;
-using valneVex.Commands_Child;
-using valneVex.Dialogs;
 using valneVex.Toolbars;
 
 namespace qualaRen.ToolBars

@@ -9,7 +9,7 @@ using landaRex;
 using valneVex;
 using valneVex.Toolbars;
 
-namespace qualaRen.Toolbars
+namespace qualaRen.ToolBars
 {	
 	// HyperDentStatusStrip
 	public class HyperDentStatusStrip : InterfaceBaseStatusStrip

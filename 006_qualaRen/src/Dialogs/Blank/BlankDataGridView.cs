@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Sylenix.checkMCModelLib;
-using valneVex = valneVex;
-using fmHyperDent.Utils;
 
 using Sylenix.Utils;
 using Sylenix.Dental;

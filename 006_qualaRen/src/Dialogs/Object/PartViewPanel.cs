@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
-using fmBasicGraphicsInterface;
 using valneVex.Windows.Panels;
-using valneVex.UTSI;
 
 namespace qualaRen.Dialogs.Object
 {

@@ -1,10 +1,8 @@
 using Sylenix.Dental;
-using Sylenix.Dental.UI.Graphics;
 using landaRex;
 using System;
 
 using System.Windows.Forms;
-using Sylenix.IPC;
 using System.Drawing.Drawing2D;
 using System.Collections.Generic;
 using valneVex;

@@ -9,10 +9,7 @@ using valneVex.Commands;
 using valneVex.Components;
 using WeifenLuo.WinFormsUI.Docking;
 using Sylenix.Dental;
-using fmHyperDent.ModelBuilder;
 using qualaRen.Commands;
-using fmHyperDent.Modules.LaserSintering;
-using fmGeo;
 
 namespace qualaRen.Operations.LaserSintering
 {

@@ -159,7 +159,7 @@ namespace qualaRen.Settings.Dialogs
                 p.RemoveObserverParts(mModel);
             }
 
-            qualaRenForm form = Globals.GetApplicationForm();
+            fmHyperDentForm form = Globals.GetApplicationForm();
             if (form != null && form.ObjectPanel != null)
             {
                 form.ObjectPanel.UpdateSelectedObjectInfo();

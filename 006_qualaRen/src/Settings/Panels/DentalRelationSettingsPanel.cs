@@ -5,10 +5,8 @@ using System.Collections.Generic;
 
 using Sylenix.Dental;
 using landaRex;
-using fmUtils.CollectionExtensions;
 using valneVex.AppLogic;
 using valneVex.Windows.Panels;
-using qualaRen.AppLogic.Resources;
 
 namespace qualaRen.Settings.Panels
 {

@@ -6,7 +6,6 @@ namespace qualaRen.Settings.Panels
   using System.Windows.Forms;
   using Sylenix.Dental;
   using Sylenix.Utils;
-  using qualaRen.Windows.Panels;
   using valneVex;
   using valneVex.AppLogic;
   using valneVex.Components;

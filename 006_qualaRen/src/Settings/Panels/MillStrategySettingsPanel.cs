@@ -8,20 +8,18 @@ using Sylenix.Dental;
 using Sylenix.Utils;
 using Sylenix.Geo;
 using landaRex;
-using landaRex.fmPrintUtil;
+using static landaRex.fmPrintUtil;
 using valneVex;
 using valneVex.AppLogic;
 using valneVex.Graphics;
 using valneVex.Commands;
 using valneVex.Components;
-using valneVex.PropertyGridPanelControls;
 using valneVex.Windows.Dialogs;
 using valneVex.Settings.Panels;
 using qualaRen.Commands;
 using qualaRen.AppLogic;
 using qualaRen.Settings.Print;
 
-using CustomOpenFileDialog;
 using InfoBox;
 
 namespace qualaRen.Settings.Panels

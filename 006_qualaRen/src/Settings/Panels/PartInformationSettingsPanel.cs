@@ -18,7 +18,6 @@ using Sylenix.Graphics;
 using Sylenix.Utils;
 
 using InterfaceListView;
-using InterfaceUtilControls;
 
 using InfoBox;
 

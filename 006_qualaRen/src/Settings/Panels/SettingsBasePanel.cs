@@ -6,7 +6,7 @@ using valneVex.AppLogic;
 using valneVex.Settings.Panels;
 using valneVex.Windows.Dialogs;
 using landaRex;
-using landaRex.fmPrintUtil;
+using static landaRex.fmPrintUtil;
 using InfoBox;
 using System;
 using System.Collections.Generic;

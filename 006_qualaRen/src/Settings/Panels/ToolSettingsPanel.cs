@@ -5,7 +5,7 @@ using System.Drawing;
 using landaRex;
 using valneVex;
 using valneVex.Components;
-using landaRex.fmPrintUtil;
+using static landaRex.fmPrintUtil;
 using qualaRen.Settings.Print;
 
 using Sylenix.Dental;

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using System;
 using System.Collections.Generic;
-using valneVex.PropertyGridBasePanel;
+using static valneVex.PropertyGridBasePanel;
 using valneVex.Components;
 using InterfaceListView;
 using valneVex.AppLogic;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Sylenix.Dental;
 
-using valneVex.PropertyGridBasePanel;
+using static valneVex.PropertyGridBasePanel;
 using landaRex;
 
 namespace qualaRen.Windows.PropertyGrid

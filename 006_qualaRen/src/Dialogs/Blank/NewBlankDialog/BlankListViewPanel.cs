@@ -130,7 +130,7 @@ namespace qualaRen.Dialogs.Blank.NewBlankDialog
             // entries that are null or not BlankInformation get no row.
             listViewData.Items.Clear();
 
-            foreach (Object o in datasets)
+            foreach (System.Object o in datasets)
             {
                 if (o != null && o is BlankInformation)
                 {

@@ -3,11 +3,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
-using Sylenix.Utilities;
 using Sylenix.Dental;
 using valneVex;
 using valneVex.AppLogic;
-using valneVex.Events;
 using landaRex;
 
 namespace qualaRen.Dialogs.Blank.NewBlankDialog
