@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.IO;
 using landaRex;
-using landaRex.Data.Properties;
+using static landaRex.Data.Properties;
 using InfoBox;
 using zalviNor;
 using zalviNor.Image;

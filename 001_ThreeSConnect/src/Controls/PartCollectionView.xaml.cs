@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using landaRex.Data.Properties;
+using static landaRex.Data.Properties;
 using zalviNor.DataBinding;
 using zalviNor.Settings;
 using ThreeSConnect.DataHandling;

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using landaRex.Data.Properties;
+using static landaRex.Data.Properties;
 using zalviNor.Controls.UserControls;
 using zalviNor.Converter;
 using zalviNor.Settings;
