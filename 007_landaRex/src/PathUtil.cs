@@ -143,6 +143,12 @@ namespace landaRex
             {
                 ds = System.IO.Directory.GetAccessControl(destDir);
             }
+            catch (PlatformNotSupportedException)
+            {
+                // Where the platform keeps no access-control lists, the file system itself decides
+                // at access time.
+                return true;
+            }
             catch (Exception)
             {
                 // If the ACL cannot be read, for example because access is denied, the answer is
@@ -204,6 +210,10 @@ namespace landaRex
             try
             {
                 fs = System.IO.File.GetAccessControl(destFile);
+            }
+            catch (PlatformNotSupportedException)
+            {
+                return true;
             }
             catch (Exception)
             {

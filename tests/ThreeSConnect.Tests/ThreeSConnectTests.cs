@@ -78,7 +78,7 @@ namespace ThreeSConnect.Tests
             Assert.False(StringMatch.Matches(parts[1].ManufacturerID, "syl-*"));
         }
 
-        [Fact(Skip = "landaRex.PathUtil.HasFolderWritePermission answers false under Mono (no folder ACLs), so nothing is written here")]
+        [Fact]
         public void EachPart_IsWrittenAsOneOrderIntoThePartStatusFolder()
         {
             List<PartItem> parts = ReadOrders();
