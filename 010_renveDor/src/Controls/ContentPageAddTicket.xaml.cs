@@ -665,14 +665,14 @@ namespace renveDor.Controls
                             // The firmcode is filled in through InsertParameter; the format call
                             // itself changes nothing.
                             LocString emsgContext = new LocString("LicCenter_AddTicket_Activate_EmptyContext", String.Format("Current ContextContent for given firmcode ([firmcode]) is empty.", CodeMeterTools.Globals.FM_FirmCode));
-                            emsgContext.InsertParameter("firmcode", CodeMeterTools.Globals.FM_FirmCode);
+                            emsgContext.InsertParameter("firmcode", CodeMeterTools.Globals.FM_FirmCode.ToString());
                             ContentPageAddTicketStatusBar.SetContent(emsgContext.GetString(), Globals.Color_Error);
                             break;
 
                         case 4: // UpdateContextContent is empty
                             LocString emsgUpdateContext = new LocString("LicCenter_AddTicket_Activate_EmptyUpdateContext", String.Format("Update ContextContent for given Ticket-ID ([ticket])and firmcode ([firmcode]) is empty.", ticketID, CodeMeterTools.Globals.FM_FirmCode));
                             emsgUpdateContext.InsertParameter("ticket", ticketID);
-                            emsgUpdateContext.InsertParameter("firmcode", CodeMeterTools.Globals.FM_FirmCode);
+                            emsgUpdateContext.InsertParameter("firmcode", CodeMeterTools.Globals.FM_FirmCode.ToString());
                             ContentPageAddTicketStatusBar.SetContent(emsgUpdateContext.GetString(), Globals.Color_Error);
                             break;
 

@@ -250,7 +250,7 @@ namespace renveDor.Controls
                         // The LAN properties supply the access mode and the address used for the
                         // read. A dongle that the selection reports as local overrides the
                         // returned flag with false.
-                        Globals.GetLanProperties(out isLocalDongle, out onBoardIp);
+                        renveDor.Globals.GetLanProperties(out isLocalDongle, out onBoardIp);
 
                         if ((this.SelectedDongle != null) && this.SelectedDongle.IsLocal)
                         {
@@ -442,7 +442,7 @@ namespace renveDor.Controls
         /// </summary>
         private void UpdateView(Boolean clearUpdateMessages)
         {
-            if (Globals.IsClosing)
+            if (renveDor.Globals.IsClosing)
             {
                 return;
             }

@@ -9,7 +9,6 @@ using System.Windows.Input;
 using landaRex;
 
 using zalviNor;
-using zalviNor.Controls.Dialog;
 using zalviNor.Controls.UserControls;
 using zalviNor.Converter;
 
@@ -213,7 +212,7 @@ namespace renveDor.Controls
         private void InitializeStepSpecificContent()
         {
             // A new registration cannot skip ahead to verification, so only Send is offered.
-            if (mRegistrationStep == RegistrationStep.NewRegistration)
+            if (mRegistrationStep == RegistrationStep.Registration)
             {
                 mVerifyButton.Visibility = Visibility.Collapsed;
             }

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 using landaRex;
 using zalviNor;
-using zalviNor.Controls.Dialog;
 using zalviNor.Controls.UserControls;
 using zalviNor.Converter;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CodeMeterTools;
 using landaRex;
-using fmUtils.net;
 using InfoBox;
 using zalviNor.DataBinding;
 using zalviNor.Settings;

@@ -5,8 +5,6 @@ using System.Security.Cryptography;
 using System.Windows;
 using System.Windows.Input;
 using CodeMeterTools;
-using fmUtils.net;
-using renveDor.Utilities;
 using InfoBox;
 using zalviNor;
 using zalviNor.Utilities;
