@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using valneVex.AppLogic;
 using valneVex.Components;
-using landaRex;
 
 namespace qualaRen
 {
@@ -24,8 +23,6 @@ namespace qualaRen
         private Control mControl;
         private CustomTableLayoutPanel CustomTableLayoutPanelContent;
         private Panel panelContent;
-        private Button buttonFirst;
-        private Button buttonSecond;
 
         public ControlViewDialog(string title, Control control, bool dockFill, bool sizable, Size maxSize, ControlViewDialogType type)
         {
@@ -58,7 +55,7 @@ namespace qualaRen
                     if (maxSize.Height > 0)
                         height = Math.Min(height, maxSize.Height);
                     width = Math.Max(width, 2 * valneVex.Globals.StandardDialogButtonAndMarginSize.Width);
-                    ClientSize = new Size(width, height + (int)CustomTableLayoutPanelContent.RowStyles[1].Height);
+                    ClientSize = new Size(width, height + (int)DialogButtonRow.ButtonRowHeight);
                 }
             }
 
@@ -68,61 +65,29 @@ namespace qualaRen
 
         private void InitializeComponent(ControlViewDialogType type)
         {
-            CustomTableLayoutPanelContent = new CustomTableLayoutPanel();
             panelContent = new Panel();
-            buttonFirst = new Button();
-            buttonSecond = new Button();
-
-            CustomTableLayoutPanelContent.SuspendLayout();
-            SuspendLayout();
-
-            CustomTableLayoutPanelContent.ColumnCount = 3;
-            CustomTableLayoutPanelContent.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
-            CustomTableLayoutPanelContent.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, valneVex.Globals.StandardDialogButtonAndMarginSize.Width));
-            CustomTableLayoutPanelContent.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, valneVex.Globals.StandardDialogButtonAndMarginSize.Width));
-            CustomTableLayoutPanelContent.RowCount = 2;
-            CustomTableLayoutPanelContent.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
-            CustomTableLayoutPanelContent.RowStyles.Add(new RowStyle(SizeType.Absolute, 36F));
-            CustomTableLayoutPanelContent.Dock = DockStyle.Fill;
-            CustomTableLayoutPanelContent.Name = "CustomTableLayoutPanelContent";
-
-            panelContent.Dock = DockStyle.Fill;
             panelContent.Name = "panelContent";
-            CustomTableLayoutPanelContent.Controls.Add(panelContent, 0, 0);
-            CustomTableLayoutPanelContent.SetColumnSpan(panelContent, 3);
+            FlowLayoutPanel buttons;
+            CustomTableLayoutPanelContent = DialogButtonRow.CreateLayout(panelContent, out buttons);
 
-            // A dialog with one button shows it in the last column.
-            Button okButton = (type == ControlViewDialogType.OK) ? buttonSecond : buttonFirst;
-            okButton.Name = "buttonOK";
-            okButton.DialogResult = (type == ControlViewDialogType.YesNo) ? DialogResult.Yes : DialogResult.OK;
-            okButton.Tag = (type == ControlViewDialogType.YesNo) ? "General_Yes" : "General_OK";
-            okButton.Text = (type == ControlViewDialogType.YesNo) ? "Yes" : "OK";
-            AcceptButton = okButton;
-
-            if (type != ControlViewDialogType.OK)
+            SuspendLayout();
+            if (type == ControlViewDialogType.YesNo)
             {
-                buttonSecond.Name = "buttonCancel";
-                buttonSecond.DialogResult = (type == ControlViewDialogType.YesNo) ? DialogResult.No : DialogResult.Cancel;
-                buttonSecond.Tag = (type == ControlViewDialogType.YesNo) ? "General_No" : "General_Cancel";
-                buttonSecond.Text = (type == ControlViewDialogType.YesNo) ? "No" : "Cancel";
-                CancelButton = buttonSecond;
-                CustomTableLayoutPanelContent.Controls.Add(buttonFirst, 1, 1);
+                CancelButton = DialogButtonRow.AddButton(buttons, "buttonNo", "General_No", "No", DialogResult.No);
+                AcceptButton = DialogButtonRow.AddButton(buttons, "buttonYes", "General_Yes", "Yes", DialogResult.Yes);
+            }
+            else if (type == ControlViewDialogType.OKCancel)
+            {
+                CancelButton = DialogButtonRow.AddButton(buttons, "buttonCancel", "General_Cancel", "Cancel", DialogResult.Cancel);
+                AcceptButton = DialogButtonRow.AddButton(buttons, "buttonOK", "General_OK", "OK", DialogResult.OK);
             }
             else
             {
-                CancelButton = okButton;
+                Button ok = DialogButtonRow.AddButton(buttons, "buttonOK", "General_OK", "OK", DialogResult.OK);
+                AcceptButton = ok;
+                CancelButton = ok;
             }
-            CustomTableLayoutPanelContent.Controls.Add(buttonSecond, 2, 1);
-
-            foreach (Button button in new Button[] { buttonFirst, buttonSecond })
-            {
-                button.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-                button.UseVisualStyleBackColor = true;
-                ControlUtil.SetControlToFixedSize(button, valneVex.Globals.StandardDialogButtonSize);
-            }
-
             Controls.Add(CustomTableLayoutPanelContent);
-            CustomTableLayoutPanelContent.ResumeLayout(false);
             ResumeLayout(false);
         }
 

@@ -31,11 +31,9 @@ namespace qualaRen
 
         private BlankDataGridView mBlankDataGridView;
         private CustomTableLayoutPanel CustomTableLayoutPanelContent;
-        private FlowLayoutPanel flowLayoutPanelButtons;
         private Button buttonNew;
         private Button buttonExisting;
         private Button buttonOK;
-        private Button buttonCancel;
 
         public OpenBlankDialog(DomainModel model, LoadMode mode)
         {
@@ -141,71 +139,27 @@ namespace qualaRen
         private void InitializeComponent()
         {
             mBlankDataGridView = new BlankDataGridView(false);
-            CustomTableLayoutPanelContent = new CustomTableLayoutPanel();
-            flowLayoutPanelButtons = new FlowLayoutPanel();
-            buttonNew = new Button();
-            buttonExisting = new Button();
-            buttonOK = new Button();
-            buttonCancel = new Button();
+            FlowLayoutPanel buttons;
+            CustomTableLayoutPanelContent = DialogButtonRow.CreateLayout(mBlankDataGridView, out buttons);
 
-            CustomTableLayoutPanelContent.SuspendLayout();
             SuspendLayout();
-
-            CustomTableLayoutPanelContent.ColumnCount = 1;
-            CustomTableLayoutPanelContent.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
-            CustomTableLayoutPanelContent.RowCount = 2;
-            CustomTableLayoutPanelContent.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
-            CustomTableLayoutPanelContent.RowStyles.Add(new RowStyle(SizeType.Absolute, 36F));
-            CustomTableLayoutPanelContent.Dock = DockStyle.Fill;
-            CustomTableLayoutPanelContent.Name = "CustomTableLayoutPanelContent";
-
-            mBlankDataGridView.Dock = DockStyle.Fill;
-            CustomTableLayoutPanelContent.Controls.Add(mBlankDataGridView, 0, 0);
-
-            flowLayoutPanelButtons.Dock = DockStyle.Fill;
-            flowLayoutPanelButtons.FlowDirection = FlowDirection.RightToLeft;
-            flowLayoutPanelButtons.Margin = new Padding(0);
-            CustomTableLayoutPanelContent.Controls.Add(flowLayoutPanelButtons, 0, 1);
-
-            buttonCancel.DialogResult = DialogResult.Cancel;
-            buttonCancel.Name = "buttonCancel";
-            buttonCancel.Tag = "General_Cancel";
-            buttonCancel.Text = "Cancel";
-
-            buttonOK.Name = "buttonOK";
-            buttonOK.Tag = "General_OK";
-            buttonOK.Text = "OK";
+            CancelButton = DialogButtonRow.AddButton(buttons, "buttonCancel", "General_Cancel", "Cancel", DialogResult.Cancel);
+            buttonOK = DialogButtonRow.AddButton(buttons, "buttonOK", "General_OK", "OK", DialogResult.None);
             buttonOK.Click += new EventHandler(buttonOK_Click);
-
-            buttonExisting.Name = "buttonExisting";
-            buttonExisting.Tag = "Form_Dialog_LoadBlank_Existing";
-            buttonExisting.Text = "Existing";
+            AcceptButton = buttonOK;
+            buttonExisting = DialogButtonRow.AddButton(buttons, "buttonExisting", "Form_Dialog_LoadBlank_Existing", "Existing", DialogResult.None);
             buttonExisting.Click += new EventHandler(buttonExisting_Click);
-
-            buttonNew.Name = "buttonNew";
-            buttonNew.Tag = "Form_Dialog_LoadBlank_New";
-            buttonNew.Text = "New";
+            buttonNew = DialogButtonRow.AddButton(buttons, "buttonNew", "Form_Dialog_LoadBlank_New", "New", DialogResult.None);
             buttonNew.Click += new EventHandler(buttonNew_Click);
             // A new blank replaces the blank of the current project, so it is offered only there.
             buttonNew.Visible = (mLoadMode == LoadMode.LoadBlank);
 
-            foreach (Button button in new Button[] { buttonCancel, buttonOK, buttonExisting, buttonNew })
-            {
-                button.UseVisualStyleBackColor = true;
-                ControlUtil.SetControlToFixedSize(button, valneVex.Globals.StandardDialogButtonSize);
-                flowLayoutPanelButtons.Controls.Add(button);
-            }
-
-            AcceptButton = buttonOK;
-            CancelButton = buttonCancel;
             Controls.Add(CustomTableLayoutPanelContent);
             MinimizeBox = false;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
             Tag = (mLoadMode == LoadMode.LoadBlank) ? "Form_Dialog_LoadBlank" : "Form_Dialog_LoadProject";
             Text = (mLoadMode == LoadMode.LoadBlank) ? "Choose blank" : "Open project";
-
-            CustomTableLayoutPanelContent.ResumeLayout(false);
             ResumeLayout(false);
         }
 

@@ -7,7 +7,6 @@ using Sylenix.Dental;
 using valneVex.AppLogic;
 using valneVex.Components;
 using valneVex.Graphics;
-using landaRex;
 
 namespace qualaRen
 {
@@ -27,9 +26,7 @@ namespace qualaRen
         private PartPreviewPanel mPartPreviewPanel;
         private SplitContainer splitContainer;
         private CustomTableLayoutPanel CustomTableLayoutPanelContent;
-        private FlowLayoutPanel flowLayoutPanelButtons;
         private Button buttonLoad;
-        private Button buttonCancel;
 
         public OpenPartDialog(ModelView3D modelView, DomainModel model)
         {
@@ -128,63 +125,29 @@ namespace qualaRen
             mPartDataGridView = new PartDataGridView(false);
             mPartPreviewPanel = new PartPreviewPanel();
             splitContainer = new SplitContainer();
-            CustomTableLayoutPanelContent = new CustomTableLayoutPanel();
-            flowLayoutPanelButtons = new FlowLayoutPanel();
-            buttonLoad = new Button();
-            buttonCancel = new Button();
-
-            CustomTableLayoutPanelContent.SuspendLayout();
             splitContainer.SuspendLayout();
             SuspendLayout();
 
-            splitContainer.Dock = DockStyle.Fill;
             splitContainer.Orientation = Orientation.Vertical;
             mPartDataGridView.Dock = DockStyle.Fill;
             mPartPreviewPanel.Dock = DockStyle.Fill;
             splitContainer.Panel1.Controls.Add(mPartDataGridView);
             splitContainer.Panel2.Controls.Add(mPartPreviewPanel);
 
-            CustomTableLayoutPanelContent.ColumnCount = 1;
-            CustomTableLayoutPanelContent.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
-            CustomTableLayoutPanelContent.RowCount = 2;
-            CustomTableLayoutPanelContent.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
-            CustomTableLayoutPanelContent.RowStyles.Add(new RowStyle(SizeType.Absolute, 36F));
-            CustomTableLayoutPanelContent.Dock = DockStyle.Fill;
-            CustomTableLayoutPanelContent.Controls.Add(splitContainer, 0, 0);
-
-            flowLayoutPanelButtons.Dock = DockStyle.Fill;
-            flowLayoutPanelButtons.FlowDirection = FlowDirection.RightToLeft;
-            flowLayoutPanelButtons.Margin = new Padding(0);
-            CustomTableLayoutPanelContent.Controls.Add(flowLayoutPanelButtons, 0, 1);
-
-            buttonCancel.DialogResult = DialogResult.Cancel;
-            buttonCancel.Name = "buttonCancel";
-            buttonCancel.Tag = "General_Cancel";
-            buttonCancel.Text = "Cancel";
-
-            buttonLoad.Name = "buttonLoad";
-            buttonLoad.Tag = "General_Load";
-            buttonLoad.Text = "Load";
+            FlowLayoutPanel buttons;
+            CustomTableLayoutPanelContent = DialogButtonRow.CreateLayout(splitContainer, out buttons);
+            CancelButton = DialogButtonRow.AddButton(buttons, "buttonCancel", "General_Cancel", "Cancel", DialogResult.Cancel);
+            buttonLoad = DialogButtonRow.AddButton(buttons, "buttonLoad", "General_Load", "Load", DialogResult.None);
             buttonLoad.Click += new EventHandler(buttonLoad_Click);
-
-            foreach (Button button in new Button[] { buttonCancel, buttonLoad })
-            {
-                button.UseVisualStyleBackColor = true;
-                ControlUtil.SetControlToFixedSize(button, valneVex.Globals.StandardDialogButtonSize);
-                flowLayoutPanelButtons.Controls.Add(button);
-            }
-
             AcceptButton = buttonLoad;
-            CancelButton = buttonCancel;
+
             Controls.Add(CustomTableLayoutPanelContent);
             MinimizeBox = false;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
             Tag = "Form_Dialog_LoadPart";
             Text = "Load parts";
-
             splitContainer.ResumeLayout(false);
-            CustomTableLayoutPanelContent.ResumeLayout(false);
             ResumeLayout(false);
         }
 

@@ -3,12 +3,10 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using WeifenLuo.WinFormsUI.Docking;
 
 using valneVex.AppLogic;
 using valneVex.Commands;
 using valneVex.Components;
-using valneVex.Graphics;
 using landaRex;
 
 using qualaRen.Commands;
@@ -19,10 +17,10 @@ namespace qualaRen
 {
     /// <summary>
     /// Operation panel to set connectors on the selected part: connectors by click, traverses,
-    /// suggested connectors and the sinter frame. The chosen mode runs its command with the values
-    /// of the panel (taken from a connector profile or typed in); changing a value restarts it.
+    /// suggested connectors and the sinter frame (the mode buttons). The values come from a
+    /// connector profile of the blank's material or are typed in.
     /// </summary>
-    public class OperationConnectorPanel : valneVex.OperationBasePanel
+    public class OperationConnectorPanel : OperationSetElementPanel
     {
         private enum ConnectorMode
         {
@@ -32,48 +30,41 @@ namespace qualaRen
             Frame
         }
 
-        #region Members
-
-        private NestedPart mPart;
-        private ConnectorProfile[] mProfiles;
+        private ConnectorProfile[] mProfiles = new ConnectorProfile[0];
         private ConnectorMode mMode = ConnectorMode.Manual;
-        private Command mCommand;
-        private bool mUpdatingValues;
-        private bool mHasBeenDisposed;
 
-        private CustomTableLayoutPanel CustomTableLayoutPanelContents;
-        private CustomTableLayoutPanel CustomTableLayoutPanelValues;
-        private PictureBox pictureBoxConnector;
         private RadioButtonToolbar radioButtonToolbarMode;
         private RadioButton buttonManual;
         private RadioButton buttonTraverse;
         private RadioButton buttonSuggest;
         private RadioButton buttonFrame;
-        private ComboBox comboBoxProfile;
         private CustomNumericUpDownControl mCustomUpDownDiameter;
         private CustomNumericUpDownControl mCustomUpDownAngle;
         private CustomNumericUpDownControl mCustomUpDownDistToPrep;
         private CustomNumericUpDownControl mCustomUpDownMillCut;
         private CustomNumericUpDownControl mCustomUpDownCutDist;
         private ToolTip mToolTip;
-
-        #endregion Members
+        private bool mHasBeenDisposed;
 
         public OperationConnectorPanel()
         {
-            this.Font = SystemFonts.MessageBoxFont;
+            mToolTip = ControlUtil.CreateCommonToolTip();
+            radioButtonToolbarMode = new RadioButtonToolbar(Orientation.Horizontal);
+            radioButtonToolbarMode.Name = "radioButtonToolbarMode";
+            radioButtonToolbarMode.Margin = new Padding(3);
+            buttonManual = CreateModeButton("buttonManual", Globals.imBmpOperationConnectors_manu, "Form_Operation_SetConnectors_Connector_Set", "Set connectors");
+            buttonTraverse = CreateModeButton("buttonTraverse", Globals.imBmpOperationConnectors_trav, "Form_Operation_SetConnectors_Traverse_Set", "Set traverses");
+            buttonSuggest = CreateModeButton("buttonSuggest", Globals.imBmpOperationConnectors_auto, "Form_Operation_SuggestConnectors", "Suggest connectors");
+            buttonFrame = CreateModeButton("buttonFrame", Globals.imBmpOperationSinterFrame, "Form_Operation_SetSinterFrame", "Set sinter frame");
+            radioButtonToolbarMode.CloseControl();
+            // Checked before the handlers are added: no command starts before the part is known.
+            buttonManual.Checked = true;
+            foreach (RadioButton button in new RadioButton[] { buttonManual, buttonTraverse, buttonSuggest, buttonFrame })
+                button.CheckedChanged += new EventHandler(buttonMode_CheckedChanged);
 
-            InitializeComponent();
-            valneVex.Globals.SetLabelFont(this);
-
-            Height = this.BasisHeight;
-            Width = (int)Math.Round((double)valneVex.Globals.OperationPanelMinWidth);
-            SetLockedSize();
-
-            disableSelect = true;
+            InitializePanel(Globals.imBmpOperationConnectors_manu, 5, radioButtonToolbarMode,
+                "OperationConnectorPanel", "Form_Operation_SetConnectors", "Set connectors");
         }
-
-        #region Properties
 
         public double ConnectorDiameter { get { return (double)mCustomUpDownDiameter.Value; } }
         public double ConnectorAngle { get { return (double)mCustomUpDownAngle.Value; } }
@@ -81,117 +72,73 @@ namespace qualaRen
         public double ConnectorMillingCut { get { return (double)mCustomUpDownMillCut.Value; } }
         public double ConnectorCutDist { get { return (double)mCustomUpDownCutDist.Value; } }
 
-        protected override int BasisHeight
+        private RadioButton CreateModeButton(string name, Bitmap image, string toolTipId, string toolTip)
         {
-            get
-            {
-                return base.BasisHeight + (int)Math.Round((double)ControlUtil.GetTableAbsoluteHeight(CustomTableLayoutPanelContents));
-            }
+            RadioButton button = new RadioButton();
+            button.Name = name;
+            button.Appearance = Appearance.Button;
+            button.UseVisualStyleBackColor = true;
+            button.Margin = new Padding(0);
+            if (image != null)
+                ControlUtil.InsertButtonImage(button, image);
+            else
+                button.Text = MultiLanguageUtil.TranslateStringID(toolTipId, toolTip);
+            mToolTip.SetToolTip(button, MultiLanguageUtil.TranslateStringID(toolTipId, toolTip));
+            radioButtonToolbarMode.AddRadioButton(button);
+            return button;
         }
 
-        #endregion Properties
-
-        public override bool InitializePartControl(DockPanel dockPanel, ModelView3D modelView, ObjectSelection selection, bool saveRestoreView)
+        protected override void CreateValueRows(CustomTableLayoutPanel table)
         {
-            if (!base.InitializePartControl(dockPanel, modelView, selection, saveRestoreView))
-                return false;
-            if (modelView.Handler.Scene == null || selection == null)
-                return false;
-
-            mModelView = modelView;
-            mModelScene = mModelView.Handler.Scene;
-            mSelection = selection;
-
-            object[] objects = selection.GetObjects();
-            mPart = (objects != null && objects.Length > 0) ? objects[0] as NestedPart : null;
-            if (mPart == null)
-                return false;
-
-            FillProfiles();
-            StartModeCommand();
-            return true;
-        }
-
-        public override List<object> GetFocusedObjectsInOperation()
-        {
-            return new List<object>() { mPart };
+            mCustomUpDownDiameter = AddValueRow(table, 1, "Math_Diameter", "Diameter", "Math_Millimeter_Short", "mm", 0.1m, 10m, 0.1m, Globals.NrDecimalDigits(), 1.5m);
+            mCustomUpDownAngle = AddValueRow(table, 2, "Math_Angle", "Angle", "Math_Degrees_Short", "deg", 0m, 30m, 1m, 1, 2m);
+            mCustomUpDownDistToPrep = AddValueRow(table, 3, "Form_Operation_Connector_DistToPrep", "Distance to margin", "Math_Millimeter_Short", "mm", 0m, 10m, 0.1m, Globals.NrDecimalDigits(), 1m);
+            mCustomUpDownMillCut = AddValueRow(table, 4, "Form_Operation_Connector_MillingCut", "Milling cut", "Math_Percent_Short", "%", 0m, 100m, 1m, 0, 0m);
+            mCustomUpDownCutDist = AddValueRow(table, 5, "Form_Operation_Connector_CutSafetyDist", "Cut safety distance", "Math_Millimeter_Short", "mm", 0m, 10m, 0.1m, Globals.NrDecimalDigits(), 0m);
         }
 
         /// <summary>
-        /// Lists the connector profiles of the blank's material (all profiles without a blank),
+        /// Lists the connector profiles of the blank's material (all profiles without a blank)
         /// except those for screw channels; the default profile is selected.
         /// </summary>
-        private void FillProfiles()
+        protected override void FillProfiles()
         {
             comboBoxProfile.Items.Clear();
             List<ConnectorProfile> profiles = new List<ConnectorProfile>();
-            try
+            ConnectorProfileSet set = new ConnectorProfileSet();
+            Blank blank = (mPart != null && valneVex.Globals.GetCommandContext() != null && valneVex.Globals.GetCommandContext().Model != null) ?
+                valneVex.Globals.GetCommandContext().Model.GetBlank() : null;
+            Material mat = (blank != null) ? blank.Mat : null;
+            ConnectorProfile[] all = (mat != null) ? set.GetAll(mat) : set.GetAll();
+            ConnectorProfile def = set.GetDefaultConnectorProfile();
+            int defIndex = 0;
+            if (all != null)
             {
-                ConnectorProfileSet set = new ConnectorProfileSet();
-                Material mat = null;
-                if (valneVex.Globals.GetCommandContext() != null && valneVex.Globals.GetCommandContext().Model != null &&
-                    valneVex.Globals.GetCommandContext().Model.GetBlank() != null)
+                foreach (ConnectorProfile cp in all)
                 {
-                    mat = valneVex.Globals.GetCommandContext().Model.GetBlank().Mat;
+                    if (cp == null || cp.UseForScrewchannel)
+                        continue;
+                    if (def != null && cp.Name == def.Name)
+                        defIndex = profiles.Count;
+                    profiles.Add(cp);
+                    comboBoxProfile.Items.Add(cp.Name);
                 }
-                ConnectorProfile[] all = (mat != null) ? set.GetAll(mat) : set.GetAll();
-                ConnectorProfile def = set.GetDefaultConnectorProfile();
-                int defIndex = -1;
-                if (all != null)
-                {
-                    foreach (ConnectorProfile cp in all)
-                    {
-                        if (cp == null || cp.UseForScrewchannel)
-                            continue;
-                        if (def != null && cp.Name == def.Name)
-                            defIndex = profiles.Count;
-                        profiles.Add(cp);
-                        comboBoxProfile.Items.Add(cp.Name);
-                    }
-                }
-                mProfiles = profiles.ToArray();
-                if (comboBoxProfile.Items.Count > 0)
-                    comboBoxProfile.SelectedIndex = (defIndex >= 0) ? defIndex : 0;
             }
-            catch (Exception)
-            {
-                // Without profiles the panel keeps its default values.
-                mProfiles = profiles.ToArray();
-            }
+            mProfiles = profiles.ToArray();
+            if (comboBoxProfile.Items.Count > 0)
+                comboBoxProfile.SelectedIndex = defIndex;
         }
 
-        private void comboBoxProfile_SelectedIndexChanged(object sender, EventArgs e)
+        protected override void ApplyProfile(int index)
         {
-            int index = comboBoxProfile.SelectedIndex;
-            if (mProfiles == null || index < 0 || index >= mProfiles.Length)
+            if (index >= mProfiles.Length)
                 return;
-
             ConnectorProfile cp = mProfiles[index];
-            mUpdatingValues = true;
-            try
-            {
-                SetValue(mCustomUpDownDiameter, cp.Size);
-                SetValue(mCustomUpDownAngle, cp.Angle);
-                SetValue(mCustomUpDownDistToPrep, cp.DistToPrep);
-                SetValue(mCustomUpDownMillCut, cp.CutDepthPercentage);
-                SetValue(mCustomUpDownCutDist, cp.CutSafetyDistToPart);
-            }
-            finally
-            {
-                mUpdatingValues = false;
-            }
-            StartModeCommand();
-        }
-
-        private static void SetValue(CustomNumericUpDownControl upDown, double value)
-        {
-            upDown.Value = Math.Min(upDown.Maximum, Math.Max(upDown.Minimum, (decimal)value));
-        }
-
-        private void value_Changed()
-        {
-            if (!mUpdatingValues)
-                StartModeCommand();
+            SetValue(mCustomUpDownDiameter, cp.Size);
+            SetValue(mCustomUpDownAngle, cp.Angle);
+            SetValue(mCustomUpDownDistToPrep, cp.DistToPrep);
+            SetValue(mCustomUpDownMillCut, cp.CutDepthPercentage);
+            SetValue(mCustomUpDownCutDist, cp.CutSafetyDistToPart);
         }
 
         private void buttonMode_CheckedChanged(object sender, EventArgs e)
@@ -209,62 +156,38 @@ namespace qualaRen
             else
                 mMode = ConnectorMode.Manual;
 
-            StartModeCommand();
+            StartCommand();
         }
 
         /// <summary>
-        /// Ends the running commands and starts the command of the current mode with the values of
-        /// the panel. Does nothing before the part is known or while the panel closes.
+        /// The command of the mode; the image shows the mode.
         /// </summary>
-        private void StartModeCommand()
+        protected override Command CreateCommand()
         {
-            if (mPart == null || IsCloseDown || CommandHandler.GetInstance() == null)
-                return;
-
             uint groupSize = 3;
             bool honourPontics = true;
             int index = comboBoxProfile.SelectedIndex;
-            if (mProfiles != null && index >= 0 && index < mProfiles.Length)
+            if (index >= 0 && index < mProfiles.Length)
             {
                 groupSize = mProfiles[index].GroupSize;
                 honourPontics = mProfiles[index].HonourPontics;
             }
 
-            Bitmap image;
             switch (mMode)
             {
                 case ConnectorMode.Traverse:
-                    mCommand = new SetTraverse(false, ConnectorDiameter, ConnectorAngle, ConnectorDistToPrep, ConnectorMillingCut, ConnectorCutDist);
-                    image = Globals.imBmpOperationConnectors_trav;
-                    break;
+                    pictureBoxOperation.Image = Globals.imBmpOperationConnectors_trav;
+                    return new SetTraverse(false, ConnectorDiameter, ConnectorAngle, ConnectorDistToPrep, ConnectorMillingCut, ConnectorCutDist);
                 case ConnectorMode.Suggest:
-                    mCommand = new SuggestConnectors(false, ConnectorDiameter, ConnectorAngle, ConnectorDistToPrep, groupSize, honourPontics, (int)Math.Round(ConnectorMillingCut), ConnectorCutDist);
-                    image = Globals.imBmpOperationConnectors_auto;
-                    break;
+                    pictureBoxOperation.Image = Globals.imBmpOperationConnectors_auto;
+                    return new SuggestConnectors(false, ConnectorDiameter, ConnectorAngle, ConnectorDistToPrep, groupSize, honourPontics, (int)Math.Round(ConnectorMillingCut), ConnectorCutDist);
                 case ConnectorMode.Frame:
-                    mCommand = new SetSinterFrame();
-                    image = Globals.imBmpOperationSinterFrame;
-                    break;
+                    pictureBoxOperation.Image = Globals.imBmpOperationSinterFrame;
+                    return new SetSinterFrame();
                 default:
-                    mCommand = new SetConnector(false, ConnectorDiameter, ConnectorAngle, ConnectorDistToPrep, ConnectorMillingCut, ConnectorCutDist);
-                    image = Globals.imBmpOperationConnectors_manu;
-                    break;
+                    pictureBoxOperation.Image = Globals.imBmpOperationConnectors_manu;
+                    return new SetConnector(false, ConnectorDiameter, ConnectorAngle, ConnectorDistToPrep, ConnectorMillingCut, ConnectorCutDist);
             }
-            if (image != null)
-                pictureBoxConnector.Image = image;
-
-            CommandHandler.GetInstance().EndAllCommands();
-            CommandHandler.GetInstance().CommandExe(mCommand);
-        }
-
-        public override void CloseDown()
-        {
-            if (mCommand != null && CommandHandler.GetInstance() != null)
-            {
-                CommandHandler.GetInstance().CommandEnded(mCommand);
-                mCommand = null;
-            }
-            base.CloseDown();
         }
 
         protected override void Dispose(bool disposing)
@@ -280,95 +203,11 @@ namespace qualaRen
                     mToolTip.Dispose();
                     mToolTip = null;
                 }
-                comboBoxProfile.SelectedIndexChanged -= new EventHandler(comboBoxProfile_SelectedIndexChanged);
                 foreach (RadioButton button in new RadioButton[] { buttonManual, buttonTraverse, buttonSuggest, buttonFrame })
                     button.CheckedChanged -= new EventHandler(buttonMode_CheckedChanged);
-                foreach (CustomNumericUpDownControl upDown in new CustomNumericUpDownControl[] { mCustomUpDownDiameter, mCustomUpDownAngle, mCustomUpDownDistToPrep, mCustomUpDownMillCut, mCustomUpDownCutDist })
-                    upDown.ValueChangedEvent -= new CustomNumericUpDownControl.ValueChanged(value_Changed);
             }
             mHasBeenDisposed = true;
             base.Dispose(disposing);
         }
-
-        #region Layout
-
-        private RadioButton CreateModeButton(string name, Bitmap image, string toolTipId, string toolTip)
-        {
-            RadioButton button = new RadioButton();
-            button.Name = name;
-            button.Appearance = Appearance.Button;
-            button.UseVisualStyleBackColor = true;
-            button.Margin = new Padding(0);
-            if (image != null)
-                ControlUtil.InsertButtonImage(button, image);
-            else
-                button.Text = MultiLanguageUtil.TranslateStringID(toolTipId, toolTip);
-            mToolTip.SetToolTip(button, MultiLanguageUtil.TranslateStringID(toolTipId, toolTip));
-            button.CheckedChanged += new EventHandler(buttonMode_CheckedChanged);
-            radioButtonToolbarMode.AddRadioButton(button);
-            return button;
-        }
-
-        private void InitializeComponent()
-        {
-            mToolTip = ControlUtil.CreateCommonToolTip();
-
-            this.panelDerivedEditable.SuspendLayout();
-            this.SuspendLayout();
-
-            CustomTableLayoutPanelContents = new CustomTableLayoutPanel();
-            CustomTableLayoutPanelContents.ColumnCount = 1;
-            CustomTableLayoutPanelContents.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
-            CustomTableLayoutPanelContents.RowCount = 3;
-            CustomTableLayoutPanelContents.Dock = DockStyle.Fill;
-            CustomTableLayoutPanelContents.Name = "CustomTableLayoutPanelContents";
-
-            pictureBoxConnector = new PictureBox();
-            pictureBoxConnector.Dock = DockStyle.Fill;
-            pictureBoxConnector.SizeMode = PictureBoxSizeMode.CenterImage;
-            pictureBoxConnector.Image = Globals.imBmpOperationConnectors_manu;
-            int imageHeight = (pictureBoxConnector.Image != null) ? pictureBoxConnector.Image.Height + 6 : 6;
-            CustomTableLayoutPanelContents.RowStyles.Add(new RowStyle(SizeType.Absolute, imageHeight));
-            CustomTableLayoutPanelContents.Controls.Add(pictureBoxConnector, 0, 0);
-
-            radioButtonToolbarMode = new RadioButtonToolbar(Orientation.Horizontal);
-            radioButtonToolbarMode.Name = "radioButtonToolbarMode";
-            radioButtonToolbarMode.Margin = new Padding(3);
-            buttonManual = CreateModeButton("buttonManual", Globals.imBmpOperationConnectors_manu, "Form_Operation_SetConnectors_Connector_Set", "Set connectors");
-            buttonTraverse = CreateModeButton("buttonTraverse", Globals.imBmpOperationConnectors_trav, "Form_Operation_SetConnectors_Traverse_Set", "Set traverses");
-            buttonSuggest = CreateModeButton("buttonSuggest", Globals.imBmpOperationConnectors_auto, "Form_Operation_SuggestConnectors", "Suggest connectors");
-            buttonFrame = CreateModeButton("buttonFrame", Globals.imBmpOperationSinterFrame, "Form_Operation_SetSinterFrame", "Set sinter frame");
-            radioButtonToolbarMode.CloseControl();
-            CustomTableLayoutPanelContents.RowStyles.Add(new RowStyle(SizeType.Absolute, radioButtonToolbarMode.PanelSize.Height + 6));
-            CustomTableLayoutPanelContents.Controls.Add(radioButtonToolbarMode, 0, 1);
-
-            CustomTableLayoutPanelValues = OperationParameterRows.CreateTable(6);
-            CustomTableLayoutPanelValues.Name = "CustomTableLayoutPanelValues";
-            comboBoxProfile = OperationParameterRows.AddComboRow(CustomTableLayoutPanelValues, 0, "General_Profile", "Profile");
-            comboBoxProfile.SelectedIndexChanged += new EventHandler(comboBoxProfile_SelectedIndexChanged);
-            mCustomUpDownDiameter = OperationParameterRows.AddNumericRow(CustomTableLayoutPanelValues, 1, "Math_Diameter", "Diameter", "Math_Millimeter_Short", "mm", 0.1m, 10m, 0.1m, Globals.NrDecimalDigits(), 1.5m);
-            mCustomUpDownAngle = OperationParameterRows.AddNumericRow(CustomTableLayoutPanelValues, 2, "Math_Angle", "Angle", "Math_Degrees_Short", "deg", 0m, 30m, 1m, 1, 2m);
-            mCustomUpDownDistToPrep = OperationParameterRows.AddNumericRow(CustomTableLayoutPanelValues, 3, "Form_Operation_Connector_DistToPrep", "Distance to margin", "Math_Millimeter_Short", "mm", 0m, 10m, 0.1m, Globals.NrDecimalDigits(), 1m);
-            mCustomUpDownMillCut = OperationParameterRows.AddNumericRow(CustomTableLayoutPanelValues, 4, "Form_Operation_Connector_MillingCut", "Milling cut", "Math_Percent_Short", "%", 0m, 100m, 1m, 0, 0m);
-            mCustomUpDownCutDist = OperationParameterRows.AddNumericRow(CustomTableLayoutPanelValues, 5, "Form_Operation_Connector_CutSafetyDist", "Cut safety distance", "Math_Millimeter_Short", "mm", 0m, 10m, 0.1m, Globals.NrDecimalDigits(), 0m);
-            foreach (CustomNumericUpDownControl upDown in new CustomNumericUpDownControl[] { mCustomUpDownDiameter, mCustomUpDownAngle, mCustomUpDownDistToPrep, mCustomUpDownMillCut, mCustomUpDownCutDist })
-                upDown.ValueChangedEvent += new CustomNumericUpDownControl.ValueChanged(value_Changed);
-            CustomTableLayoutPanelContents.RowStyles.Add(new RowStyle(SizeType.Absolute, 6 * OperationParameterRows.RowHeight + 6));
-            CustomTableLayoutPanelContents.Controls.Add(CustomTableLayoutPanelValues, 0, 2);
-
-            // The mode buttons are checked last, so no command starts before InitializePartControl.
-            buttonManual.Checked = true;
-
-            this.panelDerivedEditable.Controls.Add(CustomTableLayoutPanelContents);
-            this.AutoScaleDimensions = new SizeF(6F, 13F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.Name = "OperationConnectorPanel";
-            this.Tag = "Form_Operation_SetConnectors";
-            this.Text = MultiLanguageUtil.TranslateStringID("Form_Operation_SetConnectors", "Set connectors");
-            this.panelDerivedEditable.ResumeLayout(false);
-            this.ResumeLayout(false);
-        }
-
-        #endregion Layout
     }
 }
