@@ -11,13 +11,13 @@ namespace valneVex
         /// Floating window for a torn-off pane; both constructors apply the same fixed border and
         /// hidden icon after the base constructor runs, so keep them in step.
         /// </summary>
-        public FixedSingleFloatWindow(DockPanel dockPanel, DockPane pane)
+        public FixedSingleFloatWindow(WeifenLuo.WinFormsUI.Docking.DockPanel dockPanel, DockPane pane)
             : base(dockPanel, pane) {
             FormBorderStyle = FormBorderStyle.FixedSingle;
             ShowIcon = false;
         }
 
-        public FixedSingleFloatWindow(DockPanel dockPanel, DockPane pane, Rectangle bounds)
+        public FixedSingleFloatWindow(WeifenLuo.WinFormsUI.Docking.DockPanel dockPanel, DockPane pane, Rectangle bounds)
             : base(dockPanel, pane, bounds) {
             FormBorderStyle = FormBorderStyle.FixedSingle;
             ShowIcon = false;
@@ -30,11 +30,11 @@ namespace valneVex
     /// </summary>
     public class FixedSingleWindowFactory : DockPanelExtender.IFloatWindowFactory
     {
-        public FloatWindow CreateFloatWindow(DockPanel dockPanel, DockPane pane, Rectangle bounds) {
+        public FloatWindow CreateFloatWindow(WeifenLuo.WinFormsUI.Docking.DockPanel dockPanel, DockPane pane, Rectangle bounds) {
             return new FixedSingleFloatWindow(dockPanel, pane, bounds);
         }
 
-        public FloatWindow CreateFloatWindow(DockPanel dockPanel, DockPane pane) {
+        public FloatWindow CreateFloatWindow(WeifenLuo.WinFormsUI.Docking.DockPanel dockPanel, DockPane pane) {
             return new FixedSingleFloatWindow(dockPanel, pane);
         }
     }

@@ -504,7 +504,7 @@ namespace valneVex
 					width = CurrentScalingFactor.Width * 20;
 					using ( Bitmap im = new Bitmap( 1, 1 ) )
 					{
-						using ( Graphics graph = Graphics.FromImage(im) )
+						using ( System.Drawing.Graphics graph = System.Drawing.Graphics.FromImage(im) )
 						{
 							if ( mCategoriesOLV.Objects != null )
 							{

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using System.Reflection;
-using landaRex.MathUtil;
+using static landaRex.MathUtil;
 using landaRex;
 using valneVex.External.Components.PropertyGrid.Flobbster;
 

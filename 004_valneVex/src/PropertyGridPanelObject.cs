@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Collections;
 using System.Reflection;
 using Sylenix.Dental;
+using PropertyInfo = System.Reflection.PropertyInfo;
 using valneVex.External.Components.PropertyGrid.Flobbster;
 
 namespace valneVex

@@ -168,7 +168,7 @@ namespace valneVex
             // dry run match the printer's.
             using (var carboncopy = new Bitmap(1, 1, e.Graphics))
             {
-                using (var tempGraphics = Graphics.FromImage(carboncopy))
+                using (var tempGraphics = System.Drawing.Graphics.FromImage(carboncopy))
                 {
                     PrintPageEventArgs ev2 = new PrintPageEventArgs(tempGraphics, e.MarginBounds, e.PageBounds, e.PageSettings);
                     // Repeats with the same margins and page settings until the groups run out or

@@ -113,7 +113,7 @@ namespace valneVex
     protected bool mHasBeenDisposed = false;
 
     protected ToolStripContainer toolStripContainerInterfaceBase;
-    protected DockPanel mDockPanel;
+    protected WeifenLuo.WinFormsUI.Docking.DockPanel mDockPanel;
     protected TransparentTextBoxControl mTextBoxBackground;
 
     protected NotifyIcon notifyIconHiddenApp;
@@ -237,6 +237,9 @@ namespace valneVex
       // keeps whatever state it last had while the form shuts down.
       if (mClosing)
         return;
+
+      if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+        return; // the system menu is Windows' (user32)
 
       if (this.Handle == null)
         return;
@@ -842,6 +845,7 @@ namespace valneVex
       this.toolStripContainerInterfaceBase = new System.Windows.Forms.ToolStripContainer();
       this.mTextBoxBackground = new valneVex.Components.TransparentTextBoxControl();
       this.mDockPanel = new WeifenLuo.WinFormsUI.Docking.DockPanel();
+      this.mDockPanel.Theme = new DockPanelTheme.PlainDockPanelTheme();
       this.notifyIconHiddenApp = new System.Windows.Forms.NotifyIcon(this.components);
       this.toolStripContainerInterfaceBase.ContentPanel.SuspendLayout();
       this.toolStripContainerInterfaceBase.SuspendLayout();
@@ -889,7 +893,7 @@ namespace valneVex
       this.mDockPanel.RightToLeftLayout = true;
       this.mDockPanel.Size = new System.Drawing.Size(675, 565);
       this.mDockPanel.TabIndex = 0;
-      this.mDockPanel.Extender.FloatWindowFactory = new valneVex.FixedSingleWindowFactory();
+      this.mDockPanel.Theme.Extender.FloatWindowFactory = new valneVex.FixedSingleWindowFactory();
       // 
       // valneVexForm
       // 

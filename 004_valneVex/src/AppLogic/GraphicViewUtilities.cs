@@ -243,7 +243,7 @@ namespace valneVex.AppLogic
             }
         }
 
-        public static void DrawPolyLine(Polyline2d poly, Graphics g, Pen p, double xOffset, double yOffset, double scaleFac)
+        public static void DrawPolyLine(Polyline2d poly, System.Drawing.Graphics g, Pen p, double xOffset, double yOffset, double scaleFac)
         {
             if (poly == null || g == null || p == null)
             {
@@ -266,7 +266,7 @@ namespace valneVex.AppLogic
             }
         }
 
-        public static void DrawPolyLine(Polyline3d poly, Graphics g, Pen p, double xOffset, double yOffset, double scaleFac)
+        public static void DrawPolyLine(Polyline3d poly, System.Drawing.Graphics g, Pen p, double xOffset, double yOffset, double scaleFac)
         {
             if (poly == null || g == null || p == null)
             {
@@ -286,7 +286,7 @@ namespace valneVex.AppLogic
             }
         }
 
-        public static void DrawPolyLineFill(Polyline2d poly, Graphics g, Pen p, double xOffset, double yOffset, Brush fillBrush, double scaleFac)
+        public static void DrawPolyLineFill(Polyline2d poly, System.Drawing.Graphics g, Pen p, double xOffset, double yOffset, Brush fillBrush, double scaleFac)
         {
             if (poly == null || g == null || p == null || fillBrush == null)
             {
@@ -318,7 +318,7 @@ namespace valneVex.AppLogic
             }
         }
 
-        public static void DrawPolyLineFill(Polyline3d poly, Graphics g, Pen p, double xOffset, double yOffset, Brush fillBrush, double scaleFac)
+        public static void DrawPolyLineFill(Polyline3d poly, System.Drawing.Graphics g, Pen p, double xOffset, double yOffset, Brush fillBrush, double scaleFac)
         {
             if (poly == null || g == null || p == null || fillBrush == null)
             {

@@ -13,7 +13,17 @@ namespace valneVex.Commands
             Success,
             Error,
             Interaction,
-			Support
+			Support,
+            // Other spellings used by the commands, one meaning each.
+            Undefined = None, NONE = None, Neutral = None, Ready = None, NORMAL = None,
+            eCM_None = None, commandMessage_Dummy = None, UserRemark = None,
+            commandMessage_Info = Lock,
+            SUCCESS = Success, Info = Success, InfoShort = Success, Information = Success,
+            eCM_Info = Success, commandMessage_Success = Success, IMPORTEXPORT = Success,
+            ERROR = Error, eCM_Error = Error, commandMessage_Error = Error, WARNING = Error,
+            Input = Interaction, UserInteraction = Interaction, UserInteractionRequired = Interaction,
+            InteractionInformation = Interaction, VALIDATION = Interaction, PROMPT = Interaction,
+            QUESTION_ON_INFOTEXTFIELD = Interaction
         }
 		private bool updateImmediately = true;
 		public bool UpdateImmediately

@@ -14,7 +14,7 @@ namespace valneVex.Components
 	///
 	/// Note: subsitute ListView with SortableListView for sortable column grids
 	/// </summary>
-	public class CustomListView : ListView
+	public partial class CustomListView : ListView
 	{
 		public CustomListView()
         {

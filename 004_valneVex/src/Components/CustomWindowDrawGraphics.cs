@@ -21,7 +21,7 @@ namespace valneVex.Components {
                public int bottom;
         }
 
-        private Graphics mGraphics;
+        private System.Drawing.Graphics mGraphics;
         private IntPtr mWindowHandle;
         private IntPtr mWindowVisibleRegionHandle;
         private IntPtr mScreenDC;
@@ -51,7 +51,7 @@ namespace valneVex.Components {
         /// Created lazily on first access and reused afterwards. Coordinates keep reflecting the
         /// window position captured at that point until CreateGraphics is called again.
         /// </summary>
-        public Graphics Graphics { get {
+        public System.Drawing.Graphics Graphics { get {
             if (mGraphics == null) {
                 CreateGraphics();
             }
@@ -93,7 +93,7 @@ namespace valneVex.Components {
             SetWindowOrgEx(mScreenDC, -mWindowRectangle.left, -mWindowRectangle.top, IntPtr.Zero);
 
             // Create a graphics object from the screen DC
-            mGraphics = Graphics.FromHdc(mScreenDC);
+            mGraphics = System.Drawing.Graphics.FromHdc(mScreenDC);
         }
 
         public void ClearGraphics() {

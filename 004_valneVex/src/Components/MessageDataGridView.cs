@@ -1,11 +1,11 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using fmGraphics.Rendering;
+using Sylenix.Graphics;
 
 using System.ComponentModel.Design;
 using System.Windows.Forms.Design;
-using fmDental;
+using Sylenix.Dental;
 
 
 namespace valneVex.Components

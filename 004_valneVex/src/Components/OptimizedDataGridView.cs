@@ -4,12 +4,12 @@ using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Data;
-using fmGeo;
-using fmGraphics.Rendering;
-using fmGraphics;
+using Sylenix.Geo;
+using Sylenix.Graphics;
+using Sylenix.Graphics;
 using landaRex;
 using Sylenix.Dental;
-using fmDental;
+using Sylenix.Dental;
 
 
 namespace valneVex.Components

@@ -586,7 +586,7 @@ namespace valneVex.Settings.Panels
             using (Bitmap bitmap = new Bitmap((int)this.CustomTableLayoutPanelData.ColumnStyles[0].Width,
                                                 (int)this.CustomTableLayoutPanelData.RowStyles[0].Height))
             {
-                using (Graphics g = Graphics.FromImage(bitmap))
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bitmap))
                 {
                     float maxTextWidth = this.CustomTableLayoutPanelData.ColumnStyles[0].Width;
                     float currentTextWidth;

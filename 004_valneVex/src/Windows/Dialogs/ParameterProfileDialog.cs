@@ -8,7 +8,6 @@ using valneVex.Settings.Panels;
 using valneVex.AppLogic;
 using valneVex.Components;
 using landaRex;
-using valneVex.Properties;
 
 namespace valneVex.Windows.Dialogs
 {
