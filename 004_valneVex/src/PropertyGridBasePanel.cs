@@ -1404,7 +1404,11 @@ namespace valneVex
 		{
 			HideCategories,
 			ShowCategories,
-			UseCategoryList
+			UseCategoryList,
+			// Other spellings of the panels, one meaning each.
+			CategoriesNone = HideCategories, compact = HideCategories,
+			CategoriesSplit = ShowCategories,
+			CategoriesUseList = UseCategoryList, UseSelectedCategoryListBox = UseCategoryList
 		}
 
 		/// <summary>
@@ -1417,7 +1421,10 @@ namespace valneVex
 		public enum CategoryFilter
 		{
 			AllExceptList,
-			OnlyList
+			OnlyList,
+			// Other spellings of the panels, one meaning each.
+			All = AllExceptList, CATEGORIES_ALL = AllExceptList, None = AllExceptList,
+			Include = OnlyList, useSubList = OnlyList, UserLocation = OnlyList
 		}
 
 

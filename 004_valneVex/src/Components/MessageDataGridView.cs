@@ -24,7 +24,8 @@ namespace valneVex.Components
         {
             Error = 0,
             Warning = 1,
-            Info =2
+            Info =2,
+            Information = Info
         }
 
         public ProfileObjectListView ObjectListView { get { return mOLV; } }
