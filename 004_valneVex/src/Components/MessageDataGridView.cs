@@ -1,11 +1,11 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using fmGraphics.Rendering;
+using Sylenix.Graphics;
 
 using System.ComponentModel.Design;
 using System.Windows.Forms.Design;
-using fmDental;
+using Sylenix.Dental;
 
 
 namespace valneVex.Components
@@ -24,7 +24,8 @@ namespace valneVex.Components
         {
             Error = 0,
             Warning = 1,
-            Info =2
+            Info =2,
+            Information = Info
         }
 
         public ProfileObjectListView ObjectListView { get { return mOLV; } }
