@@ -9,22 +9,14 @@ namespace Sylenix.Dental
     /// </summary>
     public partial class SinterPinProfile
     {
-        // Properties is not a WrappedUnmanaged: the binding is held here.
-        private readonly NativeBinding mNative = new NativeBinding();
-
         internal unsafe SinterPinProfile()
         {
             setSinterPinProfile(fmdental.xn.Create());
         }
 
-        private void SetUnmanaged(long handle)
-        {
-            mNative.Bind(handle);
-        }
-
         internal unsafe fmdental.xn* sinterPinProfile()
         {
-            return (fmdental.xn*)mNative.Get();
+            return (fmdental.xn*)Unmanaged();
         }
 
         public string Name { get; set; }
@@ -33,12 +25,6 @@ namespace Sylenix.Dental
         {
             SinterPinProfile other = obj as SinterPinProfile;
             return other == null ? 1 : String.Compare(Name, other.Name, StringComparison.CurrentCulture);
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            mNative.Dispose();
-            base.Dispose(disposing);
         }
     }
 

@@ -9,23 +9,14 @@ namespace Sylenix.Dental
     /// </summary>
     public partial class BlankGeometry
     {
-        // Properties is not a WrappedUnmanaged: the binding is held here.
-        private const Int32 kPtrOffsetTouchableObj = WrappedUnmanaged.kPtrOffsetTouchableObj;
-        private readonly NativeBinding mNative = new NativeBinding();
-
         internal unsafe BlankGeometry()
         {
             setBlankGeometry(fmdental.blankGeometry.Create());
         }
 
-        private void SetUnmanaged(long handle)
-        {
-            mNative.Bind(handle);
-        }
-
         internal unsafe fmdental.blankGeometry* blankGeometry()
         {
-            return (fmdental.blankGeometry*)mNative.Get();
+            return (fmdental.blankGeometry*)Unmanaged();
         }
 
         public string Name { get; set; }
@@ -35,12 +26,6 @@ namespace Sylenix.Dental
             BlankGeometry other = obj as BlankGeometry;
             return other == null ? 1 : String.Compare(Name, other.Name, StringComparison.CurrentCulture);
         }
-
-        protected override void Dispose(bool disposing)
-        {
-            mNative.Dispose();
-            base.Dispose(disposing);
-        }
     }
 
     /// <summary>
@@ -49,23 +34,14 @@ namespace Sylenix.Dental
     /// </summary>
     public partial class BlankType
     {
-        // Properties is not a WrappedUnmanaged: the binding is held here.
-        private const Int32 kPtrOffsetTouchableObj = WrappedUnmanaged.kPtrOffsetTouchableObj;
-        private readonly NativeBinding mNative = new NativeBinding();
-
         internal unsafe BlankType()
         {
             setBlankType(fmdental.blankType.Create());
         }
 
-        private void SetUnmanaged(long handle)
-        {
-            mNative.Bind(handle);
-        }
-
         internal unsafe fmdental.blankType* blankType()
         {
-            return (fmdental.blankType*)mNative.Get();
+            return (fmdental.blankType*)Unmanaged();
         }
 
         public string Name { get; set; }
@@ -74,12 +50,6 @@ namespace Sylenix.Dental
         {
             BlankType other = obj as BlankType;
             return other == null ? 1 : String.Compare(Name, other.Name, StringComparison.CurrentCulture);
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            mNative.Dispose();
-            base.Dispose(disposing);
         }
     }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
+using Sylenix.Utils;
 
 namespace Sylenix.Dental
 {
@@ -24,8 +25,10 @@ namespace Sylenix.Dental
     /// events and GetProperties give the names as they were defined. A value set for an unknown
     /// name adds it. Changes made after StartTransaction are undone by RollbackTransaction and
     /// kept by CommitTransaction; a rollback or commit with no open transaction does nothing.
+    /// A bag is a domain object: a change made while an UndoManager transaction is open is
+    /// recorded there.
     /// </summary>
-    public class Properties : IProperties, IDisposable
+    public class Properties : DomainObject, IProperties
     {
         private List<string> mNames = new List<string>();
         private Dictionary<string, PropertyInfo> mInfos = new Dictionary<string, PropertyInfo>(StringComparer.OrdinalIgnoreCase);
@@ -33,7 +36,6 @@ namespace Sylenix.Dental
         // One entry per open transaction: the values the names had before their first change.
         private List<Dictionary<string, object>> mTransactions = new List<Dictionary<string, object>>();
 
-        public event FieldChangedHandler FieldChanged;
         public event PropertyInfoChangedHandler PropertyInfoChanged;
 
         public Properties()
@@ -96,7 +98,13 @@ namespace Sylenix.Dental
                 return;
             if (mTransactions.Count > 0 && !mTransactions[mTransactions.Count - 1].ContainsKey(name))
                 mTransactions[mTransactions.Count - 1][name] = oldValue;
-            mValues[name] = newValue;
+            setStored(name, newValue);
+            UndoManager.Record(() => setStored(name, oldValue), () => setStored(name, newValue));
+        }
+
+        private void setStored(string name, object value)
+        {
+            mValues[name] = value;
             raise_FieldChanged(this, name);
         }
 
@@ -116,18 +124,20 @@ namespace Sylenix.Dental
             get { return mTransactions.Count; }
         }
 
-        public virtual void StartTransaction()
+        public override void StartTransaction()
         {
+            base.StartTransaction();
             mTransactions.Add(new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase));
         }
 
         /// <summary>
         /// Keeps the changes; inside an outer transaction they can still be rolled back with it.
         /// </summary>
-        public virtual void CommitTransaction()
+        public override void CommitTransaction()
         {
             if (mTransactions.Count == 0)
                 return;
+            base.CommitTransaction();
             Dictionary<string, object> top = mTransactions[mTransactions.Count - 1];
             mTransactions.RemoveAt(mTransactions.Count - 1);
             if (mTransactions.Count > 0)
@@ -139,18 +149,22 @@ namespace Sylenix.Dental
             }
         }
 
-        public virtual void RollbackTransaction()
+        public override void RollbackTransaction()
         {
             if (mTransactions.Count == 0)
                 return;
+            base.RollbackTransaction();
             Dictionary<string, object> top = mTransactions[mTransactions.Count - 1];
             mTransactions.RemoveAt(mTransactions.Count - 1);
             foreach (KeyValuePair<string, object> kv in top)
             {
-                if (Equals(mValues[kv.Key], kv.Value))
+                object current = mValues[kv.Key];
+                if (Equals(current, kv.Value))
                     continue;
-                mValues[kv.Key] = kv.Value;
-                raise_FieldChanged(this, GetInfo(kv.Key).Name);
+                string name = GetInfo(kv.Key).Name;
+                object old = kv.Value;
+                setStored(name, old);
+                UndoManager.Record(() => setStored(name, current), () => setStored(name, old));
             }
         }
 
@@ -164,7 +178,7 @@ namespace Sylenix.Dental
         public virtual Properties Clone()
         {
             Properties copy = (Properties)MemberwiseClone();
-            copy.FieldChanged = null;
+            copy.CopyAsNewHolder();
             copy.PropertyInfoChanged = null;
             copy.mNames = new List<string>(mNames);
             copy.mInfos = new Dictionary<string, PropertyInfo>(StringComparer.OrdinalIgnoreCase);
@@ -191,11 +205,9 @@ namespace Sylenix.Dental
 
         #region events
 
-        public virtual void raise_FieldChanged(object sender, string name)
+        public override void raise_FieldChanged(object sender, string name)
         {
-            FieldChangedHandler handler = FieldChanged;
-            if (handler != null)
-                handler(sender, name);
+            base.raise_FieldChanged(sender, name);
         }
 
         public virtual void raise_PropertyInfoChanged(object sender, string name)
@@ -203,20 +215,6 @@ namespace Sylenix.Dental
             PropertyInfoChangedHandler handler = PropertyInfoChanged;
             if (handler != null)
                 handler(sender, name);
-        }
-
-        #endregion
-
-        #region IDisposable
-
-        public void Dispose()
-        {
-            Dispose(true);
-            GC.SuppressFinalize(this);
-        }
-
-        protected virtual void Dispose(bool disposing)
-        {
         }
 
         #endregion

@@ -47,6 +47,16 @@ namespace Sylenix.Utils
             return mHandle != 0 ? HandleTable.Resolve(mHandle) : null;
         }
 
+        /// <summary>
+        /// For a copy of a wrapper (MemberwiseClone): takes its own reference on the native
+        /// object, so either may be disposed first.
+        /// </summary>
+        protected void ShareUnmanaged()
+        {
+            if (mHandle != 0)
+                HandleTable.AddRef(mHandle);
+        }
+
         protected void ReleaseUnmanaged()
         {
             long handle = mHandle;
