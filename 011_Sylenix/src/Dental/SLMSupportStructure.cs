@@ -82,7 +82,7 @@ namespace Sylenix.Dental
 
 
 
-    public class SLMSupportStructure : DomainObject, IDeleteable
+    public partial class SLMSupportStructure : DomainObject, IDeleteable
     {
 
         private unsafe void setSLMSupportStructure(fm.xv* pSLMSS)

@@ -29,7 +29,11 @@ namespace Sylenix.Dental
 			eMoveUp,
 			eMoveDown,
 			eRotateCcw,
-			eRotateCw
+			eRotateCw,
+			eMoveZpos = eMoveUp,
+			eMoveZneg = eMoveDown,
+			eRotaZccw = eRotateCcw,
+			eRotaZcw = eRotateCw
 		};
 
 		/// <summary>

@@ -108,6 +108,19 @@ namespace Sylenix.Dental
             raise_FieldChanged(this, name);
         }
 
+        /// <summary>
+        /// The text lists show for the bag: its "name" value, or the kind of bag when it has
+        /// none.
+        /// </summary>
+        public virtual string ObjectDisplayName
+        {
+            get
+            {
+                object name = GetValue("name");
+                return name != null && name.ToString().Length > 0 ? name.ToString() : GetType().Name;
+            }
+        }
+
         public virtual void SetPropertyDisabled(string name, bool disabled)
         {
             PropertyInfo info = GetInfo(name);
