@@ -20,7 +20,8 @@ namespace qualaRen.Commands
         public enum OperPanelHierarchy
         {
             ParentToChild,
-            ChildToParent
+            ChildToParent,
+            Child = ParentToChild
         };
 
         public delegate void ChangeOperationWindowHandler(OperationBasePanel panel, bool saveRestoreView, OperPanelHierarchy panelHier);
