@@ -13,7 +13,7 @@ namespace Sylenix
         /// <summary>
         /// Native saver wrapper. Its lifetime is managed entirely by WrappedUnmanaged.
         /// </summary>
-        public class PartSaver : Utils.WrappedUnmanaged
+        public partial class PartSaver : Utils.WrappedUnmanaged
         {
             ~PartSaver()
             {

@@ -17,7 +17,7 @@ namespace Sylenix
         /// <summary>
         /// Class encapsulating a partStatusManagerItem
         /// </summary>
-        public class PartStatusManagerItem : System.IDisposable
+        public partial class PartStatusManagerItem : System.IDisposable
         {
             /// <summary>
             /// Owned native status record. It is null until a record is attached, and the readers

@@ -12,7 +12,7 @@ namespace Sylenix
         /// Thin wrapper with no managed state of its own. All native cleanup is done by
         /// WrappedUnmanaged.
         /// </summary>
-        public class ModelDatabaseManager : Utils.WrappedUnmanaged
+        public partial class ModelDatabaseManager : Utils.WrappedUnmanaged
         {
             public ModelDatabaseManager()
                 : base()

@@ -17,7 +17,7 @@ namespace Sylenix
         /// <summary>
         /// Class encapsulating a modelDatabaseManagerItem
         /// </summary>
-        public class ModelDatabaseManagerItem : System.IDisposable
+        public partial class ModelDatabaseManagerItem : System.IDisposable
         {
             /// <summary>
             /// Owned native record. It is null until a native record is attached, and every reader

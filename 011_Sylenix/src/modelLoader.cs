@@ -13,7 +13,7 @@ namespace Sylenix
         /// <summary>
         /// Modelloading class.
         /// </summary>
-        public class ModelLoader : Utils.WrappedUnmanaged
+        public partial class ModelLoader : Utils.WrappedUnmanaged
         {
 
             /// <summary>

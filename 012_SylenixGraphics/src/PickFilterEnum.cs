@@ -1,7 +1,11 @@
 namespace Sylenix.Graphics
 {
     /// <summary>
-    /// The kinds of objects a pick in the scene may hit; they combine as flags.
+    /// Which objects a pick in the scene may hit; the values combine as flags. A part (the base
+    /// everything sits on) answers to PART, PREPLINE and SCREWCHANNEL; PREPLINE also takes the
+    /// prep lines and what is set on a part (connectors, sinter pins and frames); SCREWCHANNEL
+    /// also takes the screw channels and the prep lines; the blank answers to PART only;
+    /// DRAWABLE takes the markers and entities drawn in the scene.
     /// </summary>
     [System.Flags]
     public enum PickFilterEnum : uint

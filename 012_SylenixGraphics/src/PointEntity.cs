@@ -16,5 +16,10 @@ namespace Sylenix.Graphics
         public Point3d Point { get; private set; }
 
         public double EdgeLength { get; set; }
+
+        internal override BoundingBox3d GetBounds(double pixelSize)
+        {
+            return Point != null ? Around(Point, EdgeLength * pixelSize / 2.0) : null;
+        }
     }
 }

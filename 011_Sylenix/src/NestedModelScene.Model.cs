@@ -1,0 +1,100 @@
+using System.Collections.Generic;
+using Sylenix.Geo;
+using Sylenix.Graphics;
+
+namespace Sylenix
+{
+    namespace Dental
+    {
+        /// <summary>
+        /// The scene of a model (a plain stand-in, see Scene): its objects are the blank and the
+        /// model's parts with their prep lines; each object gets a presentation on first request,
+        /// whose drawables cover the object's box.
+        /// </summary>
+        public partial class ModelScene
+        {
+            private DomainModel mModel;
+            private readonly Dictionary<object, Presentation> mPresentations = new Dictionary<object, Presentation>();
+
+            public DomainModel Model
+            {
+                get { return mModel; }
+                set
+                {
+                    if (mModel == value)
+                        return;
+                    mModel = value;
+                    DropPresentations();
+                    raise_SceneInvalid();
+                }
+            }
+
+            public ObjectSelection Selection { get; set; }
+
+            protected internal override void CollectPickables(List<Pickable> list)
+            {
+                base.CollectPickables(list);
+                if (mModel == null)
+                    return;
+                const uint part = (uint)(PickFilterEnum.PART | PickFilterEnum.PREPLINE | PickFilterEnum.SCREWCHANNEL);
+                NestedPart[] parts = mModel.GetParts();
+                if (parts != null)
+                    foreach (NestedPart np in parts)
+                        if (np != null && !np.IsDeleted())
+                            list.Add(new Pickable(np, part, EngineGeometry.PartBox(np)));
+                Blank blank = mModel.GetBlank();
+                if (blank != null)
+                    list.Add(new Pickable(blank, (uint)PickFilterEnum.PART, EngineGeometry.BlankBox(blank)));
+                foreach (Presentation p in mPresentations.Values)
+                    foreach (Drawable d in p.Contained)
+                        list.Add(new Pickable(d, (uint)PickFilterEnum.DRAWABLE, d.GetBounds(0)));
+            }
+
+            protected override bool IsSelected(object obj)
+            {
+                ObjectSelection sel = Selection;
+                return sel != null && obj != null && sel.IsSelected(obj);
+            }
+
+            /// <summary>The presentation of an object of the scene (made on first request).</summary>
+            public Presentation GetPresentation(object obj)
+            {
+                if (obj == null)
+                    return null;
+                Presentation p;
+                if (!mPresentations.TryGetValue(obj, out p))
+                {
+                    p = Presentation.For(obj);
+                    if (p != null)
+                        mPresentations[obj] = p;
+                }
+                return p;
+            }
+
+            public void SetModifyEnabled(Presentation presentation, bool enabled)
+            {
+                if (presentation != null)
+                    presentation.ModifyEnabled = enabled;
+            }
+
+            public override void Regenerate()
+            {
+                DropPresentations();
+                base.Regenerate();
+            }
+
+            public override void ClearAll()
+            {
+                DropPresentations();
+                base.ClearAll();
+            }
+
+            private void DropPresentations()
+            {
+                foreach (Presentation p in mPresentations.Values)
+                    p.Dispose();
+                mPresentations.Clear();
+            }
+        }
+    }
+}
