@@ -46,6 +46,31 @@ namespace Sylenix.Model.Tests
             Assert.Throws<NotSupportedException>(() => new Part(Path.ChangeExtension(part.ModelFilename, ".xyz")));
         }
 
+        [Theory]
+        [InlineData(".hdpart")]
+        [InlineData(".hdpartz")]
+        public void PartFile_SavedAndLoaded_KeepsMeshLinesAndSettings(string ext)
+        {
+            Part part = new Part(WriteTetrahedron());
+            NestedPart np = new DomainModel(true).AddPart(part);
+            np.FindPrepLineNear(new Point3d(0, 0, 0), 0, PrepLineType.OnlayMargin).Undercut = true;
+            part.UserProperties.SetValue("note", "a;b");
+            string file = Path.ChangeExtension(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), ext);
+
+            PartFile.Save(part, file);
+            Part back = new Part(file);
+
+            Assert.Equal(part.Name, back.Name);
+            Assert.Equal(part.Mesh.NrOfPatches, back.Mesh.NrOfPatches);
+            Assert.Equal(20, back.BoundingBox.Depth, 6);
+            PrepLine line = Assert.Single(back.GetPrepLines());
+            Assert.Equal(PrepLineType.OnlayMargin, line.Type);
+            Assert.True(line.Undercut);
+            Assert.Equal(part.GetPrepLines()[0].Curve.Count, line.Curve.Count);
+            Assert.Equal(1u, back.CountPrepLines());
+            Assert.Equal("a;b", back.UserProperties.GetValue("note"));
+        }
+
         [Fact]
         public void PartAddedToModel_RaisesObjectAdded_AndIsFoundAgain()
         {

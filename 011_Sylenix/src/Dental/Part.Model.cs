@@ -108,11 +108,13 @@ namespace Sylenix.Dental
         public string ModelPath
         {
             get { return mModelPath; }
+            internal set { mModelPath = value ?? string.Empty; }
         }
 
         public string ModelFilename
         {
             get { return mModelFilename; }
+            internal set { mModelFilename = value ?? string.Empty; }
         }
 
         /// <summary>
