@@ -364,5 +364,28 @@ namespace valneVex
             Trace.AutoFlush = true;
         }
         #endregion
+
+        #region file types
+        /// <summary>File types shared by the programs.</summary>
+        public static class CommonGlobals
+        {
+            public const string stlFileType = ".stl";
+        }
+
+        /// <summary>Extensions of part files (.hdpartz: self-contained, with the mesh inside).</summary>
+        public static class PartFileConst
+        {
+            public const string HDPART = ".hdpart";
+            public const string HDPARTZ = ".hdpartz";
+        }
+
+        /// <summary>Extensions of project files (.hdprojz: self-contained) and of order files.</summary>
+        public static class ProjectFileConst
+        {
+            public const string HDPROJ = ".hdproj";
+            public const string HDPROJZ = ".hdprojz";
+            public const string HFORDER = ".hforder";
+        }
+        #endregion
     }
 }

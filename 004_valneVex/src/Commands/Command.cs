@@ -48,6 +48,7 @@ namespace valneVex.Commands
 
         private ICommandResultSink mCommandResultSink;
         private bool mCancelled;
+        private bool mCommandHasEnded;
         private bool mHasBeenDisposed;
 
         protected Command()
@@ -98,6 +99,12 @@ namespace valneVex.Commands
         public bool IsCancelled
         {
             get { return mCancelled; }
+        }
+
+        /// <summary>True once the command has called FireCommandEnded.</summary>
+        public bool CommandHasEnded
+        {
+            get { return mCommandHasEnded; }
         }
 
         public CommandMessage Message
@@ -176,6 +183,7 @@ namespace valneVex.Commands
 
         protected void FireCommandEnded()
         {
+            mCommandHasEnded = true;
             if (CommandEnded != null)
                 CommandEnded(this);
         }
@@ -260,6 +268,45 @@ namespace valneVex.Commands
             valneVexForm form = ApplicationForm;
             if (form != null && text != null)
                 form.InsertInformationText_NoStack(text);
+        }
+        #endregion
+
+        #region background work
+        private CommandBackgroundWorker mWorker;
+
+        /// <summary>The worker started by StartWorker; null before.</summary>
+        protected CommandBackgroundWorker Worker
+        {
+            get { return mWorker; }
+        }
+
+        /// <summary>
+        /// Runs DoWorkHandler on a thread-pool thread, with the status bar's progress bar and
+        /// cancel button; ProgressChangedHandler and WorkerEndedHandler run on the UI thread.
+        /// </summary>
+        protected void StartWorker()
+        {
+            if (mWorker == null)
+            {
+                mWorker = new CommandBackgroundWorker();
+                mWorker.DoWorkHandler += DoWorkHandler;
+                mWorker.ProgressChangedHandler += ProgressChangedHandler;
+                mWorker.RunWorkerCompletedHandler += WorkerEndedHandler;
+            }
+            mWorker.StartWorker();
+        }
+
+        protected virtual void DoWorkHandler(System.ComponentModel.DoWorkEventArgs e)
+        {
+        }
+
+        protected virtual void ProgressChangedHandler(System.ComponentModel.ProgressChangedEventArgs e)
+        {
+        }
+
+        /// <summary>Called when the work is done or cancelled (Worker.Cancelled).</summary>
+        protected virtual void WorkerEndedHandler(System.ComponentModel.RunWorkerCompletedEventArgs e)
+        {
         }
         #endregion
 
