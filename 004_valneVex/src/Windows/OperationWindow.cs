@@ -32,7 +32,7 @@ namespace valneVex
         private bool mIsClosed = true;
         private WeifenLuo.WinFormsUI.Docking.DockPanel mDockPanel;
         private ModelView3D mModelView;
-        private Matrix3d mSavedView;
+        private object mSavedView;
 
         public OperationWindow()
         {
@@ -125,7 +125,7 @@ namespace valneVex
             mModelView = modelView;
             mSavedView = null;
             if (saveRestoreView && modelView != null && modelView.Handler != null && modelView.Handler.Scene != null)
-                mSavedView = modelView.Handler.Scene.ViewTransformation;
+                mSavedView = modelView.Handler.Scene.SaveView();
 
             mPanel = panel;
             mLastOperationPanelType = panel.GetType();
@@ -221,7 +221,7 @@ namespace valneVex
             RemovePanel(true);
 
             if (mSavedView != null && mModelView != null && mModelView.Handler != null && mModelView.Handler.Scene != null)
-                mModelView.Handler.Scene.ViewTransformation = mSavedView;
+                mModelView.Handler.Scene.RestoreView(mSavedView);
             mSavedView = null;
 
             if (Visible)
