@@ -8,8 +8,8 @@ namespace Sylenix
     {
         /// <summary>
         /// The scene of a model (a plain stand-in, see Scene): its objects are the blank and the
-        /// model's parts with their prep lines; each object gets a presentation on first request,
-        /// whose drawables cover the object's box.
+        /// model's parts with their prep lines, screw channels, connectors and sinter pins; each
+        /// object gets a presentation on first request, whose drawables cover the object's box.
         /// </summary>
         public partial class ModelScene
         {
@@ -37,14 +37,31 @@ namespace Sylenix
                 if (mModel == null)
                     return;
                 const uint part = (uint)(PickFilterEnum.PART | PickFilterEnum.PREPLINE | PickFilterEnum.SCREWCHANNEL);
+                const uint line = (uint)(PickFilterEnum.PREPLINE | PickFilterEnum.SCREWCHANNEL);
                 NestedPart[] parts = mModel.GetParts();
                 if (parts != null)
                     foreach (NestedPart np in parts)
-                        if (np != null && !np.IsDeleted())
-                            list.Add(new Pickable(np, part, EngineGeometry.PartBox(np)));
+                    {
+                        if (np == null || np.IsDeleted())
+                            continue;
+                        list.Add(new Pickable(np, part, EngineGeometry.PartBox(np), 1));
+                        if (np.Part != null)
+                        {
+                            foreach (PrepLine pl in np.Part.GetPrepLines())
+                                list.Add(new Pickable(pl, line, EngineGeometry.PrepLineBox(np, pl)));
+                            foreach (ScrewChannel sc in np.Part.GetAllScrewChannels())
+                                list.Add(new Pickable(sc, (uint)PickFilterEnum.SCREWCHANNEL, EngineGeometry.ScrewChannelBox(np, sc)));
+                        }
+                        foreach (Connector c in np.GetConnectors())
+                            if (!c.IsDeleted())
+                                list.Add(new Pickable(c, (uint)PickFilterEnum.PREPLINE, EngineGeometry.ConnectorBox(c)));
+                        foreach (SinterPin pin in np.GetSinterPins())
+                            if (!pin.IsDeleted())
+                                list.Add(new Pickable(pin, (uint)PickFilterEnum.PREPLINE, EngineGeometry.PiecesOf(pin)[3]()));
+                    }
                 Blank blank = mModel.GetBlank();
                 if (blank != null)
-                    list.Add(new Pickable(blank, (uint)PickFilterEnum.PART, EngineGeometry.BlankBox(blank)));
+                    list.Add(new Pickable(blank, (uint)PickFilterEnum.PART, EngineGeometry.BlankBox(blank), 2));
                 foreach (Presentation p in mPresentations.Values)
                     foreach (Drawable d in p.Contained)
                         list.Add(new Pickable(d, (uint)PickFilterEnum.DRAWABLE, d.GetBounds(0)));

@@ -63,10 +63,10 @@ namespace Sylenix
             /// </summary>
             public void UpdatePartStatus(NestedPart part)
             {
-                string file = part != null && part.Part != null ? part.Part.ModelPath : null;
-                if (!mConfigured || string.IsNullOrEmpty(file) || string.IsNullOrEmpty(mProjectFile))
+                Part p = part != null ? part.Part : null;
+                if (!mConfigured || p == null || string.IsNullOrEmpty(p.ModelFilename) || string.IsNullOrEmpty(mProjectFile))
                     return;
-                file = Path.GetFullPath(file);
+                string file = Path.GetFullPath(Path.Combine(p.ModelPath ?? string.Empty, p.ModelFilename));
                 Blank blank = mModel != null ? mModel.GetBlank() : null;
                 XmlDocument doc = LoadTracking();
                 XmlElement entry = FindTracked(doc, file);
@@ -88,10 +88,13 @@ namespace Sylenix
                 DeleteFromNew(file);
             }
 
-            /// <summary>Whether the part file is nested in any saved project.</summary>
+            /// <summary>
+            /// How far the part file is used up: Empty once its part is nested in a saved project,
+            /// Unused before.
+            /// </summary>
             public PartFileStatus GetPartFileStatus(string partFile)
             {
-                return GetPartNestingBlankNames(partFile).Length > 0 ? PartFileStatus.Nested : PartFileStatus.Empty;
+                return GetPartNestingBlankNames(partFile).Length > 0 ? PartFileStatus.Empty : PartFileStatus.Unused;
             }
 
             /// <summary>The blanks the part file is nested in.</summary>

@@ -130,6 +130,8 @@ namespace Sylenix.Graphics
         public void EndModify(uint x, uint y)
         {
             Modify(x, y);
+            if (mModifying && mFunctor != null)
+                mFunctor.End();
             mModifying = false;
             mHot = HotOperationType.kHotOperationNone;
         }

@@ -26,18 +26,23 @@ namespace Sylenix.Graphics
             Drawable = PickFilterEnum.DRAWABLE
         }
 
-        /// <summary>An object that can be picked: the object, its kind and its box in world coordinates.</summary>
+        /// <summary>
+        /// An object that can be picked: the object, its kind, its box in world coordinates and
+        /// its rank (a pick prefers the lower rank, so what lies on a part wins over the part).
+        /// </summary>
         protected internal class Pickable
         {
             public object Object;
             public uint Kind;
             public BoundingBox3d Box;
+            public int Rank;
 
-            public Pickable(object obj, uint kind, BoundingBox3d box)
+            public Pickable(object obj, uint kind, BoundingBox3d box, int rank = 0)
             {
                 Object = obj;
                 Kind = kind;
                 Box = box;
+                Rank = rank;
             }
         }
 
@@ -149,8 +154,8 @@ namespace Sylenix.Graphics
 
         #region picking
         /// <summary>
-        /// The nearest shown object under the pixel whose kind is in filter (PickFilterEnum
-        /// flags), or null.
+        /// The shown object under the pixel whose kind is in filter (PickFilterEnum flags), or
+        /// null: of the lowest rank hit, the nearest.
         /// </summary>
         public object PickSelect(uint x, uint y, uint filter)
         {
@@ -161,15 +166,17 @@ namespace Sylenix.Graphics
             CollectPickables(all);
             object best = null;
             double bestT = double.MaxValue;
+            int bestRank = int.MaxValue;
             double widen = PickTolerance * mView.Scale;
             foreach (Pickable p in all)
             {
                 if ((p.Kind & filter) == 0 || !IsShown(p.Object) || p.Box == null)
                     continue;
                 double t;
-                if (HitBox(origin, dir, p.Box, widen, out t) && t < bestT)
+                if (HitBox(origin, dir, p.Box, widen, out t) && (p.Rank < bestRank || (p.Rank == bestRank && t < bestT)))
                 {
                     bestT = t;
+                    bestRank = p.Rank;
                     best = p.Object;
                 }
             }

@@ -78,7 +78,7 @@ namespace Sylenix.Dental
             Vector3d move = new Vector3d((blank.Minimum.X + blank.Maximum.X - box.Minimum.X - box.Maximum.X) / 2,
                                          (blank.Minimum.Y + blank.Maximum.Y - box.Minimum.Y - box.Maximum.Y) / 2,
                                          (blank.Minimum.Z + blank.Maximum.Z - box.Minimum.Z - box.Maximum.Z) / 2);
-            part.NestedPartToWorldTransformation = Matrix3d.CreateMoveMatrix(move) * part.NestedPartToWorldTransformation;
+            part.NestingTransformation = Matrix3d.CreateMoveMatrix(move) * part.NestingTransformation;
         }
 
         /// <summary>

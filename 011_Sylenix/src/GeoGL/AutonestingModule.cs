@@ -146,7 +146,7 @@ namespace Sylenix.GeoGL
             try
             {
                 foreach (KeyValuePair<NestedPart, Vector3d> move in mMoves)
-                    move.Key.NestedPartToWorldTransformation = Matrix3d.CreateMoveMatrix(move.Value) * move.Key.NestedPartToWorldTransformation;
+                    move.Key.NestingTransformation = Matrix3d.CreateMoveMatrix(move.Value) * move.Key.NestingTransformation;
                 if (undo != null)
                     undo.CommitTransaction();
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Xml;
 using Sylenix.Geo;
 
@@ -8,67 +9,138 @@ namespace Sylenix.Dental
 {
     /// <summary>
     /// Writes a model into a project document and makes a model from one (see ProjectFile). The
-    /// catalogue entries (machine tool, fixture, blank type, material) are written by name and
-    /// found again by name in the catalogues.
+    /// catalogue entries (machine tool, fixture type, blank type, material) are written by name
+    /// and found again by name in the catalogues. A part is kept as the bytes of its .hdpartz
+    /// file (the part file format, PartFile), with the file it came from; a nested part with its
+    /// tilt, nesting and scale correction, locks, toolpath state, mill strategy values,
+    /// connectors, sinter pins and sinter frame.
     /// </summary>
     internal static class ModelWriter
     {
         public static void Write(XmlElement root, DomainModel model)
         {
-            XmlDocument doc = root.OwnerDocument;
             XmlElement info = Add(root, "info");
             XmlElement m = Add(root, "model");
-            m.SetAttribute("projecttype", model.GetProjectType().ToString());
+            m.SetAttribute("projecttype", ((int)model.GetProjectType()).ToString(CultureInfo.InvariantCulture));
             Machinetool machine = model.GetMachinetool();
             if (machine != null)
             {
-                Add(m, "machinetool").SetAttribute("name", machine.Name);
+                Add(m, "machinetool").SetAttribute("name", machine.Name ?? string.Empty);
                 info.SetAttribute("machinetoolname", machine.Name ?? string.Empty);
             }
             Fixture fixture = model.GetFixture();
             if (fixture != null)
             {
                 XmlElement f = Add(m, "fixture");
+                f.SetAttribute("type", fixture.Type != null ? fixture.Type.Name : string.Empty);
                 f.SetAttribute("name", fixture.Name ?? string.Empty);
-                f.SetAttribute("instance", fixture.InstanceName ?? string.Empty);
-                info.SetAttribute("fixturename", fixture.Name ?? string.Empty);
-                info.SetAttribute("fixtureinstancename", fixture.InstanceName ?? string.Empty);
+                info.SetAttribute("fixturename", fixture.Type != null ? fixture.Type.Name : string.Empty);
+                info.SetAttribute("fixtureinstancename", fixture.Name ?? string.Empty);
             }
             Blank blank = model.GetBlank();
             if (blank != null)
-            {
-                XmlElement b = Add(m, "blank");
-                b.SetAttribute("name", blank.Name ?? string.Empty);
-                b.SetAttribute("externalid", blank.ExternalID ?? string.Empty);
-                b.SetAttribute("charge", blank.Charge ?? string.Empty);
-                b.SetAttribute("type", blank.Type != null ? blank.Type.Name : string.Empty);
-                b.SetAttribute("material", blank.Mat != null ? blank.Mat.Name : string.Empty);
-                b.SetAttribute("scale", Number(blank.ScalingX) + " " + Number(blank.ScalingY) + " " + Number(blank.ScalingZ));
-                info.SetAttribute("blankname", blank.Name ?? string.Empty);
-                info.SetAttribute("blankexternalid", blank.ExternalID ?? string.Empty);
-                info.SetAttribute("blankcharge", blank.Charge ?? string.Empty);
-                info.SetAttribute("blanktypename", blank.Type != null ? blank.Type.Name : string.Empty);
-                info.SetAttribute("materialname", blank.Mat != null ? blank.Mat.Name : string.Empty);
-                info.SetAttribute("blankheight", Number(blank.Type != null && blank.Type.Geom != null ? blank.Type.Geom.Height : 0));
-                info.SetAttribute("blankscalex", Number(blank.ScalingX));
-                info.SetAttribute("blankscaley", Number(blank.ScalingY));
-                info.SetAttribute("blankscalez", Number(blank.ScalingZ));
-            }
+                WriteBlank(Add(m, "blank"), info, blank);
+
             XmlElement parts = Add(root, "parts");
             NestedPart[] nested = model.GetParts();
             if (nested != null)
                 foreach (NestedPart np in nested)
+                    if (np != null && !np.IsDeleted() && np.IsPersistent() && np.Part != null)
+                    {
+                        WritePart(Add(parts, "nestedpart"), np);
+                        Add(info, "part").SetAttribute("name", np.Part.Name ?? string.Empty);
+                    }
+        }
+
+        private static void WriteBlank(XmlElement b, XmlElement info, Blank blank)
+        {
+            BlankType type = blank.Type;
+            string[,] values = {
+                { "name", "blankname", blank.Name },
+                { "externalid", "blankexternalid", blank.ExternalID },
+                { "charge", "blankcharge", blank.Charge },
+                { "type", "blanktypename", type != null ? type.Name : null },
+                { "material", "materialname", blank.Mat != null ? blank.Mat.Name : null },
+                { "scalex", "blankscalex", Number(blank.ScalingX) },
+                { "scaley", "blankscaley", Number(blank.ScalingY) },
+                { "scalez", "blankscalez", Number(blank.ScalingZ) } };
+            for (int i = 0; i < values.GetLength(0); i++)
+            {
+                b.SetAttribute(values[i, 0], values[i, 2] ?? string.Empty);
+                info.SetAttribute(values[i, 1], values[i, 2] ?? string.Empty);
+            }
+            info.SetAttribute("blankheight", Number(type != null && type.Geom != null ? type.Geom.Height : 0));
+            info.SetAttribute("topcolorname", type != null && type.TopColor != null ? type.TopColor.Name : string.Empty);
+            info.SetAttribute("bottomcolorname", type != null && type.BottomColor != null ? type.BottomColor.Name : string.Empty);
+        }
+
+        private static void WritePart(XmlElement e, NestedPart np)
+        {
+            Part part = np.Part;
+            e.SetAttribute("tilt", Matrix(np.TiltTransformation));
+            e.SetAttribute("nesting", Matrix(np.NestingTransformation));
+            e.SetAttribute("scale", Vector(np.GetScaleCorrection()));
+            e.SetAttribute("userlocked", np.GetUserLocked() ? "1" : "0");
+            e.SetAttribute("rotationlocked", np.RotationUserLock ? "1" : "0");
+            e.SetAttribute("toolpaths", np.GetToolPathsExist() ? "1" : "0");
+            e.SetAttribute("toolpathfolder", np.ToolPathFolder ?? string.Empty);
+            e.SetAttribute("modelpath", part.ModelPath ?? string.Empty);
+            e.SetAttribute("modelfilename", part.ModelFilename ?? string.Empty);
+
+            string temp = Path.Combine(Sylenix.Utils.Global.SystemTempDir(), Guid.NewGuid().ToString("N") + PartFileConst.HDPARTZ);
+            try
+            {
+                PartFile.Save(part, temp);
+                Add(e, "part").InnerText = Convert.ToBase64String(File.ReadAllBytes(temp));
+            }
+            finally
+            {
+                File.Delete(temp);
+            }
+
+            MillStrategy strategy = np.MillStrategy;
+            if (strategy != null)
+            {
+                XmlElement s = Add(e, "strategy");
+                foreach (string name in strategy.GetProperties())
                 {
-                    if (np == null || np.IsDeleted() || np.Part == null)
-                        continue;
-                    XmlElement e = Add(parts, "nestedpart");
-                    e.SetAttribute("nestedtoworld", PartFile.MatrixText(np.NestedPartToWorldTransformation));
-                    e.SetAttribute("parttonested", PartFile.MatrixText(np.PartToNestedPartTransformation));
-                    e.SetAttribute("toolpaths", np.GetToolPathsExist() ? "1" : "0");
-                    e.SetAttribute("toolpathfolder", np.ToolPathFolder ?? string.Empty);
-                    e.AppendChild(PartData.From(np.Part).ToXml(doc, null, null));
-                    Add(info, "part").SetAttribute("name", np.Part.Name ?? string.Empty);
+                    object value = strategy.GetValue(name);
+                    XmlElement v = Add(s, "value");
+                    v.SetAttribute("name", name);
+                    v.InnerText = value != null ? Convert.ToString(value, CultureInfo.InvariantCulture) : string.Empty;
                 }
+            }
+            foreach (Connector c in np.GetConnectors())
+            {
+                if (c == null || c.IsDeleted())
+                    continue;
+                XmlElement x = Add(e, "connector");
+                x.SetAttribute("anchor", Vector(c.AnchorPos));
+                x.SetAttribute("end", Vector(c.EndPos));
+                x.SetAttribute("diameter", Number(c.Diameter));
+                x.SetAttribute("angle", Number(c.Angle));
+                x.SetAttribute("cutpercentage", Number(c.MillingCutPercentage));
+                x.SetAttribute("cutdistance", Number(c.MillingCutObjectDist));
+            }
+            foreach (SinterPin p in np.GetSinterPins())
+            {
+                if (p == null || p.IsDeleted())
+                    continue;
+                XmlElement x = Add(e, "sinterpin");
+                x.SetAttribute("position", Vector(p.Position));
+                x.SetAttribute("diameter", Number(p.Diameter));
+                x.SetAttribute("angle", Number(p.Angle));
+            }
+            SinterFrame frame = np.SFrame;
+            if (frame != null && !frame.IsDeleted())
+            {
+                XmlElement x = Add(e, "sinterframe");
+                x.SetAttribute("wall", Number(frame.WallThickness));
+                x.SetAttribute("base", Number(frame.BaseHeight));
+                x.SetAttribute("basewidth", Number(frame.BaseExtendedWidth));
+                x.SetAttribute("plate", Number(frame.SupportPlateThickness));
+                x.SetAttribute("plateoffset", Number(frame.SupportPlateCenterOffset));
+            }
         }
 
         public static DomainModel Read(XmlElement root, string folder)
@@ -77,27 +149,91 @@ namespace Sylenix.Dental
             XmlElement m = root["model"];
             if (m != null)
             {
-                ProjectType type;
-                if (Enum.TryParse(m.GetAttribute("projecttype"), out type))
-                    model.SetProjectType(type);
-                // catalogue entries by name: see PartData/Catalogues once the catalogues are merged
+                int type;
+                if (int.TryParse(m.GetAttribute("projecttype"), NumberStyles.Integer, CultureInfo.InvariantCulture, out type))
+                    model.SetProjectType((ProjectType)type);
+                if (m["machinetool"] != null)
+                    model.SetMachinetool(Catalogs.Machinetool(m["machinetool"].GetAttribute("name")));
+                XmlElement f = m["fixture"];
+                FixtureType fixtureType = f != null ? Catalogs.FixtureType(f.GetAttribute("type")) : null;
+                if (fixtureType != null)
+                {
+                    Fixture fixture = new Fixture(fixtureType);
+                    if (f.GetAttribute("name").Length > 0)
+                        fixture.Name = f.GetAttribute("name");
+                    model.SetFixture(fixture);
+                }
+                XmlElement b = m["blank"];
+                BlankType blankType = b != null ? Catalogs.BlankType(b.GetAttribute("type")) : null;
+                if (blankType != null)
+                {
+                    Blank blank = new Blank(blankType, b.GetAttribute("name"));
+                    blank.ExternalID = b.GetAttribute("externalid");
+                    blank.Charge = b.GetAttribute("charge");
+                    Material material = Catalogs.Material(b.GetAttribute("material"));
+                    if (material != null)
+                        blank.Mat = material;
+                    blank.SetScaleFactors(Double(b, "scalex", 1), Double(b, "scaley", 1), Double(b, "scalez", 1));
+                    model.SetBlank(blank);
+                }
             }
             XmlElement parts = root["parts"];
             if (parts != null)
                 foreach (XmlNode n in parts.ChildNodes)
-                {
-                    XmlElement e = n as XmlElement;
-                    if (e == null || e.Name != "nestedpart")
-                        continue;
-                    NestedPart np = model.AddPart(PartData.ToPart(PartFile.FromXml(e[PartFile.Element], folder)));
-                    if (np == null)
-                        continue;
-                    np.PartToNestedPartTransformation = PartFile.ParseMatrix(e.GetAttribute("parttonested"));
-                    np.NestedPartToWorldTransformation = PartFile.ParseMatrix(e.GetAttribute("nestedtoworld"));
-                    np.ToolPathFolder = e.GetAttribute("toolpathfolder");
-                    np.SetToolPathsExist(e.GetAttribute("toolpaths") == "1");
-                }
+                    if (n is XmlElement && n.Name == "nestedpart")
+                        ReadPart((XmlElement)n, model);
             return model;
+        }
+
+        private static void ReadPart(XmlElement e, DomainModel model)
+        {
+            Part part;
+            string temp = Path.Combine(Sylenix.Utils.Global.SystemTempDir(), Guid.NewGuid().ToString("N") + PartFileConst.HDPARTZ);
+            try
+            {
+                File.WriteAllBytes(temp, Convert.FromBase64String(e["part"] != null ? e["part"].InnerText : string.Empty));
+                part = new Part(temp);
+            }
+            finally
+            {
+                File.Delete(temp);
+            }
+            part.ModelPath = e.GetAttribute("modelpath");
+            part.ModelFilename = e.GetAttribute("modelfilename");
+            NestedPart np = model.AddPart(part);
+            Vector3d scale = ParseVector(e.GetAttribute("scale"));
+            if (scale != null)
+                np.SetScaleCorrection(scale.X, scale.Y, scale.Z);
+            np.TiltTransformation = ParseMatrix(e.GetAttribute("tilt"));
+            np.NestingTransformation = ParseMatrix(e.GetAttribute("nesting"));
+            np.RotationUserLock = e.GetAttribute("rotationlocked") == "1";
+            np.ToolPathFolder = e.GetAttribute("toolpathfolder");
+            if (e["strategy"] != null)
+                foreach (XmlNode v in e["strategy"].ChildNodes)
+                    if (v is XmlElement)
+                        np.MillStrategy.SetValue(((XmlElement)v).GetAttribute("name"), v.InnerText);
+
+            Matrix3d nesting = np.NestingTransformation;
+            foreach (XmlNode x in e.ChildNodes)
+            {
+                XmlElement c = x as XmlElement;
+                if (c == null)
+                    continue;
+                if (c.Name == "connector")
+                {
+                    Connector con = np.CreateSingleConnector(model, nesting * ParsePoint(c.GetAttribute("anchor")), nesting * ParsePoint(c.GetAttribute("end")),
+                        true, Double(c, "diameter", 0), Double(c, "angle", 0), 0, Double(c, "cutpercentage", 0), Double(c, "cutdistance", 0), false);
+                }
+                else if (c.Name == "sinterpin")
+                    np.CreateSinterPin(nesting * ParsePoint(c.GetAttribute("position")), Double(c, "diameter", 0), Double(c, "angle", 0));
+                else if (c.Name == "sinterframe")
+                {
+                    int result = 0;
+                    np.CreateSinterFrame(Double(c, "wall", 0), Double(c, "base", 0), Double(c, "basewidth", 0), Double(c, "plate", 0), Double(c, "plateoffset", 0), ref result);
+                }
+            }
+            np.SetUserLocked(e.GetAttribute("userlocked") == "1");
+            np.SetToolPathsExist(e.GetAttribute("toolpaths") == "1");
         }
 
         private static XmlElement Add(XmlElement parent, string name)
@@ -108,6 +244,54 @@ namespace Sylenix.Dental
         private static string Number(double v)
         {
             return v.ToString("R", CultureInfo.InvariantCulture);
+        }
+
+        private static double Double(XmlElement e, string name, double missing)
+        {
+            double v;
+            return double.TryParse(e.GetAttribute(name), NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : missing;
+        }
+
+        private static string Vector(Coordinates3d v)
+        {
+            return v == null ? string.Empty : Number(v.X) + " " + Number(v.Y) + " " + Number(v.Z);
+        }
+
+        private static double[] Numbers(string text)
+        {
+            List<double> values = new List<double>();
+            foreach (string s in (text ?? string.Empty).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                values.Add(double.Parse(s, CultureInfo.InvariantCulture));
+            return values.ToArray();
+        }
+
+        private static Vector3d ParseVector(string text)
+        {
+            double[] v = Numbers(text);
+            return v.Length == 3 ? new Vector3d(v[0], v[1], v[2]) : null;
+        }
+
+        private static Point3d ParsePoint(string text)
+        {
+            double[] v = Numbers(text);
+            return v.Length == 3 ? new Point3d(v[0], v[1], v[2]) : new Point3d();
+        }
+
+        private static string Matrix(Matrix3d m)
+        {
+            string[] v = new string[16];
+            for (int i = 0; i < 16; i++)
+                v[i] = Number(m.GetElement(i / 4, i % 4));
+            return string.Join(" ", v);
+        }
+
+        private static Matrix3d ParseMatrix(string text)
+        {
+            double[] v = Numbers(text);
+            Matrix3d m = new Matrix3d();
+            for (int i = 0; i < 16 && i < v.Length; i++)
+                m.SetElement(i / 4, i % 4, v[i]);
+            return m;
         }
     }
 }

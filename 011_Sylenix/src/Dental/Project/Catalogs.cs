@@ -1,0 +1,37 @@
+using System;
+
+namespace Sylenix.Dental
+{
+    /// <summary>Finds catalogue entries by name (a project file names them).</summary>
+    internal static class Catalogs
+    {
+        public static Machinetool Machinetool(string name)
+        {
+            return Find(MachinetoolSet.GetMachinetools(), m => m.Name == name);
+        }
+
+        public static FixtureType FixtureType(string name)
+        {
+            return Find(FixtureTypeSet.GetAll(), f => f.Name == name);
+        }
+
+        public static BlankType BlankType(string name)
+        {
+            return Find(new BlankTypeSet().GetAll(), b => b.Name == name);
+        }
+
+        public static Material Material(string name)
+        {
+            return Find(new MaterialSet().GetAll(), m => m.Name == name);
+        }
+
+        private static T Find<T>(T[] all, Func<T, bool> match) where T : class
+        {
+            if (all != null)
+                foreach (T item in all)
+                    if (item != null && match(item))
+                        return item;
+            return null;
+        }
+    }
+}
