@@ -56,6 +56,7 @@ namespace Sylenix.Dental
         internal unsafe BlankType()
         {
             setBlankType(fmdental.blankType.Create());
+            DefineValues();
         }
 
         private void SetUnmanaged(long handle)

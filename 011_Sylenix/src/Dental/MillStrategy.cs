@@ -3,7 +3,7 @@ using Sylenix.Utils;
 
 namespace Sylenix.Dental
 {
-	public class MillStrategyJob : DomainObject
+	public partial class MillStrategyJob : DomainObject
     {
         private unsafe void setMillStrategyJob(fmdental.millStrategyJob* p)
         {

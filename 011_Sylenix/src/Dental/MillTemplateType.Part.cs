@@ -1,7 +1,8 @@
 namespace Sylenix.Dental
 {
     /// <summary>
-    /// A part-dependent mill template type carries the value of its part type.
+    /// A part-dependent mill template type carries the value of its part type, or only the
+    /// identifier of a user-defined part type.
     /// </summary>
     public partial class MillTemplateType
     {
@@ -12,7 +13,11 @@ namespace Sylenix.Dental
 
         public IPartType GetPartType()
         {
-            return PartType.FromPartTypeValue((int)mTypeVal);
+            PartType builtIn = PartType.FromPartTypeValue((int)mTypeVal);
+            if (builtIn.IsValid || string.IsNullOrEmpty(mTypeStr))
+                return builtIn;
+            IPartType user = UserPartTypeSet.sStore.Entries.Find(u => u.IdentifierString == mTypeStr);
+            return user ?? builtIn;
         }
     }
 }

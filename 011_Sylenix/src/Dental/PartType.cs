@@ -229,7 +229,7 @@ namespace Sylenix.Dental
 		#endregion
   }
 
-	public class PartTypeSet
+	public partial class PartTypeSet
 	{
 		public PartTypeSet()
 		{

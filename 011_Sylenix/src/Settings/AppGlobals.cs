@@ -91,16 +91,16 @@ namespace Sylenix.Dental
             Define("enableGraphicTilting", "bool", true, Navigation);
             Define("partMoveInMainViewsOnly", "bool", false, Navigation);
 
-            Define("bgllcolor", "color", Color.FromArgb(160, 170, 185), Display);
-            Define("bglrcolor", "color", Color.FromArgb(160, 170, 185), Display);
-            Define("bgulcolor", "color", Color.FromArgb(235, 238, 242), Display);
-            Define("bgurcolor", "color", Color.FromArgb(235, 238, 242), Display);
-            Define("foregrtextcolor", "color", Color.Black, Display);
+            Define("bgllcolor", "color", System.Drawing.Color.FromArgb(160, 170, 185), Display);
+            Define("bglrcolor", "color", System.Drawing.Color.FromArgb(160, 170, 185), Display);
+            Define("bgulcolor", "color", System.Drawing.Color.FromArgb(235, 238, 242), Display);
+            Define("bgurcolor", "color", System.Drawing.Color.FromArgb(235, 238, 242), Display);
+            Define("foregrtextcolor", "color", System.Drawing.Color.Black, Display);
             Define("foregrtextsize", "int", 10, Display);
-            Define("selobjcolor", "color", Color.Orange, Display);
-            Define("editobjcolor", "color", Color.Yellow, Display);
-            Define("outlinetopcolor", "color", Color.Blue, Display);
-            Define("outlinebottomcolor", "color", Color.Red, Display);
+            Define("selobjcolor", "color", System.Drawing.Color.Orange, Display);
+            Define("editobjcolor", "color", System.Drawing.Color.Yellow, Display);
+            Define("outlinetopcolor", "color", System.Drawing.Color.Blue, Display);
+            Define("outlinebottomcolor", "color", System.Drawing.Color.Red, Display);
             Define("renderingmultisamples", "int", 4, Display);
             Define("usebackgroundimage", "bool", false, Display);
             Define("backgroundimagetransparency", "double", 0.0, Display);

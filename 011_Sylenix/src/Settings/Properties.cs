@@ -54,6 +54,18 @@ namespace Sylenix.Dental
             mInfos[info.Name] = info;
         }
 
+        /// <summary>
+        /// Drops every property with its value (for bags whose set of properties is replaced
+        /// whole, e.g. a milling strategy taking over another one's parameters).
+        /// </summary>
+        internal void RemoveAllProperties()
+        {
+            mNames.Clear();
+            mInfos.Clear();
+            mValues.Clear();
+            mTransactions.Clear();
+        }
+
         public virtual string[] GetProperties()
         {
             return mNames.ToArray();

@@ -1,0 +1,99 @@
+using System;
+using System.Xml;
+using Sylenix.Utils;
+
+namespace Sylenix.Dental
+{
+    /// <summary>
+    /// An entry of a catalogue of the configuration database: a bag of named values (shown by
+    /// the property grids) with an ID and a name. The name is the value "name" (hidden from the
+    /// grids). An entry that came with a project and is not in the database is local only.
+    /// </summary>
+    public abstract class CatalogItem : Properties, ICatalogEntry
+    {
+        private string mID = Guid.NewGuid().ToString();
+
+        protected CatalogItem()
+        {
+            Define("name", "string", String.Empty, null, "General_name", "Name");
+        }
+
+        public string ID
+        {
+            get { return mID; }
+            internal set { mID = value; }
+        }
+
+        public virtual string Name
+        {
+            get { return GetValue("name") as string ?? String.Empty; }
+            set { SetValue("name", value ?? String.Empty); }
+        }
+
+        public bool IsLocalOnly { get; internal set; }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+
+        /// <summary>
+        /// Defines a value. category is "stringId|default text"; null hides the value from the
+        /// property grids.
+        /// </summary>
+        protected PropertyInfo Define(string name, string type, object defaultValue, string category,
+            string labelId, string labelText)
+        {
+            LocString cat = null;
+            if (category != null)
+            {
+                string[] parts = category.Split('|');
+                cat = new LocString(parts[0], parts.Length > 1 ? parts[1] : parts[0]);
+            }
+            PropertyInfo info = new PropertyInfo(name, type, defaultValue, new LocString(labelId, labelText), cat);
+            info.IsDisabled = category == null;
+            AddProperty(info);
+            return info;
+        }
+
+        /// <summary>
+        /// A copy with its own ID, in no catalogue yet.
+        /// </summary>
+        protected T CopyAs<T>() where T : CatalogItem
+        {
+            T copy = (T)base.Clone();
+            copy.mID = Guid.NewGuid().ToString();
+            copy.IsLocalOnly = false;
+            return copy;
+        }
+
+        void ICatalogEntry.WriteTo(XmlElement e)
+        {
+            e.SetAttribute("id", mID);
+            e.SetAttribute("name", Name);
+            WriteTo(e);
+        }
+
+        void ICatalogEntry.ReadFrom(XmlElement e)
+        {
+            if (e.HasAttribute("id"))
+                mID = e.GetAttribute("id");
+            ReadFrom(e);
+            if (e.HasAttribute("name"))
+                Name = e.GetAttribute("name");
+        }
+
+        /// <summary>
+        /// Writes the values; entries with more than values add theirs.
+        /// </summary>
+        internal virtual void WriteTo(XmlElement e)
+        {
+            CatalogXml.WriteProperties(e, this);
+        }
+
+        internal virtual void ReadFrom(XmlElement e)
+        {
+            CatalogXml.ReadProperties(e, this);
+        }
+    }
+}
