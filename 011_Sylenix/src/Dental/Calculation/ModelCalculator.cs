@@ -169,8 +169,8 @@ namespace Sylenix.Dental
                 XmlElement partList = CalculationInfoFile.Section(info, "parts");
                 XmlElement toolpaths = CalculationInfoFile.Section(info, "toolpaths");
                 if (tool != null)
-                    CalculationInfoFile.Add(CalculationInfoFile.Section(info, "tools"), "tool", "index", 0, "id", tool.ID,
-                        "type", tool.Type, "name", tool.Name, "radius", tool.Diameter / 2.0);
+                    CalculationInfoFile.Add(CalculationInfoFile.Section(info, "tools"), "tool", "index", 0, "id", tool.GetValue("number"),
+                        "type", tool.GetValue("type"), "name", tool.Name, "radius", Diameter(tool) / 2.0);
                 for (int i = 0; i < parts.Count && !mCancel; i++)
                 {
                     mRunning.WaitOne();
@@ -228,7 +228,7 @@ namespace Sylenix.Dental
             BoundingBox3d box = np.BoundingBox;
             if (box == null || box.Minimum == null || box.Maximum == null || box.Width <= 0 || box.Depth <= 0)
                 return null;
-            double r = tool.Diameter / 2.0;
+            double r = Diameter(tool) / 2.0;
             double x0 = box.Minimum.X - r, x1 = box.Maximum.X + r, y0 = box.Minimum.Y - r, y1 = box.Maximum.Y + r;
             double top = box.Maximum.Z, bottom = box.Minimum.Z, step = Math.Max(r, 0.1);
             StringBuilder nc = new StringBuilder();
@@ -328,14 +328,20 @@ namespace Sylenix.Dental
             part.SetAttribute("constructiontype", split < 0 ? string.Empty : id.Substring(split + 1));
         }
 
-        private static Tool FindTool()
+        /// <summary>The tool of the calculation: the first tool of the catalogue with a diameter.</summary>
+        private Tool FindTool()
         {
-            Tool[] tools = new ToolSet().GetAll();
+            Tool[] tools = new ToolSet().GetAll(mModel);
             if (tools != null)
                 foreach (Tool t in tools)
-                    if (t != null && t.Diameter > 0)
+                    if (t != null && Diameter(t) > 0)
                         return t;
             return null;
+        }
+
+        private static double Diameter(Tool tool)
+        {
+            return Convert.ToDouble(tool.GetValue("diameter"), CultureInfo.InvariantCulture);
         }
 
         private string CreateCalculationFolder()
