@@ -77,7 +77,7 @@ namespace Sylenix
                     doc.DocumentElement.AppendChild(entry);
                 }
                 string project = Path.GetFullPath(mProjectFile);
-                foreach (XmlElement nested in entry.SelectNodes("nested"))
+                foreach (XmlElement nested in Elements(entry, "nested"))
                     if (string.Equals(nested.GetAttribute("project"), project, StringComparison.OrdinalIgnoreCase))
                         entry.RemoveChild(nested);
                 XmlElement n = doc.CreateElement("nested");
@@ -105,7 +105,7 @@ namespace Sylenix
                 {
                     XmlElement entry = FindTracked(LoadTracking(), Path.GetFullPath(partFile));
                     if (entry != null)
-                        foreach (XmlElement nested in entry.SelectNodes("nested"))
+                        foreach (XmlElement nested in Elements(entry, "nested"))
                             names.Add(nested.GetAttribute("blank"));
                 }
                 return names.ToArray();
@@ -160,12 +160,12 @@ namespace Sylenix
                     item.Dispose();
                 }
                 XmlDocument doc = LoadTracking();
-                foreach (XmlElement entry in doc.DocumentElement.SelectNodes("part"))
+                foreach (XmlElement entry in Elements(doc.DocumentElement, "part"))
                 {
-                    foreach (XmlElement nested in entry.SelectNodes("nested"))
+                    foreach (XmlElement nested in Elements(entry, "nested"))
                         if (!File.Exists(nested.GetAttribute("project")))
                             entry.RemoveChild(nested);
-                    if (!File.Exists(entry.GetAttribute("file")) || entry.SelectNodes("nested").Count == 0)
+                    if (!File.Exists(entry.GetAttribute("file")) || Elements(entry, "nested").Count == 0)
                         doc.DocumentElement.RemoveChild(entry);
                 }
                 doc.Save(Path.Combine(Folder, TrackingFile));
@@ -206,10 +206,17 @@ namespace Sylenix
 
             private static XmlElement FindTracked(XmlDocument doc, string file)
             {
-                foreach (XmlElement entry in doc.DocumentElement.SelectNodes("part"))
-                    if (string.Equals(entry.GetAttribute("file"), file, StringComparison.OrdinalIgnoreCase))
-                        return entry;
-                return null;
+                return Elements(doc.DocumentElement, "part").Find(e => string.Equals(e.GetAttribute("file"), file, StringComparison.OrdinalIgnoreCase));
+            }
+
+            /// <summary>The child elements of that name (a list of its own, so they may be removed while walking it).</summary>
+            private static List<XmlElement> Elements(XmlElement parent, string name)
+            {
+                List<XmlElement> list = new List<XmlElement>();
+                foreach (XmlNode n in parent.ChildNodes)
+                    if (n is XmlElement && n.Name == name)
+                        list.Add((XmlElement)n);
+                return list;
             }
 
             /// <summary>The material of the catalogue with that ID or name, or null.</summary>

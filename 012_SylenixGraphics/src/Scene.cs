@@ -183,10 +183,10 @@ namespace Sylenix.Graphics
             return best;
         }
 
-        /// <summary>The nearest shown object of any kind under the pixel, or null.</summary>
+        /// <summary>The real object (not a marker) under the pixel, as PickSelect finds it, or null.</summary>
         public object Pick(int x, int y)
         {
-            return PickSelect((uint)Math.Max(x, 0), (uint)Math.Max(y, 0), uint.MaxValue);
+            return PickSelect((uint)Math.Max(x, 0), (uint)Math.Max(y, 0), (uint)CPickFilter.Real);
         }
 
         /// <summary>Slab test of the ray against the box widened on every side.</summary>

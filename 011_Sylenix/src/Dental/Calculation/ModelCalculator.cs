@@ -251,16 +251,12 @@ namespace Sylenix.Dental
             Directory.CreateDirectory(Path.Combine(mCalculationPath, folder));
             File.WriteAllText(Path.Combine(mCalculationPath, file), nc.ToString());
 
-            string o, x, y, zAxis;
-            Point3d.DtConvert(out o, new Point3d());
-            Vector3d.DtConvert(out x, new Vector3d(1, 0, 0));
-            Vector3d.DtConvert(out y, new Vector3d(0, 1, 0));
-            Vector3d.DtConvert(out zAxis, new Vector3d(0, 0, 1));
+            string[] frame = Frame();
             XmlElement tp = info.CreateElement("toolpath");
             foreach (object[] a in new[] {
                 new object[] { "partindex", index }, new object[] { "toolindex", 0 }, new object[] { "ncsindex", 0 },
-                new object[] { "frameid", index }, new object[] { "frame_o", o }, new object[] { "frame_x", x },
-                new object[] { "frame_y", y }, new object[] { "frame_z", zAxis }, new object[] { "G0Length", g0 },
+                new object[] { "frameid", index }, new object[] { "frame_o", frame[0] }, new object[] { "frame_x", frame[1] },
+                new object[] { "frame_y", frame[2] }, new object[] { "frame_z", frame[3] }, new object[] { "G0Length", g0 },
                 new object[] { "G1Length", g1 }, new object[] { "G0Time", TimeSpan.FromMinutes(g0 / RapidRate) },
                 new object[] { "G1Time", TimeSpan.FromMinutes(g1 / FeedRate) } })
                 tp.SetAttribute((string)a[0], CalculationInfoFile.Format(a[1]));
@@ -300,13 +296,23 @@ namespace Sylenix.Dental
                     "height", type != null && type.Geom != null ? type.Geom.Height : 0.0,
                     "toolpathlengthfactor", blank.Mat != null ? blank.Mat.ToolpathLengthFactor : 1.0);
             }
-            string o, x, y, z;
-            Point3d.DtConvert(out o, new Point3d());
-            Vector3d.DtConvert(out x, new Vector3d(1, 0, 0));
-            Vector3d.DtConvert(out y, new Vector3d(0, 1, 0));
-            Vector3d.DtConvert(out z, new Vector3d(0, 0, 1));
-            CalculationInfoFile.Add(CalculationInfoFile.Section(info, "ncss"), "ncs", "index", 0, "o", o, "x", x, "y", y, "z", z);
+            string[] frame = Frame();
+            CalculationInfoFile.Add(CalculationInfoFile.Section(info, "ncss"), "ncs", "index", 0, "o", frame[0], "x", frame[1], "y", frame[2], "z", frame[3]);
             return info;
+        }
+
+        /// <summary>
+        /// The coordinate system the toolpaths are given in (the blank's, the world's): origin
+        /// and axes as text.
+        /// </summary>
+        private static string[] Frame()
+        {
+            string[] frame = new string[4];
+            Point3d.DtConvert(out frame[0], new Point3d());
+            Vector3d.DtConvert(out frame[1], new Vector3d(1, 0, 0));
+            Vector3d.DtConvert(out frame[2], new Vector3d(0, 1, 0));
+            Vector3d.DtConvert(out frame[3], new Vector3d(0, 0, 1));
+            return frame;
         }
 
         /// <summary>
