@@ -13,15 +13,12 @@ namespace Sylenix.Dental
     public partial class BlankType : ICatalogEntry
     {
         private string mID = Guid.NewGuid().ToString();
-        private Material mMat;
-        private BlankGeometry mGeom;
-        private Color mTopColor;
-        private Color mBottomColor;
+        private readonly CatalogRef<Material> mMat = new CatalogRef<Material>(MaterialSet.sStore);
+        private readonly CatalogRef<BlankGeometry> mGeom = new CatalogRef<BlankGeometry>(BlankGeometrySet.sStore);
+        private readonly CatalogRef<Color> mTopColor = new CatalogRef<Color>(ColorSet.sStore);
+        private readonly CatalogRef<Color> mBottomColor = new CatalogRef<Color>(ColorSet.sStore);
+        private readonly CatalogRefList<MillStrategyProfile> mProfiles = new CatalogRefList<MillStrategyProfile>(MillStrategyProfileSet.sStore);
         private double mTransparency = 0.65;
-        private List<MillStrategyProfile> mProfiles = new List<MillStrategyProfile>();
-        // References read from the database, resolved on first use.
-        private string mMatID, mGeomID, mTopColorID, mBottomColorID;
-        private List<string> mProfileIDs;
 
         private void DefineValues()
         {
@@ -40,46 +37,26 @@ namespace Sylenix.Dental
 
         public Material Mat
         {
-            get
-            {
-                if (mMat == null && mMatID != null)
-                    mMat = MaterialSet.sStore.Find(mMatID);
-                return mMat;
-            }
-            set { mMat = value; mMatID = null; raise_FieldChanged(this, "material"); }
+            get { return mMat.Get(); }
+            set { mMat.Set(value); raise_FieldChanged(this, "material"); }
         }
 
         public BlankGeometry Geom
         {
-            get
-            {
-                if (mGeom == null && mGeomID != null)
-                    mGeom = BlankGeometrySet.sStore.Find(mGeomID);
-                return mGeom;
-            }
-            set { mGeom = value; mGeomID = null; raise_FieldChanged(this, "geometry"); }
+            get { return mGeom.Get(); }
+            set { mGeom.Set(value); raise_FieldChanged(this, "geometry"); }
         }
 
         public Color TopColor
         {
-            get
-            {
-                if (mTopColor == null && mTopColorID != null)
-                    mTopColor = ColorSet.sStore.Find(mTopColorID);
-                return mTopColor;
-            }
-            set { mTopColor = value; mTopColorID = null; raise_FieldChanged(this, "topcolor"); }
+            get { return mTopColor.Get(); }
+            set { mTopColor.Set(value); raise_FieldChanged(this, "topcolor"); }
         }
 
         public Color BottomColor
         {
-            get
-            {
-                if (mBottomColor == null && mBottomColorID != null)
-                    mBottomColor = ColorSet.sStore.Find(mBottomColorID);
-                return mBottomColor;
-            }
-            set { mBottomColor = value; mBottomColorID = null; raise_FieldChanged(this, "bottomcolor"); }
+            get { return mBottomColor.Get(); }
+            set { mBottomColor.Set(value); raise_FieldChanged(this, "bottomcolor"); }
         }
 
         /// <summary>
@@ -110,34 +87,18 @@ namespace Sylenix.Dental
 
         public void AddMillStrategyProfile(MillStrategyProfile profile)
         {
-            ResolveProfiles();
-            if (profile != null && !mProfiles.Contains(profile))
+            if (profile != null)
                 mProfiles.Add(profile);
         }
 
         public void ClearAllMillStrategyProfiles()
         {
-            ResolveProfiles();
-            mProfiles.Clear();
+            mProfiles.Entries.Clear();
         }
 
         public MillStrategyProfile[] GetMillStrategyProfiles()
         {
-            ResolveProfiles();
-            return mProfiles.ToArray();
-        }
-
-        private void ResolveProfiles()
-        {
-            if (mProfileIDs == null)
-                return;
-            foreach (string id in mProfileIDs)
-            {
-                MillStrategyProfile p = MillStrategyProfileSet.sStore.Find(id);
-                if (p != null)
-                    mProfiles.Add(p);
-            }
-            mProfileIDs = null;
+            return mProfiles.Entries.ToArray();
         }
 
         #region database
@@ -147,15 +108,12 @@ namespace Sylenix.Dental
             e.SetAttribute("id", mID);
             e.SetAttribute("name", Name ?? String.Empty);
             CatalogXml.WriteProperties(e, this);
-            CatalogXml.WriteValue(e, "material", Mat != null ? Mat.ID : null);
-            CatalogXml.WriteValue(e, "geometry", Geom != null ? Geom.ID : null);
-            CatalogXml.WriteValue(e, "topcolor", TopColor != null ? TopColor.ID : null);
-            CatalogXml.WriteValue(e, "bottomcolor", BottomColor != null ? BottomColor.ID : null);
+            mMat.Write(e, "material");
+            mGeom.Write(e, "geometry");
+            mTopColor.Write(e, "topcolor");
+            mBottomColor.Write(e, "bottomcolor");
             CatalogXml.WriteValue(e, "transparency", mTransparency);
-            List<string> ids = new List<string>();
-            foreach (MillStrategyProfile p in GetMillStrategyProfiles())
-                ids.Add(p.ID);
-            CatalogXml.WriteList(e, "millstrategyprofile", ids);
+            mProfiles.Write(e, "millstrategyprofile");
         }
 
         void ICatalogEntry.ReadFrom(XmlElement e)
@@ -163,13 +121,12 @@ namespace Sylenix.Dental
             mID = e.GetAttribute("id");
             Name = e.GetAttribute("name");
             CatalogXml.ReadProperties(e, this);
-            mMatID = CatalogXml.ReadValue(e, "material");
-            mGeomID = CatalogXml.ReadValue(e, "geometry");
-            mTopColorID = CatalogXml.ReadValue(e, "topcolor");
-            mBottomColorID = CatalogXml.ReadValue(e, "bottomcolor");
+            mMat.Read(e, "material");
+            mGeom.Read(e, "geometry");
+            mTopColor.Read(e, "topcolor");
+            mBottomColor.Read(e, "bottomcolor");
             mTransparency = CatalogXml.ReadDouble(e, "transparency", mTransparency);
-            mProfiles.Clear();
-            mProfileIDs = CatalogXml.ReadList(e, "millstrategyprofile");
+            mProfiles.Read(e, "millstrategyprofile");
         }
 
         #endregion

@@ -9,7 +9,7 @@ namespace Sylenix.Dental
     /// the property grids) with an ID and a name. The name is the value "name" (hidden from the
     /// grids). An entry that came with a project and is not in the database is local only.
     /// </summary>
-    public abstract class CatalogItem : Properties, ICatalogEntry
+    public abstract class CatalogItem : Properties, ICatalogEntry, IComparable
     {
         private string mID = Guid.NewGuid().ToString();
 
@@ -35,6 +35,15 @@ namespace Sylenix.Dental
         public override string ToString()
         {
             return Name;
+        }
+
+        /// <summary>
+        /// Entries sort by name.
+        /// </summary>
+        public int CompareTo(object obj)
+        {
+            CatalogItem other = obj as CatalogItem;
+            return other == null ? 1 : String.Compare(Name, other.Name, StringComparison.CurrentCulture);
         }
 
         /// <summary>

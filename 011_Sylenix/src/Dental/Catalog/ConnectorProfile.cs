@@ -15,8 +15,7 @@ namespace Sylenix.Dental
     {
         private const string General = "Form_Settings_Connector_cat_general|General";
 
-        private Material mMat;
-        private string mMatID;
+        private readonly CatalogRef<Material> mMat = new CatalogRef<Material>(MaterialSet.sStore);
 
         public ConnectorProfile()
         {
@@ -51,26 +50,20 @@ namespace Sylenix.Dental
 
         public Material Mat
         {
-            get
-            {
-                if (mMat == null && mMatID != null)
-                    mMat = MaterialSet.sStore.Find(mMatID);
-                return mMat;
-            }
-            set { mMat = value; mMatID = null; raise_FieldChanged(this, "material"); }
+            get { return mMat.Get(); }
+            set { mMat.Set(value); raise_FieldChanged(this, "material"); }
         }
 
         internal override void WriteTo(XmlElement e)
         {
             base.WriteTo(e);
-            CatalogXml.WriteValue(e, "material", Mat != null ? Mat.ID : null);
+            mMat.Write(e, "material");
         }
 
         internal override void ReadFrom(XmlElement e)
         {
             base.ReadFrom(e);
-            mMat = null;
-            mMatID = CatalogXml.ReadValue(e, "material");
+            mMat.Read(e, "material");
         }
     }
 

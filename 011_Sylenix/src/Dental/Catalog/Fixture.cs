@@ -12,14 +12,13 @@ namespace Sylenix.Dental
     /// null entry: all). The types come with the configuration database (file
     /// FixtureTypes.xml).
     /// </summary>
-    public class FixtureType : CatalogItem, IComparable
+    public class FixtureType : CatalogItem
     {
         private const string General = "Form_Settings_Fixture_cat_general|General";
         private const string View = "Form_Settings_Fixture_cat_view|View";
 
-        private List<BlankGeometry> mGeometryFilters = new List<BlankGeometry>();
-        private List<Machinetool> mMachinetoolFilters = new List<Machinetool>();
-        private List<string> mGeometryFilterIDs, mMachinetoolFilterIDs;
+        private readonly CatalogRefList<BlankGeometry> mGeometryFilters = new CatalogRefList<BlankGeometry>(BlankGeometrySet.sStore);
+        private readonly CatalogRefList<Machinetool> mMachinetoolFilters = new CatalogRefList<Machinetool>(MachinetoolSet.sStore);
 
         public FixtureType()
         {
@@ -46,69 +45,44 @@ namespace Sylenix.Dental
             get { return new Vector3d((double)GetValue("viewprerotationaxisx"), (double)GetValue("viewprerotationaxisy"), (double)GetValue("viewprerotationaxisz")); }
         }
 
-        public int CompareTo(object obj)
-        {
-            FixtureType other = obj as FixtureType;
-            return other == null ? 1 : String.Compare(Name, other.Name, StringComparison.CurrentCulture);
-        }
-
         #region filters
 
         public void AddBlankGeometryFilter(BlankGeometry geometry)
         {
-            Resolve();
-            if (!mGeometryFilters.Contains(geometry))
-                mGeometryFilters.Add(geometry);
+            mGeometryFilters.Add(geometry);
         }
 
         public BlankGeometry[] GetAllBlankGeometryFilters()
         {
-            Resolve();
-            return mGeometryFilters.ToArray();
+            return mGeometryFilters.Entries.ToArray();
         }
 
         public void RemoveAllBlankGeometryFilters()
         {
-            Resolve();
-            mGeometryFilters.Clear();
+            mGeometryFilters.Entries.Clear();
         }
 
         public void AddMachinetoolFilter(Machinetool machinetool)
         {
-            Resolve();
-            if (!mMachinetoolFilters.Contains(machinetool))
-                mMachinetoolFilters.Add(machinetool);
+            mMachinetoolFilters.Add(machinetool);
         }
 
         public Machinetool[] GetAllMachinetoolFilters()
         {
-            Resolve();
-            return mMachinetoolFilters.ToArray();
+            return mMachinetoolFilters.Entries.ToArray();
         }
 
         public void RemoveAllMachinetoolFilters()
         {
-            Resolve();
-            mMachinetoolFilters.Clear();
+            mMachinetoolFilters.Entries.Clear();
         }
 
-        private void Resolve()
+        /// <summary>
+        /// The user's settings of the type; null when it has none yet.
+        /// </summary>
+        public Properties Properties
         {
-            if (mGeometryFilterIDs != null)
-                foreach (string id in mGeometryFilterIDs)
-                {
-                    BlankGeometry g = id.Length == 0 ? null : BlankGeometrySet.sStore.Find(id);
-                    if (g != null || id.Length == 0)
-                        mGeometryFilters.Add(g);
-                }
-            if (mMachinetoolFilterIDs != null)
-                foreach (string id in mMachinetoolFilterIDs)
-                {
-                    Machinetool m = id.Length == 0 ? null : MachinetoolSet.sStore.Find(id);
-                    if (m != null || id.Length == 0)
-                        mMachinetoolFilters.Add(m);
-                }
-            mGeometryFilterIDs = mMachinetoolFilterIDs = null;
+            get { return FixtureTypePropertiesSet.sStore.Entries.Find(p => p.OwnerID == ID); }
         }
 
         #endregion
@@ -121,8 +95,8 @@ namespace Sylenix.Dental
         public new FixtureType Clone()
         {
             FixtureType copy = CopyAs<FixtureType>();
-            copy.mGeometryFilters = new List<BlankGeometry>(GetAllBlankGeometryFilters());
-            copy.mMachinetoolFilters = new List<Machinetool>(GetAllMachinetoolFilters());
+            copy.mGeometryFilters.Assign(mGeometryFilters);
+            copy.mMachinetoolFilters.Assign(mMachinetoolFilters);
             return copy;
         }
 
@@ -134,27 +108,22 @@ namespace Sylenix.Dental
             if (other == null || other == this)
                 return;
             base.Assign(other);
-            mGeometryFilters = new List<BlankGeometry>(other.GetAllBlankGeometryFilters());
-            mMachinetoolFilters = new List<Machinetool>(other.GetAllMachinetoolFilters());
-            mGeometryFilterIDs = mMachinetoolFilterIDs = null;
+            mGeometryFilters.Assign(other.mGeometryFilters);
+            mMachinetoolFilters.Assign(other.mMachinetoolFilters);
         }
 
         internal override void WriteTo(XmlElement e)
         {
             base.WriteTo(e);
-            foreach (BlankGeometry g in GetAllBlankGeometryFilters())
-                CatalogXml.WriteList(e, "geometryfilter", new[] { g != null ? g.ID : String.Empty });
-            foreach (Machinetool m in GetAllMachinetoolFilters())
-                CatalogXml.WriteList(e, "machinefilter", new[] { m != null ? m.ID : String.Empty });
+            mGeometryFilters.Write(e, "geometryfilter");
+            mMachinetoolFilters.Write(e, "machinefilter");
         }
 
         internal override void ReadFrom(XmlElement e)
         {
             base.ReadFrom(e);
-            mGeometryFilters.Clear();
-            mMachinetoolFilters.Clear();
-            mGeometryFilterIDs = CatalogXml.ReadList(e, "geometryfilter");
-            mMachinetoolFilterIDs = CatalogXml.ReadList(e, "machinefilter");
+            mGeometryFilters.Read(e, "geometryfilter");
+            mMachinetoolFilters.Read(e, "machinefilter");
         }
 
         #endregion
@@ -224,7 +193,7 @@ namespace Sylenix.Dental
 
         private void DefineValues()
         {
-            Define("zoffset", "double", 0.0, "Form_Settings_Fixture_cat_general|General", "Form_Settings_Fixture_zoffset", "Z offset");
+            Define("useautonest", "bool", false, "Form_Settings_Fixture_cat_general|General", "Form_Settings_Fixture_useautonest", "Automatic nesting");
         }
     }
 

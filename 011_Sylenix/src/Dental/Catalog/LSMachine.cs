@@ -13,9 +13,8 @@ namespace Sylenix.Dental
     {
         private const string General = "Form_Settings_LSMachine_cat_general|General";
 
-        private Material mMaterial;
-        private Color mColor;
-        private string mMaterialID, mColorID;
+        private readonly CatalogRef<Material> mMaterial = new CatalogRef<Material>(MaterialSet.sStore);
+        private readonly CatalogRef<Color> mColor = new CatalogRef<Color>(ColorSet.sStore);
         private Polyline2d mModelPolyline;
         private Mesh3d mFixtureMesh;
 
@@ -27,22 +26,12 @@ namespace Sylenix.Dental
 
         public Material Material
         {
-            get
-            {
-                if (mMaterial == null && mMaterialID != null)
-                    mMaterial = MaterialSet.sStore.Find(mMaterialID);
-                return mMaterial;
-            }
+            get { return mMaterial.Get(); }
         }
 
         public Color Color
         {
-            get
-            {
-                if (mColor == null && mColorID != null)
-                    mColor = ColorSet.sStore.Find(mColorID);
-                return mColor;
-            }
+            get { return mColor.Get(); }
         }
 
         public Polyline2d ModelPolyline
@@ -68,8 +57,8 @@ namespace Sylenix.Dental
         internal override void WriteTo(XmlElement e)
         {
             base.WriteTo(e);
-            CatalogXml.WriteValue(e, "material", Material != null ? Material.ID : null);
-            CatalogXml.WriteValue(e, "color", Color != null ? Color.ID : null);
+            mMaterial.Write(e, "material");
+            mColor.Write(e, "color");
             if (mModelPolyline != null)
                 CatalogXml.WriteValue(e, "outline", CatalogXml.OutlineToText(mModelPolyline));
             CatalogXml.WriteMesh(e, "fixturemesh", "lsfixture_" + ID, mFixtureMesh);
@@ -78,10 +67,8 @@ namespace Sylenix.Dental
         internal override void ReadFrom(XmlElement e)
         {
             base.ReadFrom(e);
-            mMaterial = null;
-            mColor = null;
-            mMaterialID = CatalogXml.ReadValue(e, "material");
-            mColorID = CatalogXml.ReadValue(e, "color");
+            mMaterial.Read(e, "material");
+            mColor.Read(e, "color");
             mModelPolyline = CatalogXml.OutlineFromText(CatalogXml.ReadValue(e, "outline"));
             mFixtureMesh = CatalogXml.ReadMesh(e, "fixturemesh");
         }

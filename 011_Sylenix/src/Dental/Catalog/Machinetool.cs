@@ -6,7 +6,7 @@ namespace Sylenix.Dental
     /// A milling machine the strategies and fixtures are made for; the machines come with the
     /// configuration database (file Machinetools.xml) and are not edited in the programs.
     /// </summary>
-    public class Machinetool : CatalogItem, IComparable
+    public class Machinetool : CatalogItem
     {
         private const string General = "Form_Settings_Machine_cat_general|General";
 
@@ -14,12 +14,6 @@ namespace Sylenix.Dental
         {
             Define("axes", "int", 5, General, "Form_Settings_Machine_axes", "Number of axes");
             Define("postprocessor", "string", String.Empty, General, "Form_Settings_Machine_postprocessor", "Post processor");
-        }
-
-        public int CompareTo(object obj)
-        {
-            Machinetool other = obj as Machinetool;
-            return other == null ? 1 : String.Compare(Name, other.Name, StringComparison.CurrentCulture);
         }
     }
 

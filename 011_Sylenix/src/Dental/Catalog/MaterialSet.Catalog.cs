@@ -15,6 +15,14 @@ namespace Sylenix.Dental
         }
 
         /// <summary>
+        /// The materials a blank can be made of: those some blank type of the database uses.
+        /// </summary>
+        public Material[] GetAllValidForSelection()
+        {
+            return sStore.Entries.FindAll(m => BlankTypeSet.sStore.Entries.Exists(t => t.Mat == m)).ToArray();
+        }
+
+        /// <summary>
         /// A new material in the set with the given scaling.
         /// </summary>
         public Material CreateNewMaterial(string name, bool scalingRequired, double defaultScaleX, double defaultScaleY, double defaultScaleZ)

@@ -12,11 +12,9 @@ namespace Sylenix.Dental
     public partial class MillStrategyProfile : ICatalogEntry
     {
         private MillStrategy mStrategy;
-        private Material mMaterialFilter;
-        private string mMaterialFilterID;
+        private readonly CatalogRef<Material> mMaterialFilter = new CatalogRef<Material>(MaterialSet.sStore);
         private List<MillTemplateType> mTypeFilters = new List<MillTemplateType>();
-        private List<Machinetool> mMachinetoolFilters = new List<Machinetool>();
-        private List<string> mMachinetoolFilterIDs;
+        private readonly CatalogRefList<Machinetool> mMachinetoolFilters = new CatalogRefList<Machinetool>(MachinetoolSet.sStore);
 
         public MillStrategyProfile(string name, MillStrategy strategy) : this()
         {
@@ -32,13 +30,8 @@ namespace Sylenix.Dental
 
         public Material MaterialFilter
         {
-            get
-            {
-                if (mMaterialFilter == null && mMaterialFilterID != null)
-                    mMaterialFilter = MaterialSet.sStore.Find(mMaterialFilterID);
-                return mMaterialFilter;
-            }
-            set { mMaterialFilter = value; mMaterialFilterID = null; }
+            get { return mMaterialFilter.Get(); }
+            set { mMaterialFilter.Set(value); }
         }
 
         public bool IsLocalOnly { get; internal set; }
@@ -64,21 +57,17 @@ namespace Sylenix.Dental
         /// </summary>
         public void AddMachinetoolFilter(Machinetool machinetool)
         {
-            ResolveMachinetools();
-            if (!mMachinetoolFilters.Contains(machinetool))
-                mMachinetoolFilters.Add(machinetool);
+            mMachinetoolFilters.Add(machinetool);
         }
 
         public Machinetool[] GetAllMachinetoolFilters()
         {
-            ResolveMachinetools();
-            return mMachinetoolFilters.ToArray();
+            return mMachinetoolFilters.Entries.ToArray();
         }
 
         public void RemoveAllMachinetoolFilters()
         {
-            ResolveMachinetools();
-            mMachinetoolFilters.Clear();
+            mMachinetoolFilters.Entries.Clear();
         }
 
         /// <summary>
@@ -86,17 +75,12 @@ namespace Sylenix.Dental
         /// </summary>
         internal bool IsMachineIndependent
         {
-            get
-            {
-                ResolveMachinetools();
-                return mMachinetoolFilters.Count == 0 || mMachinetoolFilters.Contains(null);
-            }
+            get { return mMachinetoolFilters.Entries.Count == 0 || mMachinetoolFilters.Entries.Contains(null); }
         }
 
         internal bool IsForMachinetool(Machinetool machinetool)
         {
-            ResolveMachinetools();
-            return machinetool != null && mMachinetoolFilters.Exists(m => m != null && m.ID == machinetool.ID);
+            return machinetool != null && mMachinetoolFilters.Entries.Exists(m => m != null && m.ID == machinetool.ID);
         }
 
         /// <summary>
@@ -134,21 +118,8 @@ namespace Sylenix.Dental
                 mStrategy.Assign(other.mStrategy);
             MaterialFilter = other.MaterialFilter;
             mTypeFilters = new List<MillTemplateType>(other.mTypeFilters);
-            mMachinetoolFilters = new List<Machinetool>(other.GetAllMachinetoolFilters());
+            mMachinetoolFilters.Assign(other.mMachinetoolFilters);
             raise_FieldChanged(this, "profile");
-        }
-
-        private void ResolveMachinetools()
-        {
-            if (mMachinetoolFilterIDs == null)
-                return;
-            foreach (string id in mMachinetoolFilterIDs)
-            {
-                Machinetool m = id.Length == 0 ? null : MachinetoolSet.sStore.Find(id);
-                if (m != null || id.Length == 0)
-                    mMachinetoolFilters.Add(m);
-            }
-            mMachinetoolFilterIDs = null;
         }
 
         #region database
@@ -157,11 +128,9 @@ namespace Sylenix.Dental
         {
             e.SetAttribute("id", ID);
             e.SetAttribute("name", Name ?? String.Empty);
-            CatalogXml.WriteValue(e, "material", MaterialFilter != null ? MaterialFilter.ID : null);
-            foreach (MillTemplateType t in mTypeFilters)
-                CatalogXml.WriteList(e, "typefilter", new[] { t.ToString() });
-            foreach (Machinetool m in GetAllMachinetoolFilters())
-                CatalogXml.WriteList(e, "machinefilter", new[] { m != null ? m.ID : String.Empty });
+            mMaterialFilter.Write(e, "material");
+            CatalogXml.WriteList(e, "typefilter", mTypeFilters.ConvertAll(t => t.ToString()));
+            mMachinetoolFilters.Write(e, "machinefilter");
             if (mStrategy != null)
             {
                 XmlElement s = e.OwnerDocument.CreateElement("strategy");
@@ -174,12 +143,11 @@ namespace Sylenix.Dental
         {
             ID = e.GetAttribute("id");
             Name = e.GetAttribute("name");
-            mMaterialFilterID = CatalogXml.ReadValue(e, "material");
+            mMaterialFilter.Read(e, "material");
             mTypeFilters.Clear();
             foreach (string t in CatalogXml.ReadList(e, "typefilter"))
                 mTypeFilters.Add(MillTemplateType.FromString(t));
-            mMachinetoolFilters.Clear();
-            mMachinetoolFilterIDs = CatalogXml.ReadList(e, "machinefilter");
+            mMachinetoolFilters.Read(e, "machinefilter");
             XmlElement s = e.SelectSingleNode("strategy") as XmlElement;
             mStrategy = null;
             if (s != null)

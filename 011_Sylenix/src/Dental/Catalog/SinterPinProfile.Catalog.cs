@@ -11,8 +11,7 @@ namespace Sylenix.Dental
     {
         private string mID = Guid.NewGuid().ToString();
         private double mAngle;
-        private Material mMat;
-        private string mMatID;
+        private readonly CatalogRef<Material> mMat = new CatalogRef<Material>(MaterialSet.sStore);
 
         public string ID
         {
@@ -27,13 +26,8 @@ namespace Sylenix.Dental
 
         public Material Mat
         {
-            get
-            {
-                if (mMat == null && mMatID != null)
-                    mMat = MaterialSet.sStore.Find(mMatID);
-                return mMat;
-            }
-            set { mMat = value; mMatID = null; raise_FieldChanged(this, "material"); }
+            get { return mMat.Get(); }
+            set { mMat.Set(value); raise_FieldChanged(this, "material"); }
         }
 
         internal unsafe void SetUserdefined(bool userdefined)
@@ -48,7 +42,7 @@ namespace Sylenix.Dental
             CatalogXml.WriteValue(e, "size", Size);
             CatalogXml.WriteValue(e, "angle", mAngle);
             CatalogXml.WriteValue(e, "userdefined", IsUserdefined);
-            CatalogXml.WriteValue(e, "material", Mat != null ? Mat.ID : null);
+            mMat.Write(e, "material");
         }
 
         void ICatalogEntry.ReadFrom(XmlElement e)
@@ -58,8 +52,7 @@ namespace Sylenix.Dental
             Size = CatalogXml.ReadDouble(e, "size", 0.0);
             mAngle = CatalogXml.ReadDouble(e, "angle", 0.0);
             SetUserdefined(CatalogXml.ReadBool(e, "userdefined", false));
-            mMat = null;
-            mMatID = CatalogXml.ReadValue(e, "material");
+            mMat.Read(e, "material");
         }
     }
 

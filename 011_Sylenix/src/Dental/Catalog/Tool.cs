@@ -17,8 +17,7 @@ namespace Sylenix.Dental
         private const string General = "Form_Settings_Tool_cat_general|General";
         private const string Geometry = "Form_Settings_Tool_cat_geometry|Geometry";
 
-        private ToolHolder mHolder;
-        private string mHolderID;
+        private readonly CatalogRef<ToolHolder> mHolder = new CatalogRef<ToolHolder>(ToolHolderSet.sStore);
 
         public Tool()
         {
@@ -46,13 +45,8 @@ namespace Sylenix.Dental
 
         public ToolHolder ToolHldr
         {
-            get
-            {
-                if (mHolder == null && mHolderID != null)
-                    mHolder = ToolHolderSet.sStore.Find(mHolderID);
-                return mHolder;
-            }
-            set { mHolder = value; mHolderID = null; raise_FieldChanged(this, "toolholder"); }
+            get { return mHolder.Get(); }
+            set { mHolder.Set(value); raise_FieldChanged(this, "toolholder"); }
         }
 
         private double D(string name)
@@ -97,14 +91,13 @@ namespace Sylenix.Dental
         internal override void WriteTo(XmlElement e)
         {
             base.WriteTo(e);
-            CatalogXml.WriteValue(e, "toolholder", ToolHldr != null ? ToolHldr.ID : null);
+            mHolder.Write(e, "toolholder");
         }
 
         internal override void ReadFrom(XmlElement e)
         {
             base.ReadFrom(e);
-            mHolder = null;
-            mHolderID = CatalogXml.ReadValue(e, "toolholder");
+            mHolder.Read(e, "toolholder");
         }
     }
 
