@@ -11,6 +11,7 @@ namespace Sylenix.Dental
     public partial class Blank
     {
         private BlankType mType;
+        private Material mMat;
         private string mName = String.Empty;
         private double mScalingX = 1.0, mScalingY = 1.0, mScalingZ = 1.0;
         private string mExternalID = String.Empty;
@@ -40,9 +41,14 @@ namespace Sylenix.Dental
             get { return mType; }
         }
 
+        /// <summary>
+        /// The material of the blank's type, unless the blank was given its own (e.g. as a
+        /// project file names it).
+        /// </summary>
         public Material Mat
         {
-            get { return mType != null ? mType.Mat : null; }
+            get { return mMat ?? (mType != null ? mType.Mat : null); }
+            set { mMat = value; raise_FieldChanged(this, "material"); }
         }
 
         public double ScalingX

@@ -148,6 +148,11 @@ namespace Sylenix.Dental
             return CatalogLocal.WithLocal(sStore, model, t => new[] { t });
         }
 
+        public BlankType[] GetAll()
+        {
+            return sStore.ToArray();
+        }
+
         public BlankType CreateNewBlankType(string name, Material material, BlankGeometry geometry, Color topColor, Color bottomColor, double transparency)
         {
             BlankType t = new BlankType();

@@ -218,6 +218,7 @@ namespace Sylenix.Dental
     public class Fixture : DomainObject
     {
         private readonly FixtureType mType;
+        private string mName;
 
         public Fixture(FixtureType type)
         {
@@ -229,9 +230,13 @@ namespace Sylenix.Dental
             get { return mType; }
         }
 
+        /// <summary>
+        /// The fixture's own name; its type's name until one is given.
+        /// </summary>
         public string Name
         {
-            get { return mType != null ? mType.Name : String.Empty; }
+            get { return mName ?? (mType != null ? mType.Name : String.Empty); }
+            set { mName = value; raise_FieldChanged(this, "name"); }
         }
 
         /// <summary>
