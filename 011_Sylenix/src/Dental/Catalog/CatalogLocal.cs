@@ -28,9 +28,12 @@ namespace Sylenix.Dental
 
         private static void MarkLocal(ICatalogEntry entry)
         {
-            CatalogItem item = entry as CatalogItem;
-            if (item != null)
-                item.IsLocalOnly = true;
+            if (entry is CatalogItem)
+                ((CatalogItem)entry).IsLocalOnly = true;
+            else if (entry is BlankGeometry)
+                ((BlankGeometry)entry).SetLocalOnly(true);
+            else if (entry is BlankType)
+                ((BlankType)entry).SetLocalOnly(true);
         }
 
         /// <summary>
@@ -38,7 +41,9 @@ namespace Sylenix.Dental
         /// </summary>
         public static BlankType BlankTypeOf(DomainObject model)
         {
-            return null;
+            DomainModel m = model as DomainModel;
+            Blank blank = m != null ? m.GetBlank() : null;
+            return blank != null ? blank.Type : null;
         }
     }
 }

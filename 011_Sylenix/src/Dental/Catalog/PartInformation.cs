@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Sylenix.Utils;
 
 namespace Sylenix.Dental
@@ -26,6 +27,18 @@ namespace Sylenix.Dental
             get { return (bool)GetValue("hidden"); }
             set { SetValue("hidden", value); }
         }
+
+        /// <summary>
+        /// A new name is passed on to the parts of the observed models (see
+        /// PartInformationSet.AddObserverParts).
+        /// </summary>
+        public override void SetValue(string name, object value)
+        {
+            string oldName = Name;
+            base.SetValue(name, value);
+            if (String.Equals(name, "name", StringComparison.OrdinalIgnoreCase) && oldName != Name)
+                PartInformationSet.Renamed(oldName, Name);
+        }
     }
 
     /// <summary>
@@ -37,6 +50,8 @@ namespace Sylenix.Dental
         internal static readonly CatalogStore<PartInformation> sStore = new CatalogStore<PartInformation>("PartInformation", () => new PartInformation());
 
         private const string Category = "Form_PartInfo_cat_information|Part information";
+
+        private static readonly List<DomainModel> sObserved = new List<DomainModel>();
 
         public PartInformationSet()
         {
@@ -75,6 +90,42 @@ namespace Sylenix.Dental
         public void SaveAll()
         {
             sStore.Save();
+        }
+
+        /// <summary>
+        /// While observed, the parts of the model follow the renaming of an information item:
+        /// the value a part keeps under the old name moves to the new one.
+        /// </summary>
+        public void AddObserverParts(DomainModel model)
+        {
+            lock (sObserved)
+                if (model != null && !sObserved.Contains(model))
+                    sObserved.Add(model);
+        }
+
+        public void RemoveObserverParts(DomainModel model)
+        {
+            lock (sObserved)
+                sObserved.Remove(model);
+        }
+
+        internal static void Renamed(string oldName, string newName)
+        {
+            if (String.IsNullOrEmpty(oldName) || String.IsNullOrEmpty(newName))
+                return;
+            DomainModel[] models;
+            lock (sObserved)
+                models = sObserved.ToArray();
+            foreach (DomainModel model in models)
+                foreach (NestedPart np in model.GetParts())
+                {
+                    Properties values = np != null && np.Part != null ? np.Part.UserProperties : null;
+                    object value = values != null ? values.GetValue(oldName.ToLower()) : null;
+                    if (value == null)
+                        continue;
+                    values.SetValue(newName.ToLower(), value);
+                    values.SetValue(oldName.ToLower(), null);
+                }
         }
 
         /// <summary>
