@@ -170,7 +170,7 @@ namespace Sylenix.Dental
                 XmlElement toolpaths = CalculationInfoFile.Section(info, "toolpaths");
                 if (tool != null)
                     CalculationInfoFile.Add(CalculationInfoFile.Section(info, "tools"), "tool", "index", 0, "id", tool.GetValue("number"),
-                        "type", tool.GetValue("type"), "name", tool.Name, "radius", Diameter(tool) / 2.0);
+                        "type", tool.Type, "name", tool.Name, "radius", tool.Diameter / 2.0);
                 for (int i = 0; i < parts.Count && !mCancel; i++)
                 {
                     mRunning.WaitOne();
@@ -228,7 +228,7 @@ namespace Sylenix.Dental
             BoundingBox3d box = np.BoundingBox;
             if (box == null || box.Minimum == null || box.Maximum == null || box.Width <= 0 || box.Depth <= 0)
                 return null;
-            double r = Diameter(tool) / 2.0;
+            double r = tool.Diameter / 2.0;
             double x0 = box.Minimum.X - r, x1 = box.Maximum.X + r, y0 = box.Minimum.Y - r, y1 = box.Maximum.Y + r;
             double top = box.Maximum.Z, bottom = box.Minimum.Z, step = Math.Max(r, 0.1);
             StringBuilder nc = new StringBuilder();
@@ -340,14 +340,9 @@ namespace Sylenix.Dental
             Tool[] tools = new ToolSet().GetAll(mModel);
             if (tools != null)
                 foreach (Tool t in tools)
-                    if (t != null && Diameter(t) > 0)
+                    if (t != null && t.Diameter > 0)
                         return t;
             return null;
-        }
-
-        private static double Diameter(Tool tool)
-        {
-            return Convert.ToDouble(tool.GetValue("diameter"), CultureInfo.InvariantCulture);
         }
 
         private string CreateCalculationFolder()

@@ -9,7 +9,7 @@ namespace Sylenix.Dental
 {
     /// <summary>
     /// Writes a model into a project document and makes a model from one (see ProjectFile). The
-    /// catalogue entries (machine tool, fixture type, blank type) are written by name
+    /// catalogue entries (machine tool, fixture type, blank type, material) are written by name
     /// and found again by name in the catalogues. A part is kept as the bytes of its .hdpartz
     /// file (the part file format, PartFile), with the file it came from; a nested part with its
     /// tilt, nesting and scale correction, locks, toolpath state, mill strategy values,
@@ -31,8 +31,12 @@ namespace Sylenix.Dental
             Fixture fixture = model.GetFixture();
             if (fixture != null)
             {
-                Add(m, "fixture").SetAttribute("type", fixture.Type != null ? fixture.Type.Name : string.Empty);
-                info.SetAttribute("fixturename", fixture.Name ?? string.Empty);
+                XmlElement f = Add(m, "fixture");
+                f.SetAttribute("type", fixture.Type != null ? fixture.Type.Name : string.Empty);
+                f.SetAttribute("name", fixture.Name ?? string.Empty);
+                info.SetAttribute("fixturename", fixture.Type != null ? fixture.Type.Name : string.Empty);
+                if (fixture.Type == null || fixture.Name != fixture.Type.Name)
+                    info.SetAttribute("fixtureinstancename", fixture.Name ?? string.Empty);
             }
             Blank blank = model.GetBlank();
             if (blank != null)
@@ -154,7 +158,11 @@ namespace Sylenix.Dental
                 XmlElement f = m["fixture"];
                 FixtureType fixtureType = f != null ? Catalogs.FixtureType(f.GetAttribute("type")) : null;
                 if (fixtureType != null)
-                    model.SetFixture(new Fixture(fixtureType));
+                {
+                    Fixture fixture = new Fixture(fixtureType);
+                    fixture.Name = f.GetAttribute("name");
+                    model.SetFixture(fixture);
+                }
                 XmlElement b = m["blank"];
                 BlankType blankType = b != null ? Catalogs.BlankType(b.GetAttribute("type"), model) : null;
                 if (blankType != null)
@@ -162,6 +170,9 @@ namespace Sylenix.Dental
                     Blank blank = new Blank(blankType, b.GetAttribute("name"));
                     blank.ExternalID = b.GetAttribute("externalid");
                     blank.Charge = b.GetAttribute("charge");
+                    Material material = Catalogs.Material(b.GetAttribute("material"));
+                    if (material != null && material != blank.Mat)
+                        blank.Mat = material;
                     blank.SetScaleFactors(Double(b, "scalex", 1), Double(b, "scaley", 1), Double(b, "scalez", 1));
                     model.SetBlank(blank);
                 }
