@@ -196,6 +196,7 @@ namespace Sylenix.Dental
         {
             EnsureLoaded();
             XmlDocument doc = new XmlDocument();
+            doc.AppendChild(doc.CreateXmlDeclaration("1.0", "utf-8", null));
             XmlElement root = doc.CreateElement("catalog");
             root.SetAttribute("kind", mKind);
             doc.AppendChild(root);

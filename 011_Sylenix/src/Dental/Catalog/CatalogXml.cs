@@ -51,7 +51,9 @@ namespace Sylenix.Dental
                 return;
             XmlElement e = parent.OwnerDocument.CreateElement("value");
             e.SetAttribute("name", name);
-            e.InnerText = ToText(value);
+            string text = ToText(value);
+            if (text.Length > 0)
+                e.InnerText = text;
             parent.AppendChild(e);
         }
 
@@ -110,7 +112,8 @@ namespace Sylenix.Dental
             foreach (string item in items)
             {
                 XmlElement e = parent.OwnerDocument.CreateElement(name);
-                e.InnerText = item;
+                if (item.Length > 0)
+                    e.InnerText = item;
                 parent.AppendChild(e);
             }
         }
@@ -119,7 +122,7 @@ namespace Sylenix.Dental
         {
             List<string> items = new List<string>();
             foreach (XmlElement e in parent.SelectNodes(name))
-                items.Add(e.InnerText);
+                items.Add(e.InnerText.Trim());
             return items;
         }
 
