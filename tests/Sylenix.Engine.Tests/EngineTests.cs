@@ -123,6 +123,27 @@ namespace Sylenix.Engine.Tests
         }
 
         [Fact]
+        public void Project_BringsItsBlankType_WhereTheDatabaseLacksIt()
+        {
+            Setup();
+            BlankTypeSet set = new BlankTypeSet();
+            BlankType type = set.CreateNewBlankType("Carried disc", new MaterialSet().CreateNewMaterial("PMMA", false, 1, 1, 1),
+                new BlankGeometrySet().CreateNewDisc("Disc 98", 98, 16), null, null, 0);
+            DomainModel model = new DomainModel(false);
+            model.SetBlank(new Blank(type, "B-carry"));
+            string file = Path.Combine(Folder("projects"), "carry.hdprojz");
+            new ModelDatabase(model, file).SaveModel(null);
+            set.RemoveBlankType(type);
+
+            Blank back = new ModelDatabase(null, file).LoadModel().GetBlank();
+
+            Assert.Equal("Carried disc", back.Type.Name);
+            Assert.Equal(BlankGeometryType.Disc, back.Type.Geom.Type);
+            Assert.Equal(16, back.Type.Geom.Height, 6);
+            Assert.Equal("PMMA", back.Mat.Name);
+        }
+
+        [Fact]
         public void LockedProject_CannotBeOpenedByAnotherProgram_ButByItsHolder()
         {
             DomainModel model = Model("B-lock", "crown11");

@@ -20,11 +20,6 @@ namespace Sylenix.Dental
             return Find(new BlankTypeSet().GetAll(model), b => b.Name == name);
         }
 
-        public static Material Material(string name)
-        {
-            return Find(new MaterialSet().GetAll(), m => m.Name == name);
-        }
-
         private static T Find<T>(T[] all, Func<T, bool> match) where T : class
         {
             if (all != null)

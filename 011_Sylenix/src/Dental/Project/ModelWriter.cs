@@ -9,8 +9,9 @@ namespace Sylenix.Dental
 {
     /// <summary>
     /// Writes a model into a project document and makes a model from one (see ProjectFile). The
-    /// catalogue entries (machine tool, fixture type, blank type, material) are written by name
-    /// and found again by name in the catalogues. A part is kept as the bytes of its .hdpartz
+    /// machine tool and fixture type are written by name and found again by name in the
+    /// catalogues; the blank's type, material, geometry and colours are carried along and taken
+    /// from the database when it has them (by ID). A part is kept as the bytes of its .hdpartz
     /// file (the part file format, PartFile), with the file it came from; a nested part with its
     /// tilt, nesting and scale correction, locks, toolpath state, mill strategy values,
     /// connectors, sinter pins and sinter frame.
@@ -40,7 +41,10 @@ namespace Sylenix.Dental
             }
             Blank blank = model.GetBlank();
             if (blank != null)
+            {
                 WriteBlank(Add(m, "blank"), info, blank);
+                CarryBlankType(Add(m, "catalog"), blank);
+            }
 
             XmlElement parts = Add(root, "parts");
             NestedPart[] nested = model.GetParts();
@@ -73,6 +77,69 @@ namespace Sylenix.Dental
             info.SetAttribute("blankheight", Number(type != null && type.Geom != null ? type.Geom.Height : 0));
             info.SetAttribute("topcolorname", type != null && type.TopColor != null ? type.TopColor.Name : string.Empty);
             info.SetAttribute("bottomcolorname", type != null && type.BottomColor != null ? type.BottomColor.Name : string.Empty);
+        }
+
+        /// <summary>
+        /// The catalogue entries the blank uses (its type with material, geometry and colours,
+        /// and its own material), so that the project opens where the database lacks them.
+        /// </summary>
+        private static void CarryBlankType(XmlElement catalog, Blank blank)
+        {
+            BlankType type = blank.Type;
+            bool embed = CatalogXml.Embed;
+            CatalogXml.Embed = true;
+            try
+            {
+                Carry(catalog, "blanktype", type);
+                if (type != null)
+                {
+                    Carry(catalog, "material", type.Mat);
+                    Carry(catalog, "geometry", type.Geom);
+                    Carry(catalog, "topcolor", type.TopColor);
+                    Carry(catalog, "bottomcolor", type.BottomColor);
+                }
+                if (blank.Mat != null && (type == null || blank.Mat != type.Mat))
+                    Carry(catalog, "blankmaterial", blank.Mat);
+            }
+            finally
+            {
+                CatalogXml.Embed = embed;
+            }
+        }
+
+        private static void Carry(XmlElement catalog, string name, ICatalogEntry entry)
+        {
+            if (entry != null)
+                entry.WriteTo(Add(catalog, name));
+        }
+
+        /// <summary>
+        /// The entry the project carries under that name: the database's entry of the same ID,
+        /// or else the one the project brings.
+        /// </summary>
+        private static T Bring<T>(XmlElement catalog, string name, CatalogStore<T> store, Func<T> create) where T : class, ICatalogEntry
+        {
+            XmlElement e = catalog != null ? catalog[name] : null;
+            if (e == null)
+                return null;
+            T found = store.Find(e.GetAttribute("id"));
+            if (found != null)
+                return found;
+            T brought = create();
+            brought.ReadFrom(e);
+            return brought;
+        }
+
+        private static BlankType BringBlankType(XmlElement catalog)
+        {
+            BlankType type = Bring(catalog, "blanktype", BlankTypeSet.sStore, () => new BlankType());
+            if (type == null || BlankTypeSet.sStore.Contains(type))
+                return type;
+            type.Mat = Bring(catalog, "material", MaterialSet.sStore, () => new Material());
+            type.Geom = Bring(catalog, "geometry", BlankGeometrySet.sStore, () => new BlankGeometry());
+            type.TopColor = Bring(catalog, "topcolor", ColorSet.sStore, () => new Color());
+            type.BottomColor = Bring(catalog, "bottomcolor", ColorSet.sStore, () => new Color());
+            return type;
         }
 
         private static void WritePart(XmlElement e, NestedPart np)
@@ -164,14 +231,14 @@ namespace Sylenix.Dental
                     model.SetFixture(fixture);
                 }
                 XmlElement b = m["blank"];
-                BlankType blankType = b != null ? Catalogs.BlankType(b.GetAttribute("type"), model) : null;
+                BlankType blankType = b != null ? BringBlankType(m["catalog"]) ?? Catalogs.BlankType(b.GetAttribute("type"), model) : null;
                 if (blankType != null)
                 {
                     Blank blank = new Blank(blankType, b.GetAttribute("name"));
                     blank.ExternalID = b.GetAttribute("externalid");
                     blank.Charge = b.GetAttribute("charge");
-                    Material material = Catalogs.Material(b.GetAttribute("material"));
-                    if (material != null && material != blank.Mat)
+                    Material material = Bring(m["catalog"], "blankmaterial", MaterialSet.sStore, () => new Material());
+                    if (material != null)
                         blank.Mat = material;
                     blank.SetScaleFactors(Double(b, "scalex", 1), Double(b, "scaley", 1), Double(b, "scalez", 1));
                     model.SetBlank(blank);
