@@ -19,19 +19,19 @@ namespace Sylenix.Dental
         private const string ViewerProgram = "hyperVIEW.exe";
         private const int CircleSegments = 64;
 
-        /// <summary>Loads the settings and makes the working folders of the engine.</summary>
+        /// <summary>
+        /// Loads the settings and makes the working folders of the engine (the temporary and the
+        /// calculation folder; the part status folder is made by whoever sets up part tracking).
+        /// </summary>
         public static void ExternalInitialize()
         {
             AppGlobals globals = AppGlobals.Instance();
-            foreach (string key in new[] { "temppath", "calculationpath", "partstatmanagerpath" })
+            foreach (string key in new[] { "temppath", "calculationpath" })
             {
                 string dir = globals.GetValue(key) as string;
                 if (!string.IsNullOrEmpty(dir))
                     Directory.CreateDirectory(dir);
             }
-            string partStatus = globals.GetValue("partstatmanagerpath") as string;
-            if (!string.IsNullOrEmpty(partStatus))
-                Directory.CreateDirectory(Path.Combine(partStatus, PartStatusManager.NewFolder));
         }
 
         /// <summary>
