@@ -34,7 +34,7 @@ namespace Sylenix.Tests
             ag.SetValue("language", "german");
             ag.SetValue("usebackgroundimage", "true");
             ag.SetValue("DockPanelDockingLeftPortion", 0.3.ToString());
-            ag.SetValue("bgllcolor", Color.FromArgb(1, 2, 3));
+            ag.SetValue("bgllcolor", System.Drawing.Color.FromArgb(1, 2, 3));
             ag.SetValue("global_MainMenu_hidden", "yes");
 
             // The settings dialog: Cancel rolls back, the rollback after a commit keeps the edits.
@@ -54,7 +54,7 @@ namespace Sylenix.Tests
             Assert.Equal("german", again.GetValue("language"));
             Assert.True((bool)again.GetValue("usebackgroundimage"));
             Assert.Equal(0.3, (double)again.GetValue("DockPanelDockingLeftPortion"));
-            Assert.Equal(Color.FromArgb(1, 2, 3).ToArgb(), ((Color)again.GetValue("bgllcolor")).ToArgb());
+            Assert.Equal(System.Drawing.Color.FromArgb(1, 2, 3).ToArgb(), ((System.Drawing.Color)again.GetValue("bgllcolor")).ToArgb());
             Assert.Equal(14, (int)again.GetValue("foreGrTextsize"));
             Assert.Equal("yes", again.GetValue("global_MainMenu_hidden"));
             Assert.Null(again.GetValue("no_such_setting"));
