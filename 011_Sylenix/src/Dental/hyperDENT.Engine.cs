@@ -19,19 +19,19 @@ namespace Sylenix.Dental
         private const string ViewerProgram = "hyperVIEW.exe";
         private const int CircleSegments = 64;
 
-        /// <summary>Loads the settings and makes the working folders of the engine.</summary>
+        /// <summary>
+        /// Loads the settings and makes the working folders of the engine (the temporary and the
+        /// calculation folder; the part status folder is made by whoever sets up part tracking).
+        /// </summary>
         public static void ExternalInitialize()
         {
             AppGlobals globals = AppGlobals.Instance();
-            foreach (string key in new[] { "temppath", "calculationpath", "partstatmanagerpath" })
+            foreach (string key in new[] { "temppath", "calculationpath" })
             {
                 string dir = globals.GetValue(key) as string;
                 if (!string.IsNullOrEmpty(dir))
                     Directory.CreateDirectory(dir);
             }
-            string partStatus = globals.GetValue("partstatmanagerpath") as string;
-            if (!string.IsNullOrEmpty(partStatus))
-                Directory.CreateDirectory(Path.Combine(partStatus, PartStatusManager.NewFolder));
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace Sylenix.Dental
             Vector3d move = new Vector3d((blank.Minimum.X + blank.Maximum.X - box.Minimum.X - box.Maximum.X) / 2,
                                          (blank.Minimum.Y + blank.Maximum.Y - box.Minimum.Y - box.Maximum.Y) / 2,
                                          (blank.Minimum.Z + blank.Maximum.Z - box.Minimum.Z - box.Maximum.Z) / 2);
-            part.NestedPartToWorldTransformation = Matrix3d.CreateMoveMatrix(move) * part.NestedPartToWorldTransformation;
+            part.NestingTransformation = Matrix3d.CreateMoveMatrix(move) * part.NestingTransformation;
         }
 
         /// <summary>
