@@ -12,6 +12,7 @@ using landaRex;
 
 using Sylenix.Dental;
 using Sylenix.Utils;
+using Color = System.Drawing.Color;
 
 namespace qualaRen
 {

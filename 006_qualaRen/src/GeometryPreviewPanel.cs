@@ -11,6 +11,7 @@ using valneVex.AppLogic;
 using valneVex.Windows;
 using valneVex.Windows.Dialogs;
 using landaRex;
+using static valneVex.OpenGLHandler;
 using Sylenix.Graphics;
 using Sylenix.Dental;
 using Sylenix.Geo;
@@ -20,6 +21,7 @@ using valneVex.Graphics;
 using WeifenLuo.WinFormsUI.Docking;
 
 using WeifenLuo.WinFormsUI;
+using Color = System.Drawing.Color;
 
 #endregion
 

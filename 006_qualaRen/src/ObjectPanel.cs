@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using valneVex.AppLogic;
 using System.Drawing;
 using valneVex;
+using Color = System.Drawing.Color;
 
 namespace qualaRen
 {

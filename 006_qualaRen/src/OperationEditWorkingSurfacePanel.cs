@@ -234,7 +234,7 @@ namespace qualaRen
             get
             {
                 int toolbarHeight = CustomTableLayoutPanelContents.Margin.Vertical + 
-                    toolbarPanel.PanelSize.Height + ControlUtil.GetTableAbsoluteHeight(CustomTableLayoutPanelContents);
+                    toolbarPanel.PanelSize.Height + (int)ControlUtil.GetTableAbsoluteHeight(CustomTableLayoutPanelContents);
 
                 return base.BasisHeight + toolbarHeight;
             }

@@ -12,6 +12,7 @@ using valneVex.AppLogic;
 using landaRex;
 using qualaRen.AppLogic;
 using InfoBox;
+using Color = System.Drawing.Color;
 
 namespace qualaRen
 {
@@ -490,8 +491,8 @@ namespace qualaRen
             // pictureBoxTemplate
             // 
             this.pictureBoxTemplate.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom;
-            if (valneVex.Globals.imBmpOperationTemplate != null)
-                this.pictureBoxTemplate.Image = valneVex.Globals.imBmpOperationTemplate;
+            if (Globals.imBmpOperationTemplate != null)
+                this.pictureBoxTemplate.Image = Globals.imBmpOperationTemplate;
             this.pictureBoxTemplate.Name = "pictureBoxTemplate";
             this.pictureBoxTemplate.TabIndex = 12;
             // 

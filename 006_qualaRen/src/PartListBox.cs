@@ -6,6 +6,7 @@ using System.Drawing.Drawing2D;
 
 using valneVex;
 using Sylenix.Dental;
+using Color = System.Drawing.Color;
 
 namespace qualaRen
 {

@@ -9,6 +9,7 @@ using valneVex.AppLogic;
 using valneVex.Components;
 
 using Sylenix.Dental;
+using Color = System.Drawing.Color;
 
 namespace qualaRen
 {

@@ -12,6 +12,7 @@ using valneVex.AppLogic;
 using valneVex.Components;
 using valneVex.Windows.Panels;
 using landaRex;
+using Color = System.Drawing.Color;
 
 namespace qualaRen
 {

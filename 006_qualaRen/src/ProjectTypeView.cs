@@ -22,6 +22,7 @@ namespace qualaRen
         /// Darstellung der Lasersinterprojekte
         /// </summary>
         LaserSintering = 0x02,
+        Universal = Milling | LaserSintering,
     }
 
 }

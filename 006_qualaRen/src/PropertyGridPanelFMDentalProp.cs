@@ -188,6 +188,15 @@ namespace qualaRen
                     mCategoryMode = CategoryMode.CategoriesUseList;
           }
 
+          /// <summary>
+          /// A plain grid of the bag, without category list unless asked for.
+          /// </summary>
+          public PropertyGridPanelFMDentalProp(Sylenix.Dental.IProperties properties, Sylenix.Dental.DomainModel model,
+                                               bool readOnly = false, bool ignoreCategories = true)
+               : this(properties, model, readOnly, ignoreCategories, null, default(PropertyGridBasePanel.CategoryFilter), null)
+          {
+          }
+
           override public void OnClose()
           {
                // Turning AutoUpdate off first stops field-change events that arrive during

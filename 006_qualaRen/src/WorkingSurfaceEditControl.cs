@@ -4,6 +4,7 @@ using System.Drawing;
 using Sylenix.Dental;
 using Sylenix.Geo;
 using Sylenix.Graphics;
+using Color = System.Drawing.Color;
 
 namespace qualaRen
 {

@@ -9,6 +9,7 @@ using valneVex.Commands;
 using landaRex;
 using TextLine = landaRex.fmPrintUtil.TextLine;
 using InfoLine = System.Collections.Generic.KeyValuePair<string, string>;
+using Color = System.Drawing.Color;
 
 namespace qualaRen.AppLogic
 {
@@ -249,8 +250,8 @@ namespace qualaRen.AppLogic
                 group.Add(new InfoLine(MultiLanguageUtil.TranslateStringID("General_PartType", "Part type"), np.Part.Type.DisplayString));
             if (GetFlag("printDisplayPartPath"))
                 group.Add(new InfoLine(MultiLanguageUtil.TranslateStringID("General_Path", "Path"), np.Part.ModelPath));
-            if (GetFlag("printDisplayPartTemplate") && np.MillStrategy != null)
-                group.Add(new InfoLine(MultiLanguageUtil.TranslateStringID("Form_Operation_Template", "Template"), np.MillStrategy.Name));
+            if (GetFlag("printDisplayPartTemplate") && np.MillStrategy != null && np.MillStrategy.BaseProfile != null)
+                group.Add(new InfoLine(MultiLanguageUtil.TranslateStringID("Form_Operation_Template", "Template"), np.MillStrategy.BaseProfile.Name));
             if (GetFlag("printDisplayPartUserInfo") && np.Part.UserProperties != null)
             {
                 foreach (string name in np.Part.UserProperties.GetProperties())

@@ -5,6 +5,7 @@ using Sylenix.Geo;
 using valneVex;
 using Sylenix.Dental;
 using valneVex.AppLogic;
+using Color = System.Drawing.Color;
 
 namespace qualaRen.AppLogic
 {

@@ -16,6 +16,7 @@ using valneVex.Commands;
 using landaRex;
 
 using InfoBoxExtender;
+using Color = System.Drawing.Color;
 
 namespace qualaRen.Commands
 {

@@ -25,6 +25,7 @@ namespace qualaRen.Commands
         /// <summary>
         /// Die Rotationsachse wird als Y-Achse interpretiert.
         /// </summary>
-        AxisY
+        AxisY,
+        None = NoAxisAlignment, NoOptimize = NoAxisAlignment
     }
 }

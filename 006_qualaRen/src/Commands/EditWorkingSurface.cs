@@ -110,8 +110,7 @@ namespace qualaRen.Commands
             {
                 // The contour is drawn in world coordinates; the part keeps its lines in its own.
                 contour.TransformBy(mPart.PartToWorldTransformation.Inverse());
-                PrepLine area = new PrepLine(contour);
-                area.Type = PrepLineType.UserDefArea;
+                PrepLine area = new PrepLine(contour, PrepLineType.UserDefArea);
                 area.Category = mPanel.PrepCategory;
                 mPart.Part.AddPrepLine(area);
                 mCc.Model.GetUndoManager().CommitTransaction();

@@ -14,6 +14,7 @@ using valneVex.Windows.Dialogs;
 using valneVex.Components;
 
 using landaRex;
+using InfoBox;
 
 
 namespace qualaRen.Commands

@@ -12,6 +12,7 @@ namespace qualaRen.Commands {
 	using Sylenix.Utils;
 
 	using InfoBox;
+	using Globals = qualaRen.Globals;
 
 	public class ProjectOpen : ProjectBase {
 		public ProjectOpen() : base() { }

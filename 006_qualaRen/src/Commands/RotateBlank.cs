@@ -14,6 +14,7 @@ namespace qualaRen.Commands {
   using Sylenix.Graphics;
   using Sylenix.Utils;
   using InfoBox;
+  using Globals = qualaRen.Globals;
 
   public class RotateBlank : Command {
     public RotateBlank() : base() {

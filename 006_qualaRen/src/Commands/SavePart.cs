@@ -15,6 +15,7 @@ namespace qualaRen.Commands {
 	using Sylenix.Utils;
 
 	using InfoBox;
+	using Globals = qualaRen.Globals;
 
   public class SavePart : Command {
     public SavePart() : base() {

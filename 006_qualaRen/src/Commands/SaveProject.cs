@@ -7,6 +7,7 @@ namespace qualaRen.Commands {
 	using valneVex;
 	using valneVex.AppLogic;
 	using valneVex.Commands;
+	using valneVex.Windows.Dialogs;
 	using landaRex;
 
 
@@ -16,6 +17,7 @@ namespace qualaRen.Commands {
 
 	using InfoBox;
   using qualaRen.AppLogic;
+  using Globals = qualaRen.Globals;
 
 	public class SaveProject : Command {
 		protected string mSaveName;

@@ -32,7 +32,7 @@ namespace qualaRen.Commands
 
 		public override bool PreExecute( CommandContext cc )
 		{
-			if( !CanBeExecuted( cc ) )
+			if( !SaveProject.CanBeExecuted( cc ) )
 				return false;
 
 			return true;

@@ -18,6 +18,7 @@ namespace qualaRen.Commands
     {
         private Sylenix.Dental.NestedPart mPart = null;
         private Sylenix.Dental.PrepLine mPrep = null;
+        private bool mOpposite = false;
 
         /// <summary>
         /// Constructor.
@@ -38,6 +39,15 @@ namespace qualaRen.Commands
         /// </summary>
         /// <param name="cc">The command context.</param>
         /// <returns>System.String.</returns>
+        /// <summary>
+        /// With opposite the view looks along the insertion direction instead of against it.
+        /// </summary>
+        public SetViewToMarginLineInsertDirection(bool opposite)
+            : this()
+        {
+            mOpposite = opposite;
+        }
+
         public static String GetLabel(CommandContext cc)
         {
             return MultiLanguageUtil.TranslateStringID("Menu_Prep_SetViewToInsertDir", "Rotate view to insertion direction");
@@ -123,7 +133,7 @@ namespace qualaRen.Commands
 
                 // The direction is negated so the camera looks against the insertion direction,
                 // and is then mapped from part space into world space.
-                dir = mPart.PartToWorldTransformation * (dir * -1);
+                dir = mPart.PartToWorldTransformation * (mOpposite ? dir : dir * -1);
                 ((Sylenix.Graphics.Scene)mCc.Scene).SetCustomViewDirection(dir.X, dir.Y, dir.Z, GraphicViewUtilities.GetGraphicViewPivotPoint());
 
                 // The message type is raised from UserRemark to Information only on success, so

@@ -151,7 +151,7 @@ namespace qualaRen.Commands
             if (strategy != null && strategy.IsPasswordProtected())
             {
                 fmHyperDentForm frm = Globals.GetApplicationForm();
-                int scalingFactor = frm.CurrentScalingFactor;
+                var scalingFactor = frm.CurrentScalingFactor;
                 while (true)
                 {
                     LocString lsPwd = new LocString("Form_Settings_MillStrategyProf_Enter", string.Format("Enter password for milling strategy profile '{0}'", profileName));
@@ -192,7 +192,7 @@ namespace qualaRen.Commands
             if (profiles == null || profiles.Count == 0) return false;
 
             fmHyperDentForm frm = Globals.GetApplicationForm();
-            int scalingFactor = frm.CurrentScalingFactor;
+            var scalingFactor = frm.CurrentScalingFactor;
             while (profiles.Count > 0)
             {
                 MillStrategyProfile profile = profiles[0];

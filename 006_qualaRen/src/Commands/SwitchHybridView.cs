@@ -43,7 +43,7 @@ namespace qualaRen.Commands
         {
             try
             {
-                ApplicationForm form = Globals.GetApplicationForm();
+                fmHyperDentForm form = Globals.GetApplicationForm();
                 return true;
             }
             catch (Exception ex)

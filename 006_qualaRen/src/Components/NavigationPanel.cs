@@ -9,6 +9,7 @@ namespace qualaRen.Components
     using valneVex.External.Components;
     using valneVex.AppLogic;
     using Sylenix.Dental;
+    using Globals = qualaRen.Globals;
 
     /// <summary>
     /// Stepwise move and rotate panel. Button clicks raise NavigationDirEvent, edits of the step

@@ -400,7 +400,7 @@ namespace qualaRen.Operations
                 }
 
                 // panel main height
-                int totalHeight = ControlUtil.GetControlAbsoluteHeight(this, false);
+                int totalHeight = (int)ControlUtil.GetControlAbsoluteHeight(this, false);
 
                 // adding implant interface gui to panel height
                 CustomTableLayoutPanelScrewChannelContent.RowStyles[1].Height += ControlUtil.GetGroupBoxHeight(groupBoxFindScrewChannelParameters);
@@ -409,8 +409,8 @@ namespace qualaRen.Operations
                 if (mAllowPlaneDetectFunctionality == true)
                 {
                     // determine height of both options (explicit or external geometry)
-                    int heightExplicit = ControlUtil.GetControlAbsoluteHeight(CustomTableLayoutPanelInterfaceGeometryExplicit, false);
-                    int heightExternal = ControlUtil.GetTableAbsoluteHeight(CustomTableLayoutPanelInterfaceGeometryExternal);
+                    int heightExplicit = (int)ControlUtil.GetControlAbsoluteHeight(CustomTableLayoutPanelInterfaceGeometryExplicit, false);
+                    int heightExternal = (int)ControlUtil.GetTableAbsoluteHeight(CustomTableLayoutPanelInterfaceGeometryExternal);
                     // The external container's height is its table height plus the position group
                     // box and the navigation panel, which are measured on their own.
                     heightExternal += ControlUtil.GetGroupBoxHeight(groupBoxInterfaceGeometryExternalPosition) + navigationPanel.PanelHeight;

@@ -11,7 +11,7 @@ using static qualaRen.Components.NavigationPanel;
 
 using valneVex;
 using valneVex.Commands;
-using valneVex.Settings;
+using Panels = valneVex.Settings.Panels;
 using valneVex.Windows.Dialogs;
 
 using landaRex;

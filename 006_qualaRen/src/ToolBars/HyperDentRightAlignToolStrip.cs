@@ -5,6 +5,7 @@ using landaRex;
 using valneVex.AppLogic;
 using System.Drawing;
 using valneVex.Toolbars;
+using Color = System.Drawing.Color;
 
 namespace qualaRen.ToolBars
 {

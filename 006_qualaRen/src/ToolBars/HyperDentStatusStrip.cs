@@ -8,6 +8,7 @@ using Sylenix.Dental;
 using landaRex;
 using valneVex;
 using valneVex.Toolbars;
+using Color = System.Drawing.Color;
 
 namespace qualaRen.ToolBars
 {	

@@ -265,11 +265,11 @@ public class FixtureDataPanel : DentalRelationSettingsPanel
 									// the change being handled.
 									this.profile.RemoveAllBlankGeometryFilters();
 
-									foreach(RelationItem relItem in relationItems)
+									foreach(RelationItem item in relationItems)
 									{
-										if(relItem != null)
+										if(item != null)
 										{
-											BlankGeometryItem bGeoI = relItem as BlankGeometryItem;
+											BlankGeometryItem bGeoI = item as BlankGeometryItem;
 											
 											if(bGeoI != null && bGeoI.RelationObject != null)
 											{
@@ -402,11 +402,11 @@ public class FixtureDataPanel : DentalRelationSettingsPanel
 									{
 										this.profile.RemoveAllMachinetoolFilters();
 	
-										foreach(RelationItem relItem in relationItems)
+										foreach(RelationItem item in relationItems)
 										{
-											if(relItem != null)
+											if(item != null)
 											{
-												MachineItem machI = relItem as MachineItem;
+												MachineItem machI = item as MachineItem;
 												
 												if(machI != null && machI.RelationObject != null)
 												{

@@ -10,6 +10,7 @@ using Sylenix.Dental;
 using InfoBox;
 using InterfaceListView;
 using System.Xml.Serialization;
+using Color = System.Drawing.Color;
 
 namespace qualaRen.Settings.Panels
 {

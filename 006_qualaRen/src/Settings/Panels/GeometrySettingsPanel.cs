@@ -11,6 +11,7 @@ using valneVex.AppLogic;
 using valneVex.Components;
 using valneVex.Settings.Panels;
 using valneVex.Windows.Dialogs;
+using Color = System.Drawing.Color;
 
 namespace qualaRen.Settings.Panels
 {

@@ -13,6 +13,7 @@ using WeifenLuo.WinFormsUI.Docking;
 using Sylenix.Graphics;
 using valneVex.Settings.Panels;
 using landaRex;
+using Color = System.Drawing.Color;
 
 namespace qualaRen.Settings.Panels
 {

@@ -14,6 +14,7 @@ namespace qualaRen.Settings.Panels
   using landaRex;
   using InterfaceListView;
   using InfoBox;
+  using Color = System.Drawing.Color;
 
   /// <summary>
   /// Settings panel for the materials

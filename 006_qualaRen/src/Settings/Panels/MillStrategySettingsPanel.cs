@@ -21,6 +21,7 @@ using qualaRen.AppLogic;
 using qualaRen.Settings.Print;
 
 using InfoBox;
+using Color = System.Drawing.Color;
 
 namespace qualaRen.Settings.Panels
 {

@@ -20,6 +20,7 @@ using Sylenix.Utils;
 using InterfaceListView;
 
 using InfoBox;
+using Color = System.Drawing.Color;
 
 namespace qualaRen.Settings.Panels
 {

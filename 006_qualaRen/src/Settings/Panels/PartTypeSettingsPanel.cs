@@ -14,6 +14,7 @@ using landaRex;
 using InfoBox;
 using InterfaceListView;
 using LocString = Sylenix.Utils.LocString;
+using Color = System.Drawing.Color;
 
 namespace qualaRen.Settings.Panels
 {
@@ -395,6 +396,13 @@ namespace qualaRen.Settings.Panels
         /// Offers a remove-icon menu on the icon cell. It appears only in edit mode and only for
         /// rows whose Icon is set.
         /// </summary>
+        private void listViewUDTypes_CellToolTipShowing(object sender, ToolTipShowingEventArgs e)
+        {
+            // The icon cell of a row with a user-defined icon offers its removal by right click.
+            if (mInEditMode && e.Column != null && e.Column.AspectName == "UserIcon")
+                e.Text = MultiLanguageUtil.TranslateStringID("Form_Settings_PartTypeSettings_RemoveUserIconToolTip", "Right click to remove the user-defined icon");
+        }
+
         private void listViewUDTypes_CellRightClick(object sender, CellRightClickEventArgs e)
         {
             if (!mInEditMode)

@@ -13,6 +13,8 @@ namespace qualaRen.Settings.Panels
     using landaRex;
     using Sylenix.Utils;
     using InterfaceListView;
+    using Color = System.Drawing.Color;
+    using Globals = qualaRen.Globals;
 
     public partial class ToolHolderSettingsPanel : SettingsBasePanel
     {

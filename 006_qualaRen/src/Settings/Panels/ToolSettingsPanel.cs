@@ -11,6 +11,7 @@ using qualaRen.Settings.Print;
 using Sylenix.Dental;
 using Sylenix.Geo;
 using Sylenix.Utils;
+using Color = System.Drawing.Color;
 
 
 namespace qualaRen.Settings.Panels

@@ -9,6 +9,7 @@ using landaRex;
 using GraphicalGroups = landaRex.fmPrintUtil.GraphicalGroups;
 using Drawing = landaRex.fmPrintUtil.Drawing;
 using TextLineGroup = landaRex.fmPrintUtil.TextLineGroup;
+using Color = System.Drawing.Color;
 
 namespace qualaRen.Settings.Print
 {
