@@ -490,18 +490,14 @@ namespace qualaRen
 		// get all existing ToolStrips from incomming ToolStripPanel and store the ToolStrips within the given toolStripList
 		private static void GetToolStripsFromPanel(ToolStripPanel panel, List<ToolStrip> toolStrips)
 		{
-			// Only strips sitting in rows are collected, and menus, status strips and similar
-			// strips are filtered out by IsToolStripType.
-			for (int i = 0; i < panel.Rows.Length; i++)
+			// Menus, status strips and similar strips are filtered out by IsToolStripType. The
+			// panel's controls are read rather than its rows: under Mono a panel not laid out yet
+			// has no rows, and the strips would be lost when the panels are emptied below.
+			foreach (Control toolStrip in panel.Controls)
 			{
-				ToolStripPanelRow row = (ToolStripPanelRow)panel.Rows[i];
-				for (int ii = 0; ii < row.Controls.Length; ii++)
+				if (toolStrip != null && IsToolStripType(toolStrip))
 				{
-					Control toolStrip = (Control)row.Controls[ii];
-					if (toolStrip != null && IsToolStripType(toolStrip))
-					{
-						toolStrips.Add(toolStrip as ToolStrip);
-					}
+					toolStrips.Add(toolStrip as ToolStrip);
 				}
 			}
 		}

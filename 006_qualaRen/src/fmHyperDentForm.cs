@@ -92,8 +92,8 @@ namespace qualaRen
 		public static extern int SendMessage(IntPtr hWnd,int wMsg,bool wParam,int lParam);
 		const int WM_SETREDRAW = 0xB;
 
-		[DllImport("user32.dll")]
-		private static extern bool SetForegroundWindow(IntPtr hWnd);
+		// Brings the window to the front, as user32's SetForegroundWindow does (also under Mono).
+		private static bool SetForegroundWindow(IntPtr hWnd) { Form form = Control.FromHandle(hWnd) as Form; if (form != null) form.Activate(); return form != null; }
 
         public ModelDatabase mModelDatabase
         {

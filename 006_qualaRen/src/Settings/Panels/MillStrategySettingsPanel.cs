@@ -929,7 +929,7 @@ namespace qualaRen.Settings.Panels
 							foreach (Object o in objects)
 								if (o is MillStrategyProfile)
 								{
-									MillingStrategy ms = (o as MillStrategyProfile).MillingStrategy;
+									MillStrategy ms = (o as MillStrategyProfile).MillingStrategy;
 									ms.SetPassword(tb1.Text);
 									changed = true;
 								}
@@ -962,7 +962,7 @@ namespace qualaRen.Settings.Panels
 								foreach (Object o in objects)
 									if (o is MillStrategyProfile)
 									{
-										MillingStrategy ms = (o as MillStrategyProfile).MillingStrategy;
+										MillStrategy ms = (o as MillStrategyProfile).MillingStrategy;
 										// An empty password is stored to clear the protection.
 										ms.SetPassword("");
 										changed = true;
