@@ -7,7 +7,8 @@ namespace qualaRen.Tests
     public class StartTests
     {
         /// <summary>
-        /// The form started as Main starts it builds its main menu from config\fmMenuSettings.xml
+        /// The form started as Main starts it builds its main menu and tool bars from
+        /// config\fmMenuSettings.xml, keeps the tool bars when it places them by the stored docking,
         /// and, with the licence refused, runs as the non-commercial version.
         /// </summary>
         [Fact]
@@ -21,6 +22,8 @@ namespace qualaRen.Tests
                 Assert.Equal("&File", file.Text);
                 Assert.Contains(file.DropDownItems.Cast<ToolStripItem>(), i => i.Text.StartsWith("Open"));
                 Assert.Contains("Non commercial version", form.Text);
+                Control[] operations = form.Controls.Find("HyperDentOperationToolStrip", true);
+                Assert.True(operations.Length == 1 && ((ToolStrip)operations[0]).Items.Count > 0);
                 form.Close();
             }
         }
