@@ -5,6 +5,10 @@ using System.Windows.Forms;
 using Sylenix.Dental;
 using qualaRen.AppLogic;
 
+// The tests start the main form; Windows Forms and the program's caches serve one thread, so the
+// tests run one after the other.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace qualaRen.Tests
 {
     /// <summary>

@@ -49,6 +49,7 @@ namespace qualaRen.AppLogic
         private int mPageNr;
         private int mGroupIndex;
         private int mLineIndex;
+        private int mLinesOnPage;
         private bool mSketchPrinted;
 
         private float[] mTabs = { 150.0f, 300.0f, 450.0f };
@@ -282,6 +283,7 @@ namespace qualaRen.AppLogic
         {
             base.OnPrintPage(e);
             mPageNr++;
+            mLinesOnPage = 0;
 
             float fontSize = 10.0f;
             object storedSize = (AppGlobals.Instance() != null) ? AppGlobals.Instance().GetValue("printDefaultFontSize") : null;
@@ -352,12 +354,13 @@ namespace qualaRen.AppLogic
         }
 
         /// <summary>
-        /// Draws the lines of the group from mLineIndex on, as far as the page reaches; mLineIndex
-        /// is left at the first line not drawn.
+        /// Draws the lines of the group from mLineIndex on, as far as the page reaches (at least
+        /// one line a page, so printing ends even on a page too small for a line); mLineIndex is
+        /// left at the first line not drawn.
         /// </summary>
         private float DrawGroupLines(Graphics g, Font font, SolidBrush brush, Rectangle area, List<InfoLine> group, float vertPos, float lineHeight)
         {
-            while (mLineIndex < group.Count && vertPos + lineHeight <= area.Bottom)
+            while (mLineIndex < group.Count && (vertPos + lineHeight <= area.Bottom || mLinesOnPage == 0))
             {
                 // A line without value is a heading (the part name).
                 InfoLine info = group[mLineIndex];
@@ -365,6 +368,7 @@ namespace qualaRen.AppLogic
                 line.DrawTextLine(g, font, brush, area, vertPos, mTabs);
                 vertPos += lineHeight;
                 mLineIndex++;
+                mLinesOnPage++;
             }
             if (mLineIndex >= group.Count && group.Count > 0)
                 vertPos += lineHeight / 2;
