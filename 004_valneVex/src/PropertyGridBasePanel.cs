@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Color = System.Drawing.Color;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;

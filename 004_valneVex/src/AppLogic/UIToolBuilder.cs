@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Drawing;
+using Color = System.Drawing.Color;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;

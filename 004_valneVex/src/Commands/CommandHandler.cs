@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Sylenix.Graphics;
 using Sylenix.Utils;
-using Sylenix.Utils.CommandConsoleUtils;
 using valneVex.AppLogic;
 using landaRex;
 

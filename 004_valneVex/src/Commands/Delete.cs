@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Sylenix.Dental;
+using Sylenix.Utils;
 
 namespace valneVex.Commands
 {

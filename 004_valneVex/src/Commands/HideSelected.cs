@@ -1,5 +1,4 @@
 using valneVex.AppLogic;
-using Sylenix.Commands;
 
 namespace valneVex.Commands
 {

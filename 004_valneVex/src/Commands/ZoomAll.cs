@@ -1,5 +1,4 @@
 using valneVex.AppLogic;
-using Sylenix.Commands;
 using Sylenix.Graphics;
 using System.Windows.Forms;
 

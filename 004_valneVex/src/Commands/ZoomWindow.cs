@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 
 using valneVex.AppLogic;
-using Sylenix.Commands;
 using Sylenix.Graphics;
 
 namespace valneVex.Commands

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
+using Color = System.Drawing.Color;
 using System.Drawing.Imaging;
 using System.ComponentModel;
 

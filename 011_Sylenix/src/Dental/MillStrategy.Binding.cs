@@ -34,9 +34,9 @@ namespace Sylenix.Dental
             return mValues.GetValue(name);
         }
 
-        public void SetValue(string name, object value)
+        public bool SetValue(string name, object value)
         {
-            mValues.SetValue(name, value);
+            return mValues.SetValue(name, value);
         }
 
         public override void StartTransaction()

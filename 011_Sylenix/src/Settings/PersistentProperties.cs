@@ -73,10 +73,11 @@ namespace Sylenix.Dental
             return s.Length > 0 ? char.ToUpperInvariant(s[0]) + s.Substring(1) : s;
         }
 
-        public override void SetValue(string name, object value)
+        public override bool SetValue(string name, object value)
         {
-            base.SetValue(name, value);
+            bool taken = base.SetValue(name, value);
             AutoSave();
+            return taken;
         }
 
         public override void CommitTransaction()

@@ -17,7 +17,7 @@ namespace Sylenix.Dental
         string[] GetProperties();
         PropertyInfo GetInfo(string name);
         object GetValue(string name);
-        void SetValue(string name, object value);
+        bool SetValue(string name, object value);
     }
 
     /// <summary>
@@ -90,10 +90,10 @@ namespace Sylenix.Dental
 
         /// <summary>
         /// A value of another type is converted to the type of the property's default value (a
-        /// string is read with the current culture, then with the invariant one); one that cannot
-        /// be converted throws an ArgumentException.
+        /// string is read with the current culture, then with the invariant one). Answers whether
+        /// the value was taken: one that cannot be converted is refused.
         /// </summary>
-        public virtual void SetValue(string name, object value)
+        public virtual bool SetValue(string name, object value)
         {
             if (string.IsNullOrEmpty(name))
                 throw new ArgumentException("A property needs a name.");
@@ -104,14 +104,23 @@ namespace Sylenix.Dental
                 AddProperty(info);
             }
             name = info.Name;
-            object newValue = ConvertValue(value, info.DefaultValue != null ? info.DefaultValue.GetType() : null, name);
+            object newValue;
+            try
+            {
+                newValue = ConvertValue(value, info.DefaultValue != null ? info.DefaultValue.GetType() : null, name);
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
             object oldValue = mValues[name];
             if (Equals(oldValue, newValue))
-                return;
+                return true;
             if (mTransactions.Count > 0 && !mTransactions[mTransactions.Count - 1].ContainsKey(name))
                 mTransactions[mTransactions.Count - 1][name] = oldValue;
             setStored(name, newValue);
             UndoManager.Record(() => setStored(name, oldValue), () => setStored(name, newValue));
+            return true;
         }
 
         private void setStored(string name, object value)

@@ -32,12 +32,13 @@ namespace Sylenix.Dental
         /// A new name is passed on to the parts of the observed models (see
         /// PartInformationSet.AddObserverParts).
         /// </summary>
-        public override void SetValue(string name, object value)
+        public override bool SetValue(string name, object value)
         {
             string oldName = Name;
-            base.SetValue(name, value);
+            bool taken = base.SetValue(name, value);
             if (String.Equals(name, "name", StringComparison.OrdinalIgnoreCase) && oldName != Name)
                 PartInformationSet.Renamed(oldName, Name);
+            return taken;
         }
     }
 
