@@ -28,6 +28,10 @@ namespace Sylenix.Dental
             AddProperty(new PropertyInfo("namevalidation", "bool", false,
                 new Sylenix.Utils.LocString("Form_Settings_BlankTypes_namevalidation", "Blank names are validated"),
                 new Sylenix.Utils.LocString("Form_Settings_BlankTypes_cat_codes", "Codes")));
+            PropertyInfo lastBlank = new PropertyInfo("lastblank", "string", String.Empty,
+                new Sylenix.Utils.LocString("Form_Settings_BlankTypes_lastblank", "Last blank made with the code"), null);
+            lastBlank.IsDisabled = true;
+            AddProperty(lastBlank);
         }
 
         public string ID

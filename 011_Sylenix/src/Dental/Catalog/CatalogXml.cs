@@ -24,24 +24,21 @@ namespace Sylenix.Dental
         }
 
         /// <summary>
-        /// Reads the values of the element into the bag, each converted to the type of its
-        /// property (unknown names are kept as text); an unreadable value keeps its default.
+        /// Reads the values of the bag's properties from the element, each converted to the type
+        /// of its property; an unreadable value keeps its default. Other values of the element
+        /// (the entry's references and the like) are left to the entry.
         /// </summary>
         public static void ReadProperties(XmlElement parent, Properties p)
         {
             foreach (XmlElement e in parent.SelectNodes("value"))
             {
-                string name = e.GetAttribute("name");
-                PropertyInfo info = p.GetInfo(name);
+                PropertyInfo info = p.GetInfo(e.GetAttribute("name"));
+                if (info == null)
+                    continue;
                 object value = e.InnerText;
-                if (info != null && info.DefaultValue != null)
-                {
-                    object converted;
-                    if (!TryParse(e.InnerText, info.DefaultValue.GetType(), out converted))
-                        continue;
-                    value = converted;
-                }
-                p.SetValue(name, value);
+                if (info.DefaultValue != null && !TryParse(e.InnerText, info.DefaultValue.GetType(), out value))
+                    continue;
+                p.SetValue(info.Name, value);
             }
         }
 
