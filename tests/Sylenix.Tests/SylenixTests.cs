@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Color = System.Drawing.Color;
 using System.Globalization;
 using System.IO;
 using System.Text;
