@@ -12,16 +12,10 @@ namespace Sylenix.Dental
     /// </summary>
     public partial class BlankGeometry : ICatalogEntry
     {
-        private string mID = Guid.NewGuid().ToString();
         private Polyline2d mPoly;
         private Mesh3d mMesh;
         private Mesh3d mAttachment;
         private Properties mCommonProperties = CreateCommonProperties();
-
-        public string ID
-        {
-            get { return mID; }
-        }
 
         /// <summary>
         /// The outline of an extrusion (null for the other shapes).
@@ -171,7 +165,7 @@ namespace Sylenix.Dental
 
         void ICatalogEntry.WriteTo(XmlElement e)
         {
-            e.SetAttribute("id", mID);
+            e.SetAttribute("id", ID);
             e.SetAttribute("name", Name ?? String.Empty);
             CatalogXml.WriteValue(e, "type", Type.ToString());
             CatalogXml.WriteValue(e, "width", Width);
@@ -184,8 +178,8 @@ namespace Sylenix.Dental
             CatalogXml.WriteValue(e, "tolerancediameter", DiameterTolerance);
             if (mPoly != null)
                 CatalogXml.WriteValue(e, "outline", CatalogXml.OutlineToText(mPoly));
-            CatalogXml.WriteMesh(e, "mesh", "geometry_" + mID, mMesh);
-            CatalogXml.WriteMesh(e, "attachment", "attachment_" + mID, mAttachment);
+            CatalogXml.WriteMesh(e, "mesh", "geometry_" + ID, mMesh);
+            CatalogXml.WriteMesh(e, "attachment", "attachment_" + ID, mAttachment);
             XmlElement common = e.OwnerDocument.CreateElement("common");
             CatalogXml.WriteProperties(common, mCommonProperties);
             e.AppendChild(common);
@@ -193,7 +187,7 @@ namespace Sylenix.Dental
 
         unsafe void ICatalogEntry.ReadFrom(XmlElement e)
         {
-            mID = e.GetAttribute("id");
+            ID = e.GetAttribute("id");
             Name = e.GetAttribute("name");
             BlankGeometryType type;
             if (!Enum.TryParse(CatalogXml.ReadValue(e, "type") ?? String.Empty, out type))

@@ -12,7 +12,6 @@ namespace Sylenix.Dental
     /// </summary>
     public partial class BlankType : ICatalogEntry
     {
-        private string mID = Guid.NewGuid().ToString();
         private readonly CatalogRef<Material> mMat = new CatalogRef<Material>(MaterialSet.sStore);
         private readonly CatalogRef<BlankGeometry> mGeom = new CatalogRef<BlankGeometry>(BlankGeometrySet.sStore);
         private readonly CatalogRef<Color> mTopColor = new CatalogRef<Color>(ColorSet.sStore);
@@ -32,11 +31,6 @@ namespace Sylenix.Dental
                 new Sylenix.Utils.LocString("Form_Settings_BlankTypes_lastblank", "Last blank made with the code"), null);
             lastBlank.IsDisabled = true;
             AddProperty(lastBlank);
-        }
-
-        public string ID
-        {
-            get { return mID; }
         }
 
         public Material Mat
@@ -109,7 +103,7 @@ namespace Sylenix.Dental
 
         void ICatalogEntry.WriteTo(XmlElement e)
         {
-            e.SetAttribute("id", mID);
+            e.SetAttribute("id", ID);
             e.SetAttribute("name", Name ?? String.Empty);
             CatalogXml.WriteProperties(e, this);
             mMat.Write(e, "material");
@@ -122,7 +116,7 @@ namespace Sylenix.Dental
 
         void ICatalogEntry.ReadFrom(XmlElement e)
         {
-            mID = e.GetAttribute("id");
+            ID = e.GetAttribute("id");
             Name = e.GetAttribute("name");
             CatalogXml.ReadProperties(e, this);
             mMat.Read(e, "material");

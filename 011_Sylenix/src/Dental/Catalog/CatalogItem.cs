@@ -11,17 +11,9 @@ namespace Sylenix.Dental
     /// </summary>
     public abstract class CatalogItem : Properties, ICatalogEntry, IComparable
     {
-        private string mID = Guid.NewGuid().ToString();
-
         protected CatalogItem()
         {
             Define("name", "string", String.Empty, null, "General_name", "Name");
-        }
-
-        public string ID
-        {
-            get { return mID; }
-            internal set { mID = value; }
         }
 
         public virtual string Name
@@ -71,14 +63,14 @@ namespace Sylenix.Dental
         protected T CopyAs<T>() where T : CatalogItem
         {
             T copy = (T)base.Clone();
-            copy.mID = Guid.NewGuid().ToString();
+            copy.ID = Guid.NewGuid().ToString();
             copy.IsLocalOnly = false;
             return copy;
         }
 
         void ICatalogEntry.WriteTo(XmlElement e)
         {
-            e.SetAttribute("id", mID);
+            e.SetAttribute("id", ID);
             e.SetAttribute("name", Name);
             WriteTo(e);
         }
@@ -86,7 +78,7 @@ namespace Sylenix.Dental
         void ICatalogEntry.ReadFrom(XmlElement e)
         {
             if (e.HasAttribute("id"))
-                mID = e.GetAttribute("id");
+                ID = e.GetAttribute("id");
             ReadFrom(e);
             if (e.HasAttribute("name"))
                 Name = e.GetAttribute("name");

@@ -9,14 +9,8 @@ namespace Sylenix.Dental
     /// </summary>
     public partial class SinterPinProfile : ICatalogEntry
     {
-        private string mID = Guid.NewGuid().ToString();
         private double mAngle;
         private readonly CatalogRef<Material> mMat = new CatalogRef<Material>(MaterialSet.sStore);
-
-        public string ID
-        {
-            get { return mID; }
-        }
 
         public double Angle
         {
@@ -37,7 +31,7 @@ namespace Sylenix.Dental
 
         void ICatalogEntry.WriteTo(XmlElement e)
         {
-            e.SetAttribute("id", mID);
+            e.SetAttribute("id", ID);
             e.SetAttribute("name", Name ?? String.Empty);
             CatalogXml.WriteValue(e, "size", Size);
             CatalogXml.WriteValue(e, "angle", mAngle);
@@ -47,7 +41,7 @@ namespace Sylenix.Dental
 
         void ICatalogEntry.ReadFrom(XmlElement e)
         {
-            mID = e.GetAttribute("id");
+            ID = e.GetAttribute("id");
             Name = e.GetAttribute("name");
             Size = CatalogXml.ReadDouble(e, "size", 0.0);
             mAngle = CatalogXml.ReadDouble(e, "angle", 0.0);
