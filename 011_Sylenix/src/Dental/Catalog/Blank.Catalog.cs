@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Sylenix.Geo;
 
 namespace Sylenix.Dental
@@ -16,6 +17,7 @@ namespace Sylenix.Dental
         private double mScalingX = 1.0, mScalingY = 1.0, mScalingZ = 1.0;
         private string mExternalID = String.Empty;
         private string mCharge = String.Empty;
+        private readonly Dictionary<string, string> mAdditionalData = new Dictionary<string, string>();
 
         /// <summary>
         /// A blank of the type; its scale factors start as the material's defaults when the
@@ -87,6 +89,28 @@ namespace Sylenix.Dental
         {
             get { return mCharge; }
             set { mCharge = value ?? String.Empty; raise_FieldChanged(this, "charge"); }
+        }
+
+        public string MaterialName
+        {
+            get { Material m = Mat; return m != null ? m.Name : String.Empty; }
+        }
+
+        /// <summary>
+        /// Keeps a further text of the blank under the key (e.g. the codes it was made from); a
+        /// key given again takes the new text.
+        /// </summary>
+        public void AddAdditionalData(string key, string value)
+        {
+            if (String.IsNullOrEmpty(key))
+                return;
+            mAdditionalData[key] = value ?? String.Empty;
+            raise_FieldChanged(this, "additionaldata");
+        }
+
+        internal IDictionary<string, string> AdditionalData
+        {
+            get { return mAdditionalData; }
         }
 
         /// <summary>
