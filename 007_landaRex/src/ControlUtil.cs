@@ -299,7 +299,7 @@ namespace landaRex
         /// <param name="addToTextWidth"></param>
         /// <param name="maxWidth"></param>
         /// <param name="autoSize"></param>
-        public static void InsertDataCellAdjustColumnWidth(DataGridView gridView, string columnID, int rowIndex, object stringValue, int addToTextWidth, int maxWidth, bool autoSize)
+        public static void InsertDataCellAdjustColumnWidth(DataGridView gridView, string columnID, int rowIndex, object stringValue, int addToTextWidth, int maxWidth, bool autoSize = true)
         {
             // Rows outside the range 0 to RowCount-1 are ignored, as are null values.
             if (gridView == null || stringValue == null || rowIndex < 0 || rowIndex > gridView.RowCount - 1) return;
@@ -589,7 +589,7 @@ namespace landaRex
         }
 
         [SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification = "Parnterprojekt, no resources for refactoring.")]
-        public static int GetGroupBoxWidth(GroupBox p)
+        public static int GetGroupBoxWidth(GroupBox p = null)
         {
             // With a null argument a throwaway GroupBox is measured, so a default non-client width
             // is still returned.
