@@ -18,7 +18,8 @@ namespace Sylenix
 
             protected virtual unsafe void Dispose(bool disposing)
             {
-                NativeAllocator.Delete(mpControl);
+                ObserverRegistry.Detach(mObserver);
+                partDrawControl.Destroy(mpControl);
                 mpControl = null;
             }
         }
@@ -27,6 +28,7 @@ namespace Sylenix
         {
             private unsafe void managedDisposeFinalizer()
             {
+                ObserverRegistry.Detach(mObserver);
                 if (mpControl != null)
                     prepDrawControl.Destroy(mpControl);
                 mpControl = null;
@@ -65,6 +67,7 @@ namespace Sylenix
 
             private unsafe void ReleaseUnmanaged()
             {
+                ObserverRegistry.Detach(mObserver);
                 if (mpControl != null)
                     veltezo.screwChannelDrawControl.Destroy(mpControl);
                 mpControl = null;

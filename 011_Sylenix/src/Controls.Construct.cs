@@ -7,13 +7,16 @@ namespace Sylenix
     {
         // The draw and edit controls are made for an object in a scene; each holds its own
         // native control. The native controls are stand-ins that keep the state they are given
-        // (see fmGraphics.sceneControl) and need neither the object nor the scene.
+        // (see fmGraphics.sceneControl) and need neither the object nor the scene; the wrappers
+        // that work on the object keep it and the scene (see Controls.Engine.cs).
 
         public partial class PartDrawControl
         {
             public unsafe PartDrawControl(NestedPart part, Scene scene)
             {
                 mpControl = partDrawControl.Create();
+                mPart = part;
+                mObserver = ControlObserver.Attach(mpControl, this, (c, ev, arg) => c.onNative(ev));
             }
         }
 
@@ -22,6 +25,9 @@ namespace Sylenix
             public unsafe PrepDrawControl(NestedPart part, Scene scene)
             {
                 mpControl = prepDrawControl.Create();
+                mPart = part;
+                mScene = scene;
+                mObserver = ControlObserver.Attach(mpControl, this, (c, ev, arg) => c.onNative(ev, arg));
             }
         }
 
@@ -46,6 +52,9 @@ namespace Sylenix
             public unsafe ScrewChannelDrawControl(NestedPart part, Scene scene)
             {
                 mpControl = veltezo.screwChannelDrawControl.Create();
+                mPart = part;
+                mScene = scene;
+                mObserver = ControlObserver.Attach(mpControl, this, (c, ev, arg) => c.onNative(ev, arg));
             }
         }
 
@@ -54,6 +63,7 @@ namespace Sylenix
             public unsafe ConnectorSetControl(Scene scene)
             {
                 mpControl = veltezo.connectorSetControl.Create();
+                mScene = scene;
             }
         }
 

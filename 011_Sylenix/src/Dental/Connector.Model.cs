@@ -26,14 +26,20 @@ namespace Sylenix.Dental
 
         public NestedPart NestedPart { get; private set; }
 
+        /// <summary>
+        /// Setting the anchor or the end moves that end of the connector (the change is recorded
+        /// by an open UndoManager transaction).
+        /// </summary>
         public Point3d AnchorPos
         {
             get { return mAnchorPos; }
+            set { UndoManager.Change(mAnchorPos, value, v => { mAnchorPos = v; raise_FieldChanged(this, "anchorpos"); }); }
         }
 
         public Point3d EndPos
         {
             get { return mEndPos; }
+            set { UndoManager.Change(mEndPos, value, v => { mEndPos = v; raise_FieldChanged(this, "endpos"); }); }
         }
 
         public double Angle

@@ -320,6 +320,44 @@ namespace Sylenix.Dental
             return mSupportStructures.FindAll(s => !s.IsDeleted()).ToArray();
         }
 
+        /// <summary>
+        /// Marks the world point as a pontic position of the part (kept in part coordinates);
+        /// false without a part or point.
+        /// </summary>
+        public bool AddPonticPosition(Point3d position)
+        {
+            if (mPart == null || position == null)
+                return false;
+            mPart.AddPonticPosition(PartToWorldTransformation.Inverse() * position);
+            return true;
+        }
+
+        /// <summary>
+        /// Removes the pontic position nearest to the world point if it lies within maxDist of
+        /// it; false when none does.
+        /// </summary>
+        public bool RemovePonticPositionNear(Point3d position, double maxDist)
+        {
+            if (mPart == null || position == null)
+                return false;
+            Matrix3d toWorld = PartToWorldTransformation;
+            Point3d nearest = null;
+            double best = maxDist;
+            foreach (Point3d p in mPart.GetPonticPositions())
+            {
+                double d = (toWorld * p - position).Length;
+                if (d <= best)
+                {
+                    best = d;
+                    nearest = p;
+                }
+            }
+            if (nearest == null)
+                return false;
+            mPart.RemovePonticPosition(nearest);
+            return true;
+        }
+
         internal void addItem<T>(List<T> list, T item, string field)
         {
             Action add = () => { list.Add(item); raise_FieldChanged(this, field); };

@@ -8,9 +8,10 @@ namespace Sylenix.Dental
 {
     /// <summary>
     /// The data of a part: the mesh loaded from its file (STL, or the program's own .hdpart and
-    /// .hdpartz, see PartFile), its type, name and settings, its prep lines and screw channels.
-    /// The native part's vectors prepLines and channels hold one element per prep line and
-    /// screw channel that is not deleted, in the order of the lists here.
+    /// .hdpartz, see PartFile), its type, name and settings, its prep lines, screw channels and
+    /// pontic positions. The native part's vectors prepLines, channels and ponticPositionPoints2
+    /// hold one element per prep line and screw channel that is not deleted and per pontic
+    /// position, in the order of the lists here.
     /// </summary>
     public partial class Part
     {
@@ -26,6 +27,7 @@ namespace Sylenix.Dental
         private string mCodeId = string.Empty;
         private readonly List<PrepLine> mPrepLines = new List<PrepLine>();
         private readonly List<ScrewChannel> mScrewChannels = new List<ScrewChannel>();
+        private readonly List<Point3d> mPonticPositions = new List<Point3d>();
 
         public event ObjectAddedHandler ObjectAdded;
         public event ObjectRemovedHandler ObjectRemoved;
@@ -264,9 +266,37 @@ namespace Sylenix.Dental
         }
 
         /// <summary>
+        /// The places (part coordinates) where the part bridges a gap (pontics).
+        /// </summary>
+        internal Point3d[] GetPonticPositions()
+        {
+            return mPonticPositions.ToArray();
+        }
+
+        internal void AddPonticPosition(Point3d position)
+        {
+            Action add = () => { mPonticPositions.Add(position); syncNative(); raise_FieldChanged(this, "ponticpositions"); };
+            Action remove = () => { mPonticPositions.Remove(position); syncNative(); raise_FieldChanged(this, "ponticpositions"); };
+            add();
+            UndoManager.Record(remove, add);
+        }
+
+        internal void RemovePonticPosition(Point3d position)
+        {
+            int index = mPonticPositions.IndexOf(position);
+            if (index < 0)
+                return;
+            Action remove = () => { mPonticPositions.RemoveAt(index); syncNative(); raise_FieldChanged(this, "ponticpositions"); };
+            Action add = () => { mPonticPositions.Insert(index, position); syncNative(); raise_FieldChanged(this, "ponticpositions"); };
+            remove();
+            UndoManager.Record(add, remove);
+        }
+
+        /// <summary>
         /// Rewrites the native vectors from the prep lines and screw channels that are not
-        /// deleted; a prep line of a crown element counts as an element line, a closed one with
-        /// three points or more as a valid feature line.
+        /// deleted and the pontic positions (keyed by their place in the list, from 1); a prep
+        /// line of a crown element counts as an element line, a closed one with three points or
+        /// more as a valid feature line.
         /// </summary>
         internal unsafe void syncNative()
         {
@@ -286,6 +316,9 @@ namespace Sylenix.Dental
             p->channels.clear();
             foreach (ScrewChannel channel in GetAllScrewChannels())
                 p->channels.push_back(new fm.elementRef(channel.Key, 0));
+            p->ponticPositionPoints2.clear();
+            for (int i = 0; i < mPonticPositions.Count; i++)
+                p->ponticPositionPoints2.push_back(new fm.elementRef(i + 1, 0));
         }
 
         #endregion

@@ -15,6 +15,7 @@ namespace Sylenix.Dental
     ///   &lt;occlusal&gt;x y z&lt;/occlusal&gt;
     ///   &lt;prepline type="(PrepLineType)" undercut="true|false" category="n" insert="x y z"&gt;x y z;x y z;...&lt;/prepline&gt;
     ///   &lt;screwchannel center="x y z" axis="x y z" radius="r" namehint=".."/&gt;
+    ///   &lt;pontic&gt;x y z&lt;/pontic&gt; (a pontic position)
     ///   &lt;property name=".."&gt;(value)&lt;/property&gt; (the user properties, as text)
     /// &lt;/hdpart&gt;
     /// A .hdpartz file is self-contained: the same XML, gzip-compressed, with the mesh inside
@@ -72,6 +73,8 @@ namespace Sylenix.Dental
                 e.SetAttribute("radius", num(sc.MaxRadius));
                 e.SetAttribute("namehint", sc.NameHint);
             }
+            foreach (Point3d pontic in part.GetPonticPositions())
+                add(root, "pontic", vec(pontic));
             foreach (string name in part.UserProperties.GetProperties())
             {
                 object value = part.UserProperties.GetValue(name);
@@ -148,6 +151,11 @@ namespace Sylenix.Dental
                 ScrewChannel sc = new ScrewChannel(new Point3d(c.X, c.Y, c.Z), toVec(e.GetAttribute("axis")), nums(e.GetAttribute("radius"))[0]);
                 sc.NameHint = e.GetAttribute("namehint");
                 part.AddScrewChannel(sc);
+            }
+            foreach (XmlElement e in root.SelectNodes("pontic"))
+            {
+                Vector3d v = toVec(e.InnerText);
+                part.AddPonticPosition(new Point3d(v.X, v.Y, v.Z));
             }
             foreach (XmlElement e in root.SelectNodes("property"))
                 part.UserProperties.SetValue(e.GetAttribute("name"), e.InnerText);

@@ -62,9 +62,11 @@ namespace Sylenix.Dental
 
         /// <summary>
         /// The first triangle of the mesh (under m) the ray from origin along dir hits: the
-        /// distance along the unit ray and the triangle, or -1 when it hits none.
+        /// distance along the unit ray and the triangle, or -1 when it hits none. With frontOnly
+        /// only triangles turned towards the ray's origin count (their corners run
+        /// counter-clockwise seen from it).
         /// </summary>
-        public static double FirstHit(Mesh3d mesh, Matrix3d m, Point3d origin, Vector3d dir, out int triangle)
+        public static double FirstHit(Mesh3d mesh, Matrix3d m, Point3d origin, Vector3d dir, out int triangle, bool frontOnly = false)
         {
             triangle = -1;
             double best = double.MaxValue;
@@ -79,7 +81,7 @@ namespace Sylenix.Dental
                 Vector3d e2 = ToVector(m * ToPoint(mesh.Vertex(mesh.Corner(t, 2)))) - a;
                 Vector3d p = d.Cross(e2);
                 double det = e1.Dot(p);
-                if (Math.Abs(det) < 1e-12)
+                if (Math.Abs(det) < 1e-12 || (frontOnly && det < 0))
                     continue;
                 Vector3d s = o - a;
                 double u = s.Dot(p) / det;
@@ -102,20 +104,20 @@ namespace Sylenix.Dental
         /// <summary>
         /// The nearest point where the ray meets the mesh, or null.
         /// </summary>
-        public static Point3d Intersection(Mesh3d mesh, Matrix3d m, Point3d origin, Vector3d dir)
+        public static Point3d Intersection(Mesh3d mesh, Matrix3d m, Point3d origin, Vector3d dir, bool frontOnly = false)
         {
             int t;
-            double dist = FirstHit(mesh, m, origin, dir, out t);
+            double dist = FirstHit(mesh, m, origin, dir, out t, frontOnly);
             return dist < 0 ? null : origin + dir.Unit() * dist;
         }
 
         /// <summary>
         /// The unit normal of the first triangle the ray hits, or null.
         /// </summary>
-        public static Vector3d HitNormal(Mesh3d mesh, Matrix3d m, Point3d origin, Vector3d dir)
+        public static Vector3d HitNormal(Mesh3d mesh, Matrix3d m, Point3d origin, Vector3d dir, bool frontOnly = false)
         {
             int t;
-            if (FirstHit(mesh, m, origin, dir, out t) < 0)
+            if (FirstHit(mesh, m, origin, dir, out t, frontOnly) < 0)
                 return null;
             Vector3d n = m * mesh.AreaNormal(t);
             return n.Length > 0 ? n.Unit() : n;
@@ -124,10 +126,10 @@ namespace Sylenix.Dental
         /// <summary>
         /// The vertex of the first triangle the ray hits that lies nearest to the ray, or null.
         /// </summary>
-        public static Point3d NearestVertex(Mesh3d mesh, Matrix3d m, Point3d origin, Vector3d dir)
+        public static Point3d NearestVertex(Mesh3d mesh, Matrix3d m, Point3d origin, Vector3d dir, bool frontOnly = false)
         {
             int t;
-            if (FirstHit(mesh, m, origin, dir, out t) < 0)
+            if (FirstHit(mesh, m, origin, dir, out t, frontOnly) < 0)
                 return null;
             Vector3d d = dir.Unit();
             Point3d best = null;

@@ -10,18 +10,26 @@ namespace Sylenix.Dental
     public partial class SinterPin
     {
         private double mAngle;
+        private Point3d mPosition;
 
         internal SinterPin(NestedPart part, Point3d position, double diameter, double angle) : this()
         {
             NestedPart = part;
-            Position = position;
+            mPosition = position;
             mAngle = angle;
             Diameter = diameter;
         }
 
         public NestedPart NestedPart { get; private set; }
 
-        public Point3d Position { get; private set; }
+        /// <summary>
+        /// Setting it moves the pin (the change is recorded by an open UndoManager transaction).
+        /// </summary>
+        public Point3d Position
+        {
+            get { return mPosition; }
+            set { UndoManager.Change(mPosition, value, v => { mPosition = v; raise_FieldChanged(this, "position"); }); }
+        }
 
         public Matrix3d PinToWorldTrafo
         {

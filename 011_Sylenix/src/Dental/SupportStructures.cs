@@ -29,7 +29,7 @@ namespace Sylenix.Dental
     public double DhhGradient { get { return mDhhGradient; } set { mDhhGradient = value; } }
   }
 
-    public class SupportStructures
+    public partial class SupportStructures
     {
     }
 }

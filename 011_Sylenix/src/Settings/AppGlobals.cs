@@ -186,6 +186,28 @@ namespace Sylenix.Dental
                                          "tiltingUseYAxis", "tiltingUseNegAxis" })
                 Define(s, "bool", s == "defaultShowPreview", Hidden);
 
+            // Where the main window docks its windows ("<window>DockType": Standard, with
+            // "<window>DockState", or PanelType_Splitted, with "<window>PanelType", "DockStyle" and
+            // "DockProportion") and places its tool strips ("<strip>": T, B, L or R for the panel,
+            // "<strip>_Row" and "<strip>_Index" for the place in it).
+            foreach (string s in new[] { "objectPanelDockContent", "partMessageDockContent", "calculationOutputDockContent" })
+            {
+                Define(s + "DockType", "string", "Standard", Hidden);
+                Define(s + "DockState", "string", "DockLeft", Hidden);
+            }
+            Define("partMessageDockContentPanelType", "string", "", Hidden);
+            Define("partMessageDockContentDockStyle", "string", "", Hidden);
+            Define("partMessageDockContentDockProportion", "double", 0.5, Hidden);
+            string[,] strips = { { "InterfaceBaseMainToolStrip", "T", "0", "0" }, { "ObjectToolStrip", "T", "0", "1" },
+                                 { "PartListToolStrip", "T", "0", "2" }, { "HyperDentOperationToolStrip", "T", "1", "0" },
+                                 { "InterfaceBaseViewingToolStrip", "R", "0", "0" } };
+            for (int i = 0; i < strips.GetLength(0); i++)
+            {
+                Define(strips[i, 0], "string", strips[i, 1], Hidden);
+                Define(strips[i, 0] + "_Row", "int", int.Parse(strips[i, 2]), Hidden);
+                Define(strips[i, 0] + "_Index", "int", int.Parse(strips[i, 3]), Hidden);
+            }
+
             Load();
             CheckConfigDirectories(false);
         }

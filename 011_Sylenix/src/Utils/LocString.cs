@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -71,6 +72,14 @@ namespace Sylenix.Utils
                 return;
             mParameters.RemoveAll(p => p.Key == name);
             mParameters.Add(new KeyValuePair<string, string>(name, value ?? string.Empty));
+        }
+
+        /// <summary>
+        /// The same for a number or another value, written as the current culture writes it.
+        /// </summary>
+        public void InsertParameter(string name, object value)
+        {
+            InsertParameter(name, value != null ? Convert.ToString(value, CultureInfo.CurrentCulture) : null);
         }
 
         public string GetStringId()

@@ -33,6 +33,7 @@ namespace Sylenix.Dental
         {
             public sceneControl mControl;
             public double mDiameter;
+            public double mAngle;
             public double mMillingCutPerc;
             public double mMillingCutObjDist;
             public double mDistToPrep;
@@ -44,6 +45,7 @@ namespace Sylenix.Dental
         {
             public sceneControl mControl;
             public double mDiameter;
+            public double mAngle;
             public double mMillingCutPerc;
             public double mMillingCutObjDist;
             public double mDistToPrep;
@@ -66,6 +68,7 @@ namespace Sylenix.Dental
         public static void got_ScrewChannelDrawControl_addPoint(screwChannelDrawControl* p, uint x, uint y, uint selSize)
         {
             p->mPoints.push_back(new screenPoint(x, y));
+            ObserverRegistry.Notify(p, sceneControl.kPointAdded, (int)p->mPoints.size() - 1);
         }
 
         public static void got_ScrewChannelDrawControl_removeLastPoint(screwChannelDrawControl* p)

@@ -17,6 +17,13 @@ namespace fmGraphics
 
     public struct sceneControl
     {
+        /// <summary>
+        /// What a control tells its observers (see fmUtils.ObserverRegistry): a point was
+        /// recorded (the argument is its index), the rotation shown was applied.
+        /// </summary>
+        public const int kPointAdded = 1;
+        public const int kRotationApplied = 2;
+
         public bool mAttached;
         /// <summary>The last mouse position and pick size the control was given.</summary>
         public screenPoint mHover;

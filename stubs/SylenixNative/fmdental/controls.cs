@@ -1,6 +1,7 @@
 // Stands in for the native engine core of the kernel (not in the tree): the interactive draw and
 // edit controls. They keep state only (see fmGraphics.sceneControl): points are recorded as
-// screen positions, and nothing is grabbed or erased since nothing can be picked.
+// screen positions (the control's observers are told of each, and of a rotation applied), and
+// nothing is grabbed or erased since nothing can be picked.
 using System;
 using fmGraphics;
 using fmUtils;
@@ -13,7 +14,13 @@ namespace fmdental
         public std.vector<screenPoint> mPoints;
 
         public void Hover(uint x, uint y, uint selSize) { mControl.Hover(x, y, selSize); }
-        public void AddPoint(uint x, uint y, uint selSize) { mPoints.push_back(new screenPoint(x, y)); }
+        public void AddPoint(uint x, uint y, uint selSize)
+        {
+            mPoints.push_back(new screenPoint(x, y));
+            fixed (prepDrawControl* self = &this)
+                ObserverRegistry.Notify(self, sceneControl.kPointAdded, (int)mPoints.size() - 1);
+        }
+
         public void ReInit() { mPoints.clear(); }
         public void RemoveLastPoint() { mPoints.erase((int)mPoints.size() - 1); }
         public void AttachToScene() { mControl.AttachToScene(); }
@@ -57,7 +64,8 @@ namespace fmdental
         kBoundingBoxDimY = 8,
         kBoundingBoxDimZ = 16,
         kSearchCubes = 32,
-        kAdditionalBoundAll = 64
+        kAdditionalBoundAll = 64,
+        kPrepLines = 128
     }
 
     public enum ePartSide
@@ -67,7 +75,7 @@ namespace fmdental
         kOcclusal
     }
 
-    public struct partDrawControl
+    public unsafe struct partDrawControl
     {
         public sceneControl mControl;
         public ePartDrawMode mDrawMode;
@@ -77,6 +85,8 @@ namespace fmdental
         public bool mInsertionDirectionFromView;
         /// <summary>Attaches, detaches and drawing updates that count as a change of the scene.</summary>
         public int mSceneChanges;
+        /// <summary>The keys of the prep lines drawn (kPrepLines).</summary>
+        public std.vector<int> mPrepLines;
 
         public void CalculateFacetVisibility() { mFacetVisibilityValid = true; }
 
@@ -105,9 +115,34 @@ namespace fmdental
         public void SetDrawModeMinusMode(ePartDrawMode mode) { mDrawMode &= ~mode; }
         public void SetPrepLineInsertionDirectionFromView() { mInsertionDirectionFromView = true; }
         public void RotatePartSideToAlignWithView(ePartSide side) { mAlignSide = side; }
-        public void ApplyCurrentRotation() { mAlignSide = ePartSide.kNone; }
+        /// <summary>Draws the prep line of the key too (once); key 0 adds the mode alone.</summary>
+        public void AddDrawModePrepLines(int key)
+        {
+            SetDrawModeOrAdd(ePartDrawMode.kPrepLines, false);
+            for (int* k = mPrepLines._Myfirst; k < mPrepLines._Mylast; k++)
+                if (*k == key)
+                    return;
+            if (key != 0)
+                mPrepLines.push_back(key);
+        }
 
-        public static unsafe partDrawControl* Create() { return NativeAllocator.New<partDrawControl>(); }
+        /// <summary>The observers apply the rotation shown to the part.</summary>
+        public void ApplyCurrentRotation()
+        {
+            mAlignSide = ePartSide.kNone;
+            fixed (partDrawControl* self = &this)
+                ObserverRegistry.Notify(self, sceneControl.kRotationApplied, null);
+        }
+
+        public static partDrawControl* Create() { return NativeAllocator.New<partDrawControl>(); }
+
+        public static void Destroy(partDrawControl* p)
+        {
+            if (p == null)
+                return;
+            p->mPrepLines.clear();
+            NativeAllocator.Delete(p);
+        }
     }
 
     public struct sinterPinTopPlaneControl

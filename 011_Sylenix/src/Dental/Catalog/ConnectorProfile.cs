@@ -33,7 +33,7 @@ namespace Sylenix.Dental
         public double Size { get { return (double)GetValue("size"); } set { SetValue("size", value); } }
         public double Angle { get { return (double)GetValue("angle"); } set { SetValue("angle", value); } }
         public double DistToPrep { get { return (double)GetValue("disttoprep"); } set { SetValue("disttoprep", value); } }
-        public int GroupSize { get { return (int)GetValue("groupsize"); } set { SetValue("groupsize", value); } }
+        public uint GroupSize { get { return (uint)(int)GetValue("groupsize"); } set { SetValue("groupsize", (int)value); } }
         public bool HonourPontics { get { return (bool)GetValue("honourpontics"); } set { SetValue("honourpontics", value); } }
         public int CutDepthPercentage { get { return (int)GetValue("cutdepthpercentage"); } set { SetValue("cutdepthpercentage", value); } }
         public double CutSafetyDistToPart { get { return (double)GetValue("cutsafetydisttopart"); } set { SetValue("cutsafetydisttopart", value); } }
@@ -100,7 +100,7 @@ namespace Sylenix.Dental
             p.Angle = angle;
             p.Size = size;
             p.DistToPrep = distToPrep;
-            p.GroupSize = groupSize;
+            p.GroupSize = (uint)groupSize;
             p.HonourPontics = honourPontics;
             p.Mat = material;
             p.CutDepthPercentage = cutDepthPercentage;

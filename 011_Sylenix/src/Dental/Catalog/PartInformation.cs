@@ -73,6 +73,14 @@ namespace Sylenix.Dental
             return info;
         }
 
+        /// <summary>
+        /// Puts an item back into the list (at its end), e.g. one removed before.
+        /// </summary>
+        public void AddPartInformation(PartInformation info)
+        {
+            sStore.Add(info);
+        }
+
         public void RemovePartInformation(PartInformation info)
         {
             sStore.Remove(info);

@@ -7,8 +7,8 @@ namespace Sylenix.Dental
     /// <summary>
     /// Stands in for the engine's control that moves a connector (nothing is drawn): its handles
     /// are the connector's anchor and end, Size wide; a drag moves the handle grabbed at right
-    /// angles to the view. When the drag ends the connector is set anew between its moved
-    /// points (the old one is deleted), within the caller's undo step.
+    /// angles to the view, moving that end of the connector with it (within the caller's undo
+    /// step).
     /// </summary>
     public class ConnectorMoveControl : IDisposable
     {
@@ -29,12 +29,6 @@ namespace Sylenix.Dental
 
         /// <summary>The width of the handles, in millimetres.</summary>
         public double Size { get; set; }
-
-        /// <summary>The connector as it is now (the one set anew after a drag).</summary>
-        public Connector Connector
-        {
-            get { return mConnector; }
-        }
 
         public void AttachToScene()
         {
@@ -66,26 +60,25 @@ namespace Sylenix.Dental
 
         public void Modify(uint x, uint y)
         {
+            if (mGrabbed < 0)
+                return;
+            Matrix3d toNested = mConnector.NestedPart.NestedPartToWorldTransformation.Inverse();
             if (mGrabbed == 0)
+            {
                 mAnchor = ControlGeometry.PointInViewPlane(mScene, x, y, mAnchor);
-            else if (mGrabbed == 1)
+                mConnector.AnchorPos = toNested * mAnchor;
+            }
+            else
+            {
                 mEnd = ControlGeometry.PointInViewPlane(mScene, x, y, mEnd);
+                mConnector.EndPos = toNested * mEnd;
+            }
         }
 
         public void EndModify(uint x, uint y)
         {
-            if (mGrabbed < 0)
-                return;
             Modify(x, y);
             mGrabbed = -1;
-            NestedPart part = mConnector.NestedPart;
-            Connector moved = part.CreateSingleConnector(part.Model, mAnchor, mEnd, true, mConnector.Diameter, mConnector.Angle, 0,
-                mConnector.MillingCutPercentage, mConnector.MillingCutObjectDist, false);
-            if (moved == null)
-                return;
-            moved.ConnectedWith = mConnector.ConnectedWith;
-            mConnector.SetDeleted();
-            mConnector = moved;
         }
 
         /// <summary>The handle under the pixel: 0 the anchor, 1 the end, -1 none.</summary>

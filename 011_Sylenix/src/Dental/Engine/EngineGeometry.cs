@@ -7,8 +7,9 @@ namespace Sylenix.Dental
     /// <summary>
     /// The places the engine stand-ins (scene, nesting, calculation) work with, all as boxes in
     /// world coordinates: the blank is centred at the origin (its geometry's width along X, depth
-    /// along Y, height along Z; a disc or cylinder takes its diameter for width and depth), a
-    /// part is its nested part's bounding box, the objects on a part are boxes about them.
+    /// along Y, height along Z; a disc takes its diameter for width and depth, a cylinder lies
+    /// along X, its width long, its diameter for depth and height), a part is its nested part's
+    /// bounding box, the objects on a part are boxes about them.
     /// </summary>
     internal static class EngineGeometry
     {
@@ -17,10 +18,10 @@ namespace Sylenix.Dental
             BlankGeometry geom = blank != null && blank.Type != null ? blank.Type.Geom : null;
             if (geom == null)
                 return null;
-            bool round = geom.Type == BlankGeometryType.Disc || geom.Type == BlankGeometryType.Cylinder;
-            double w = round ? geom.Diameter : geom.Width;
-            double d = round ? geom.Diameter : geom.Depth;
-            double h = geom.Height;
+            bool disc = geom.Type == BlankGeometryType.Disc, cylinder = geom.Type == BlankGeometryType.Cylinder;
+            double w = disc ? geom.Diameter : geom.Width;
+            double d = disc || cylinder ? geom.Diameter : geom.Depth;
+            double h = cylinder ? geom.Diameter : geom.Height;
             if (w <= 0 || d <= 0 || h <= 0)
                 return null;
             return new BoundingBox3d(new Point3d(-w / 2, -d / 2, -h / 2), new Point3d(w / 2, d / 2, h / 2));

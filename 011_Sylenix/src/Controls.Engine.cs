@@ -1,0 +1,191 @@
+// Stands in for the engine's work behind the draw and set controls (which is not in the tree):
+// what a control makes of the points clicked, the rotation shown and the connector set is
+// computed here from the scene's view rays and the part's mesh (see ControlGeometry). The native
+// controls tell the wrappers when a point was recorded or a rotation is to be applied.
+using System;
+using System.Collections.Generic;
+using fmGraphics;
+using fmUtils;
+using Sylenix.Geo;
+using Sylenix.Graphics;
+
+namespace Sylenix
+{
+    namespace Dental
+    {
+        /// <summary>
+        /// Attaches a wrapper to what its native control tells (see fmUtils.ObserverRegistry).
+        /// The registry holds the wrapper weakly, so the wrapper can still be finalized and then
+        /// detach.
+        /// </summary>
+        internal static class ControlObserver
+        {
+            public static unsafe int Attach<T>(void* control, T wrapper, Action<T, int, object> handler) where T : class
+            {
+                WeakReference<T> weak = new WeakReference<T>(wrapper);
+                return ObserverRegistry.Attach(control, (ev, arg) =>
+                {
+                    T target;
+                    if (weak.TryGetTarget(out target))
+                        handler(target, ev, arg);
+                });
+            }
+
+            /// <summary>
+            /// Keeps the part point under a recorded screen point at its index (null for a point
+            /// beside the part), taken when it is recorded, so a later change of view does not
+            /// move it.
+            /// </summary>
+            public static void Record(List<Point3d> points, int index, Point3d partPoint)
+            {
+                if (index < 0)
+                    return;
+                while (points.Count <= index)
+                    points.Add(null);
+                points[index] = partPoint;
+            }
+        }
+
+        public partial class PartDrawControl
+        {
+            private NestedPart mPart;
+            private int mObserver;
+            // The turns shown since the last ApplyCurrentRotation (world coordinates).
+            private Matrix3d mRotation = new Matrix3d();
+
+            /// <summary>
+            /// Draws the prep line too (with its insertion direction); a null line adds the mode
+            /// alone.
+            /// </summary>
+            public unsafe void AddDrawModePrepLines(PrepLine prepLine)
+            {
+                mpControl->AddDrawModePrepLines(prepLine != null ? prepLine.Key : 0);
+            }
+
+            /// <summary>
+            /// Turns the part shown by angle degrees about the axis (world) through the centre of
+            /// its box; ApplyCurrentRotation applies the turns to the part's tilt.
+            /// </summary>
+            public void RotatePart(Vector3d axis, double angle)
+            {
+                if (mPart == null || axis == null || axis.Length == 0)
+                    return;
+                mRotation = Matrix3d.CreateRotationMatrix(angle, axis.Unit(), PartGeometry.Center(mPart.BoundingBox)) * mRotation;
+            }
+
+            private void onNative(int ev)
+            {
+                if (ev != sceneControl.kRotationApplied || mPart == null || PartGeometry.IsIdentity(mRotation))
+                    return;
+                Matrix3d nesting = mPart.NestedPartToWorldTransformation;
+                mPart.TiltTransformation = nesting.Inverse() * mRotation * nesting * mPart.TiltTransformation;
+                mRotation = new Matrix3d();
+            }
+        }
+
+        public partial class PrepDrawControl
+        {
+            private NestedPart mPart;
+            private Scene mScene;
+            private int mObserver;
+            private readonly List<Point3d> mPartPoints = new List<Point3d>();
+
+            /// <summary>
+            /// A prep line through the points recorded (those on the part, in the order clicked),
+            /// closed unless open, added to the part; null with fewer than three points on the part.
+            /// </summary>
+            public unsafe PrepLine CreatePrepLine(bool open)
+            {
+                if (mPart == null || mPart.Part == null)
+                    return null;
+                Polyline3d curve = new Polyline3d();
+                for (int i = 0; i < mpControl->mPoints.size() && i < mPartPoints.Count; i++)
+                    if (mPartPoints[i] != null)
+                        curve.AddPoint(mPartPoints[i]);
+                if (curve.Count < 3)
+                    return null;
+                if (!open)
+                    curve.AddPoint(curve.Point(0));
+                PrepLine line = new PrepLine(curve, PrepLineType.Preparation);
+                mPart.Part.AddPrepLine(line);
+                return line;
+            }
+
+            private unsafe void onNative(int ev, object arg)
+            {
+                if (ev != sceneControl.kPointAdded || !(arg is int))
+                    return;
+                screenPoint p = mpControl->mPoints.at((int)arg);
+                ControlObserver.Record(mPartPoints, (int)arg, ControlGeometry.PartPointAt(mScene, mPart, p.x, p.y));
+            }
+        }
+
+        public partial class ScrewChannelDrawControl
+        {
+            private NestedPart mPart;
+            private Scene mScene;
+            private int mObserver;
+            private readonly List<Point3d> mPartPoints = new List<Point3d>();
+
+            /// <summary>
+            /// The point of the part clicked as the index-th point, in the world; null for a point
+            /// beside the part or an index not recorded.
+            /// </summary>
+            public Point3d PointWorld(int index)
+            {
+                if (index < 0 || index >= NrOfPoints() || index >= mPartPoints.Count || mPartPoints[index] == null)
+                    return null;
+                return mPart.PartToWorldTransformation * mPartPoints[index];
+            }
+
+            private unsafe void onNative(int ev, object arg)
+            {
+                if (ev != sceneControl.kPointAdded || !(arg is int))
+                    return;
+                screenPoint p = mpControl->mPoints.at((int)arg);
+                ControlObserver.Record(mPartPoints, (int)arg, ControlGeometry.PartPointAt(mScene, mPart, p.x, p.y));
+            }
+        }
+
+        public partial class ConnectorSetControl
+        {
+            private Scene mScene;
+
+            unsafe public double Angle
+            {
+                get { return mpControl->mAngle; }
+                set { mpControl->mAngle = value; }
+            }
+
+            /// <summary>
+            /// A connector on the part under the pixel: from where the view ray meets the part,
+            /// outwards from the part's centre in the XY plane, twice the diameter long, with the
+            /// control's values. Nothing happens beside a part.
+            /// </summary>
+            public void CreateConnector(uint x, uint y, uint selSize)
+            {
+                NestedPart part = mScene != null ? mScene.PickSelect(x, y, (uint)PickFilterEnum.PART) as NestedPart : null;
+                Point3d hit = ControlGeometry.PartPointAt(mScene, part, x, y);
+                if (hit == null)
+                    return;
+                Point3d start = part.PartToWorldTransformation * hit;
+                Point3d centre = PartGeometry.Center(part.BoundingBox);
+                Vector3d outwards = new Vector3d(start.X - centre.X, start.Y - centre.Y, 0);
+                if (outwards.Length < 1e-9)
+                    outwards = new Vector3d(1, 0, 0);
+                ModelScene scene = mScene as ModelScene;
+                part.CreateSingleConnector(scene != null ? scene.Model : null, start, start + outwards.Unit() * (2 * Diameter), false,
+                    Diameter, Angle, DistToPrep, MillingCutPercentage, MillingCutObjectDist, false);
+            }
+        }
+
+        public partial class TraverseSetControl
+        {
+            unsafe public double Angle
+            {
+                get { return mpControl->mAngle; }
+                set { mpControl->mAngle = value; }
+            }
+        }
+    }
+}
