@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Sylenix.Engine.Tests
 {
-    public class EngineTests
+    public partial class EngineTests
     {
         private static readonly string sRoot = Path.Combine(Path.GetTempPath(), "EngineTests_" + Guid.NewGuid().ToString("N"));
         private static readonly object sLock = new object();
