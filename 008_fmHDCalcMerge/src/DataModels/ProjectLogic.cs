@@ -17,13 +17,14 @@ using fmUtils.net.DataModel.DentalModel;
 
 using valneVex;
 
-using fmHDCalcMerge.Globals;
+using valneVex.AppLogic;
 using fmHDCalcMerge.Utils;
 using fmHDCalcMerge.ApplicationForm;
 using fmHDCalcMerge.CalculationCore;
 
 namespace fmHDCalcMerge.DataModels
 {
+    using Globals = fmHDCalcMerge; // Globals.Globals below is the class fmHDCalcMerge.Globals
     public class ProjectLogic
     {
         #region FIELDS 
@@ -68,7 +69,7 @@ namespace fmHDCalcMerge.DataModels
             {
                 try
                 {
-                    valneVex.Globals.Globals.LockWindowUpdate(calcDataGridView.Handle);
+                    valneVex.Globals.LockWindowUpdate(calcDataGridView.Handle);
 
                     // Selection and check state are captured before ClearGridData, because
                     // clearing the grid drops both. The new instances read below are matched back
@@ -169,7 +170,7 @@ namespace fmHDCalcMerge.DataModels
 
                     // Passing IntPtr.Zero to LockWindowUpdate releases the lock taken at the
                     // start.
-                    valneVex.Globals.Globals.LockWindowUpdate(IntPtr.Zero);
+                    valneVex.Globals.LockWindowUpdate(IntPtr.Zero);
                 }
             }
         }
@@ -209,7 +210,7 @@ namespace fmHDCalcMerge.DataModels
                             // The existing entry is selected before the message is shown, so the
                             // user can see which row already holds it.
                             ProjectLogic.SelectCalculationItem(checkCalcInst);
-                            valneVex.Globals.Globals.ShowMessageBox
+                            valneVex.Globals.ShowMessageBox
                                 (
                                     MultiLanguageUtil.TranslateStringID("CalcMerge_Reader_CalcExists", "Calculation is already available in list."),
                                     Globals.Globals.TranslatedAppName,
