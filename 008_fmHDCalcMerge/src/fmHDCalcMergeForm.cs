@@ -7,15 +7,6 @@ using System.Windows.Forms;
 using InfoBox;
 
 using Sylenix.Dental;
-using Sylenix.Dental.UserControls;
-using Sylenix.Dental.Serialization;
-using Sylenix.Geo.Structs;
-using Sylenix.Geo.Structs.HDStructs;
-using Sylenix.Geo.Structs.Meshs;
-using Sylenix.Geo.Structs.Points;
-using Sylenix.Geo.Structs.Polylines;
-using Sylenix.Geo.Structs.Primitives;
-using Sylenix.HyperDENT;
 using Sylenix.Utils;
 
 using fmIB = valneVex;

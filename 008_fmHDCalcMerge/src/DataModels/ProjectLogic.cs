@@ -4,23 +4,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-using fmDental.net.Dental.API.ComponentAPI.ImportBase;
 
-using fmDental.net.Utils;
 using landaRex;
-using fmDental.net.Dental.API.ComponentAPI.MachineToolSimulationBase.Interface;
 
-using fmUtils.net.AppLogic;
-using fmUtils.net.AppLogic.AppModel;
-using fmUtils.net.DataModel.CalculationModel;
-using fmUtils.net.DataModel.DentalModel;
 
 using valneVex;
 
 using valneVex.AppLogic;
-using fmHDCalcMerge.Utils;
-using fmHDCalcMerge.ApplicationForm;
-using fmHDCalcMerge.CalculationCore;
 
 namespace fmHDCalcMerge.DataModels
 {

@@ -8,7 +8,6 @@ using System.ComponentModel;
 //fmUtils
 using landaRex;
 using fmHDCalcMerge.DataModels;
-using valneVex.ApplicationSettings;
 using valneVex.AppLogic;
 
 namespace fmHDCalcMerge.UserControls
@@ -18,7 +17,6 @@ namespace fmHDCalcMerge.UserControls
     using Sylenix.Dental;
 
     using qualaRen.Windows;
-    using qualaRen.Windows.Dialogs;
     using qualaRen;
 
     using valneVex.Windows.Dialogs;

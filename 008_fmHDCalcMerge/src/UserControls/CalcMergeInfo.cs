@@ -6,7 +6,6 @@ using System.Windows.Forms;
 #endregion
 
 #region Other NameSpaces
-using fmGeo;
 using valneVex;
 using valneVex.AppLogic;
 using valneVex.Components;

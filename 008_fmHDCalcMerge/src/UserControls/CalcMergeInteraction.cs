@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Sylenix.Dental.Protocol;
 using qualaRen.API;
-using fmHyperDent.Protocol;
 using fmHDCalcMerge.DataModels;
 using System.Drawing;
 

@@ -7,16 +7,9 @@ using System.Xml.Serialization;
 
 using fmHDCalcMerge.DataModels;
 
-using Sylenix.Dental.Factories;
-using Sylenix.Dental.Protocol;
-using valneVex.Helpers;
 using valneVex.Components;
 using valneVex.AppLogic;
-using valneVex.AppLogic.DialogHost;
-using Sylenix.Dental.Messaging;
-using Sylenix.Dental.Protocol.ToolboxMessages;
 using qualaRen.API;
-using Sylenix.Drawing.Gdi;
 using InfoBox;
 using InterfaceListView;
 
