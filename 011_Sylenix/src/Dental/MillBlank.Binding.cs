@@ -37,6 +37,7 @@ namespace Sylenix.Dental
         internal unsafe BlankType()
         {
             setBlankType(fmdental.blankType.Create());
+            DefineValues();
         }
 
         internal unsafe fmdental.blankType* blankType()
