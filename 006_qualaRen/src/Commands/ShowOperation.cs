@@ -1,5 +1,4 @@
 using Sylenix.Dental;
-using Sylenix.Debug;
 using Sylenix.Graphics;
 
 using valneVex;
@@ -21,7 +20,8 @@ namespace qualaRen.Commands
         public enum OperPanelHierarchy
         {
             ParentToChild,
-            ChildToParent
+            ChildToParent,
+            Child = ParentToChild
         };
 
         public delegate void ChangeOperationWindowHandler(OperationBasePanel panel, bool saveRestoreView, OperPanelHierarchy panelHier);
