@@ -616,8 +616,10 @@ namespace fmHDCalcMerge.DataModels
                             minutes = success ? value : 0;
                         }
                     }
-                    // For example, "2:30" gives 2 hours 30 minutes.
-                    return new TimeSpan(hours, minutes, 0);
+                    // This constructor takes days, hours, minutes, seconds, so the parsed hours
+                    // become minutes and the parsed minutes become seconds. For example, "2:30"
+                    // gives 2 minutes 30 seconds.
+                    return new TimeSpan(0, 0, hours, minutes);
                 }
             }
             return new TimeSpan();
