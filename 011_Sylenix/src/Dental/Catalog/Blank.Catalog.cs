@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Sylenix.Geo;
 
 namespace Sylenix.Dental
@@ -11,10 +12,12 @@ namespace Sylenix.Dental
     public partial class Blank
     {
         private BlankType mType;
+        private Material mMat;
         private string mName = String.Empty;
         private double mScalingX = 1.0, mScalingY = 1.0, mScalingZ = 1.0;
         private string mExternalID = String.Empty;
         private string mCharge = String.Empty;
+        private readonly Dictionary<string, string> mAdditionalData = new Dictionary<string, string>();
 
         /// <summary>
         /// A blank of the type; its scale factors start as the material's defaults when the
@@ -40,9 +43,14 @@ namespace Sylenix.Dental
             get { return mType; }
         }
 
+        /// <summary>
+        /// The material of the blank's type, unless the blank was given its own (e.g. as a
+        /// project file names it).
+        /// </summary>
         public Material Mat
         {
-            get { return mType != null ? mType.Mat : null; }
+            get { return mMat ?? (mType != null ? mType.Mat : null); }
+            set { mMat = value; raise_FieldChanged(this, "material"); }
         }
 
         public double ScalingX
@@ -81,6 +89,28 @@ namespace Sylenix.Dental
         {
             get { return mCharge; }
             set { mCharge = value ?? String.Empty; raise_FieldChanged(this, "charge"); }
+        }
+
+        public string MaterialName
+        {
+            get { Material m = Mat; return m != null ? m.Name : String.Empty; }
+        }
+
+        /// <summary>
+        /// Keeps a further text of the blank under the key (e.g. the codes it was made from); a
+        /// key given again takes the new text.
+        /// </summary>
+        public void AddAdditionalData(string key, string value)
+        {
+            if (String.IsNullOrEmpty(key))
+                return;
+            mAdditionalData[key] = value ?? String.Empty;
+            raise_FieldChanged(this, "additionaldata");
+        }
+
+        internal IDictionary<string, string> AdditionalData
+        {
+            get { return mAdditionalData; }
         }
 
         /// <summary>

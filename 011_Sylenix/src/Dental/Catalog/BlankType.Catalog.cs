@@ -12,7 +12,6 @@ namespace Sylenix.Dental
     /// </summary>
     public partial class BlankType : ICatalogEntry
     {
-        private string mID = Guid.NewGuid().ToString();
         private readonly CatalogRef<Material> mMat = new CatalogRef<Material>(MaterialSet.sStore);
         private readonly CatalogRef<BlankGeometry> mGeom = new CatalogRef<BlankGeometry>(BlankGeometrySet.sStore);
         private readonly CatalogRef<Color> mTopColor = new CatalogRef<Color>(ColorSet.sStore);
@@ -28,11 +27,10 @@ namespace Sylenix.Dental
             AddProperty(new PropertyInfo("namevalidation", "bool", false,
                 new Sylenix.Utils.LocString("Form_Settings_BlankTypes_namevalidation", "Blank names are validated"),
                 new Sylenix.Utils.LocString("Form_Settings_BlankTypes_cat_codes", "Codes")));
-        }
-
-        public string ID
-        {
-            get { return mID; }
+            PropertyInfo lastBlank = new PropertyInfo("lastblank", "string", String.Empty,
+                new Sylenix.Utils.LocString("Form_Settings_BlankTypes_lastblank", "Last blank made with the code"), null);
+            lastBlank.IsDisabled = true;
+            AddProperty(lastBlank);
         }
 
         public Material Mat
@@ -105,7 +103,7 @@ namespace Sylenix.Dental
 
         void ICatalogEntry.WriteTo(XmlElement e)
         {
-            e.SetAttribute("id", mID);
+            e.SetAttribute("id", ID);
             e.SetAttribute("name", Name ?? String.Empty);
             CatalogXml.WriteProperties(e, this);
             mMat.Write(e, "material");
@@ -118,7 +116,7 @@ namespace Sylenix.Dental
 
         void ICatalogEntry.ReadFrom(XmlElement e)
         {
-            mID = e.GetAttribute("id");
+            ID = e.GetAttribute("id");
             Name = e.GetAttribute("name");
             CatalogXml.ReadProperties(e, this);
             mMat.Read(e, "material");
@@ -146,6 +144,11 @@ namespace Sylenix.Dental
         public BlankType[] GetAll(DomainObject model)
         {
             return CatalogLocal.WithLocal(sStore, model, t => new[] { t });
+        }
+
+        public BlankType[] GetAll()
+        {
+            return sStore.ToArray();
         }
 
         public BlankType CreateNewBlankType(string name, Material material, BlankGeometry geometry, Color topColor, Color bottomColor, double transparency)

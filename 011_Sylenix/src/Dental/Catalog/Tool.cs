@@ -43,6 +43,19 @@ namespace Sylenix.Dental
             Define("compensationlength", "double", 0.0, Geometry, "Form_Settings_Tool_compensationlength", "Compensation length");
         }
 
+        /// <summary>
+        /// The kind of tool (kBallMill, kEndMill, kBullEndMill).
+        /// </summary>
+        public int Type
+        {
+            get { return (int)GetValue("type"); }
+        }
+
+        public double Diameter
+        {
+            get { return (double)GetValue("diameter"); }
+        }
+
         public ToolHolder ToolHldr
         {
             get { return mHolder.Get(); }
@@ -113,6 +126,11 @@ namespace Sylenix.Dental
         }
 
         public Tool[] GetAll(DomainObject model)
+        {
+            return sStore.ToArray();
+        }
+
+        public Tool[] GetAll()
         {
             return sStore.ToArray();
         }

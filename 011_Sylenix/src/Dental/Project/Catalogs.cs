@@ -15,14 +15,9 @@ namespace Sylenix.Dental
             return Find(FixtureTypeSet.GetAll(), f => f.Name == name);
         }
 
-        public static BlankType BlankType(string name)
+        public static BlankType BlankType(string name, DomainObject model)
         {
-            return Find(new BlankTypeSet().GetAll(), b => b.Name == name);
-        }
-
-        public static Material Material(string name)
-        {
-            return Find(new MaterialSet().GetAll(), m => m.Name == name);
+            return Find(new BlankTypeSet().GetAll(model), b => b.Name == name);
         }
 
         private static T Find<T>(T[] all, Func<T, bool> match) where T : class
