@@ -16,6 +16,7 @@ using fmHDCalcMerge.DataModels;
 using fmHDCalcMerge.UserControls;
 
 using Globals = fmHDCalcMerge.Globals;
+using Color = System.Drawing.Color;
 
 
 namespace fmHDCalcMerge

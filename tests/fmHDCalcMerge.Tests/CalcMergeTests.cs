@@ -21,7 +21,7 @@ namespace fmHDCalcMerge.Tests
     public class CalcMergeTests
     {
         static readonly string Root = Path.Combine(Path.GetTempPath(), "fmHDCalcMergeTests");
-        static readonly string Calcs = Path.Combine(Root, "calcs");
+        static readonly string Calcs = Fresh(Path.Combine(Root, "calcs"));
         static readonly string A = WriteCalculation(Path.Combine(Calcs, "blankA", "20240105_930"), "M1", "a");
         static readonly string B = WriteCalculation(Path.Combine(Calcs, "blankB", "20240105_931"), "M1", "b");
         static readonly string C = WriteCalculation(Path.Combine(Calcs, "blankC", "20240105_932"), "M2", "c");
@@ -47,15 +47,20 @@ namespace fmHDCalcMerge.Tests
             AppGlobalsCalcMerge.Instance().SetValue("calcdatafiltertimespan", 96);
         }
 
+        static string Fresh(string dir)
+        {
+            if (Directory.Exists(dir))
+                Directory.Delete(dir, true);
+            return dir;
+        }
+
         /// <summary>
         /// A calculation of one part on machine tool machine, in the coordinate system of the
         /// machine's origin.
         /// </summary>
         static string WriteCalculation(string dateDir, string machine, string part)
         {
-            if (Directory.Exists(dateDir))
-                Directory.Delete(dateDir, true);
-            Directory.CreateDirectory(dateDir);
+            Directory.CreateDirectory(Fresh(dateDir));
             File.WriteAllText(Path.Combine(dateDir, "part_" + part + ".nc"), "G0 X0 Y0 Z10");
             File.WriteAllText(Path.Combine(dateDir, "calculationInfo.xml"),
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><calculation>" +

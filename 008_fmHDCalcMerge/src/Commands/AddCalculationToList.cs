@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Sylenix.Dental;
 using Sylenix.Utils;
 using fmHDCalcMerge.DataModels;
+using CalculationMerger = fmHDCalcMerge.DataModels.CalculationMerger;
 using valneVex.AppLogic;
 using valneVex.Commands;
 

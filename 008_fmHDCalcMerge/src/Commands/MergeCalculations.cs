@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Sylenix.Dental;
 using Sylenix.Utils;
 using fmHDCalcMerge.DataModels;
+using CalculationMerger = fmHDCalcMerge.DataModels.CalculationMerger;
 using fmHDCalcMerge.UserControls;
 using valneVex.AppLogic;
 using valneVex.Commands;

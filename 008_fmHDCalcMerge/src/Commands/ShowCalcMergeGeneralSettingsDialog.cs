@@ -55,7 +55,7 @@ namespace fmHDCalcMerge.Commands
                   using (PropertyGridDialog propertyGridDialog = new PropertyGridDialog(instance,
                                                                                         "Form_Settings_General",
                                                                                         "General settings",
-                                                                                        cc.Model != null ? cc.Model as DomainObject : null,
+                                                                                        cc.Model != null ? cc.Model as DomainModel : null,
                                                                                         true,
                                                                                         false,
                                                                                         false,

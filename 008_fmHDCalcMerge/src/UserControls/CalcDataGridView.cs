@@ -357,9 +357,9 @@ namespace fmHDCalcMerge.UserControls
                 {
                     // Brings the main window forward, since the drop usually comes from another
                     // application.
-                    if (Globals.GetApplicationForm() != null)
+                    if (fmHDCalcMerge.Globals.GetApplicationForm() != null)
                     {
-                       Globals.GetApplicationForm().Activate();
+                       fmHDCalcMerge.Globals.GetApplicationForm().Activate();
                     }
 
                     foreach (string file in filesFileDrop)
@@ -553,10 +553,10 @@ namespace fmHDCalcMerge.UserControls
 
         protected override void OnContextMenuShown(ContextMenuStrip baseCMenu)
         {
-            if (Globals.GetApplicationForm() != null && Globals.GetApplicationForm().UIToolBuilder != null &&
+            if (fmHDCalcMerge.Globals.GetApplicationForm() != null && fmHDCalcMerge.Globals.GetApplicationForm().UIToolBuilder != null &&
                 baseCMenu != null)
             {
-                Globals.GetApplicationForm().UIToolBuilder.UpdateContextMenu(
+                fmHDCalcMerge.Globals.GetApplicationForm().UIToolBuilder.UpdateContextMenu(
                     valneVex.Globals.GetCommandContext(), baseCMenu, null);
             }
         }
