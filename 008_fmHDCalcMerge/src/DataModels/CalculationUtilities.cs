@@ -39,13 +39,13 @@ namespace fmHDCalcMerge.DataModels
             }
             if (pCalcInfo.CalcSuccess)
             {
-                // Loads the shared status image from a path relative to the working directory: one
+                // Loads the shared status image from config\Images, found from the program file: one
                 // image for a successful part calculation, another for a failed one.
-                return landaRex.ObjectCache.GetBitmap("..\\..\\config\\Images\\", valneVex.Globals.imageSet, true);
+                return landaRex.PathUtil.GetBitmap("..\\..\\config\\Images\\", valneVex.Globals.imageSet, true);
             }
             else
             {
-                return landaRex.ObjectCache.GetBitmap("..\\..\\config\\Images\\", valneVex.Globals.imageNotSet, true);
+                return landaRex.PathUtil.GetBitmap("..\\..\\config\\Images\\", valneVex.Globals.imageNotSet, true);
             }
         }
         public static Image GetPartTypeIcon(PartCalcInfo pCalcInfo)
