@@ -15,7 +15,6 @@ namespace fmHDCalcMerge
         static int Main(string[] args)
         {
             Application.EnableVisualStyles();
-            Application.SetCompatibleTextRenderingDefault(false);
 
             AppGlobals.Instance();
             AppGlobalsCalcMerge.Instance();
