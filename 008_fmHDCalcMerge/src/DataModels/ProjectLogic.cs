@@ -4,26 +4,17 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-using fmDental.net.Dental.API.ComponentAPI.ImportBase;
 
-using fmDental.net.Utils;
 using landaRex;
-using fmDental.net.Dental.API.ComponentAPI.MachineToolSimulationBase.Interface;
 
-using fmUtils.net.AppLogic;
-using fmUtils.net.AppLogic.AppModel;
-using fmUtils.net.DataModel.CalculationModel;
-using fmUtils.net.DataModel.DentalModel;
 
 using valneVex;
 
-using fmHDCalcMerge.Globals;
-using fmHDCalcMerge.Utils;
-using fmHDCalcMerge.ApplicationForm;
-using fmHDCalcMerge.CalculationCore;
+using valneVex.AppLogic;
 
 namespace fmHDCalcMerge.DataModels
 {
+    using Globals = fmHDCalcMerge; // Globals.Globals below is the class fmHDCalcMerge.Globals
     public class ProjectLogic
     {
         #region FIELDS 
@@ -68,7 +59,7 @@ namespace fmHDCalcMerge.DataModels
             {
                 try
                 {
-                    valneVex.Globals.Globals.LockWindowUpdate(calcDataGridView.Handle);
+                    valneVex.Globals.LockWindowUpdate(calcDataGridView.Handle);
 
                     // Selection and check state are captured before ClearGridData, because
                     // clearing the grid drops both. The new instances read below are matched back
@@ -169,7 +160,7 @@ namespace fmHDCalcMerge.DataModels
 
                     // Passing IntPtr.Zero to LockWindowUpdate releases the lock taken at the
                     // start.
-                    valneVex.Globals.Globals.LockWindowUpdate(IntPtr.Zero);
+                    valneVex.Globals.LockWindowUpdate(IntPtr.Zero);
                 }
             }
         }
@@ -209,7 +200,7 @@ namespace fmHDCalcMerge.DataModels
                             // The existing entry is selected before the message is shown, so the
                             // user can see which row already holds it.
                             ProjectLogic.SelectCalculationItem(checkCalcInst);
-                            valneVex.Globals.Globals.ShowMessageBox
+                            valneVex.Globals.ShowMessageBox
                                 (
                                     MultiLanguageUtil.TranslateStringID("CalcMerge_Reader_CalcExists", "Calculation is already available in list."),
                                     Globals.Globals.TranslatedAppName,
