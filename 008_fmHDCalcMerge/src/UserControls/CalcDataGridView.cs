@@ -8,7 +8,6 @@ using System.ComponentModel;
 //fmUtils
 using landaRex;
 using fmHDCalcMerge.DataModels;
-using valneVex.ApplicationSettings;
 using valneVex.AppLogic;
 
 namespace fmHDCalcMerge.UserControls
@@ -18,7 +17,6 @@ namespace fmHDCalcMerge.UserControls
     using Sylenix.Dental;
 
     using qualaRen.Windows;
-    using qualaRen.Windows.Dialogs;
     using qualaRen;
 
     using valneVex.Windows.Dialogs;
@@ -359,9 +357,9 @@ namespace fmHDCalcMerge.UserControls
                 {
                     // Brings the main window forward, since the drop usually comes from another
                     // application.
-                    if (Globals.GetApplicationForm() != null)
+                    if (fmHDCalcMerge.Globals.GetApplicationForm() != null)
                     {
-                       Globals.GetApplicationForm().Activate();
+                       fmHDCalcMerge.Globals.GetApplicationForm().Activate();
                     }
 
                     foreach (string file in filesFileDrop)
@@ -555,10 +553,10 @@ namespace fmHDCalcMerge.UserControls
 
         protected override void OnContextMenuShown(ContextMenuStrip baseCMenu)
         {
-            if (Globals.GetApplicationForm() != null && Globals.GetApplicationForm().UIToolBuilder != null &&
+            if (fmHDCalcMerge.Globals.GetApplicationForm() != null && fmHDCalcMerge.Globals.GetApplicationForm().UIToolBuilder != null &&
                 baseCMenu != null)
             {
-                Globals.GetApplicationForm().UIToolBuilder.UpdateContextMenu(
+                fmHDCalcMerge.Globals.GetApplicationForm().UIToolBuilder.UpdateContextMenu(
                     valneVex.Globals.GetCommandContext(), baseCMenu, null);
             }
         }
