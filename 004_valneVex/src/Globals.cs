@@ -48,7 +48,7 @@ namespace valneVex
         public const int StandardSquareButtonSize = 26;
         public const float CustomTableLayoutPanelRowHeight = 24f;
         public const float CustomTableLayoutPanelRowHeightInfoLine = 18f;
-        public const float StandardCustomTableLayoutPanelRowHeight = 26f;
+        public const int StandardCustomTableLayoutPanelRowHeight = 26;
         public const float StandardDataPanelWidth = 350f;
         public const float StandardDataPanelLabelColumnWidth = 150f;
         public const float StandardDataPanelUnitColumnWidth = 40f;
@@ -370,6 +370,7 @@ namespace valneVex
         public static class CommonGlobals
         {
             public const string stlFileType = ".stl";
+            public const string xmlFileType = ".xml";
         }
 
         /// <summary>Extensions of part files (.hdpartz: self-contained, with the mesh inside).</summary>

@@ -108,10 +108,12 @@ namespace valneVex
 				// the private "gridView" field and calls its non-public MoveSplitterTo. This
 				// re-applies the stored position after every resize. A SplitterPosition of 0 or
 				// less leaves the grid's own splitter untouched.
-				object obj = typeof(PropertyGrid).InvokeMember("gridView", BindingFlags.Instance | BindingFlags.NonPublic| BindingFlags.GetField, null, this.propertyGrid, null );
-				// This depends on PropertyGrid internals. If the field or method is missing,
-				// InvokeMember throws inside this SizeChanged handler.
-				obj.GetType().InvokeMember("MoveSplitterTo", BindingFlags.Instance | BindingFlags.NonPublic| BindingFlags.InvokeMethod, null, obj, new object[] {this.splitterPosition} );
+				FieldInfo gridView = typeof(PropertyGrid).GetField("gridView", BindingFlags.Instance | BindingFlags.NonPublic);
+				// This depends on PropertyGrid internals: a PropertyGrid without the field (Mono's)
+				// keeps its own splitter.
+				object obj = gridView != null ? gridView.GetValue(this.propertyGrid) : null;
+				if (obj != null)
+					obj.GetType().InvokeMember("MoveSplitterTo", BindingFlags.Instance | BindingFlags.NonPublic| BindingFlags.InvokeMethod, null, obj, new object[] {this.splitterPosition} );
 			}
 		}
 

@@ -333,6 +333,27 @@ namespace valneVex.AppLogic
             SaveColumnOrder();
         }
 
+        /// <summary>
+        /// Brings the saved column order up to the grid's columns, whose custom field columns
+        /// may have changed since it was saved: columns gone are dropped, new ones are put in
+        /// at their place in the grid.
+        /// </summary>
+        protected void Save_ColumnCustomFields()
+        {
+            List<string> saved = new List<string>(GetDataGridViewColumnOrderDictionary(true).Values);
+            if (saved.Count == 0)
+                return;
+            List<string> current = new List<string>(GetDataGridViewColumnOrderDictionary(false).Values);
+            List<string> order = saved.FindAll(current.Contains);
+            for (int i = 0; i < current.Count; i++)
+            {
+                if (!order.Contains(current[i]))
+                    order.Insert(Math.Min(i, order.Count), current[i]);
+            }
+            if (string.Join(";", order.ToArray()) != string.Join(";", saved.ToArray()))
+                SetSetting(columnOrder + "_order", string.Join(";", order.ToArray()));
+        }
+
         private void ApplyOrder(IEnumerable<string> names)
         {
             if (names == null)
@@ -369,6 +390,26 @@ namespace valneVex.AppLogic
                 return;
             bool descending = string.Equals(sortType, "descending", StringComparison.OrdinalIgnoreCase);
             mDataGridView.Sort(mDataGridView.Columns[columnName], descending ? System.ComponentModel.ListSortDirection.Descending : System.ComponentModel.ListSortDirection.Ascending);
+        }
+
+        /// <summary>
+        /// After the rows were filled again: a sorted grid is sorted again and the rows at the
+        /// given indexes (those selected before) are selected again.
+        /// </summary>
+        protected void ResetSortingSelection(ArrayList selectedRows)
+        {
+            DataGridViewColumn sortedColumn = mDataGridView.SortedColumn;
+            if (sortedColumn == null || mDataGridView.SortOrder == SortOrder.None)
+                return;
+            mDataGridView.Sort(sortedColumn, mDataGridView.SortOrder == SortOrder.Descending ? System.ComponentModel.ListSortDirection.Descending : System.ComponentModel.ListSortDirection.Ascending);
+            if (selectedRows == null || selectedRows.Count == 0)
+                return;
+            mDataGridView.ClearSelection();
+            foreach (object index in selectedRows)
+            {
+                if (index is int && (int)index >= 0 && (int)index < mDataGridView.Rows.Count && mDataGridView.Rows[(int)index].Visible)
+                    mDataGridView.Rows[(int)index].Selected = true;
+            }
         }
 
         protected void Save_DataGridView_Sorting(string columnNameSetting, string columnName, string sortTypeSetting, string sortType)

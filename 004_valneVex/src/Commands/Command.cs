@@ -236,6 +236,7 @@ namespace valneVex.Commands
             {
                 form.RemoveLastInformationText(commandMessage.MarkInfoStack, commandMessage.UpdateImmediately);
                 commandMessage.HasInformationText = false;
+                mInformationMarks.Clear();
             }
 
             if (commandMessage.MessageType != CommandMessage.MessageTypeEnum.None
@@ -246,7 +247,13 @@ namespace valneVex.Commands
         }
 
         /// <summary>
-        /// Replaces the text this command shows in the status strip.
+        /// Marks of the texts this command put on the status strip's stack, the last on top.
+        /// </summary>
+        private readonly Stack<int> mInformationMarks = new Stack<int>();
+
+        /// <summary>
+        /// Puts a text on the status strip's stack and shows it; RemoveLastInformation takes it off
+        /// again, PostInformationExecute takes off all texts of the command.
         /// </summary>
         protected void InsertInformation(string text)
         {
@@ -254,10 +261,24 @@ namespace valneVex.Commands
             if (form == null || text == null)
                 return;
 
-            if (commandMessage.HasInformationText)
-                form.RemoveLastInformationText(commandMessage.MarkInfoStack, false);
-            commandMessage.MarkInfoStack = form.InsertInformationText(text, commandMessage.UpdateImmediately);
+            int mark = form.InsertInformationText(text, commandMessage.UpdateImmediately);
+            if (!commandMessage.HasInformationText)
+                commandMessage.MarkInfoStack = mark;
             commandMessage.HasInformationText = true;
+            mInformationMarks.Push(mark);
+        }
+
+        /// <summary>
+        /// Takes the text last put on by InsertInformation off the stack; the text below shows again.
+        /// </summary>
+        protected void RemoveLastInformation()
+        {
+            valneVexForm form = ApplicationForm;
+            if (form == null || mInformationMarks.Count == 0)
+                return;
+
+            form.RemoveLastInformationText(mInformationMarks.Pop(), commandMessage.UpdateImmediately);
+            commandMessage.HasInformationText = mInformationMarks.Count > 0;
         }
 
         /// <summary>

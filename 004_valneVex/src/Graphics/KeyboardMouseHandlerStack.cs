@@ -15,6 +15,7 @@ namespace valneVex
         private Stack<MouseEventHandler> mMouseDown = new Stack<MouseEventHandler>();
         private Stack<MouseEventHandler> mMouseMove = new Stack<MouseEventHandler>();
         private Stack<MouseEventHandler> mMouseUp = new Stack<MouseEventHandler>();
+        private Stack<MouseEventHandler> mMouseDoubleClick = new Stack<MouseEventHandler>();
         private Stack<KeyEventHandler> mKeyDown = new Stack<KeyEventHandler>();
         private Stack<KeyEventHandler> mKeyUp = new Stack<KeyEventHandler>();
 
@@ -24,6 +25,7 @@ namespace valneVex
             mControl.MouseDown += delegate(object sender, MouseEventArgs e) { Raise(mMouseDown, sender, e); };
             mControl.MouseMove += delegate(object sender, MouseEventArgs e) { Raise(mMouseMove, sender, e); };
             mControl.MouseUp += delegate(object sender, MouseEventArgs e) { Raise(mMouseUp, sender, e); };
+            mControl.MouseDoubleClick += delegate(object sender, MouseEventArgs e) { Raise(mMouseDoubleClick, sender, e); };
             mControl.KeyDown += delegate(object sender, KeyEventArgs e) { Raise(mKeyDown, sender, e); };
             mControl.KeyUp += delegate(object sender, KeyEventArgs e) { Raise(mKeyUp, sender, e); };
         }
@@ -43,12 +45,14 @@ namespace valneVex
         public void PushMouseDownHandler(MouseEventHandler handler) { mMouseDown.Push(handler); }
         public void PushMouseMoveHandler(MouseEventHandler handler) { mMouseMove.Push(handler); }
         public void PushMouseUpHandler(MouseEventHandler handler) { mMouseUp.Push(handler); }
+        public void PushMouseDoubleClickHandler(MouseEventHandler handler) { mMouseDoubleClick.Push(handler); }
         public void PushKeyDownHandler(KeyEventHandler handler) { mKeyDown.Push(handler); }
         public void PushKeyUpHandler(KeyEventHandler handler) { mKeyUp.Push(handler); }
 
         public MouseEventHandler PopMouseDownHandler() { return Pop(mMouseDown); }
         public MouseEventHandler PopMouseMoveHandler() { return Pop(mMouseMove); }
         public MouseEventHandler PopMouseUpHandler() { return Pop(mMouseUp); }
+        public MouseEventHandler PopMouseDoubleClickHandler() { return Pop(mMouseDoubleClick); }
         public KeyEventHandler PopKeyDownHandler() { return Pop(mKeyDown); }
         public KeyEventHandler PopKeyUpHandler() { return Pop(mKeyUp); }
 
@@ -65,6 +69,7 @@ namespace valneVex
             mMouseDown.Clear();
             mMouseMove.Clear();
             mMouseUp.Clear();
+            mMouseDoubleClick.Clear();
             mKeyDown.Clear();
             mKeyUp.Clear();
         }

@@ -65,7 +65,7 @@ namespace valneVex
         private DomainModel mModel;
         private ObjectSelection mSelection;
         private KeyboardMouseHandlerStack mKbMHandlerStack;
-        private ModelScene mScene;
+        private ModelScene3d mScene;
         private ToolTipHandler mToolTipHandler;
 
         private MouseKeyBinding mRotateMouseKeyBinding = new MouseKeyBinding(0);
@@ -97,7 +97,7 @@ namespace valneVex
 
         #region properties
         public GRControl GrControl { get { return mGrControl; } }
-        public ModelScene Scene { get { return mScene; } }
+        public ModelScene3d Scene { get { return mScene; } }
         public ObjectSelection Selection { get { return mSelection; } }
 
         public DomainModel Model

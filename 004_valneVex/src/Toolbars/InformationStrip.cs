@@ -8,7 +8,7 @@ namespace valneVex.Toolbars
     /// puts its text on the stack while it runs and takes it off when it ends, so the text of the
     /// command below shows again.
     /// </summary>
-    public abstract class InformationStrip : Control
+    public abstract class InformationStrip : ContainerControl
     {
         protected StatusStrip mStatusStrip;
         protected ToolStripStatusLabel mToolStripInformation;

@@ -109,6 +109,34 @@ namespace valneVex
         {
             get { return FindForm() as OperationWindow; }
         }
+
+        private bool mUsePanelDefinedWidth = false;
+        /// <summary>
+        /// The panel keeps the width it sets, also below the width of the standard buttons: the
+        /// buttons then share the panel's width.
+        /// </summary>
+        protected bool UsePanelDefinedWidth
+        {
+            get { return mUsePanelDefinedWidth; }
+            set
+            {
+                mUsePanelDefinedWidth = value;
+                CustomTableLayoutPanelButtons.ColumnStyles[0] = value ? new ColumnStyle(SizeType.Absolute, 0F) : new ColumnStyle(SizeType.Percent, 100F);
+                for (int i = 1; i < CustomTableLayoutPanelButtons.ColumnCount; i++)
+                    CustomTableLayoutPanelButtons.ColumnStyles[i] = value ? new ColumnStyle(SizeType.Percent, 100F / 3)
+                        : new ColumnStyle(SizeType.Absolute, Globals.StandardDialogButtonAndMarginSize.Width);
+            }
+        }
+
+        private bool mIsCloseDown = false;
+        /// <summary>
+        /// The panel is being closed (from the window's CloseDown or its own) until it is shown again.
+        /// </summary>
+        public bool IsCloseDown
+        {
+            get { return mIsCloseDown; }
+            internal set { mIsCloseDown = value; }
+        }
         #endregion
 
         #region life cycle
@@ -120,6 +148,7 @@ namespace valneVex
             mDockPanel = dockPanel;
             mModelView = modelView;
             mSelection = selection;
+            mIsCloseDown = false;
             if (modelView != null && modelView.Handler != null)
                 mModelScene = modelView.Handler.Scene;
 
@@ -148,6 +177,7 @@ namespace valneVex
         /// </summary>
         public virtual void CloseDown()
         {
+            mIsCloseDown = true;
             ReleaseEvents();
             mSelection = null;
             mModelScene = null;
@@ -197,6 +227,11 @@ namespace valneVex
         #endregion
 
         #region buttons
+        protected void EnableAcceptButton(bool enable)
+        {
+            buttonAccept.Enabled = enable;
+        }
+
         protected virtual void buttonAccept_Click(object sender, EventArgs e)
         {
             if (closeOnAccept)

@@ -154,6 +154,7 @@ namespace valneVex
             Controls.Remove(panel);
             if (closeDown)
             {
+                panel.IsCloseDown = true;
                 panel.CloseDown();
                 if (!mCachedPanels.ContainsValue(panel))
                     panel.Dispose();

@@ -1686,6 +1686,16 @@ namespace valneVex.Settings.Panels
                 set { mIcon = value; }
             }
 
+            public ProfileItem(object obj, string name)
+                : this(obj, name, Color.Black, FontStyle.Regular, null)
+            {
+            }
+
+            public ProfileItem(object obj, string name, Color color, FontStyle fontStyle)
+                : this(obj, name, color, fontStyle, null)
+            {
+            }
+
             public ProfileItem(object obj, string name, Color color, FontStyle fontStyle, Image icon)
             {
                 mObject = obj;

@@ -39,7 +39,7 @@ namespace valneVex.Windows.Splash
             Image image;
             try
             {
-                using (Image file = Image.FromFile(imageFile))
+                using (Image file = Image.FromStream(new MemoryStream(File.ReadAllBytes(imageFile))))
                     image = new Bitmap(file);
             }
             catch (Exception)
