@@ -80,6 +80,16 @@ namespace valneVex.Tests
         {
             return true;
         }
+
+        public void ShowSupport(string text)
+        {
+            InsertInformation(text);
+        }
+
+        public void HideSupport()
+        {
+            RemoveLastInformation();
+        }
     }
 
     [Collection("MainForm")]
@@ -122,6 +132,23 @@ namespace valneVex.Tests
 
             CommandHandler.GetInstance().EndCurrentCommand();
             Assert.Null(CommandHandler.GetInstance().CurrentCommand);
+            Assert.Equal(string.Empty, mForm.InformationLabel.Text);
+        }
+
+        [Fact]
+        public void SupportTextCoversTheInteractionTextUntilRemoved()
+        {
+            WaitingCommand waiting = new WaitingCommand(true);
+            Assert.True(CommandHandler.GetInstance().CommandExe(waiting));
+
+            waiting.ShowSupport("Drag the points.");
+            Assert.Equal("Drag the points.", mForm.InformationLabel.Text);
+            waiting.HideSupport();
+            Assert.Equal("Waiting for input.", mForm.InformationLabel.Text);
+
+            // Texts still on the stack go when the command ends.
+            waiting.ShowSupport("Drag the points.");
+            CommandHandler.GetInstance().EndCurrentCommand();
             Assert.Equal(string.Empty, mForm.InformationLabel.Text);
         }
 

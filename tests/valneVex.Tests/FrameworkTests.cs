@@ -62,6 +62,25 @@ namespace valneVex.Tests
             }
         }
 
+        [Fact]
+        public void DoubleClickInTheViewReachesThePushedHandlerUntilPopped()
+        {
+            using (ModelView3D view = new ModelView3D(new DomainModel(false), new ObjectSelection(), null))
+            {
+                int clicks = 0;
+                MethodInfo onDoubleClick = typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0);
+
+                view.KbMHandlerStack.PushMouseDoubleClickHandler(delegate { clicks++; });
+                onDoubleClick.Invoke(view.Handler.GrControl, new object[] { e });
+                Assert.Equal(1, clicks);
+
+                view.KbMHandlerStack.PopMouseDoubleClickHandler();
+                onDoubleClick.Invoke(view.Handler.GrControl, new object[] { e });
+                Assert.Equal(1, clicks);
+            }
+        }
+
         private class ObjectPanel : PropertyGridPanelObject
         {
             public object Shown { get { return propertyGrid.SelectedObject; } }
