@@ -113,7 +113,7 @@ namespace Sylenix.Dental
             Define("showInfoBottomStatusBar", "bool", true, Display);
             Define("showViewVectorBottomStatusBar", "bool", true, Display);
             Define("showHDmessagesInTopInfo", "bool", true, Display);
-            Define("statusTopStatusBarLayout", "bool", true, Display);
+            Define("statusTopStatusBarLayout", "bool", false, Display);
             Define("statusTopToolbarShowLogo", "bool", true, Display);
 
             Define("screwchannelconnectoroperationsvisible", "bool", true, Connectors);
@@ -189,7 +189,8 @@ namespace Sylenix.Dental
             // Where the main window docks its windows ("<window>DockType": Standard, with
             // "<window>DockState", or PanelType_Splitted, with "<window>PanelType", "DockStyle" and
             // "DockProportion") and places its tool strips ("<strip>": T, B, L or R for the panel,
-            // "<strip>_Row" and "<strip>_Index" for the place in it).
+            // "<strip>_Row" and "<strip>_Index" for the place in it). The tool strips of the top
+            // fit one row; the view strip stands at the right.
             foreach (string s in new[] { "objectPanelDockContent", "partMessageDockContent", "calculationOutputDockContent" })
             {
                 Define(s + "DockType", "string", "Standard", Hidden);
@@ -199,7 +200,7 @@ namespace Sylenix.Dental
             Define("partMessageDockContentDockStyle", "string", "", Hidden);
             Define("partMessageDockContentDockProportion", "double", 0.5, Hidden);
             string[,] strips = { { "InterfaceBaseMainToolStrip", "T", "0", "0" }, { "ObjectToolStrip", "T", "0", "1" },
-                                 { "PartListToolStrip", "T", "0", "2" }, { "HyperDentOperationToolStrip", "T", "1", "0" },
+                                 { "PartListToolStrip", "T", "0", "2" }, { "HyperDentOperationToolStrip", "T", "0", "3" },
                                  { "InterfaceBaseViewingToolStrip", "R", "0", "0" } };
             for (int i = 0; i < strips.GetLength(0); i++)
             {
