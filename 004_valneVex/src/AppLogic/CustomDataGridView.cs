@@ -284,6 +284,60 @@ namespace valneVex.AppLogic
             AutomaticSizeChanged.End(state);
             mDataGridView_SizeChanged(this, EventArgs.Empty);
         }
+
+        /// <summary>
+        /// Remembers the width the last column took from its content (after a fill), for
+        /// InitializeRightColumnWidth.
+        /// </summary>
+        public void SaveLastColumnWidth()
+        {
+            DataGridViewColumn last = mDataGridView.Columns.GetLastColumn(DataGridViewElementStates.Visible, DataGridViewElementStates.None);
+            if (last != null && mMaxTextWidth < last.Width)
+                mMaxTextWidth = last.Width;
+        }
+
+        /// <summary>
+        /// The last column takes the free width of the view, or gives width back when the columns
+        /// are wider than the view.
+        /// </summary>
+        public void InitializeRightColumnWidth()
+        {
+            bool state = AutomaticSizeChanged.Begin();
+            landaRex.ControlUtil.AdjustRightColumnWidthToView(mDataGridView, mMaxTextWidth, 3, -1,
+                mDataGridView.Columns.GetLastColumn(DataGridViewElementStates.Visible, DataGridViewElementStates.None));
+            AutomaticSizeChanged.End(state);
+        }
+
+        /// <summary>
+        /// The columns take the widths saved in the settings; the others shrink to their header,
+        /// so the rows filled next widen them to their content.
+        /// </summary>
+        public void InitializeColumnSize()
+        {
+            mDictionaryWidth = GetDataGridViewColumnWidthDictionary(true);
+            bool state = AutomaticSizeChanged.Begin();
+            foreach (DataGridViewColumn column in mDataGridView.Columns)
+            {
+                if (column.InheritedAutoSizeMode != DataGridViewAutoSizeColumnMode.None)
+                    continue;
+                int width = GetSavedColumnWidth(column.Name);
+                column.Width = width > 0 ? width : column.GetPreferredWidth(DataGridViewAutoSizeColumnMode.ColumnHeader, true);
+            }
+            AutomaticSizeChanged.End(state);
+        }
+        #endregion
+
+        #region rows
+        /// <summary>
+        /// Removes every row, and the width the last column took from them, for a new fill.
+        /// </summary>
+        public void ClearGridData()
+        {
+            bool state = AutomaticSizeChanged.Begin();
+            mDataGridView.Rows.Clear();
+            mMaxTextWidth = 0;
+            AutomaticSizeChanged.End(state);
+        }
         #endregion
 
         #region order
@@ -366,6 +420,14 @@ namespace valneVex.AppLogic
                     mDataGridView.Columns[name].DisplayIndex = displayIndex++;
             }
             AutomaticSizeChanged.End(state);
+        }
+
+        /// <summary>
+        /// Saves the order the columns are shown in.
+        /// </summary>
+        public void SaveColumnDisplayOrder()
+        {
+            SaveColumnOrder();
         }
 
         private void SaveColumnOrder()

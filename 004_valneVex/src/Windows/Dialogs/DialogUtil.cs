@@ -61,9 +61,9 @@ namespace valneVex.Windows.Dialogs
             if (dialog == null)
                 return;
             Point location;
-            if (!TryGetSaved(name + "_Left", name + "_Top", out location))
+            if (!TryGetSaved(AppGlobals.Instance(), name + "_Left", name + "_Top", out location))
                 location = new Point(left, top);
-            PlaceOnScreen(dialog, location, dialog.Size);
+            PlaceOnScreen(dialog, location, dialog.Size, false);
         }
 
         /// <summary>
@@ -71,15 +71,25 @@ namespace valneVex.Windows.Dialogs
         /// </summary>
         public static void InitDialogPositionAndSize(string name, Control dialog, int top, int left, int width, int height)
         {
+            InitDialogPositionAndSize(name, dialog, top, left, width, height, AppGlobals.Instance(), false);
+        }
+
+        /// <summary>
+        /// As InitDialogPositionAndSize, with position and size kept in the given settings; with
+        /// centreOnScreen a dialog without a saved position is centred on the screen instead of
+        /// the application.
+        /// </summary>
+        public static void InitDialogPositionAndSize(string name, Control dialog, int top, int left, int width, int height, Properties settings, bool centreOnScreen)
+        {
             if (dialog == null)
                 return;
             Point location;
-            if (!TryGetSaved(name + "_Left", name + "_Top", out location))
+            if (!TryGetSaved(settings, name + "_Left", name + "_Top", out location))
                 location = new Point(left, top);
             Point size;
-            if (!TryGetSaved(name + "_Width", name + "_Height", out size))
+            if (!TryGetSaved(settings, name + "_Width", name + "_Height", out size))
                 size = new Point(width, height);
-            PlaceOnScreen(dialog, location, new Size(size.X > 0 ? size.X : dialog.Width, size.Y > 0 ? size.Y : dialog.Height));
+            PlaceOnScreen(dialog, location, new Size(size.X > 0 ? size.X : dialog.Width, size.Y > 0 ? size.Y : dialog.Height), centreOnScreen);
         }
 
         public static void SaveDialogPosition(string name, Control dialog)
@@ -93,12 +103,18 @@ namespace valneVex.Windows.Dialogs
 
         public static void SaveDialogPositionAndSize(string name, Control dialog)
         {
-            SaveDialogPosition(name, dialog);
-            if (dialog == null || AppGlobals.Instance() == null)
+            SaveDialogPositionAndSize(name, dialog, AppGlobals.Instance());
+        }
+
+        public static void SaveDialogPositionAndSize(string name, Control dialog, Properties settings)
+        {
+            if (dialog == null || settings == null)
                 return;
             Rectangle bounds = NormalBounds(dialog);
-            AppGlobals.Instance().SetValue(name + "_Width", bounds.Width);
-            AppGlobals.Instance().SetValue(name + "_Height", bounds.Height);
+            settings.SetValue(name + "_Left", bounds.Left);
+            settings.SetValue(name + "_Top", bounds.Top);
+            settings.SetValue(name + "_Width", bounds.Width);
+            settings.SetValue(name + "_Height", bounds.Height);
         }
 
         /// <summary>
@@ -128,12 +144,11 @@ namespace valneVex.Windows.Dialogs
             return form != null && form.WindowState != FormWindowState.Normal ? form.RestoreBounds : dialog.Bounds;
         }
 
-        private static bool TryGetSaved(string xName, string yName, out Point value)
+        private static bool TryGetSaved(Properties settings, string xName, string yName, out Point value)
         {
             value = Point.Empty;
-            AppGlobals globals = AppGlobals.Instance();
-            object x = globals != null ? globals.GetValue(xName) : null;
-            object y = globals != null ? globals.GetValue(yName) : null;
+            object x = settings != null ? settings.GetValue(xName) : null;
+            object y = settings != null ? settings.GetValue(yName) : null;
             if (!(x is int) || !(y is int))
                 return false;
             value = new Point((int)x, (int)y);
@@ -144,11 +159,11 @@ namespace valneVex.Windows.Dialogs
         /// Sets the bounds so the dialog lies within the working area it is on; a negative
         /// coordinate centres it on the application (or the screen).
         /// </summary>
-        private static void PlaceOnScreen(Control dialog, Point location, Size size)
+        private static void PlaceOnScreen(Control dialog, Point location, Size size, bool centreOnScreen)
         {
             Form form = dialog as Form;
             Form application = Globals.GetApplicationForm();
-            Rectangle centre = application != null && application != dialog ? application.Bounds : Screen.PrimaryScreen.WorkingArea;
+            Rectangle centre = !centreOnScreen && application != null && application != dialog ? application.Bounds : Screen.PrimaryScreen.WorkingArea;
             if (location.X < 0)
                 location.X = centre.Left + (centre.Width - size.Width) / 2;
             if (location.Y < 0)
