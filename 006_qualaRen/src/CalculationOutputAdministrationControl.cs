@@ -507,7 +507,9 @@ namespace qualaRen
             if ((sender as DataGridView).SelectedRows.Count == 1)
             {
                 this.splitContainerContent.Panel2.Controls.Add((sender as DataGridView).SelectedRows[0].Tag as CalculationOutputPanelControl);
-                this.splitContainerContent.Panel2.Controls[0].Dock = DockStyle.Fill;
+                // Adding the panel may raise this handler again (Mono rebinds the grid when the
+                // panel is created), which moves the panel on: the panel is docked, not Controls[0].
+                ((sender as DataGridView).SelectedRows[0].Tag as CalculationOutputPanelControl).Dock = DockStyle.Fill;
             }
 
             // Once a panel is shown, this handler unhooks itself and moves that panel into the

@@ -94,10 +94,32 @@ namespace Sylenix
                     presentation.ModifyEnabled = enabled;
             }
 
+            /// <summary>
+            /// Builds the scene again; the parts and the blank still in the model keep how they
+            /// are shown (e.g. their result mesh).
+            /// </summary>
             public override void Regenerate()
             {
-                DropPresentations();
+                List<object> gone = new List<object>();
+                foreach (object obj in mPresentations.Keys)
+                    if (!KeepsPresentation(obj))
+                        gone.Add(obj);
+                foreach (object obj in gone)
+                {
+                    mPresentations[obj].Dispose();
+                    mPresentations.Remove(obj);
+                }
                 base.Regenerate();
+            }
+
+            private bool KeepsPresentation(object obj)
+            {
+                NestedPart np = obj as NestedPart;
+                if (mModel == null)
+                    return false;
+                if (np != null)
+                    return !np.IsDeleted() && System.Array.IndexOf(mModel.GetParts(), np) >= 0;
+                return obj is Blank && obj == mModel.GetBlank();
             }
 
             public override void ClearAll()

@@ -1,0 +1,262 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Sylenix.Dental;
+using Sylenix.Graphics;
+using valneVex.Commands;
+using qualaRen.Commands;
+using fmHDCalcMerge;
+using fmHDCalcMerge.Commands;
+using fmHDCalcMerge.DataModels;
+using Xunit;
+
+namespace qualaRen.Tests
+{
+    /// <summary>
+    /// The jobs that produce the program's output and start other programs, each from the entry
+    /// the form built from config\fmMenuSettings.xml.
+    /// </summary>
+    public class OutputJobsTests
+    {
+        private static readonly string Work = Path.Combine(Path.GetTempPath(), "qualaRenOutputJobs");
+
+        /// <summary>The form as Main starts it on the shipped configuration database.</summary>
+        private static fmHyperDentForm Start(params string[] args)
+        {
+            return ProgramStart.ShowForm(new[] { "-ns", "-configdbpath:" + Path.Combine(ProgramStart.RootFolder, "config", "Database") }.Concat(args).ToArray());
+        }
+
+        private static string Tetrahedron
+        {
+            get { return Path.Combine(Path.GetDirectoryName(typeof(OutputJobsTests).Assembly.Location), "Data", "tetrahedron.stl"); }
+        }
+
+        /// <summary>The first entry of the form's strips and menus bound to the command.</summary>
+        private static ToolStripItem Entry<T>(Control form)
+        {
+            foreach (ToolStrip strip in Strips(form))
+                foreach (ToolStripItem item in Items(strip.Items))
+                {
+                    CommandEntry entry = item.Tag as CommandEntry;
+                    if (entry != null && entry.CmdType == typeof(T))
+                        return item;
+                }
+            return null;
+        }
+
+        private static IEnumerable<ToolStrip> Strips(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is ToolStrip)
+                    yield return (ToolStrip)c;
+                foreach (ToolStrip s in Strips(c))
+                    yield return s;
+            }
+            if (parent.ContextMenuStrip != null)
+                yield return parent.ContextMenuStrip;
+        }
+
+        private static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                yield return item;
+                ToolStripDropDownItem dd = item as ToolStripDropDownItem;
+                if (dd != null)
+                    foreach (ToolStripItem sub in Items(dd.DropDownItems))
+                        yield return sub;
+            }
+        }
+
+        private static bool Pump(Func<bool> done, double seconds = 20)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.Elapsed.TotalSeconds < seconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return done();
+        }
+
+        private static NestedPart PrepareCalculation(fmHyperDentForm form, string blankName, string partFile = null)
+        {
+            form.Model.SetBlank(new Blank(new BlankTypeSet().GetAll(form.Model)[0], blankName));
+            form.Model.SetMachinetool(MachinetoolSet.GetMachinetools()[0]);
+            form.Model.SetFixture(new Fixture(FixtureTypeSet.GetAll()[0]));
+            NestedPart part = form.Model.AddPart(new Part(partFile ?? Tetrahedron));
+            part.MillStrategy.Assign(new MillStrategyProfileSet().GetAll()[0]);
+            ObjectSelection sel = new ObjectSelection();
+            sel.Add(part);
+            form.CommandExe(new SetSelection());
+            form.CommandExe(new SetSelection { Selection = sel });
+            Application.DoEvents();
+            return part;
+        }
+
+        /// <summary>
+        /// Runs the action with the message boxes shown, closes each and returns their texts.
+        /// </summary>
+        private static List<string> Messages(Action action)
+        {
+            List<string> texts = new List<string>();
+            string variable = InfoBox.InformationBox.NonInteractiveVariable;
+            string was = Environment.GetEnvironmentVariable(variable);
+            Environment.SetEnvironmentVariable(variable, null);
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.OfType<InfoBox.InformationBoxForm>().ToList())
+                    {
+                        texts.Add(string.Join(" ", box.Controls[0].Controls.OfType<Label>().Select(l => l.Text)));
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                try
+                {
+                    action();
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable(variable, was);
+                }
+            }
+            return texts;
+        }
+
+        /// <summary>Calculates the part from the tool bar entry and waits for the end.</summary>
+        private static void Calculate(fmHyperDentForm form, NestedPart part, bool stop = false)
+        {
+            ToolStripItem calc = Entry<CalculateToolpaths>(form);
+            valneVex.Globals.UIBuilderUpdate();
+            Assert.True(calc.Enabled);
+            calc.PerformClick();
+            CalculationOutputAdministrationControl admin = (CalculationOutputAdministrationControl)form.CalcDockContent.Controls[0];
+            if (stop)
+                Strips(admin).SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Text == "Stop").PerformClick();
+            Assert.True(Pump(() => !admin.IsCalculating() && form.StatusLabel.Text == "Done"));
+        }
+
+        private static void DeleteCalculations(IEnumerable<string> blanks)
+        {
+            string root = (string)AppGlobals.Instance().GetValue("calculationpath");
+            foreach (string blank in blanks)
+                if (Directory.Exists(Path.Combine(root, blank)))
+                    Directory.Delete(Path.Combine(root, blank), true);
+        }
+
+        private static string NewBlankName()
+        {
+            return "outputjobs" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        /// <summary>
+        /// Calculate toolpaths from the tool bar: the output window shows the run (status bar,
+        /// messages) and the calculation folder gets the description, the part's toolpath and the
+        /// project sketch; the results become available for the part: the folder (explorer.exe,
+        /// not on this platform), the toolpath viewer (not in the tree) and the result mesh. The
+        /// output window's stop button cancels a run: its part gets no toolpaths.
+        /// </summary>
+        [Fact]
+        public void CalculateToolpathsShowsTheRunAndItsResults_StopCancelsIt()
+        {
+            string blank = NewBlankName();
+            try
+            {
+                using (fmHyperDentForm form = Start())
+                {
+                    NestedPart part = PrepareCalculation(form, blank);
+                    Calculate(form, part);
+
+                    Assert.True(part.GetToolPathsExist());
+                    string folder = Path.GetDirectoryName(part.ToolPathFolder);
+                    Assert.True(File.Exists(Path.Combine(folder, "calculationInfo.xml")));
+                    Assert.True(File.Exists(Path.Combine(folder, CreateProjectSketchFile.FileName)));
+                    Assert.StartsWith("G0", File.ReadAllLines(Path.Combine(part.ToolPathFolder, "toolpath.nc"))[1]);
+                    ListBox messages = (ListBox)form.CalcDockContent.Controls.Find("listBoxOutput", true).Single();
+                    Assert.Equal(new[] { "Calculation started...", "tetrahedron", folder, "Calculation done." },
+                        messages.Items.Cast<object>().Select(i => i.ToString()));
+
+                    valneVex.Globals.UIBuilderUpdate();
+                    List<string> shown = Messages(() =>
+                    {
+                        Entry<OpenExplorerCalcPath>(form).PerformClick();
+                        Entry<ShowPartToolpaths>(form).PerformClick();
+                    });
+                    Assert.Equal(2, shown.Count);
+                    Assert.Contains("hyperVIEW.exe", shown[1]);
+                    NestedPartPresentation presentation = (NestedPartPresentation)form.GetCommandContext().Scene.GetPresentation(part);
+                    bool resultMesh = presentation.DrawResultMesh;
+                    Entry<SwitchResultMeshDisplay>(form).PerformClick();
+                    Assert.NotEqual(resultMesh, presentation.DrawResultMesh);
+
+                    NestedPart stopped = PrepareCalculation(form, blank);
+                    Calculate(form, stopped, true);
+                    Assert.False(stopped.GetToolPathsExist());
+                    Assert.False(stopped.GetSystemLocked());
+                    form.Close();
+                }
+            }
+            finally
+            {
+                DeleteCalculations(new[] { blank });
+            }
+        }
+
+        /// <summary>
+        /// The calculation merger (008, issue 11) lists two calculations of the program and
+        /// merges them into one calculation holding both parts.
+        /// </summary>
+        [Fact]
+        public void TheCalcMergerListsAndMergesTwoCalculationsOfTheProgram()
+        {
+            List<string> blanks = new List<string> { NewBlankName(), NewBlankName() };
+            List<string> calcs = new List<string>();
+            Directory.CreateDirectory(Work);
+            string second = Path.Combine(Work, "premolar.stl");
+            File.Copy(Tetrahedron, second, true);
+            try
+            {
+                using (fmHyperDentForm form = Start())
+                {
+                    foreach (string blank in blanks)
+                    {
+                        NestedPart part = PrepareCalculation(form, blank, calcs.Count == 0 ? Tetrahedron : second);
+                        Calculate(form, part);
+                        calcs.Add(Path.GetDirectoryName(part.ToolPathFolder));
+                    }
+                    form.Close();
+                }
+                using (fmHDCalcMergeForm merger = new fmHDCalcMergeForm(new string[0]))
+                {
+                    merger.Show();
+                    Application.DoEvents();
+                    List<CalculationInstance> listed = ProjectLogic.GetProjectListObjects().Where(c => calcs.Contains(c.DateDirectory)).ToList();
+                    Assert.Equal(2, listed.Count);
+                    ProjectLogic.ClearCheckedCalculationItems();
+                    ProjectLogic.CheckCalculationItems(listed);
+                    blanks.Add(merger.MergeInteraction.BlankName);
+
+                    CommandHandler.GetInstance().CommandExe(new MergeCalculations());
+                    string mergedBlank = Path.Combine((string)AppGlobals.Instance().GetValue("calculationpath"), blanks[2]);
+                    CalculationInstance merged = null;
+                    Assert.True(Pump(() => (merged = ProjectLogic.GetProjectListObjects().FirstOrDefault(c => Path.GetDirectoryName(c.DateDirectory) == mergedBlank)) != null));
+                    Assert.Equal(new[] { "tetrahedron", "premolar" }, merged.Parts.Select(p => p.Name));
+                    merger.Close();
+                }
+            }
+            finally
+            {
+                DeleteCalculations(blanks);
+            }
+        }
+    }
+}
