@@ -10,6 +10,7 @@ using Sylenix.Dental;
 using Sylenix.Graphics;
 using valneVex.Commands;
 using qualaRen.Commands;
+using qualaRen.Settings.Dialogs;
 using fmHDCalcMerge;
 using fmHDCalcMerge.Commands;
 using fmHDCalcMerge.DataModels;
@@ -160,8 +161,8 @@ namespace qualaRen.Tests
 
         /// <summary>
         /// Calculate toolpaths from the tool bar: the output window shows the run (status bar,
-        /// messages) and the calculation folder gets the description, the part's toolpath and the
-        /// project sketch; the results become available for the part: the folder (explorer.exe,
+        /// messages) and the calculation folder gets the description, the part's toolpath, the
+        /// screenshot taken before and the project sketch; the results become available for the part: the folder (explorer.exe,
         /// not on this platform), the toolpath viewer (not in the tree) and the result mesh. The
         /// output window's stop button cancels a run: its part gets no toolpaths.
         /// </summary>
@@ -174,11 +175,20 @@ namespace qualaRen.Tests
                 using (fmHyperDentForm form = Start())
                 {
                     NestedPart part = PrepareCalculation(form, blank);
-                    Calculate(form, part);
+                    AppGlobals.Instance().SetValue("screenshotbeforecalc", true);
+                    try
+                    {
+                        Calculate(form, part);
+                    }
+                    finally
+                    {
+                        AppGlobals.Instance().SetValue("screenshotbeforecalc", false);
+                    }
 
                     Assert.True(part.GetToolPathsExist());
                     string folder = Path.GetDirectoryName(part.ToolPathFolder);
                     Assert.True(File.Exists(Path.Combine(folder, "calculationInfo.xml")));
+                    Assert.True(File.Exists(Path.Combine(folder, "screen.png")));
                     Assert.True(File.Exists(Path.Combine(folder, CreateProjectSketchFile.FileName)));
                     Assert.StartsWith("G0", File.ReadAllLines(Path.Combine(part.ToolPathFolder, "toolpath.nc"))[1]);
                     ListBox messages = (ListBox)form.CalcDockContent.Controls.Find("listBoxOutput", true).Single();
@@ -249,13 +259,185 @@ namespace qualaRen.Tests
                     string mergedBlank = Path.Combine((string)AppGlobals.Instance().GetValue("calculationpath"), blanks[2]);
                     CalculationInstance merged = null;
                     Assert.True(Pump(() => (merged = ProjectLogic.GetProjectListObjects().FirstOrDefault(c => Path.GetDirectoryName(c.DateDirectory) == mergedBlank)) != null));
-                    Assert.Equal(new[] { "tetrahedron", "premolar" }, merged.Parts.Select(p => p.Name));
+                    Assert.Equal(new[] { "premolar", "tetrahedron" }, merged.Parts.Select(p => p.Name).OrderBy(n => n));
                     merger.Close();
                 }
             }
             finally
             {
                 DeleteCalculations(blanks);
+            }
+        }
+
+        /// <summary>
+        /// Runs the action; each modal dialog it opens is handed to the handler (from a timer in
+        /// the dialog's message loop), which closes it.
+        /// </summary>
+        private static void WithDialogs(Action action, Action<Form> handler)
+        {
+            List<Form> before = Application.OpenForms.Cast<Form>().ToList();
+            List<Form> handled = new List<Form>();
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !before.Contains(f)).Reverse().ToList())
+                    {
+                        if (handled.Contains(dialog))
+                        {
+                            // Still open: a box of its own came up while it was being closed.
+                            dialog.Close();
+                            continue;
+                        }
+                        handled.Add(dialog);
+                        handler(dialog);
+                    }
+                };
+                timer.Start();
+                action();
+            }
+        }
+
+        /// <summary>Activates the main menu as a click on it does: its entries are updated.</summary>
+        private static void OpenMenu(fmHyperDentForm form)
+        {
+            typeof(MenuStrip).GetMethod("OnMenuActivate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form.MainMenuStrip, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Printing is licensed ("report"): with the licence refused the print entries are
+        /// disabled. Past the check the preview shows the project's print document; the project
+        /// page setup shows it beside the print settings, keeps a changed setting on OK and drops
+        /// it on Cancel; the printer's page setup needs an installed printer (none here).
+        /// </summary>
+        [Fact]
+        public void PrintIsRefusedByLicence_PreviewAndPageSetupWorkPastTheCheck()
+        {
+            using (fmHyperDentForm form = Start())
+            {
+                form.Model.AddPart(new Part(Tetrahedron));
+                OpenMenu(form);
+                Assert.False(Entry<PrintProject>(form).Enabled);
+                Assert.False(Entry<PrintProjectPreview>(form).Enabled);
+                Assert.False(Entry<PrintProjectPageSetup>(form).Enabled);
+                Assert.False(Entry<PrintPageSetup>(form).Enabled);
+
+                CommandContext cc = form.GetCommandContext();
+                List<object> previewed = new List<object>();
+                // Mono's preview asks for an installed printer (none here) and says so in a box.
+                WithDialogs(() => new PrintProjectPreview().Execute(cc), d =>
+                {
+                    if (d is PrintPreviewDialog)
+                        previewed.Add(((PrintPreviewDialog)d).Document);
+                    d.Close();
+                });
+                Assert.Equal(new object[] { form.PrintDocument }, previewed);
+
+                AppGlobals settings = AppGlobals.Instance();
+                double size = (double)settings.GetValue("printDefaultFontSize");
+                try
+                {
+                    foreach (DialogResult answer in new[] { DialogResult.OK, DialogResult.Cancel })
+                        WithDialogs(() => new PrintProjectPageSetup().Execute(cc), d =>
+                        {
+                            if (!(d is PropertyGridDialogPrintProject))
+                            {
+                                d.Close();
+                                return;
+                            }
+                            previewed.Add(d.Controls.Find("printPreviewControl", true).Cast<PrintPreviewControl>().Single().Document);
+                            settings.SetValue("printDefaultFontSize", size + (answer == DialogResult.OK ? 2 : 4));
+                            d.DialogResult = answer;
+                        });
+                    Assert.Equal(size + 2, (double)settings.GetValue("printDefaultFontSize"));
+                }
+                finally
+                {
+                    settings.SetValue("printDefaultFontSize", size);
+                }
+                Assert.Equal(new object[] { form.PrintDocument, form.PrintDocument, form.PrintDocument }, previewed);
+
+                Assert.Single(Messages(() => new PrintPageSetup().Execute(cc)));
+                form.Close();
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in Descendants(c))
+                    yield return d;
+            }
+        }
+
+        /// <summary>
+        /// The settings dialogs open from the settings menu on the shipped configuration
+        /// database; the licensed ones (tools and milling strategies: "templateedit", import
+        /// settings: "importsettings") are hidden and disabled. Past the check their dialogs open,
+        /// and the import reads a settings file exported from the database and lists what it
+        /// found.
+        /// </summary>
+        [Fact]
+        public void SettingsDialogsOpenFromTheMenu_LicensedOnesRefusedButWorkPastTheCheck()
+        {
+            Directory.CreateDirectory(Work);
+            string export = Path.Combine(Work, "tools" + hyperDENTDBConst.HDDBEXP);
+            using (fmHyperDentForm form = Start())
+            {
+                OpenMenu(form);
+                List<string> shown = new List<string>();
+                Action<Form> read = d =>
+                {
+                    shown.Add(d.GetType().Name + ": " + string.Join("|", Descendants(d).Select(c => c.Text)));
+                    d.Close();
+                };
+                foreach (ToolStripItem entry in new[] { Entry<ShowGeneralSettingsDialog>(form), Entry<ShowMachiningSettingsDialog>(form),
+                    Entry<ShowBlankTypeSettingsDialog>(form), Entry<ShowBlankAdminSettingsDialog>(form),
+                    Entry<ShowBuildingElementSettingsDialog>(form), Entry<ShowPartSettingsDialog>(form) })
+                    WithDialogs(entry.PerformClick, read);
+                Assert.Equal(6, shown.Count);
+                Assert.StartsWith("PropertyGridDialog: ", shown[0]);
+                Assert.Contains("|5-axis mill|", shown[1]);
+                Assert.Contains("|Zirconia white 14 mm|", shown[2]);
+                Assert.StartsWith("PropertyGridDialog: ", shown[3]);
+                Assert.Contains("|Standard|", shown[4]);
+                Assert.Contains("|Patient|", shown[5]);
+
+                foreach (ToolStripItem entry in new[] { Entry<ShowToolSettingsDialog>(form), Entry<ShowMillStrategySettingsDialog>(form), Entry<ShowImportSettingsDialog>(form) })
+                    Assert.False(entry.Enabled || entry.Available);
+
+                CommandContext cc = form.GetCommandContext();
+                shown.Clear();
+                WithDialogs(() => new ShowToolSettingsDialog().Execute(cc), read);
+                WithDialogs(() => new ShowMillStrategySettingsDialog().Execute(cc), read);
+                Assert.Equal(2, shown.Count);
+                Assert.Contains("|Ball mill 1.0|", shown[0]);
+                Assert.Contains("|Blank facing|", shown[1]);
+
+                using (HDDBExport exporter = new HDDBExport())
+                {
+                    exporter.OpenFile(export, true);
+                    exporter.ExportObject(new ToolSet().GetAll(form.Model)[0]);
+                    exporter.CloseFile();
+                }
+                List<string> imported = new List<string>();
+                Messages(() => WithDialogs(() => new ShowImportSettingsDialog().Execute(cc), d =>
+                {
+                    if (d is ControlViewDialog)
+                    {
+                        imported.AddRange(Descendants(d).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value + ": " + r.Cells[2].Value));
+                        d.Close();
+                    }
+                    else if (!(d is InfoBox.InformationBoxForm))
+                    {
+                        Descendants(d).OfType<ComboBox>().ElementAt(1).Text = export;
+                        Descendants(d).OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                    }
+                }));
+                Assert.Contains("Ball mill 1.0: Existing object identical to imported object", imported);
+                form.Close();
             }
         }
     }

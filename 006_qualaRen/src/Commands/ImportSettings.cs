@@ -214,9 +214,8 @@ namespace qualaRen.Commands
             if (obj == null)
                 return "";
 
-            // Only direct subclasses of Properties match; deeper subclasses and unknown types show
-            // an empty name.
-            if (obj.GetType().BaseType == typeof(Properties))
+            // Settings objects (Properties) show their "name" value; unknown types an empty name.
+            if (obj is Properties)
                 return (obj as Properties).GetValue("name").ToString();
 
             if (obj.GetType() == typeof(MillStrategyProfile))
