@@ -5,11 +5,13 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Xml;
 using System.Windows.Forms;
 using Sylenix.Dental;
 using Sylenix.Graphics;
 using valneVex.Commands;
 using qualaRen.Commands;
+using ThreeSConnect.DataHandling;
 using qualaRen.Settings.Dialogs;
 using fmHDCalcMerge;
 using fmHDCalcMerge.Commands;
@@ -438,6 +440,219 @@ namespace qualaRen.Tests
                 }));
                 Assert.Contains("Ball mill 1.0: Existing object identical to imported object", imported);
                 form.Close();
+            }
+        }
+
+        /// <summary>
+        /// A macro given on the command line runs its commands: blank, machine, fixture, parts
+        /// and template are set, the calculation runs, and the macro goes on after its end to
+        /// save the project.
+        /// </summary>
+        [Fact]
+        public void MacroOnTheCommandLineCalculatesAndSavesTheProject()
+        {
+            Directory.CreateDirectory(Work);
+            string blank = NewBlankName();
+            string project = Path.Combine(Work, blank + ModelDatabase.ProjectExtension);
+            string macro = Path.Combine(Work, "calculate.hdmacro");
+            File.WriteAllText(macro, "<?xml version=\"1.0\"?><CAMOrder>" +
+                "<createblank><type>Zirconia white 14 mm</type><name>" + blank + "</name></createblank>" +
+                "<loadmachinetool><name>5-axis mill</name></loadmachinetool><loadfixture><name>Disc holder 98.5</name></loadfixture>" +
+                "<loadparts><file>" + Tetrahedron + "</file></loadparts><settemplate><name>Zirconia standard</name></settemplate>" +
+                "<calculate /><saveproject><file>" + project + "</file></saveproject></CAMOrder>");
+            try
+            {
+                using (fmHyperDentForm form = Start(macro))
+                {
+                    Assert.True(Pump(() => File.Exists(project), 30));
+                    NestedPart part = form.Model.GetParts().Single();
+                    Assert.Equal("tetrahedron", part.Part.Name);
+                    Assert.True(part.GetToolPathsExist());
+                    Assert.Equal(blank, form.Model.GetBlank().Name);
+                    Assert.Equal("5-axis mill", form.Model.GetMachinetool().Name);
+                    form.Close();
+                }
+            }
+            finally
+            {
+                DeleteCalculations(new[] { blank });
+                File.Delete(project);
+            }
+        }
+
+        /// <summary>
+        /// The pipe server "hyperDENT&lt;pid&gt;_srv" answers the API (013) as the README's
+        /// example uses it: name and version, the system lock, a setting and a copy of the project
+        /// saved on request, each macro command reported to the monitor by broadcasts.
+        /// </summary>
+        [Fact]
+        public void ThePipeServerAnswersTheApi()
+        {
+            Directory.CreateDirectory(Work);
+            string copy = Path.Combine(Work, "copy" + ModelDatabase.ProjectExtension);
+            File.Delete(copy);
+            AppGlobals settings = AppGlobals.Instance();
+            object width = settings.GetValue("screenshotwidth");
+            using (fmHyperDentForm form = Start())
+            {
+                form.Model.SetBlank(new Blank(new BlankTypeSet().GetAll(form.Model)[0], "copy"));
+                form.Model.AddPart(new Part(Tetrahedron));
+                string[] answers = null;
+                List<string> reported = new List<string>();
+                Exception error = null;
+                Thread monitor = new Thread(() =>
+                {
+                    API.API api = new API.API("hdMonitor", false);
+                    try
+                    {
+                        API.HyperDentInstance instance = api.ConnectTo(Process.GetCurrentProcess().Id);
+                        ManualResetEvent ended = new ManualResetEvent(false);
+                        instance.HandleStatusMessageRequest += m =>
+                        {
+                            lock (reported)
+                                reported.Add(m.Message);
+                            if (m.Message == "macrocommandend")
+                                ended.Set();
+                        };
+                        answers = new[] { instance.AppName, instance.AppVersion, instance.IsSystemLocked.ToString() };
+                        instance.SetSetting("screenshotwidth", "640");
+                        instance.SaveProjectCopy(copy);
+                        ended.WaitOne(5000);
+                    }
+                    catch (Exception e)
+                    {
+                        error = e;
+                    }
+                    finally
+                    {
+                        api.Release();
+                    }
+                });
+                try
+                {
+                    monitor.Start();
+                    Assert.True(Pump(() => !monitor.IsAlive, 30));
+                    Assert.Null(error);
+                    Assert.Equal(new[] { settings.AppName(), settings.AppVersion(), "False" }, answers);
+                    Assert.Equal(640, settings.GetValue("screenshotwidth"));
+                    Assert.True(File.Exists(copy));
+                    lock (reported)
+                        Assert.Equal(new[] { "macrocommandstart", "macrocommandend" }, reported.Distinct());
+                }
+                finally
+                {
+                    settings.SetValue("screenshotwidth", width);
+                    File.Delete(copy);
+                }
+                form.Close();
+            }
+        }
+
+        /// <summary>
+        /// The two macros the order import (001) writes for the checked parts: the program
+        /// started with the calling macro takes the loader macro it names, loads the parts and
+        /// deletes the loader.
+        /// </summary>
+        [Fact]
+        public void TheMacrosOfTheOrderImportLoadTheParts()
+        {
+            Directory.CreateDirectory(Work);
+            string second = Path.Combine(Work, "premolar.stl");
+            File.Copy(Tetrahedron, second, true);
+            List<PartItem> parts = new List<PartItem>
+            {
+                new PartItem(Tetrahedron, new List<Tuple<string, string>>()),
+                new PartItem(second, new List<Tuple<string, string>>())
+            };
+            string caller = (string)typeof(HyperDentCaller).GetMethod("GenTempMacroLoadParts", BindingFlags.Static | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { parts });
+            XmlDocument call = new XmlDocument();
+            call.Load(caller);
+            string loader = call.SelectSingleNode("//setasyncmacrofile/file").InnerText;
+            try
+            {
+                using (fmHyperDentForm form = Start(caller))
+                {
+                    Assert.True(Pump(() => form.Model.GetParts().Length == 2 && !File.Exists(loader)));
+                    Assert.Equal(new[] { "tetrahedron", "premolar" }, form.Model.GetParts().Select(p => p.Part.Name));
+                    form.Close();
+                }
+            }
+            finally
+            {
+                File.Delete(caller);
+                File.Delete(loader);
+            }
+        }
+
+        /// <summary>
+        /// Runs the action with a script in place of the program exe beside the main program
+        /// (a file of that name there is put back afterwards); returns the arguments it was
+        /// started with, null when it was not started.
+        /// </summary>
+        private static List<string> Started(string exe, Action action)
+        {
+            string folder = Path.GetDirectoryName(typeof(fmHyperDentForm).Assembly.Location);
+            string path = Path.Combine(folder, exe), kept = path + ".kept", record = Path.Combine(Work, exe + ".args");
+            Directory.CreateDirectory(Work);
+            File.Delete(record);
+            if (File.Exists(path))
+                File.Move(path, kept);
+            try
+            {
+                File.WriteAllText(path, "#!/bin/sh\nfor a in \"$@\"; do echo \"$a\"; done > '" + record + ".tmp'\nmv '" + record + ".tmp' '" + record + "'\n");
+                Process.Start("chmod", "+x " + path).WaitForExit();
+                action();
+                Pump(() => File.Exists(record), 5);
+            }
+            finally
+            {
+                File.Delete(path);
+                if (File.Exists(kept))
+                    File.Move(kept, path);
+            }
+            return File.Exists(record) ? File.ReadAllLines(record).ToList() : null;
+        }
+
+        /// <summary>
+        /// The other programs start from the program's folder by the names the commands use:
+        /// the licence center, the calculation merger (with the language, and with the
+        /// calculations of the selected part to check) and the mesh reducer (with the selected
+        /// part's file); the toolpath viewer is not in the tree. Refreshing the licences keeps
+        /// them refused.
+        /// </summary>
+        [Fact]
+        public void TheOtherProgramsStartFromTheExtrasAndResultsMenus()
+        {
+            string blank = NewBlankName();
+            try
+            {
+                using (fmHyperDentForm form = Start())
+                {
+                    NestedPart part = PrepareCalculation(form, blank);
+                    Calculate(form, part);
+                    OpenMenu(form);
+                    string language = "-s:language:" + AppGlobals.Instance().GetValue("language");
+
+                    Assert.Empty(Started("renveDor.exe", Entry<StartLicenseCenter>(form).PerformClick));
+                    Assert.Equal(new[] { language }, Started("fmHDCalcMerge.exe", Entry<StartHDCalcMerge>(form).PerformClick));
+                    Assert.Equal(new[] { "-preCheck:" + part.ToolPathFolder + ";", language },
+                        Started("fmHDCalcMerge.exe", Entry<StartHDCalcMerge_PreSelection>(form).PerformClick));
+                    Assert.Equal(new[] { language }, Started("fmMeshReducer.exe", Entry<StartMeshReducer>(form).PerformClick));
+                    Assert.Equal(new[] { "-path:" + Tetrahedron, language },
+                        Started("fmMeshReducer.exe", Entry<StartMeshReducer_PreSelection>(form).PerformClick));
+                    List<string> shown = Messages(Entry<StartHyperView>(form).PerformClick);
+                    Assert.Contains("hyperVIEW.exe", Assert.Single(shown));
+
+                    Entry<RefreshLicencing>(form).PerformClick();
+                    OpenMenu(form);
+                    Assert.False(Entry<PrintProject>(form).Enabled);
+                    form.Close();
+                }
+            }
+            finally
+            {
+                DeleteCalculations(new[] { blank });
             }
         }
     }
