@@ -846,6 +846,11 @@ namespace valneVex
       this.mTextBoxBackground = new valneVex.Components.TransparentTextBoxControl();
       this.mDockPanel = new WeifenLuo.WinFormsUI.Docking.DockPanel();
       this.mDockPanel.Theme = new DockPanelTheme.PlainDockPanelTheme();
+      // The auto-hide strip spans the panel and shows only its tabs through its region, which
+      // Mono does not apply: behind the docked windows it leaves them visible.
+      foreach (Control control in this.mDockPanel.Controls)
+        if (control is AutoHideStripBase)
+          control.SendToBack();
       this.notifyIconHiddenApp = new System.Windows.Forms.NotifyIcon(this.components);
       this.toolStripContainerInterfaceBase.ContentPanel.SuspendLayout();
       this.toolStripContainerInterfaceBase.SuspendLayout();
