@@ -27,6 +27,11 @@ namespace valneVex.Tests
             return Context;
         }
 
+        public WeifenLuo.WinFormsUI.Docking.DockPanel Docking
+        {
+            get { return mDockPanel; }
+        }
+
         public static TestForm Open(CommandContext context)
         {
             TestForm form = new TestForm();

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Sylenix.Dental;
@@ -78,6 +79,23 @@ namespace valneVex.Tests
                 view.KbMHandlerStack.PopMouseDoubleClickHandler();
                 onDoubleClick.Invoke(view.Handler.GrControl, new object[] { e });
                 Assert.Equal(1, clicks);
+            }
+        }
+
+        [Fact]
+        public void WindowDockedInTheMainFormLiesAboveTheAutoHideStrip()
+        {
+            using (TestForm form = TestForm.Open(new CommandContext(new DomainModel(false))))
+            {
+                WeifenLuo.WinFormsUI.Docking.DockContent content = new WeifenLuo.WinFormsUI.Docking.DockContent();
+                content.Show(form.Docking, WeifenLuo.WinFormsUI.Docking.DockState.DockLeft);
+                Application.DoEvents();
+
+                // The strip spans the whole panel; above the docked window it would hide it.
+                Control.ControlCollection controls = form.Docking.Controls;
+                Control strip = controls.Cast<Control>().Single(c => c is WeifenLuo.WinFormsUI.Docking.AutoHideStripBase);
+                Assert.True(controls.GetChildIndex(content.Pane.Parent) < controls.GetChildIndex(strip));
+                form.CloseFormImmediately();
             }
         }
 
