@@ -259,20 +259,22 @@ namespace valneVex
         #endregion
 
         #region selection
+        /// <summary>
+        /// Selects what the program chose (a loaded, exchanged or dropped part; null: nothing).
+        /// The lock a running command puts on the selection (DisableChanges) holds against the
+        /// user's picks, so it is lifted for this change and restored, as SetSelection does.
+        /// </summary>
         public void SelectObject(object obj)
         {
-            if (mSelection == null)
-                return;
-            mSelection.Clear();
-            if (obj != null)
-                mSelection.Add(obj);
-            Invalidate();
+            SelectObjects(obj != null ? new List<object> { obj } : null);
         }
 
         public void SelectObjects(List<object> objects)
         {
             if (mSelection == null)
                 return;
+            bool disabled = mSelection.DisableChanges;
+            mSelection.DisableChanges = false;
             mSelection.Clear();
             if (objects != null)
             {
@@ -282,6 +284,7 @@ namespace valneVex
                         mSelection.Add(obj);
                 }
             }
+            mSelection.DisableChanges = disabled;
             Invalidate();
         }
         #endregion

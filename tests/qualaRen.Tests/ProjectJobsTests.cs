@@ -1,0 +1,297 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Sylenix.Dental;
+using valneVex.AppLogic;
+using valneVex.Commands;
+using Xunit;
+
+namespace qualaRen.Tests
+{
+    /// <summary>
+    /// Projects, parts and the edit basics, run from the entries of the started form.
+    /// </summary>
+    public class ProjectJobsTests
+    {
+        private static string Tetrahedron
+        {
+            get { return Path.Combine(Path.GetDirectoryName(typeof(ProjectJobsTests).Assembly.Location), "Data", "tetrahedron.stl"); }
+        }
+
+        private static string Folder(string name)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "qualaRen.Tests", name);
+            if (Directory.Exists(dir))
+                Directory.Delete(dir, true);
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>
+        /// The form as Main starts it, on the shipped configuration database (the tests run from
+        /// their own bin folder, beside which the default database folder is empty).
+        /// </summary>
+        private static fmHyperDentForm Start(params string[] args)
+        {
+            string db = "-configdbpath:" + Path.Combine(ProgramStart.RootFolder, "config", "Database");
+            return ProgramStart.ShowForm(new[] { "-ns", db }.Concat(args).ToArray());
+        }
+
+        /// <summary>The entry the form built for a command, searched through a strip and its submenus.</summary>
+        private static ToolStripItem Entry(ToolStrip strip, string command)
+        {
+            return Find(strip.Items, command);
+        }
+
+        private static ToolStripItem Find(ToolStripItemCollection items, string command)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                CommandEntry entry = item.Tag as CommandEntry;
+                if (entry != null && entry.CmdType != null && entry.CmdType.Name == command)
+                    return item;
+                ToolStripDropDownItem drop = item as ToolStripDropDownItem;
+                if (drop != null)
+                {
+                    ToolStripItem found = Find(drop.DropDownItems, command);
+                    if (found != null)
+                        return found;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>The main menu entry of a command, updated as the opened menu updates it.</summary>
+        private static ToolStripItem MenuEntry(fmHyperDentForm form, string command)
+        {
+            form.UIBuilder.UpdateMenuStrip(valneVex.Globals.GetCommandContext(), form.MainMenuStrip);
+            return Entry(form.MainMenuStrip, command);
+        }
+
+        /// <summary>Clicks the main menu entry of a command, as the user does.</summary>
+        private static void Click(fmHyperDentForm form, string command)
+        {
+            ToolStripItem item = MenuEntry(form, command);
+            Assert.True(item != null, command + " is in the main menu");
+            Assert.True(item.Enabled, command + " is enabled");
+            item.PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>Answers the next modal dialog that opens (the handler runs once, from a timer).</summary>
+        private static void OnDialog(Action<Form> answer)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                timer.Dispose();
+                try
+                {
+                    answer(dialog);
+                }
+                finally
+                {
+                    if (dialog.Visible && dialog.DialogResult == DialogResult.None)
+                        dialog.DialogResult = DialogResult.Cancel;
+                }
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void NewProjectsOfEachKindAndClose()
+        {
+            using (fmHyperDentForm form = Start())
+            {
+                DomainModel first = form.Model;
+                Click(form, "ProjectNew_LaserSintering");
+                Assert.NotSame(first, form.Model);
+                Assert.Equal(ProjectType.LaserSintering, form.Model.GetProjectType());
+                Assert.NotNull(Entry(form.OperationToolBar(), "CalculateLSProcess"));
+                Click(form, "ProjectNew_Hybrid");
+                Assert.Equal(ProjectType.Hybrid, form.Model.GetProjectType());
+                valneVex.Globals.GetCommandContext().Handler.SelectObject(form.Model.AddPart(new Part(Tetrahedron)));
+                Click(form, "ProjectClose");
+                Assert.Empty(valneVex.Globals.GetCommandContext().Selection.GetObjects());
+                Assert.Equal(ProjectType.Milling, form.Model.GetProjectType());
+                Assert.Empty(form.Model.GetParts());
+                Assert.Null(Entry(form.OperationToolBar(), "CalculateLSProcess"));
+                form.Close();
+            }
+        }
+
+        /// <summary>Answers an open or save dialog with a file: the name typed into its name field, then accepted.</summary>
+        private static void AnswerFileDialog(string file)
+        {
+            OnDialog(dialog =>
+            {
+                Control list = Controls(dialog).FirstOrDefault(c => c.GetType().Name == "FileListPanel");
+                Control name = list != null ? Controls(list).First(c => c is TextBox && c.Parent is TableLayoutPanel)
+                    : Controls(dialog).First(c => c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown);
+                name.Text = file;
+                ((Button)dialog.AcceptButton).PerformClick();
+            });
+        }
+
+        private static IEnumerable<Control> Controls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control child in Controls(c))
+                    yield return child;
+            }
+        }
+
+        /// <summary>A milling project with the shipped blank type and one part.</summary>
+        private static void BlankWithPart(fmHyperDentForm form)
+        {
+            CommandContext cc = valneVex.Globals.GetCommandContext();
+            BlankType type = new BlankTypeSet().GetAll(form.Model)[0];
+            CommandHandler.GetInstance().CommandExe(new qualaRen.Commands.LoadBlank(1, 1, 1, type, "B-1"));
+            Assert.NotNull(form.Model.GetBlank());
+            form.Model.AddPart(new Part(Tetrahedron));
+        }
+
+        [Fact]
+        public void SaveAsSaveCopyAndOpenProject()
+        {
+            string dir = Folder("projects");
+            string first = Path.Combine(dir, "first.hdproj");
+            string copy = Path.Combine(dir, "copy.hdprojz");
+            using (fmHyperDentForm form = Start())
+            {
+                BlankWithPart(form);
+                AnswerFileDialog(first);
+                Click(form, "SaveProjectAs");
+                Assert.True(File.Exists(first));
+                Assert.Equal(first, form.mModelDatabase.Filename);
+
+                form.Model.AddPart(new Part(Tetrahedron));
+                Click(form, "SaveProject");
+                AnswerFileDialog(copy);
+                Click(form, "SaveProjectCopy");
+                Assert.True(File.Exists(copy));
+                Assert.Equal(first, form.mModelDatabase.Filename);
+
+                Click(form, "ProjectClose");
+                Assert.Null(form.Model.GetBlank());
+                AnswerFileDialog(copy);
+                Click(form, "ProjectOpen");
+                Assert.Equal("B-1", form.Model.GetBlank().Name);
+                Assert.Equal(2, form.Model.GetParts().Length);
+                form.Close();
+            }
+            using (fmHyperDentForm form = Start(first))
+            {
+                DateTime end = DateTime.Now.AddSeconds(5);
+                while (form.Model.GetParts().Length == 0 && DateTime.Now < end)
+                    Application.DoEvents();
+                Assert.Equal(2, form.Model.GetParts().Length);
+                form.Close();
+            }
+        }
+
+        /// <summary>Runs the form's events until the condition holds (at most a few seconds).</summary>
+        private static void WaitFor(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!condition() && DateTime.Now < end)
+                Application.DoEvents();
+        }
+
+        [Fact]
+        public void PartsAddedByMacroDialogAndDrop()
+        {
+            string macro = Path.Combine(Folder("macro"), "load.hdmacro");
+            File.WriteAllText(macro, "<camorder><loadparts><file>" + Tetrahedron + "</file></loadparts></camorder>");
+            using (fmHyperDentForm form = Start(macro))
+            {
+                WaitFor(() => form.Model.GetParts().Length == 1);
+                Assert.Single(form.Model.GetParts());
+
+                AnswerFileDialog(Tetrahedron);
+                Click(form, "ShowOpenPartDialog");
+                CommandContext cc = valneVex.Globals.GetCommandContext();
+                Assert.Equal(2, form.Model.GetParts().Length);
+                Assert.Same(form.Model.GetParts()[1], cc.Selection.GetObjects()[0]);
+
+                DataObject data = new DataObject(DataFormats.FileDrop, new[] { Tetrahedron });
+                Point centre = cc.ModelView.PointToScreen(new Point(cc.ModelView.Width / 2, cc.ModelView.Height / 2));
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(cc.ModelView, new object[] { new DragEventArgs(data, 0, centre.X, centre.Y, DragDropEffects.Copy, DragDropEffects.Copy) });
+                NestedPart[] parts = form.Model.GetParts();
+                Assert.Equal(3, parts.Length);
+                Assert.Same(parts[2], cc.Selection.GetObjects()[0]);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void PartAdministration()
+        {
+            string dir = Folder("admin");
+            string partFile = Path.Combine(dir, "crown.stl");
+            string other = Path.Combine(dir, "other.stl");
+            File.Copy(Tetrahedron, partFile);
+            File.Copy(Tetrahedron, other);
+            using (fmHyperDentForm form = Start())
+            {
+                CommandContext cc = valneVex.Globals.GetCommandContext();
+                BlankWithPart(form);
+                NestedPart part = form.Model.AddPart(new Part(partFile));
+                CommandHandler.GetInstance().CommandExe(new qualaRen.Commands.SaveProject { SaveName = Path.Combine(dir, "admin.hdproj") });
+                Assert.Equal(new[] { "B-1" }, form.PartManager.GetPartNestingBlankNames(partFile));
+                cc.Handler.SelectObject(part);
+
+                IPartType chosen = null;
+                OnDialog(dialog =>
+                {
+                    qualaRen.Dialogs.Object.ObjectTypeListView list = Controls(dialog).OfType<qualaRen.Dialogs.Object.ObjectTypeListView>().First();
+                    int index = Array.FindIndex(list.AllPartTypes, t => !t.EqualsPartType(part.Part.Type));
+                    list.SetSelectedIndex(index);
+                    chosen = list.AllPartTypes[index];
+                    ((Button)dialog.AcceptButton).PerformClick();
+                });
+                Click(form, "ChangePartType");
+                Assert.True(chosen.EqualsPartType(part.Part.Type));
+
+                Click(form, "SetPartLock");
+                Assert.True(part.GetUserLocked());
+                Click(form, "SetPartLock");
+                Assert.False(part.GetUserLocked());
+                Assert.False(MenuEntry(form, "SetCodeProtection").Enabled);
+
+                part.NestingTransformation = Sylenix.Geo.Matrix3d.CreateMoveMatrix(new Sylenix.Geo.Vector3d(1, 2, 3));
+                AnswerFileDialog(other);
+                Click(form, "ExchangePart");
+                NestedPart exchanged = (NestedPart)cc.Selection.GetObjects()[0];
+                Assert.True(part.IsDeleted());
+                Assert.Equal("other", Path.GetFileNameWithoutExtension(exchanged.Part.ModelFilename));
+                Assert.Equal(part.NestingTransformation.ToString(), exchanged.NestingTransformation.ToString());
+
+                WeifenLuo.WinFormsUI.Docking.DockContent messages = form.MainDockPanel.Contents.Cast<WeifenLuo.WinFormsUI.Docking.DockContent>()
+                    .Single(c => c.Name == typeof(PartMessageDataGridView).ToString());
+                messages.Hide();
+                Click(form, "ShowPartMessages");
+                Assert.True(messages.Visible);
+
+                Click(form, "DeletePart");
+                Assert.Single(form.Model.GetParts());
+
+                File.Delete(partFile);
+                Click(form, "PartAdminCleanUp");
+                Assert.Empty(form.PartManager.GetPartNestingBlankNames(partFile));
+                form.Close();
+            }
+        }
+    }
+}
