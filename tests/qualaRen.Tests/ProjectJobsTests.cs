@@ -82,15 +82,18 @@ namespace qualaRen.Tests
             Application.DoEvents();
         }
 
+        private static readonly List<Form> sAnswered = new List<Form>();
+
         /// <summary>Answers the next modal dialog that opens (the handler runs once, from a timer).</summary>
         private static void OnDialog(Action<Form> answer)
         {
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += delegate
             {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !sAnswered.Contains(f));
                 if (dialog == null)
                     return;
+                sAnswered.Add(dialog);
                 timer.Stop();
                 timer.Dispose();
                 try
@@ -131,14 +134,16 @@ namespace qualaRen.Tests
         /// <summary>Answers an open or save dialog with a file: the name typed into its name field, then accepted.</summary>
         private static void AnswerFileDialog(string file)
         {
-            OnDialog(dialog =>
-            {
-                Control list = Controls(dialog).FirstOrDefault(c => c.GetType().Name == "FileListPanel");
-                Control name = list != null ? Controls(list).First(c => c is TextBox && c.Parent is TableLayoutPanel)
-                    : Controls(dialog).First(c => c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown);
-                name.Text = file;
-                ((Button)dialog.AcceptButton).PerformClick();
-            });
+            OnDialog(dialog => FillFileDialog(dialog, file));
+        }
+
+        private static void FillFileDialog(Form dialog, string file)
+        {
+            Control list = Controls(dialog).FirstOrDefault(c => c.GetType().Name == "FileListPanel");
+            Control name = list != null ? Controls(list).First(c => c is TextBox && c.Parent is TableLayoutPanel)
+                : Controls(dialog).First(c => c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown);
+            name.Text = file;
+            ((Button)dialog.AcceptButton).PerformClick();
         }
 
         private static IEnumerable<Control> Controls(Control parent)
@@ -290,6 +295,110 @@ namespace qualaRen.Tests
                 File.Delete(partFile);
                 Click(form, "PartAdminCleanUp");
                 Assert.Empty(form.PartManager.GetPartNestingBlankNames(partFile));
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void PartSavedExportedAndAddedAgain()
+        {
+            string dir = Folder("savepart");
+            string saved = Path.Combine(dir, "saved.hdpart");
+            string script = Path.Combine(dir, "export.fmscr");
+            string exported = Path.Combine(dir, "exported");
+            File.WriteAllText(script, "# part and its mesh\n[BlankName]_[PartName].stl\n[PartName].hdpartz\n");
+            Directory.CreateDirectory(exported);
+            using (fmHyperDentForm form = Start())
+            {
+                CommandContext cc = valneVex.Globals.GetCommandContext();
+                BlankWithPart(form);
+                NestedPart part = form.Model.GetParts()[0];
+                cc.Handler.SelectObject(part);
+
+                AnswerFileDialog(saved);
+                Click(form, "SavePart");
+                Assert.True(File.Exists(saved));
+
+                AppGlobals.Instance().SetValue("lastUsedExportPartFolder", exported);
+                OnDialog(dialog =>
+                {
+                    FillFileDialog(dialog, script);
+                    OnDialog(folders => ((Button)folders.AcceptButton).PerformClick());
+                });
+                Click(form, "ExportPart");
+                Assert.True(File.Exists(Path.Combine(exported, "B-1_" + part.Part.Name + ".stl")));
+                Assert.True(File.Exists(Path.Combine(exported, part.Part.Name + ".hdpartz")));
+
+                AnswerFileDialog(saved);
+                Click(form, "ShowOpenPartDialog");
+                NestedPart again = form.Model.GetParts()[1];
+                Assert.Equal(part.Part.Name, again.Part.Name);
+                Assert.Equal(part.Part.Mesh.NrOfPatches, again.Part.Mesh.NrOfPatches);
+                form.Close();
+            }
+        }
+
+        /// <summary>Sends a mouse event to the 3D view as Windows Forms raises it.</summary>
+        private static void Mouse(Control view, string what, MouseButtons button, int x, int y)
+        {
+            typeof(Control).GetMethod("OnMouse" + what, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(view, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
+        }
+
+        [Fact]
+        public void ViewAndEditBasics()
+        {
+            using (fmHyperDentForm form = Start())
+            {
+                CommandContext cc = valneVex.Globals.GetCommandContext();
+                Sylenix.Graphics.Scene scene = (Sylenix.Graphics.Scene)cc.Scene;
+                BlankWithPart(form);
+                NestedPart left = form.Model.GetParts()[0];
+                NestedPart right = form.Model.AddPart(new Part(Tetrahedron));
+                right.NestingTransformation = Sylenix.Geo.Matrix3d.CreateMoveMatrix(new Sylenix.Geo.Vector3d(30, 0, 0));
+
+                ObjectSelection chosen = new ObjectSelection();
+                chosen.Add(right);
+                form.CommandExe(new qualaRen.Commands.SetSelection { Selection = chosen });
+                Assert.Same(right, cc.Selection.GetObjects().Single());
+
+                Click(form, "ZoomSelected");
+                Assert.Equal(right.BoundingBox.Minimum.X + right.BoundingBox.Maximum.X, 2 * scene.CurrentViewCentre().X, 6);
+                Click(form, "ZoomAll");
+                Assert.True(scene.CurrentViewCentre().X < right.BoundingBox.Minimum.X);
+                Sylenix.Geo.Point3d centre = scene.CurrentViewCentre();
+                Click(form, "ZoomWindow");
+                Control view = cc.ModelView.Handler.GrControl;
+                Mouse(view, "Down", MouseButtons.Left, 10, 10);
+                Mouse(view, "Move", MouseButtons.Left, 60, 50);
+                Mouse(view, "Up", MouseButtons.Left, 60, 50);
+                Mouse(view, "Up", MouseButtons.Right, 60, 50);
+                Assert.Null(CommandHandler.GetInstance().CurrentCommand);
+                Assert.NotEqual(centre.ToString(), scene.CurrentViewCentre().ToString());
+
+                Click(form, "HideAllExceptSelected");
+                Assert.False(scene.IsShown(left));
+                Assert.True(scene.IsShown(right));
+                Click(form, "HideSelected");
+                Assert.False(scene.IsShown(right));
+                Assert.Empty(cc.Selection.GetObjects());
+                Click(form, "ShowAll");
+                Assert.True(scene.IsShown(left) && scene.IsShown(right));
+
+                form.CommandExe(new qualaRen.Commands.SetSelection { Selection = chosen });
+                Click(form, "DeleteSelection");
+                Assert.True(right.IsDeleted());
+                Click(form, "Undo");
+                Assert.False(right.IsDeleted());
+                Click(form, "Redo");
+                Assert.True(right.IsDeleted());
+
+                SinterPin pin = left.CreateSinterPin(left.BoundingBox.Maximum, 1.0, 0.0);
+                cc.Handler.SelectObject(pin);
+                Click(form, "ShowSelectionEditPanel");
+                Assert.IsType<OperationSinteringPinEditPanel>(form.OperationWindow.Panel);
+                form.OperationWindow.Hide();
+                Assert.Null(CommandHandler.GetInstance().CurrentCommand);
                 form.Close();
             }
         }
