@@ -3096,6 +3096,13 @@ namespace qualaRen
 
                 if (AppGlobals.Instance() != null)
                     ((Sylenix.Dental.Properties) AppGlobals.Instance()).FieldChanged -= new FieldChangedHandler(globals_FieldChanged);
+
+				// The command handler and the operation events are shared by the process: a form
+				// that is gone no longer answers them.
+				CommandHandler.GetInstance().CommandRunningEvent -= new CommandHandler.CommandRunning(CommandStarted);
+				CommandHandler.GetInstance().CommandIdleEvent -= new CommandHandler.CommandIdle(CommandEnded);
+				ShowOperation.ShowOperationWindowEvent -= new ShowOperation.ShowOperationWindowHandler(ShowOperationWindow);
+				ShowOperation.ChangeOperationWindowEvent -= new ShowOperation.ChangeOperationWindowHandler(ChangeOperationWindow);
 			}
 			base.Dispose( disposing );
 

@@ -402,5 +402,83 @@ namespace qualaRen.Tests
                 form.Close();
             }
         }
+
+        /// <summary>
+        /// The load wizard is licensed ("loadwiz"): a dropped part never starts it while the
+        /// licence is refused, so the test starts the wizard as ObjectDropped does past that check.
+        /// </summary>
+        [Fact]
+        public void LoadWizardLeadsToTheConfiguredStep()
+        {
+            using (fmHyperDentForm form = Start())
+            {
+                CommandContext cc = valneVex.Globals.GetCommandContext();
+                Assert.False(form.LoadObjectWizard.LoadInWizardMode);
+                BlankWithPart(form);
+                cc.Handler.SelectObject(form.Model.GetParts()[0]);
+                AppGlobals.Instance().SetValue("adjustdirection", 2);
+                try
+                {
+                    form.LoadObjectWizard.CallLoadObjectWizard();
+                }
+                finally
+                {
+                    AppGlobals.Instance().SetValue("adjustdirection", 0);
+                }
+                Assert.IsType<OperationMillingDirectionPanel>(form.OperationWindow.Panel);
+                Assert.True(cc.Selection.DisableChanges);
+                form.OperationWindow.Hide();
+                form.LoadObjectWizard.LoadObjectWizardEnd();
+                Assert.False(cc.Selection.DisableChanges);
+                form.Close();
+            }
+        }
+
+        /// <summary>
+        /// Opening a project from the saved blanks is licensed (the blank administration,
+        /// cl("")): ProjectOpen shows the plain file dialog while the licence is refused, so the
+        /// test opens the saved-blank dialog ProjectOpen would show, on a copy of the shipped
+        /// database (the saved blanks are listed there).
+        /// </summary>
+        [Fact]
+        public void SavedBlankDialogOpensTheSavedProject()
+        {
+            string dir = Folder("savedblanks");
+            string db = Path.Combine(dir, "Database");
+            Directory.CreateDirectory(db);
+            foreach (string file in Directory.GetFiles(Path.Combine(ProgramStart.RootFolder, "config", "Database")))
+                File.Copy(file, Path.Combine(db, Path.GetFileName(file)));
+            string project = Path.Combine(dir, "saved.hdprojz");
+            using (fmHyperDentForm form = ProgramStart.ShowForm("-ns", "-configdbpath:" + db))
+            {
+                BlankWithPart(form);
+                AppGlobals.Instance().SetValue("savedBlank_Activate", true);
+                try
+                {
+                    AnswerFileDialog(project);
+                    Click(form, "SaveProjectAs");
+                }
+                finally
+                {
+                    AppGlobals.Instance().SetValue("savedBlank_Activate", false);
+                }
+                Click(form, "ProjectClose");
+                Assert.Null(form.Model.GetBlank());
+
+                using (OpenBlankDialog dialog = new OpenBlankDialog(form.Model, OpenBlankDialog.LoadMode.LoadProject))
+                {
+                    OnDialog(shown =>
+                    {
+                        DataGridView grid = Controls(shown).OfType<DataGridView>().First();
+                        grid.Rows[0].Selected = true;
+                        ((Button)shown.AcceptButton).PerformClick();
+                    });
+                    Assert.Equal(DialogResult.OK, dialog.ShowDialog(form));
+                }
+                Assert.Equal("B-1", form.Model.GetBlank().Name);
+                Assert.Single(form.Model.GetParts());
+                form.Close();
+            }
+        }
     }
 }
