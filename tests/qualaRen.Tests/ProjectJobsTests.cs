@@ -286,8 +286,10 @@ namespace qualaRen.Tests
                 WeifenLuo.WinFormsUI.Docking.DockContent messages = form.MainDockPanel.Contents.Cast<WeifenLuo.WinFormsUI.Docking.DockContent>()
                     .Single(c => c.Name == typeof(PartMessageDataGridView).ToString());
                 messages.Hide();
+                exchanged.NestingTransformation = Sylenix.Geo.Matrix3d.CreateMoveMatrix(new Sylenix.Geo.Vector3d(500, 0, 0));
                 Click(form, "ShowPartMessages");
                 Assert.True(messages.Visible);
+                Assert.Single(Controls(messages).OfType<PartMessageDataGridView>().Single().ObjectListView.Items.Cast<ListViewItem>());
 
                 Click(form, "DeletePart");
                 Assert.Single(form.Model.GetParts());

@@ -175,13 +175,15 @@ namespace Sylenix.Dental
         }
 
         /// <summary>
-        /// Announces (FieldChanged "processstatus" of the part) the parts whose process status
-        /// changed since the last call; called when the program is idle.
+        /// Runs the engine's checks of the parts (their messages) and announces (FieldChanged
+        /// "processstatus" of the part) the parts whose process status changed since the last
+        /// call; called when the program is idle.
         /// </summary>
         public void IdleProcessing()
         {
             foreach (NestedPart np in GetParts())
             {
+                np.CheckPlacement(this);
                 ProcessStatus now = np.ProcessStatus, before;
                 if (mReportedStatus.TryGetValue(np, out before) && before == now)
                     continue;

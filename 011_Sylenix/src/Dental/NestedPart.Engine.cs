@@ -502,5 +502,33 @@ namespace Sylenix.Dental
         }
 
         #endregion
+
+        #region checks
+
+        // Whether the part's messages hold the warning of CheckPlacement.
+        private bool mOutsideBlankReported;
+
+        /// <summary>
+        /// The engine's check of the part's place, run when the program is idle: a warning in the
+        /// part's messages while its box does not lie within the blank's. The messages are
+        /// written only when the result changes (the check is their only source here).
+        /// </summary>
+        internal void CheckPlacement(DomainModel model)
+        {
+            BoundingBox3d blank = model != null ? EngineGeometry.BlankBox(model.GetBlank()) : null;
+            BoundingBox3d box = EngineGeometry.PartBox(this);
+            bool outside = blank != null && box != null &&
+                (box.Minimum.X < blank.Minimum.X || box.Maximum.X > blank.Maximum.X ||
+                 box.Minimum.Y < blank.Minimum.Y || box.Maximum.Y > blank.Maximum.Y ||
+                 box.Minimum.Z < blank.Minimum.Z || box.Maximum.Z > blank.Maximum.Z);
+            if (outside == mOutsideBlankReported)
+                return;
+            mOutsideBlankReported = outside;
+            mMessages.Clear();
+            if (outside)
+                mMessages.Add(MessageSeverity.Warning, new Sylenix.Utils.LocString("Msg_PartOutsideBlank", "The part does not lie within the blank."));
+        }
+
+        #endregion
     }
 }
