@@ -41,13 +41,15 @@ namespace qualaRen.Tests
             return ProgramStart.ShowForm(new[] { "-ns", db }.Concat(args).ToArray());
         }
 
-        /// <summary>The entry the form built for a command, searched through a strip and its submenus.</summary>
-        private static ToolStripItem Entry(ToolStrip strip, string command)
+        /// <summary>The main menu entry of a command, updated as the opened menu updates it.</summary>
+        private static ToolStripItem MenuEntry(fmHyperDentForm form, string command)
         {
-            return Find(strip.Items, command);
+            form.UIBuilder.UpdateMenuStrip(valneVex.Globals.GetCommandContext(), form.MainMenuStrip);
+            return Entry(form.MainMenuStrip.Items, command);
         }
 
-        private static ToolStripItem Find(ToolStripItemCollection items, string command)
+        /// <summary>The entry the form built for a command, searched through the items and their submenus.</summary>
+        private static ToolStripItem Entry(ToolStripItemCollection items, string command)
         {
             foreach (ToolStripItem item in items)
             {
@@ -57,19 +59,12 @@ namespace qualaRen.Tests
                 ToolStripDropDownItem drop = item as ToolStripDropDownItem;
                 if (drop != null)
                 {
-                    ToolStripItem found = Find(drop.DropDownItems, command);
+                    ToolStripItem found = Entry(drop.DropDownItems, command);
                     if (found != null)
                         return found;
                 }
             }
             return null;
-        }
-
-        /// <summary>The main menu entry of a command, updated as the opened menu updates it.</summary>
-        private static ToolStripItem MenuEntry(fmHyperDentForm form, string command)
-        {
-            form.UIBuilder.UpdateMenuStrip(valneVex.Globals.GetCommandContext(), form.MainMenuStrip);
-            return Entry(form.MainMenuStrip, command);
         }
 
         /// <summary>Clicks the main menu entry of a command, as the user does.</summary>
@@ -109,28 +104,6 @@ namespace qualaRen.Tests
             timer.Start();
         }
 
-        [Fact]
-        public void NewProjectsOfEachKindAndClose()
-        {
-            using (fmHyperDentForm form = Start())
-            {
-                DomainModel first = form.Model;
-                Click(form, "ProjectNew_LaserSintering");
-                Assert.NotSame(first, form.Model);
-                Assert.Equal(ProjectType.LaserSintering, form.Model.GetProjectType());
-                Assert.NotNull(Entry(form.OperationToolBar(), "CalculateLSProcess"));
-                Click(form, "ProjectNew_Hybrid");
-                Assert.Equal(ProjectType.Hybrid, form.Model.GetProjectType());
-                valneVex.Globals.GetCommandContext().Handler.SelectObject(form.Model.AddPart(new Part(Tetrahedron)));
-                Click(form, "ProjectClose");
-                Assert.Empty(valneVex.Globals.GetCommandContext().Selection.GetObjects());
-                Assert.Equal(ProjectType.Milling, form.Model.GetProjectType());
-                Assert.Empty(form.Model.GetParts());
-                Assert.Null(Entry(form.OperationToolBar(), "CalculateLSProcess"));
-                form.Close();
-            }
-        }
-
         /// <summary>Answers an open or save dialog with a file: the name typed into its name field, then accepted.</summary>
         private static void AnswerFileDialog(string file)
         {
@@ -156,6 +129,21 @@ namespace qualaRen.Tests
             }
         }
 
+        /// <summary>Runs the form's events until the condition holds (at most a few seconds).</summary>
+        private static void WaitFor(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!condition() && DateTime.Now < end)
+                Application.DoEvents();
+        }
+
+        /// <summary>Sends a mouse event to the 3D view as Windows Forms raises it.</summary>
+        private static void Mouse(Control view, string what, MouseButtons button, int x, int y)
+        {
+            typeof(Control).GetMethod("OnMouse" + what, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(view, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
+        }
+
         /// <summary>A milling project with the shipped blank type and one part.</summary>
         private static void BlankWithPart(fmHyperDentForm form)
         {
@@ -166,6 +154,36 @@ namespace qualaRen.Tests
             form.Model.AddPart(new Part(Tetrahedron));
         }
 
+        /// <summary>
+        /// A new project of each kind from the File menu gets its own operation tool bar; closing
+        /// the project starts an empty milling project with nothing selected.
+        /// </summary>
+        [Fact]
+        public void NewProjectsOfEachKindAndClose()
+        {
+            using (fmHyperDentForm form = Start())
+            {
+                DomainModel first = form.Model;
+                Click(form, "ProjectNew_LaserSintering");
+                Assert.NotSame(first, form.Model);
+                Assert.Equal(ProjectType.LaserSintering, form.Model.GetProjectType());
+                Assert.NotNull(Entry(form.OperationToolBar().Items, "CalculateLSProcess"));
+                Click(form, "ProjectNew_Hybrid");
+                Assert.Equal(ProjectType.Hybrid, form.Model.GetProjectType());
+                valneVex.Globals.GetCommandContext().Handler.SelectObject(form.Model.AddPart(new Part(Tetrahedron)));
+                Click(form, "ProjectClose");
+                Assert.Empty(valneVex.Globals.GetCommandContext().Selection.GetObjects());
+                Assert.Equal(ProjectType.Milling, form.Model.GetProjectType());
+                Assert.Empty(form.Model.GetParts());
+                Assert.Null(Entry(form.OperationToolBar().Items, "CalculateLSProcess"));
+                form.Close();
+            }
+        }
+
+        /// <summary>
+        /// Save as, save and save a copy from the File menu, then open the copy; a project given
+        /// on the command line is loaded by the form's timer.
+        /// </summary>
         [Fact]
         public void SaveAsSaveCopyAndOpenProject()
         {
@@ -197,22 +215,65 @@ namespace qualaRen.Tests
             }
             using (fmHyperDentForm form = Start(first))
             {
-                DateTime end = DateTime.Now.AddSeconds(5);
-                while (form.Model.GetParts().Length == 0 && DateTime.Now < end)
-                    Application.DoEvents();
+                WaitFor(() => form.Model.GetParts().Length > 0);
                 Assert.Equal(2, form.Model.GetParts().Length);
                 form.Close();
             }
         }
 
-        /// <summary>Runs the form's events until the condition holds (at most a few seconds).</summary>
-        private static void WaitFor(Func<bool> condition)
+        /// <summary>
+        /// Opening a project from the saved blanks is licensed (the blank administration,
+        /// cl("")): ProjectOpen shows the plain file dialog while the licence is refused, so the
+        /// test opens the saved-blank dialog ProjectOpen would show, on a copy of the shipped
+        /// database (the saved blanks are listed there).
+        /// </summary>
+        [Fact]
+        public void SavedBlankDialogOpensTheSavedProject()
         {
-            DateTime end = DateTime.Now.AddSeconds(5);
-            while (!condition() && DateTime.Now < end)
-                Application.DoEvents();
+            string dir = Folder("savedblanks");
+            string db = Path.Combine(dir, "Database");
+            Directory.CreateDirectory(db);
+            foreach (string file in Directory.GetFiles(Path.Combine(ProgramStart.RootFolder, "config", "Database")))
+                File.Copy(file, Path.Combine(db, Path.GetFileName(file)));
+            string project = Path.Combine(dir, "saved.hdprojz");
+            using (fmHyperDentForm form = Start("-configdbpath:" + db))
+            {
+                BlankWithPart(form);
+                AppGlobals.Instance().SetValue("savedBlank_Activate", true);
+                try
+                {
+                    AnswerFileDialog(project);
+                    Click(form, "SaveProjectAs");
+                }
+                finally
+                {
+                    AppGlobals.Instance().SetValue("savedBlank_Activate", false);
+                }
+                Click(form, "ProjectClose");
+                Assert.Null(form.Model.GetBlank());
+
+                using (OpenBlankDialog dialog = new OpenBlankDialog(form.Model, OpenBlankDialog.LoadMode.LoadProject))
+                {
+                    OnDialog(shown =>
+                    {
+                        DataGridView grid = Controls(shown).OfType<DataGridView>().First();
+                        grid.Rows[0].Selected = true;
+                        ((Button)shown.AcceptButton).PerformClick();
+                    });
+                    Assert.Equal(DialogResult.OK, dialog.ShowDialog(form));
+                }
+                Assert.Equal("B-1", form.Model.GetBlank().Name);
+                Assert.Single(form.Model.GetParts());
+                form.Close();
+            }
+            // The setting outlives the run: it goes back to the shipped database.
+            AppGlobals.Instance().SetValue("configdbpath", Path.Combine(ProgramStart.RootFolder, "config", "Database"));
         }
 
+        /// <summary>
+        /// Parts come from a macro given on the command line, from the Add object dialog and from
+        /// a file dropped on the 3D view; the part the user added is selected.
+        /// </summary>
         [Fact]
         public void PartsAddedByMacroDialogAndDrop()
         {
@@ -240,6 +301,41 @@ namespace qualaRen.Tests
             }
         }
 
+        /// <summary>
+        /// The load wizard is licensed ("loadwiz"): a dropped part never starts it while the
+        /// licence is refused, so the test starts the wizard as ObjectDropped does past that check.
+        /// </summary>
+        [Fact]
+        public void LoadWizardLeadsToTheConfiguredStep()
+        {
+            using (fmHyperDentForm form = Start())
+            {
+                CommandContext cc = valneVex.Globals.GetCommandContext();
+                Assert.False(form.LoadObjectWizard.LoadInWizardMode);
+                BlankWithPart(form);
+                cc.Handler.SelectObject(form.Model.GetParts()[0]);
+                AppGlobals.Instance().SetValue("adjustdirection", 2);
+                try
+                {
+                    form.LoadObjectWizard.CallLoadObjectWizard();
+                }
+                finally
+                {
+                    AppGlobals.Instance().SetValue("adjustdirection", 0);
+                }
+                Assert.IsType<OperationMillingDirectionPanel>(form.OperationWindow.Panel);
+                Assert.True(cc.Selection.DisableChanges);
+                form.OperationWindow.Hide();
+                form.LoadObjectWizard.LoadObjectWizardEnd();
+                Assert.False(cc.Selection.DisableChanges);
+                form.Close();
+            }
+        }
+
+        /// <summary>
+        /// Part type, lock, exchange, messages, delete and the clean-up of the part tracking from
+        /// the Part and Extras menus; code protection stays refused (licence).
+        /// </summary>
         [Fact]
         public void PartAdministration()
         {
@@ -301,6 +397,10 @@ namespace qualaRen.Tests
             }
         }
 
+        /// <summary>
+        /// A part saved as a part file and exported by a script comes back by the Add object
+        /// dialog; a code-protected part may not be exported.
+        /// </summary>
         [Fact]
         public void PartSavedExportedAndAddedAgain()
         {
@@ -330,6 +430,8 @@ namespace qualaRen.Tests
                 Click(form, "ExportPart");
                 Assert.True(File.Exists(Path.Combine(exported, "B-1_" + part.Part.Name + ".stl")));
                 Assert.True(File.Exists(Path.Combine(exported, part.Part.Name + ".hdpartz")));
+                part.Part.SetCodeProtection("C-1", 7);
+                Assert.False(MenuEntry(form, "ExportPart").Enabled);
 
                 AnswerFileDialog(saved);
                 Click(form, "ShowOpenPartDialog");
@@ -340,13 +442,10 @@ namespace qualaRen.Tests
             }
         }
 
-        /// <summary>Sends a mouse event to the 3D view as Windows Forms raises it.</summary>
-        private static void Mouse(Control view, string what, MouseButtons button, int x, int y)
-        {
-            typeof(Control).GetMethod("OnMouse" + what, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(view, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
-        }
-
+        /// <summary>
+        /// Selection, zoom, hide and show, delete with undo and redo, and the edit panel of the
+        /// selection, from the View and Edit menus.
+        /// </summary>
         [Fact]
         public void ViewAndEditBasics()
         {
@@ -401,84 +500,6 @@ namespace qualaRen.Tests
                 Assert.IsType<OperationSinteringPinEditPanel>(form.OperationWindow.Panel);
                 form.OperationWindow.Hide();
                 Assert.Null(CommandHandler.GetInstance().CurrentCommand);
-                form.Close();
-            }
-        }
-
-        /// <summary>
-        /// The load wizard is licensed ("loadwiz"): a dropped part never starts it while the
-        /// licence is refused, so the test starts the wizard as ObjectDropped does past that check.
-        /// </summary>
-        [Fact]
-        public void LoadWizardLeadsToTheConfiguredStep()
-        {
-            using (fmHyperDentForm form = Start())
-            {
-                CommandContext cc = valneVex.Globals.GetCommandContext();
-                Assert.False(form.LoadObjectWizard.LoadInWizardMode);
-                BlankWithPart(form);
-                cc.Handler.SelectObject(form.Model.GetParts()[0]);
-                AppGlobals.Instance().SetValue("adjustdirection", 2);
-                try
-                {
-                    form.LoadObjectWizard.CallLoadObjectWizard();
-                }
-                finally
-                {
-                    AppGlobals.Instance().SetValue("adjustdirection", 0);
-                }
-                Assert.IsType<OperationMillingDirectionPanel>(form.OperationWindow.Panel);
-                Assert.True(cc.Selection.DisableChanges);
-                form.OperationWindow.Hide();
-                form.LoadObjectWizard.LoadObjectWizardEnd();
-                Assert.False(cc.Selection.DisableChanges);
-                form.Close();
-            }
-        }
-
-        /// <summary>
-        /// Opening a project from the saved blanks is licensed (the blank administration,
-        /// cl("")): ProjectOpen shows the plain file dialog while the licence is refused, so the
-        /// test opens the saved-blank dialog ProjectOpen would show, on a copy of the shipped
-        /// database (the saved blanks are listed there).
-        /// </summary>
-        [Fact]
-        public void SavedBlankDialogOpensTheSavedProject()
-        {
-            string dir = Folder("savedblanks");
-            string db = Path.Combine(dir, "Database");
-            Directory.CreateDirectory(db);
-            foreach (string file in Directory.GetFiles(Path.Combine(ProgramStart.RootFolder, "config", "Database")))
-                File.Copy(file, Path.Combine(db, Path.GetFileName(file)));
-            string project = Path.Combine(dir, "saved.hdprojz");
-            using (fmHyperDentForm form = ProgramStart.ShowForm("-ns", "-configdbpath:" + db))
-            {
-                BlankWithPart(form);
-                AppGlobals.Instance().SetValue("savedBlank_Activate", true);
-                try
-                {
-                    AnswerFileDialog(project);
-                    Click(form, "SaveProjectAs");
-                }
-                finally
-                {
-                    AppGlobals.Instance().SetValue("savedBlank_Activate", false);
-                }
-                Click(form, "ProjectClose");
-                Assert.Null(form.Model.GetBlank());
-
-                using (OpenBlankDialog dialog = new OpenBlankDialog(form.Model, OpenBlankDialog.LoadMode.LoadProject))
-                {
-                    OnDialog(shown =>
-                    {
-                        DataGridView grid = Controls(shown).OfType<DataGridView>().First();
-                        grid.Rows[0].Selected = true;
-                        ((Button)shown.AcceptButton).PerformClick();
-                    });
-                    Assert.Equal(DialogResult.OK, dialog.ShowDialog(form));
-                }
-                Assert.Equal("B-1", form.Model.GetBlank().Name);
-                Assert.Single(form.Model.GetParts());
                 form.Close();
             }
         }
