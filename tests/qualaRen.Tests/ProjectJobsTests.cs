@@ -500,7 +500,7 @@ namespace qualaRen.Tests
                 Assert.IsType<OperationSinteringPinEditPanel>(form.OperationWindow.Panel);
                 form.OperationWindow.Hide();
                 Assert.Null(CommandHandler.GetInstance().CurrentCommand);
-                form.Close();
+                form.CloseFormImmediately();
             }
         }
     }
