@@ -17,8 +17,9 @@ namespace qualaRen
 {
     /// <summary>
     /// Operation panel to set connectors on the selected part: connectors by click, traverses,
-    /// suggested connectors and the sinter frame (the mode buttons). The values come from a
-    /// connector profile of the blank's material or are typed in.
+    /// suggested connectors, the sinter frame and, on a blank with an implant interface, screw
+    /// channel connectors (the mode buttons). The values come from a connector profile of the
+    /// blank's material (the screw channel profiles in the screw channel mode) or are typed in.
     /// </summary>
     public class OperationConnectorPanel : OperationSetElementPanel
     {
@@ -27,7 +28,8 @@ namespace qualaRen
             Manual,
             Traverse,
             Suggest,
-            Frame
+            Frame,
+            Screwchannel
         }
 
         private ConnectorProfile[] mProfiles = new ConnectorProfile[0];
@@ -38,6 +40,7 @@ namespace qualaRen
         private RadioButton buttonTraverse;
         private RadioButton buttonSuggest;
         private RadioButton buttonFrame;
+        private RadioButton buttonScrewchannel;
         private CustomNumericUpDownControl mCustomUpDownDiameter;
         private CustomNumericUpDownControl mCustomUpDownAngle;
         private CustomNumericUpDownControl mCustomUpDownDistToPrep;
@@ -56,10 +59,12 @@ namespace qualaRen
             buttonTraverse = CreateModeButton("buttonTraverse", Globals.imBmpOperationConnectors_trav, "Form_Operation_SetConnectors_Traverse_Set", "Set traverses");
             buttonSuggest = CreateModeButton("buttonSuggest", Globals.imBmpOperationConnectors_auto, "Form_Operation_SuggestConnectors", "Suggest connectors");
             buttonFrame = CreateModeButton("buttonFrame", Globals.imBmpOperationSinterFrame, "Form_Operation_SetSinterFrame", "Set sinter frame");
+            buttonScrewchannel = CreateModeButton("buttonScrewchannel", Globals.imBmpOperationConnectors_screw, "Setup_conScrewChan_create", "Create screw channel connector");
+            buttonScrewchannel.Enabled = SetScrewchannelConnector.CanBeExecuted(valneVex.Globals.GetCommandContext());
             radioButtonToolbarMode.CloseControl();
             // Checked before the handlers are added: no command starts before the part is known.
             buttonManual.Checked = true;
-            foreach (RadioButton button in new RadioButton[] { buttonManual, buttonTraverse, buttonSuggest, buttonFrame })
+            foreach (RadioButton button in new RadioButton[] { buttonManual, buttonTraverse, buttonSuggest, buttonFrame, buttonScrewchannel })
                 button.CheckedChanged += new EventHandler(buttonMode_CheckedChanged);
 
             InitializePanel(Globals.imBmpOperationConnectors_manu, 5, radioButtonToolbarMode,
@@ -98,8 +103,9 @@ namespace qualaRen
         }
 
         /// <summary>
-        /// Lists the connector profiles of the blank's material (all profiles without a blank)
-        /// except those for screw channels; the default profile is selected.
+        /// Lists the connector profiles of the blank's material (all profiles without a blank) of
+        /// the mode's kind: those for screw channels in the screw channel mode, the others else;
+        /// the default profile is selected.
         /// </summary>
         protected override void FillProfiles()
         {
@@ -110,15 +116,15 @@ namespace qualaRen
                 valneVex.Globals.GetCommandContext().Model.GetBlank() : null;
             Material mat = (blank != null) ? blank.Mat : null;
             ConnectorProfile[] all = (mat != null) ? set.GetAll(mat) : set.GetAll();
-            ConnectorProfile def = set.GetDefaultConnectorProfile();
-            int defIndex = 0;
+            bool screwchannel = mMode == ConnectorMode.Screwchannel;
+            int defIndex = -1;
             if (all != null)
             {
                 foreach (ConnectorProfile cp in all)
                 {
-                    if (cp == null || cp.UseForScrewchannel)
+                    if (cp == null || cp.UseForScrewchannel != screwchannel)
                         continue;
-                    if (def != null && cp.Name == def.Name)
+                    if (defIndex < 0 && set.IsADefault(cp))
                         defIndex = profiles.Count;
                     profiles.Add(cp);
                     comboBoxProfile.Items.Add(cp.Name);
@@ -126,7 +132,7 @@ namespace qualaRen
             }
             mProfiles = profiles.ToArray();
             if (comboBoxProfile.Items.Count > 0)
-                comboBoxProfile.SelectedIndex = defIndex;
+                comboBoxProfile.SelectedIndex = Math.Max(0, defIndex);
         }
 
         protected override void ApplyProfile(int index)
@@ -153,9 +159,12 @@ namespace qualaRen
                 mMode = ConnectorMode.Suggest;
             else if (button == buttonFrame)
                 mMode = ConnectorMode.Frame;
+            else if (button == buttonScrewchannel)
+                mMode = ConnectorMode.Screwchannel;
             else
                 mMode = ConnectorMode.Manual;
 
+            ReloadProfiles();
             StartCommand();
         }
 
@@ -184,6 +193,9 @@ namespace qualaRen
                 case ConnectorMode.Frame:
                     pictureBoxOperation.Image = Globals.imBmpOperationSinterFrame;
                     return new SetSinterFrame();
+                case ConnectorMode.Screwchannel:
+                    pictureBoxOperation.Image = Globals.imBmpOperationConnectors_screw;
+                    return new SetScrewchannelConnector(false, ConnectorDiameter, ConnectorAngle, (int)Math.Round(ConnectorMillingCut), ConnectorCutDist);
                 default:
                     pictureBoxOperation.Image = Globals.imBmpOperationConnectors_manu;
                     return new SetConnector(false, ConnectorDiameter, ConnectorAngle, ConnectorDistToPrep, ConnectorMillingCut, ConnectorCutDist);
@@ -203,7 +215,7 @@ namespace qualaRen
                     mToolTip.Dispose();
                     mToolTip = null;
                 }
-                foreach (RadioButton button in new RadioButton[] { buttonManual, buttonTraverse, buttonSuggest, buttonFrame })
+                foreach (RadioButton button in new RadioButton[] { buttonManual, buttonTraverse, buttonSuggest, buttonFrame, buttonScrewchannel })
                     button.CheckedChanged -= new EventHandler(buttonMode_CheckedChanged);
             }
             mHasBeenDisposed = true;

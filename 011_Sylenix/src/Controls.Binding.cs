@@ -97,6 +97,7 @@ namespace Sylenix
 
             private unsafe void gsr()
             {
+                ObserverRegistry.Detach(mObserver);
                 NativeAllocator.Delete(mpControl);
                 mpControl = null;
             }

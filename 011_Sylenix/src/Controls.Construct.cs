@@ -72,6 +72,8 @@ namespace Sylenix
             public unsafe TraverseSetControl(Scene scene)
             {
                 mpControl = veltezo.traverseSetControl.Create();
+                mScene = scene;
+                mObserver = ControlObserver.Attach(mpControl, this, (c, ev, arg) => c.onNative(ev, arg));
             }
         }
 

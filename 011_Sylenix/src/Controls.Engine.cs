@@ -181,10 +181,49 @@ namespace Sylenix
 
         public partial class TraverseSetControl
         {
+            private Scene mScene;
+            private int mObserver;
+            private NestedPart mStartPart;
+            private Point3d mStartPoint;
+
             unsafe public double Angle
             {
                 get { return mpControl->mAngle; }
                 set { mpControl->mAngle = value; }
+            }
+
+            /// <summary>
+            /// The start point is kept on the part under it (part coordinates); at the end point a
+            /// traverse joins the two parts: a connector on each from its point towards the
+            /// other's, the two connected with each other, with the control's values. Nothing
+            /// happens for an end beside a part or a start that was not on one.
+            /// </summary>
+            private unsafe void onNative(int ev, object arg)
+            {
+                if (ev != sceneControl.kPointAdded || !(arg is int))
+                    return;
+                screenPoint p = (int)arg == 0 ? mpControl->mStart : mpControl->mEnd;
+                NestedPart part = mScene != null ? mScene.PickSelect(p.x, p.y, (uint)PickFilterEnum.PART) as NestedPart : null;
+                Point3d hit = ControlGeometry.PartPointAt(mScene, part, p.x, p.y);
+                if ((int)arg == 0)
+                {
+                    mStartPart = hit != null ? part : null;
+                    mStartPoint = hit;
+                    return;
+                }
+                if (mStartPart == null || hit == null)
+                    return;
+                Point3d start = mStartPart.PartToWorldTransformation * mStartPoint, end = part.PartToWorldTransformation * hit;
+                ModelScene scene = mScene as ModelScene;
+                DomainModel model = scene != null ? scene.Model : null;
+                Connector a = mStartPart.CreateSingleConnector(model, start, end, true, Diameter, Angle, DistToPrep, MillingCutPercentage, MillingCutObjectDist, false);
+                Connector b = part.CreateSingleConnector(model, end, start, true, Diameter, Angle, DistToPrep, MillingCutPercentage, MillingCutObjectDist, false);
+                if (a != null && b != null)
+                {
+                    a.ConnectedWith = b;
+                    b.ConnectedWith = a;
+                }
+                mStartPart = null;
             }
         }
     }

@@ -31,8 +31,8 @@ namespace qualaRen.Commands
 		}
 
 		/// <summary>
-		/// Connector, traverse, suggestion and sinter frame commands become available while this
-		/// panel is open.
+		/// Connector, traverse, suggestion, screw channel connector and sinter frame commands become
+		/// available while this panel is open.
 		/// </summary>
 		public override List<Type> GetValidCommandsInContext(CommandContext cc)
 		{
@@ -40,6 +40,7 @@ namespace qualaRen.Commands
 			al.Add(typeof(SetConnector));
 			al.Add(typeof(SetTraverse));
 			al.Add(typeof(SuggestConnectors));
+			al.Add(typeof(SetScrewchannelConnector));
 			al.Add(typeof(SetSinterFrame));
 
 			return al;

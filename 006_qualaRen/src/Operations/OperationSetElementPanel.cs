@@ -155,6 +155,16 @@ namespace qualaRen
             if (mPart == null)
                 return false;
 
+            ReloadProfiles();
+            StartCommand();
+            return true;
+        }
+
+        /// <summary>
+        /// Fills the profile list anew (its values go to the rows) without restarting the command.
+        /// </summary>
+        protected void ReloadProfiles()
+        {
             mUpdatingValues = true;
             try
             {
@@ -164,8 +174,6 @@ namespace qualaRen
             {
                 mUpdatingValues = false;
             }
-            StartCommand();
-            return true;
         }
 
         public override List<object> GetFocusedObjectsInOperation()

@@ -312,13 +312,17 @@ namespace Sylenix.Dental
         }
 
         /// <summary>
-        /// A connector along each screw channel, from the channel centre against its axis,
-        /// twice the diameter long.
+        /// A connector along each screw channel, from the channel centre against its axis, held
+        /// by the blank's implant interface (blank dependent): as thick as the blank's occlusal
+        /// screw hole with the wall thickness on both sides, twice that long.
         /// </summary>
-        public void CreateScrewchannelConnector(DomainModel model, double diameter, double angle, double cutDepthPercentage, double cutSafetyDist)
+        public void CreateScrewchannelConnector(DomainModel model, double wallThickness, double angle, double cutDepthPercentage, double cutSafetyDist)
         {
             if (mPart == null)
                 return;
+            Blank blank = model != null ? model.GetBlank() : null;
+            BlankGeometry geom = blank != null && blank.Type != null ? blank.Type.Geom : null;
+            double diameter = (geom != null ? geom.ScrewHoleOccDiameter : 0) + 2 * wallThickness;
             Matrix3d m = PartToNestedPartTransformation;
             foreach (ScrewChannel sc in mPart.GetAllScrewChannels())
             {
@@ -327,6 +331,7 @@ namespace Sylenix.Dental
                 Connector c = new Connector(this, a, a - axis.Unit() * (2 * diameter), diameter, angle);
                 c.MillingCutPercentage = cutDepthPercentage;
                 c.MillingCutObjectDist = cutSafetyDist;
+                c.BlankDependent = true;
                 addItem(mConnectors, c, "connectors");
             }
         }

@@ -27,7 +27,8 @@ namespace Sylenix.Dental
 
         // TraverseSetControl: Diameter, MillingCutPercentage, MillingCutObjectDist, DistToPrep
         // (get, set), Hover (nothing is hit), CreateTraverse, StartSet, Reset, SetStart,
-        // AttachToScene, DetachFromScene.
+        // AttachToScene, DetachFromScene. The start point (index 0) and the end point (index 1)
+        // are told to the observers when recorded; the wrapper builds the traverse at the end.
         public static double fng(veltezo.traverseSetControl* p) { return p->mDiameter; }
         public static void fnh(veltezo.traverseSetControl* p, double v) { p->mDiameter = v; }
         public static double fnk(veltezo.traverseSetControl* p) { return p->mMillingCutPerc; }
@@ -47,8 +48,9 @@ namespace Sylenix.Dental
         {
             if (!p->mHasStart)
                 return;
-            p->mCreated++;
+            p->mEnd = new screenPoint(x, y);
             p->mHasStart = false;
+            ObserverRegistry.Notify(p, sceneControl.kPointAdded, 1);
         }
 
         public static bool fnt(veltezo.traverseSetControl* p) { return p->mHasStart; }
@@ -58,6 +60,7 @@ namespace Sylenix.Dental
         {
             p->mStart = new screenPoint(x, y);
             p->mHasStart = true;
+            ObserverRegistry.Notify(p, sceneControl.kPointAdded, 0);
         }
 
         public static void fne(veltezo.traverseSetControl* p) { p->mControl.AttachToScene(); }

@@ -51,8 +51,7 @@ namespace Sylenix.Dental
             public double mDistToPrep;
             public bool mHasStart;
             public screenPoint mStart;
-            /// <summary>Traverses created from a start point to an end point.</summary>
-            public int mCreated;
+            public screenPoint mEnd;
 
             public static traverseSetControl* Create() { return NativeAllocator.New<traverseSetControl>(); }
         }

@@ -176,6 +176,8 @@ namespace Sylenix.Dental
             CatalogXml.WriteValue(e, "tolerancedepth", DepthTolerance);
             CatalogXml.WriteValue(e, "toleranceheight", HeightTolerance);
             CatalogXml.WriteValue(e, "tolerancediameter", DiameterTolerance);
+            CatalogXml.WriteValue(e, "implantpositiondatavalid", ImplantPositionDataValid);
+            CatalogXml.WriteValue(e, "screwholeoccdiameter", ScrewHoleOccDiameter);
             if (mPoly != null)
                 CatalogXml.WriteValue(e, "outline", CatalogXml.OutlineToText(mPoly));
             CatalogXml.WriteMesh(e, "mesh", "geometry_" + ID, mMesh);
@@ -208,6 +210,9 @@ namespace Sylenix.Dental
             DepthTolerance = CatalogXml.ReadDouble(e, "tolerancedepth", 0.0);
             HeightTolerance = CatalogXml.ReadDouble(e, "toleranceheight", 0.0);
             DiameterTolerance = CatalogXml.ReadDouble(e, "tolerancediameter", 0.0);
+            // A prefabricated blank's implant interface: the occlusal screw hole it holds.
+            blankGeometry()->mIposDataValid = CatalogXml.ReadBool(e, "implantpositiondatavalid", false);
+            blankGeometry()->mIposHoleOccDiameter = CatalogXml.ReadDouble(e, "screwholeoccdiameter", 0.0);
             mAttachment = CatalogXml.ReadMesh(e, "attachment");
             XmlElement common = e.SelectSingleNode("common") as XmlElement;
             if (common != null)

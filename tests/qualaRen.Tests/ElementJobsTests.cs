@@ -1,0 +1,343 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Sylenix.Dental;
+using Sylenix.Geo;
+using Sylenix.Graphics;
+using valneVex.Commands;
+using valneVex.Components;
+using qualaRen.Commands;
+using Xunit;
+
+namespace qualaRen.Tests
+{
+    /// <summary>
+    /// Building elements (connectors, sinter pins, the sinter frame, support structures) and the
+    /// laser sintering jobs, each from the entry the form built from config\fmMenuSettings.xml;
+    /// clicks in the 3D view reach the view control as the mouse would.
+    /// </summary>
+    public class ElementJobsTests
+    {
+        private static string Tetrahedron
+        {
+            get { return Path.Combine(Path.GetDirectoryName(typeof(ElementJobsTests).Assembly.Location), "Data", "tetrahedron.stl"); }
+        }
+
+        private static fmHyperDentForm Start(params string[] args)
+        {
+            return ProgramStart.ShowForm(new[] { "-ns", "-configdbpath:" + Path.Combine(ProgramStart.RootFolder, "config", "Database") }.Concat(args).ToArray());
+        }
+
+        /// <summary>The first entry of the form's strips and menus bound to the command.</summary>
+        private static ToolStripItem Entry<T>(Control form)
+        {
+            // The tool bars are brought up to date as after each command, the main menu as when
+            // the user opens it.
+            valneVex.Globals.UIBuilderUpdate();
+            typeof(MenuStrip).GetMethod("OnMenuActivate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(((Form)form).MainMenuStrip, new object[] { EventArgs.Empty });
+            foreach (ToolStrip strip in Strips(form))
+                foreach (ToolStripItem item in Items(strip.Items))
+                {
+                    CommandEntry entry = item.Tag as CommandEntry;
+                    if (entry != null && entry.CmdType == typeof(T))
+                        return item;
+                }
+            return null;
+        }
+
+        private static IEnumerable<ToolStrip> Strips(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is ToolStrip)
+                    yield return (ToolStrip)c;
+                foreach (ToolStrip s in Strips(c))
+                    yield return s;
+            }
+        }
+
+        private static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                yield return item;
+                ToolStripDropDownItem dd = item as ToolStripDropDownItem;
+                if (dd != null)
+                    foreach (ToolStripItem sub in Items(dd.DropDownItems))
+                        yield return sub;
+            }
+        }
+
+        private static void Click<T>(fmHyperDentForm form)
+        {
+            ToolStripItem item = Entry<T>(form);
+            Assert.True(item != null, typeof(T).Name + " has an entry");
+            Assert.True(item.Enabled, typeof(T).Name + " is enabled");
+            item.PerformClick();
+            Application.DoEvents();
+        }
+
+        private static NestedPart AddSelectedPart(fmHyperDentForm form)
+        {
+            NestedPart part = form.Model.AddPart(new Part(Tetrahedron));
+            ObjectSelection sel = new ObjectSelection();
+            sel.Add(part);
+            form.CommandExe(new SetSelection { Selection = sel });
+            Application.DoEvents();
+            return part;
+        }
+
+        /// <summary>The view control the commands' mouse handlers listen to.</summary>
+        private static Control View(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is CPF.GRV10.GRControl)
+                    return c;
+                Control found = View(c);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>A left click (press and release) in the view on the world point.</summary>
+        private static void ClickAt(fmHyperDentForm form, Point3d world, int clicks = 1)
+        {
+            Scene scene = (Scene)valneVex.Globals.GetCommandContext().Scene;
+            Point3d at = scene.WorldToWinCoordinates(world);
+            int x = (int)Math.Round(at.X), y = (int)Math.Round(scene.ViewportHeight() + at.Y);
+            Control view = View(form);
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, clicks, x, y, 0);
+            Raise(view, "OnMouseDown", e);
+            Raise(view, "OnMouseUp", e);
+            Application.DoEvents();
+        }
+
+        private static void Raise(Control control, string method, MouseEventArgs e)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+        }
+
+        /// <summary>The control of the type shown in any open window (the operation panels float).</summary>
+        private static T Shown<T>() where T : Control
+        {
+            foreach (Form f in Application.OpenForms)
+            {
+                T found = Find<T>(f);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        private static T Find<T>(Control parent) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is T)
+                    return (T)c;
+                T found = Find<T>(c);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        private static void Press(Control panel, string name)
+        {
+            Control[] found = panel.Controls.Find(name, true);
+            Assert.True(found.Length == 1, name);
+            // As a mouse click on the button or box (Control.OnClick checks and unchecks).
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(found[0], new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        private static void Select(fmHyperDentForm form, params object[] objects)
+        {
+            ObjectSelection sel = new ObjectSelection();
+            foreach (object o in objects)
+                sel.Add(o);
+            form.CommandExe(new SetSelection { Selection = sel });
+            Application.DoEvents();
+        }
+
+        private static void TopView(NestedPart part)
+        {
+            Scene scene = (Scene)valneVex.Globals.GetCommandContext().Scene;
+            scene.SetTopViewImmediate(new Point3d());
+            scene.ZoomAll();
+        }
+
+        private static Point3d OnTop(NestedPart part, double x, double y)
+        {
+            // The tetrahedron's slanted face z = 5 - x/2 - y/4 (part coordinates) faces the top view.
+            return part.PartToWorldTransformation * new Point3d(x, y, 5 - x / 2 - y / 4);
+        }
+
+        private static Button Accept(Control panel)
+        {
+            return Find<Button>(panel, b => "General_Accept".Equals(b.Tag) || "General_Apply".Equals(b.Tag));
+        }
+
+        /// <summary>A value typed into the panel's number box and taken over (as on Enter).</summary>
+        private static void Type(string field, Control panel, string text)
+        {
+            CustomNumericUpDownControl box = (CustomNumericUpDownControl)panel.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
+            box.Text = text;
+            typeof(CustomNumericUpDownControl).GetMethod("Commit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, null);
+        }
+
+        private static void Close(Control panel)
+        {
+            Find<Button>(panel, b => "General_Close".Equals(b.Tag)).PerformClick();
+            Application.DoEvents();
+        }
+
+        private static T Find<T>(Control parent, Func<T, bool> match) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is T && match((T)c))
+                    return (T)c;
+                T found = Find<T>(c, match);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        private static void Drag(fmHyperDentForm form, Point3d from, Point3d to)
+        {
+            Scene scene = (Scene)valneVex.Globals.GetCommandContext().Scene;
+            Control view = View(form);
+            Point3d a = scene.WorldToWinCoordinates(from), b = scene.WorldToWinCoordinates(to);
+            int h = scene.ViewportHeight();
+            Raise(view, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, (int)Math.Round(a.X), (int)Math.Round(h + a.Y), 0));
+            Raise(view, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, (int)Math.Round(b.X), (int)Math.Round(h + b.Y), 0));
+            Raise(view, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, (int)Math.Round(b.X), (int)Math.Round(h + b.Y), 0));
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Connectors from the connector panel of the operation tool bar: set by a click, a
+        /// traverse between two parts, suggested, and on a blank with an implant interface one
+        /// along the part's screw channel; then a connector edited in the edit panel, given a
+        /// profile's values and moved, each from its menu entry.
+        /// </summary>
+        [Fact]
+        public void ConnectorsAreSetEditedAndMovedFromTheirEntries()
+        {
+            using (fmHyperDentForm form = Start())
+            {
+                BlankType abutment = new BlankTypeSet().GetAll(form.Model).First(t => t.Geom.ImplantPositionDataValid);
+                form.Model.SetBlank(new Blank(abutment, "abutment"));
+                NestedPart part = AddSelectedPart(form);
+                NestedPart other = form.Model.AddPart(new Part(Tetrahedron));
+                other.NestingTransformation = Matrix3d.CreateMoveMatrix(new Vector3d(15, 0, 0));
+                part.FindScrewChannelNear(OnTop(part, 2, 4), OnTop(part, 4, 4), OnTop(part, 3, 6), false, 0, 0);
+                Select(form, part);
+                TopView(part);
+
+                Click<ShowOperationConnectorPanel>(form);
+                OperationConnectorPanel panel = Shown<OperationConnectorPanel>();
+                Assert.IsType<SetConnector>(CommandHandler.GetInstance().CurrentCommand);
+                ClickAt(form, OnTop(part, 3, 5));
+                Assert.Equal(1u, part.CountConnectors());
+
+                Press(panel, "buttonTraverse");
+                ClickAt(form, OnTop(part, 1, 14));
+                ClickAt(form, OnTop(other, 1, 14));
+                Connector traverse = Assert.Single(other.GetConnectors());
+                Assert.Same(part.GetConnectors()[1], traverse.ConnectedWith);
+                Assert.Same(traverse, traverse.ConnectedWith.ConnectedWith);
+
+                Press(panel, "buttonSuggest");
+                ClickAt(form, OnTop(part, 7, 2));
+                Assert.Equal(1u, part.CountConnectors());
+                Assert.Null(part.GetConnectors()[0].ConnectedWith);
+
+                Press(panel, "buttonScrewchannel");
+                ClickAt(form, OnTop(part, 3, 8));
+                Connector screw = Assert.Single(part.GetConnectors());
+                Assert.True(screw.BlankDependent);
+                Assert.Equal(2.2 + 2 * 2, screw.Diameter, 6);
+                Close(panel);
+
+                Select(form, traverse);
+                Click<ShowConnectorEditPanel>(form);
+                OperationConnectorEditPanel edit = Shown<OperationConnectorEditPanel>();
+                Press(edit, "checkBoxEditParamSize");
+                Type("mCustomUpDownSupportPinSize", edit, "2.5");
+                Accept(edit).PerformClick();
+                Assert.Equal(2.5, traverse.Diameter, 6);
+                Close(edit);
+
+                Select(form, traverse);
+                ToolStripDropDownItem profiles = (ToolStripDropDownItem)Entry<SetConnectorProfile>(form);
+                Console.WriteLine("prof " + profiles.Enabled + " " + profiles.DropDownItems.Count + " " + string.Join(",", profiles.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text)) + " sel " + valneVex.Globals.GetCommandContext().Selection.Size + " " + SetConnectorProfile.CanBeExecuted(valneVex.Globals.GetCommandContext()) + " " + traverse.BlankDependent);
+                profiles.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Standard").PerformClick();
+                Assert.Equal(1.5, traverse.Diameter, 6);
+
+                Point3d end = other.NestedPartToWorldTransformation * traverse.EndPos;
+                Click<MoveConnector>(form);
+                Drag(form, end, end + new Vector3d(0, -3, 0));
+                Assert.Equal(end.Y - 3, (other.NestedPartToWorldTransformation * traverse.EndPos).Y, 1);
+                ClickAt(form, end + new Vector3d(0, 40, 0));
+                Assert.Null(CommandHandler.GetInstance().CurrentCommand);
+                form.CloseFormImmediately();
+            }
+        }
+
+        private static string Data(string file)
+        {
+            return Path.Combine(Path.GetDirectoryName(typeof(ElementJobsTests).Assembly.Location), "Data", file);
+        }
+
+        private static bool Pump(Func<bool> done, double seconds = 20)
+        {
+            System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!done() && watch.Elapsed.TotalSeconds < seconds)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            return done();
+        }
+
+        /// <summary>
+        /// The connector commands that only a macro starts: default connectors from the
+        /// material's default profile, a single connector on a side, the part turned for it, and a
+        /// screw channel connector from a named profile on the part with one screw channel.
+        /// </summary>
+        [Fact]
+        public void MacroSetsDefaultSingleAndScrewChannelConnectors()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "qualaRenElementJobs");
+            Directory.CreateDirectory(dir);
+            string macro = Path.Combine(dir, "connectors.hdmacro");
+            File.WriteAllText(macro, "<camorder>"
+                + "<createblank><type>Titanium abutment 14 mm</type><name>macro</name></createblank>"
+                + "<loadparts><file>" + Data("tetrahedron.stl") + "</file><file>" + Data("abutment.hdpart") + "</file></loadparts>"
+                + "<createdefaultconnectors/>"
+                + "<rotatepartsforsingleconnect directionid=\"y\"/>"
+                + "<createsingleconnectors directionid=\"-x\"/>"
+                + "<selectparts><name>abutment</name></selectparts>"
+                + "<createsinglescrewchannelconnector profilename=\"Screw channel\"/>"
+                + "</camorder>");
+            using (fmHyperDentForm form = Start(macro))
+            {
+                Assert.True(Pump(() => form.Model.GetParts().Length == 2 && form.Model.GetParts()[1].GetConnectors().Any(c => c.BlankDependent)));
+                NestedPart tetrahedron = form.Model.GetParts()[0], abutment = form.Model.GetParts()[1];
+                Assert.Equal(2u, tetrahedron.CountConnectors());
+                Assert.Equal(20, tetrahedron.BoundingBox.Width, 6);
+                Connector screw = Assert.Single(abutment.GetConnectors());
+                Assert.Equal(2.2 + 2 * 2, screw.Diameter, 6);
+                form.CloseFormImmediately();
+            }
+        }
+    }
+}
