@@ -3096,6 +3096,8 @@ namespace qualaRen
 
                 if (AppGlobals.Instance() != null)
                     ((Sylenix.Dental.Properties) AppGlobals.Instance()).FieldChanged -= new FieldChangedHandler(globals_FieldChanged);
+				ShowOperation.ShowOperationWindowEvent -= new ShowOperation.ShowOperationWindowHandler(ShowOperationWindow);
+				ShowOperation.ChangeOperationWindowEvent -= new ShowOperation.ChangeOperationWindowHandler(ChangeOperationWindow);
 			}
 			base.Dispose( disposing );
 

@@ -53,6 +53,7 @@ namespace Sylenix
         {
             private unsafe void managedDisposeFinalizer()
             {
+                ObserverRegistry.Detach(mObserver);
                 NativeAllocator.Delete(mpControl);
                 mpControl = null;
             }

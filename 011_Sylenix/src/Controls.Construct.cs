@@ -44,6 +44,9 @@ namespace Sylenix
             public unsafe SinterPinTopPlaneControl(Scene scene, ObjectSelection selection)
             {
                 mpControl = sinterPinTopPlaneControl.Create();
+                mScene = scene;
+                mSelection = selection;
+                mObserver = ControlObserver.Attach(mpControl, this, (c, ev, arg) => c.onNative(ev));
             }
         }
 

@@ -179,6 +179,71 @@ namespace Sylenix
             }
         }
 
+        public partial class SinterPinTopPlaneControl
+        {
+            private Scene mScene;
+            private ObjectSelection mSelection;
+            private int mObserver;
+            private SinterPin mGrabbed;
+
+            /// <summary>
+            /// The pin of the parts selected when the control was made whose top (its position
+            /// raised to its part's top plane, see NestedPart.SinterPinTopPlane) lies under the
+            /// pixel, within selSize pixels and half the pin's diameter; null if none.
+            /// </summary>
+            private SinterPin pinTopAt(uint x, uint y, uint selSize)
+            {
+                if (mScene == null || mSelection == null)
+                    return null;
+                foreach (object o in mSelection.GetObjects())
+                {
+                    NestedPart part = o as NestedPart;
+                    if (part == null || part.IsDeleted())
+                        continue;
+                    foreach (SinterPin pin in part.GetSinterPins())
+                    {
+                        Point3d top = topOf(pin);
+                        double pixel = (ControlGeometry.PointInViewPlane(mScene, x + 1, y, top) - ControlGeometry.PointInViewPlane(mScene, x, y, top)).Length;
+                        if (ControlGeometry.DistanceToRay(mScene, x, y, top) <= selSize * pixel + pin.Diameter / 2)
+                            return pin;
+                    }
+                }
+                return null;
+            }
+
+            private static Point3d topOf(SinterPin pin)
+            {
+                return pin.PinToWorldTrafo * new Point3d(pin.Position.X, pin.Position.Y, pin.NestedPart.SinterPinTopPlane);
+            }
+
+            /// <summary>
+            /// Over a pin's top the control moves the plane up and down; a drag ended raises or
+            /// lowers the top plane of each selected part with pins by the height the grabbed top
+            /// was dragged in the view plane.
+            /// </summary>
+            private unsafe void onNative(int ev)
+            {
+                if (ev == sceneControl.kHovered)
+                {
+                    mGrabbed = pinTopAt(mpControl->mControl.mHover.x, mpControl->mControl.mHover.y, mpControl->mControl.mSelSize);
+                    mpControl->mHotOperation = mGrabbed != null ? eMoveRotOperation.kMoveZ : eMoveRotOperation.kNone;
+                    return;
+                }
+                if (ev != sceneControl.kModifyEnded || mGrabbed == null || mGrabbed.NestedPart == null)
+                    return;
+                Point3d grabbed = topOf(mGrabbed);
+                Matrix3d toNested = mGrabbed.NestedPart.NestedPartToWorldTransformation.Inverse();
+                double dz = (toNested * ControlGeometry.PointInViewPlane(mScene, mpControl->mEnd.x, mpControl->mEnd.y, grabbed)).Z
+                    - (toNested * ControlGeometry.PointInViewPlane(mScene, mpControl->mStart.x, mpControl->mStart.y, grabbed)).Z;
+                foreach (object o in mSelection.GetObjects())
+                {
+                    NestedPart part = o as NestedPart;
+                    if (part != null && !part.IsDeleted() && part.CountSinterPins() > 0)
+                        part.SinterPinTopPlane += dz;
+                }
+            }
+        }
+
         public partial class TraverseSetControl
         {
             private Scene mScene;

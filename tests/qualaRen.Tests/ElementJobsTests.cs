@@ -158,9 +158,11 @@ namespace qualaRen.Tests
 
         private static void Select(fmHyperDentForm form, params object[] objects)
         {
+            // SetSelection adds to the selection; without one it clears it.
             ObjectSelection sel = new ObjectSelection();
             foreach (object o in objects)
                 sel.Add(o);
+            form.CommandExe(new SetSelection());
             form.CommandExe(new SetSelection { Selection = sel });
             Application.DoEvents();
         }
@@ -336,6 +338,70 @@ namespace qualaRen.Tests
                 Assert.Equal(20, tetrahedron.BoundingBox.Width, 6);
                 Connector screw = Assert.Single(abutment.GetConnectors());
                 Assert.Equal(2.2 + 2 * 2, screw.Diameter, 6);
+                form.CloseFormImmediately();
+            }
+        }
+
+        /// <summary>
+        /// Sintering pins from the pin panel of the operation tool bar, moved, given a profile's
+        /// values and edited in the edit panel from their menu entries; the pins' top plane raised
+        /// in a side view; and a sinter frame from the connector panel on the part with a margin
+        /// line.
+        /// </summary>
+        [Fact]
+        public void SinterPinsAndFrameAreSetFromTheirEntries()
+        {
+            using (fmHyperDentForm form = Start())
+            {
+                form.Model.SetBlank(new Blank(new BlankTypeSet().GetAll(form.Model)[0], "zirconia"));
+                NestedPart part = form.Model.AddPart(new Part(Data("abutment.hdpart")));
+                Select(form, part);
+                TopView(part);
+
+                Click<ShowOperationSinteringPinPanel>(form);
+                Assert.IsType<SetSinterPin>(CommandHandler.GetInstance().CurrentCommand);
+                ClickAt(form, OnTop(part, 2, 12));
+                SinterPin pin = Assert.Single(part.GetSinterPins());
+                Assert.Equal(OnTop(part, 2, 12).X, (pin.PinToWorldTrafo * pin.Position).X, 1);
+                Close(Shown<OperationSinteringPinPanel>());
+
+                Select(form, pin);
+                Point3d at = pin.PinToWorldTrafo * pin.Position;
+                Click<MoveSinterPin>(form);
+                Drag(form, at, at + new Vector3d(2, 0, 0));
+                Assert.Equal(at.X + 2, (pin.PinToWorldTrafo * pin.Position).X, 1);
+                ClickAt(form, at + new Vector3d(0, 40, 0));
+
+                Select(form, pin);
+                ToolStripDropDownItem profiles = (ToolStripDropDownItem)Entry<SetSinterPinProfile>(form);
+                profiles.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Standard").PerformClick();
+                Assert.Equal(1, pin.Diameter, 6);
+
+                Click<ShowSinteringPinEditPanel>(form);
+                OperationSinteringPinEditPanel edit = Shown<OperationSinteringPinEditPanel>();
+                Press(edit, "checkBoxEditParamSize");
+                Type("mCustomUpDownSize", edit, "2.5");
+                Accept(edit).PerformClick();
+                Assert.Equal(2.5, pin.Diameter, 6);
+                Close(edit);
+
+                Select(form, part);
+                double plane = part.SinterPinTopPlane;
+                Point3d top = pin.PinToWorldTrafo * new Point3d(pin.Position.X, pin.Position.Y, plane);
+                Scene scene = (Scene)valneVex.Globals.GetCommandContext().Scene;
+                scene.SetCustomViewDirection(0, 1, 0, top);
+                Click<SetSinterPinTopPlane>(form);
+                Drag(form, top, top + new Vector3d(0, 0, 3));
+                Assert.Equal(plane + 3, part.SinterPinTopPlane, 1);
+                ClickAt(form, top + new Vector3d(40, 0, 0));
+                Assert.Null(CommandHandler.GetInstance().CurrentCommand);
+
+                TopView(part);
+                Click<ShowOperationConnectorPanel>(form);
+                Press(Shown<OperationConnectorPanel>(), "buttonFrame");
+                ClickAt(form, OnTop(part, 4, 8));
+                Assert.NotNull(part.SFrame);
+                Close(Shown<OperationConnectorPanel>());
                 form.CloseFormImmediately();
             }
         }

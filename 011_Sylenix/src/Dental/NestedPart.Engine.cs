@@ -350,6 +350,19 @@ namespace Sylenix.Dental
             return con;
         }
 
+        private double? mSinterPinTopPlane;
+
+        /// <summary>
+        /// The height (nested-part Z) the sinter pins of the part stand up to from their
+        /// positions: the top of the part until it is set (the change is recorded by an open
+        /// UndoManager transaction).
+        /// </summary>
+        public double SinterPinTopPlane
+        {
+            get { return mSinterPinTopPlane ?? PartGeometry.Box(NestedVertices()).Maximum.Z; }
+            set { Sylenix.Utils.UndoManager.Change(SinterPinTopPlane, value, v => { mSinterPinTopPlane = v; raise_FieldChanged(this, "sinterpins"); }); }
+        }
+
         /// <summary>
         /// A sinter pin at the given world point.
         /// </summary>

@@ -1,7 +1,8 @@
 // Stands in for the native engine core of the kernel (not in the tree): the interactive draw and
 // edit controls. They keep state only (see fmGraphics.sceneControl): points are recorded as
 // screen positions (the control's observers are told of each, and of a rotation applied), and
-// nothing is grabbed or erased since nothing can be picked.
+// nothing is grabbed or erased since nothing can be picked, except what the observers say is
+// under the mouse (the sinter pins' top plane).
 using System;
 using fmGraphics;
 using fmUtils;
@@ -145,16 +146,50 @@ namespace fmdental
         }
     }
 
-    public struct sinterPinTopPlaneControl
+    /// <summary>
+    /// The top plane of sinter pins: the observers set the operation under the mouse when told
+    /// it hovers; a drag starts on it and its start and end are told when it ends.
+    /// </summary>
+    public unsafe struct sinterPinTopPlaneControl
     {
         public sceneControl mControl;
         public eMoveRotOperation mHotOperation;
+        public bool mModifying;
+        public screenPoint mStart;
+        public screenPoint mEnd;
 
-        public void Hover(uint x, uint y, uint selSize) { mControl.Hover(x, y, selSize); }
+        public void Hover(uint x, uint y, uint selSize)
+        {
+            mControl.Hover(x, y, selSize);
+            fixed (sinterPinTopPlaneControl* self = &this)
+                ObserverRegistry.Notify(self, sceneControl.kHovered, null);
+        }
+
         public eMoveRotOperation HotOperation() { return mHotOperation; }
-        public bool StartModify(uint x, uint y, uint selSize) { return false; }
-        public void Modify(uint x, uint y) { }
-        public void EndModify(uint x, uint y) { }
+
+        public bool StartModify(uint x, uint y, uint selSize)
+        {
+            Hover(x, y, selSize);
+            mModifying = mHotOperation != eMoveRotOperation.kNone;
+            mStart = mEnd = new screenPoint(x, y);
+            return mModifying;
+        }
+
+        public void Modify(uint x, uint y)
+        {
+            if (mModifying)
+                mEnd = new screenPoint(x, y);
+        }
+
+        public void EndModify(uint x, uint y)
+        {
+            if (!mModifying)
+                return;
+            mEnd = new screenPoint(x, y);
+            mModifying = false;
+            fixed (sinterPinTopPlaneControl* self = &this)
+                ObserverRegistry.Notify(self, sceneControl.kModifyEnded, null);
+        }
         public void AttachToScene() { mControl.AttachToScene(); }
         public void DetachFromScene() { mControl.DetachFromScene(); }
 

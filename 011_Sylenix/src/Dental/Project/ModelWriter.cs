@@ -189,7 +189,11 @@ namespace Sylenix.Dental
                 x.SetAttribute("angle", Number(c.Angle));
                 x.SetAttribute("cutpercentage", Number(c.MillingCutPercentage));
                 x.SetAttribute("cutdistance", Number(c.MillingCutObjectDist));
+                if (c.BlankDependent)
+                    x.SetAttribute("blankdependent", "1");
             }
+            if (np.CountSinterPins() > 0)
+                e.SetAttribute("sinterpintopplane", Number(np.SinterPinTopPlane));
             foreach (SinterPin p in np.GetSinterPins())
             {
                 if (p == null || p.IsDeleted())
@@ -290,6 +294,8 @@ namespace Sylenix.Dental
                 {
                     Connector con = np.CreateSingleConnector(model, nesting * ParsePoint(c.GetAttribute("anchor")), nesting * ParsePoint(c.GetAttribute("end")),
                         true, Double(c, "diameter", 0), Double(c, "angle", 0), 0, Double(c, "cutpercentage", 0), Double(c, "cutdistance", 0), false);
+                    if (con != null)
+                        con.BlankDependent = c.GetAttribute("blankdependent") == "1";
                 }
                 else if (c.Name == "sinterpin")
                     np.CreateSinterPin(nesting * ParsePoint(c.GetAttribute("position")), Double(c, "diameter", 0), Double(c, "angle", 0));
@@ -299,6 +305,8 @@ namespace Sylenix.Dental
                     np.CreateSinterFrame(Double(c, "wall", 0), Double(c, "base", 0), Double(c, "basewidth", 0), Double(c, "plate", 0), Double(c, "plateoffset", 0), ref result);
                 }
             }
+            if (e.HasAttribute("sinterpintopplane"))
+                np.SinterPinTopPlane = Double(e, "sinterpintopplane", 0);
             np.SetUserLocked(e.GetAttribute("userlocked") == "1");
             np.SetToolPathsExist(e.GetAttribute("toolpaths") == "1");
         }
