@@ -193,6 +193,24 @@ namespace qualaRen.Tests
             typeof(CustomNumericUpDownControl).GetMethod("Commit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, null);
         }
 
+        /// <summary>The diameter typed into the edit panel the command opens, applied and closed.</summary>
+        private static void EditDiameter<TCommand, TPanel>(fmHyperDentForm form, string sizeBox, string value) where TPanel : Control
+        {
+            Click<TCommand>(form);
+            TPanel edit = Shown<TPanel>();
+            Press(edit, "checkBoxEditParamSize");
+            Type(sizeBox, edit, value);
+            Accept(edit).PerformClick();
+            Close(edit);
+        }
+
+        /// <summary>The profile of the name chosen from the command's drop-down entries.</summary>
+        private static void ChooseProfile<TCommand>(fmHyperDentForm form, string name)
+        {
+            ToolStripDropDownItem profiles = (ToolStripDropDownItem)Entry<TCommand>(form);
+            profiles.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == name).PerformClick();
+        }
+
         private static void Close(Control panel)
         {
             Find<Button>(panel, b => "General_Close".Equals(b.Tag)).PerformClick();
@@ -270,18 +288,11 @@ namespace qualaRen.Tests
                 Close(panel);
 
                 Select(form, traverse);
-                Click<ShowConnectorEditPanel>(form);
-                OperationConnectorEditPanel edit = Shown<OperationConnectorEditPanel>();
-                Press(edit, "checkBoxEditParamSize");
-                Type("mCustomUpDownSupportPinSize", edit, "2.5");
-                Accept(edit).PerformClick();
+                EditDiameter<ShowConnectorEditPanel, OperationConnectorEditPanel>(form, "mCustomUpDownSupportPinSize", "2.5");
                 Assert.Equal(2.5, traverse.Diameter, 6);
-                Close(edit);
 
                 Select(form, traverse);
-                ToolStripDropDownItem profiles = (ToolStripDropDownItem)Entry<SetConnectorProfile>(form);
-                Console.WriteLine("prof " + profiles.Enabled + " " + profiles.DropDownItems.Count + " " + string.Join(",", profiles.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text)) + " sel " + valneVex.Globals.GetCommandContext().Selection.Size + " " + SetConnectorProfile.CanBeExecuted(valneVex.Globals.GetCommandContext()) + " " + traverse.BlankDependent);
-                profiles.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Standard").PerformClick();
+                ChooseProfile<SetConnectorProfile>(form, "Standard");
                 Assert.Equal(1.5, traverse.Diameter, 6);
 
                 Point3d end = other.NestedPartToWorldTransformation * traverse.EndPos;
@@ -373,17 +384,11 @@ namespace qualaRen.Tests
                 ClickAt(form, at + new Vector3d(0, 40, 0));
 
                 Select(form, pin);
-                ToolStripDropDownItem profiles = (ToolStripDropDownItem)Entry<SetSinterPinProfile>(form);
-                profiles.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Standard").PerformClick();
+                ChooseProfile<SetSinterPinProfile>(form, "Standard");
                 Assert.Equal(1, pin.Diameter, 6);
 
-                Click<ShowSinteringPinEditPanel>(form);
-                OperationSinteringPinEditPanel edit = Shown<OperationSinteringPinEditPanel>();
-                Press(edit, "checkBoxEditParamSize");
-                Type("mCustomUpDownSize", edit, "2.5");
-                Accept(edit).PerformClick();
+                EditDiameter<ShowSinteringPinEditPanel, OperationSinteringPinEditPanel>(form, "mCustomUpDownSize", "2.5");
                 Assert.Equal(2.5, pin.Diameter, 6);
-                Close(edit);
 
                 Select(form, part);
                 double plane = part.SinterPinTopPlane;
