@@ -113,6 +113,7 @@ namespace Sylenix
 
             protected virtual unsafe void Dispose(bool disposing)
             {
+                ObserverRegistry.Detach(mObserver);
                 NativeAllocator.Delete(mpControl);
                 mpControl = null;
             }

@@ -85,6 +85,10 @@ namespace Sylenix
             public unsafe SLMSupportPinEditControl(NestedPart part, SLMSupportStructure structure, Scene scene)
             {
                 mpControl = veltezo.slmSupportPinEditControl.Create();
+                mPart = part;
+                mStructure = structure;
+                mScene = scene;
+                mObserver = ControlObserver.Attach(mpControl, this, (c, ev, arg) => c.onNative(ev));
             }
         }
     }

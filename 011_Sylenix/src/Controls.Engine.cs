@@ -179,6 +179,59 @@ namespace Sylenix
             }
         }
 
+        public partial class SLMSupportPinEditControl
+        {
+            private NestedPart mPart;
+            private SLMSupportStructure mStructure;
+            private Scene mScene;
+            private int mObserver;
+            private int mHovered = -1;
+
+            /// <summary>
+            /// The index of the structure's pin under the pixel (within selSize pixels and half
+            /// the pin diameter), or -1.
+            /// </summary>
+            private int pinAt(uint x, uint y, uint selSize)
+            {
+                if (mStructure == null || mPart == null || mScene == null)
+                    return -1;
+                Point3d[] pins = mStructure.GetPins();
+                for (int i = 0; i < pins.Length; i++)
+                {
+                    Point3d p = mPart.NestedPartToWorldTransformation * pins[i];
+                    double pixel = (ControlGeometry.PointInViewPlane(mScene, x + 1, y, p) - ControlGeometry.PointInViewPlane(mScene, x, y, p)).Length;
+                    if (ControlGeometry.DistanceToRay(mScene, x, y, p) <= selSize * pixel + mStructure.PinDiameter / 2)
+                        return i;
+                }
+                return -1;
+            }
+
+            /// <summary>
+            /// A pin dragged goes where the view ray at the end of the drag meets the part (it
+            /// stays where it was beside the part); a pin to erase is removed.
+            /// </summary>
+            private unsafe void onNative(int ev)
+            {
+                if (ev == sceneControl.kHovered)
+                {
+                    mHovered = pinAt(mpControl->mControl.mHover.x, mpControl->mControl.mHover.y, mpControl->mControl.mSelSize);
+                    mpControl->mHot = mHovered >= 0;
+                }
+                else if (ev == sceneControl.kEraseRequested && mHovered >= 0)
+                {
+                    mStructure.SetPin(mHovered, null);
+                    mHovered = -1;
+                    mpControl->mHot = false;
+                }
+                else if (ev == sceneControl.kModifyEnded && mHovered >= 0)
+                {
+                    Point3d hit = ControlGeometry.PartPointAt(mScene, mPart, mpControl->mEnd.x, mpControl->mEnd.y);
+                    if (hit != null)
+                        mStructure.SetPin(mHovered, mPart.PartToNestedPartTransformation * hit);
+                }
+            }
+        }
+
         public partial class SinterPinTopPlaneControl
         {
             private Scene mScene;

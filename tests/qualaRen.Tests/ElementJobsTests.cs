@@ -410,5 +410,73 @@ namespace qualaRen.Tests
                 form.CloseFormImmediately();
             }
         }
+
+        /// <summary>
+        /// A hybrid project: its view switch on the view tool bar, the laser sintering template
+        /// panel, a support structure set from the support panel on the part's underside and one
+        /// of its pins moved, and the laser sintering process writing the build job with the part
+        /// and its support pins.
+        /// </summary>
+        [Fact]
+        public void LaserSinteringJobsOfAHybridProjectWriteTheBuildJob()
+        {
+            string calcs = Path.Combine(Path.GetTempPath(), "qualaRenElementJobs", "calcs");
+            if (Directory.Exists(calcs))
+                Directory.Delete(calcs, true);
+            Directory.CreateDirectory(calcs);
+            AppGlobals.Instance().SetValue("calculationpath", calcs);
+            using (fmHyperDentForm form = Start())
+            {
+                Click<ProjectNew_Hybrid>(form);
+                ToolStripButton laser = (ToolStripButton)Entry<SwitchToLaserSinteringView>(form), milling = (ToolStripButton)Entry<SwitchToMillingView>(form);
+                Assert.True(laser.Checked && !milling.Checked);
+                milling.PerformClick();
+                Assert.True(milling.Checked && !laser.Checked);
+                laser.PerformClick();
+                Assert.True(laser.Checked && !milling.Checked);
+
+                qualaRen.AppLogic.EventResponses.CurrentLSMachine = new LSMachine(LSMachineTypeSet.GetAll()[0]);
+                form.Model.SetMachinetool(MachinetoolSet.GetMachinetools()[0]);
+                form.Model.SetFixture(new Fixture(FixtureTypeSet.GetAll()[0]));
+                NestedPart part = form.Model.AddPart(new Part(Data("abutment.hdpart")));
+                Select(form, part);
+
+                Assert.Equal(ProcessStatus.NotReady, part.ProcessStatus);
+                Click<ShowOperationLaserSinteringTemplatePanel>(form);
+                var templates = Shown<qualaRen.Operations.LaserSintering.OperationLaserSinteringTemplatePanel>();
+                ((ComboBox)templates.Controls.Find("comboBoxTemplateProfiles", true)[0]).SelectedIndex = 0;
+                Accept(templates).PerformClick();
+                Assert.Equal(ProcessStatus.Ready, part.ProcessStatus);
+                Close(templates);
+
+                Scene scene = (Scene)valneVex.Globals.GetCommandContext().Scene;
+                scene.SetBottomViewImmediate(new Point3d());
+                scene.ZoomAll();
+                Click<ShowOperationSupportStructurePanel>(form);
+                Assert.IsType<SetSupportStructure>(CommandHandler.GetInstance().CurrentCommand);
+                ClickAt(form, part.PartToWorldTransformation * new Point3d(2, 6, 0));
+                Close(Shown<qualaRen.Operations.LaserSintering.OperationSupportStructurePanel>());
+                SLMSupportStructure structure = Assert.Single(part.GetSupportStructures());
+                Point3d[] pins = structure.GetPins();
+                Assert.True(pins.Length > 10 && pins.All(p => Math.Abs(p.Z) < 1e-9));
+
+                Select(form, structure);
+                Click<MoveSLMSupportPin>(form);
+                Point3d from = part.NestedPartToWorldTransformation * pins[0], to = part.PartToWorldTransformation * new Point3d(4.5, 4.5, 0);
+                Drag(form, from, to);
+                Assert.Equal(4.5, structure.GetPins()[0].X, 1);
+                ClickAt(form, to + new Vector3d(40, 0, 0));
+
+                Select(form, part);
+                Click<CalculateLSProcess>(form);
+                string job = Directory.GetFiles(Path.Combine(calcs, "LaserSintering"), LaserSinteringProcess.JobFileName, SearchOption.AllDirectories).Single();
+                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+                doc.Load(job);
+                Assert.Equal(LSMachineTypeSet.GetAll()[0].Name, doc.DocumentElement.GetAttribute("machine"));
+                Assert.Equal(pins.Length, doc.SelectNodes("/lsjob/part/supportpin").Count);
+                Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(job), ((System.Xml.XmlElement)doc.SelectSingleNode("/lsjob/part")).GetAttribute("mesh"))));
+                form.CloseFormImmediately();
+            }
+        }
     }
 }

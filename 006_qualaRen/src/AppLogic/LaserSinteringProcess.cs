@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Xml;
 
 using Sylenix.Dental;
@@ -11,9 +12,10 @@ namespace qualaRen
     /// <summary>
     /// Writes the build job of a laser sintering project for the laser sintering machine: a job
     /// folder &lt;calculationpath&gt;\LaserSintering\&lt;yyyyMMdd_Hmm[_n]&gt; with the mesh of every part
-    /// (part coordinates, STL) and job.xml naming the machine and, for each part, its mesh file
-    /// and its placement (the part-to-world matrix, row by row). Deleted parts and parts without a
-    /// mesh are left out.
+    /// (part coordinates, STL) and job.xml naming the machine and, for each part, its mesh file,
+    /// its placement (the part-to-world matrix, row by row) and the pins of its support
+    /// structures (part coordinates, with their diameter). Deleted parts and parts without a mesh
+    /// are left out.
     /// </summary>
     public class LaserSinteringProcess
     {
@@ -62,6 +64,16 @@ namespace qualaRen
                 part.SetAttribute("name", np.Part.Name);
                 part.SetAttribute("mesh", meshFile);
                 part.SetAttribute("placement", MatrixText(np.PartToWorldTransformation));
+                Matrix3d toPart = np.PartToNestedPartTransformation.Inverse();
+                foreach (SLMSupportStructure structure in np.GetSupportStructures())
+                    foreach (Point3d pin in structure.GetPins())
+                    {
+                        Point3d p = toPart * pin;
+                        XmlElement support = job.CreateElement("supportpin");
+                        support.SetAttribute("diameter", structure.PinDiameter.ToString("R", CultureInfo.InvariantCulture));
+                        support.InnerText = string.Join(" ", new[] { p.X, p.Y, p.Z }.Select(v => v.ToString("R", CultureInfo.InvariantCulture)));
+                        part.AppendChild(support);
+                    }
                 root.AppendChild(part);
             }
             job.Save(Path.Combine(mJobPath, JobFileName));

@@ -406,14 +406,36 @@ namespace Sylenix.Dental
         }
 
         /// <summary>
-        /// The support structure of a laser-sintered part from the parameters given (kept with
-        /// it; the structure's geometry is the engine's).
+        /// The support structure of a laser-sintered part from the parameters given: a pin
+        /// wherever a vertical ray from below, on a grid of the pin distance over the part's box,
+        /// meets the part on a face turned down by no more than the maximum angle from straight
+        /// down (any downward face without an angle).
         /// </summary>
         public SLMSupportStructure GeneratePrimarySupportStructure(SupportStructureConfig config)
         {
-            SLMSupportStructure s = new SLMSupportStructure(this, config);
-            addItem(mSupportStructures, s, "supportstructures");
+            List<Point3d> pins = new List<Point3d>();
+            BoundingBox3d b = PartGeometry.Box(NestedVertices());
+            double step = config != null && config.PinDistance > 0 ? config.PinDistance : 2.0;
+            double minDown = config != null && config.FltMaxAngle > 0 ? Math.Cos(config.FltMaxAngle * Math.PI / 180) : 1e-9;
+            Matrix3d toWorld = mNesting, toNested = mNesting.Inverse();
+            Vector3d up = toWorld * new Vector3d(0, 0, 1);
+            for (double x = b.Minimum.X + step / 2; x < b.Maximum.X; x += step)
+                for (double y = b.Minimum.Y + step / 2; y < b.Maximum.Y; y += step)
+                {
+                    Point3d origin = toWorld * new Point3d(x, y, b.Minimum.Z - 1);
+                    Point3d hit = CalculateMinimumIntersectionPoint(origin, up);
+                    Vector3d normal = FindMinimumPatchNormal(origin, up);
+                    if (hit != null && normal != null && -(toNested * normal).Z >= minDown)
+                        pins.Add(toNested * hit);
+                }
+            SLMSupportStructure s = new SLMSupportStructure(this, config, pins);
+            AddSupportStructure(s);
             return s;
+        }
+
+        internal void AddSupportStructure(SLMSupportStructure s)
+        {
+            addItem(mSupportStructures, s, "supportstructures");
         }
 
         #endregion

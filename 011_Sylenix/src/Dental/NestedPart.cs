@@ -315,7 +315,7 @@ namespace Sylenix.Dental
             get { return mSinterFrame != null && !mSinterFrame.IsDeleted() ? mSinterFrame : null; }
         }
 
-        internal SLMSupportStructure[] GetSupportStructures()
+        public SLMSupportStructure[] GetSupportStructures()
         {
             return mSupportStructures.FindAll(s => !s.IsDeleted()).ToArray();
         }

@@ -66,17 +66,53 @@ namespace Sylenix.Dental
         public static void fne(veltezo.traverseSetControl* p) { p->mControl.AttachToScene(); }
         public static void fnf(veltezo.traverseSetControl* p) { p->mControl.DetachFromScene(); }
 
-        // SLMSupportPinEditControl: Size (get, set), DeletePin (no pin is picked), Hover,
-        // StartModify, Modify, EndModify, ErasePoint (nothing is grabbed or erased),
-        // AttachToScene, DetachFromScene.
+        // SLMSupportPinEditControl: Size (get, set), DeletePin (the pin last hovered), Hover,
+        // StartModify, Modify, EndModify, ErasePoint (the pin under the mouse), AttachToScene,
+        // DetachFromScene. What lies under the mouse the observers say (mHot).
         public static double gpv(veltezo.slmSupportPinEditControl* p) { return p->mSize; }
         public static void gpw(veltezo.slmSupportPinEditControl* p, double v) { p->mSize = v; }
-        public static void gpx(veltezo.slmSupportPinEditControl* p) { }
-        public static void gpy(veltezo.slmSupportPinEditControl* p, uint x, uint y, uint selSize) { p->mControl.Hover(x, y, selSize); }
-        public static bool gpz(veltezo.slmSupportPinEditControl* p, uint x, uint y, uint selSize) { return false; }
-        public static void gqa(veltezo.slmSupportPinEditControl* p, uint x, uint y) { }
-        public static void gqb(veltezo.slmSupportPinEditControl* p, uint x, uint y) { }
-        public static bool gqc(veltezo.slmSupportPinEditControl* p, uint x, uint y, uint selSize) { return false; }
+
+        public static void gpx(veltezo.slmSupportPinEditControl* p)
+        {
+            if (p->mHot)
+                ObserverRegistry.Notify(p, sceneControl.kEraseRequested, null);
+        }
+
+        public static void gpy(veltezo.slmSupportPinEditControl* p, uint x, uint y, uint selSize)
+        {
+            p->mControl.Hover(x, y, selSize);
+            ObserverRegistry.Notify(p, sceneControl.kHovered, null);
+        }
+
+        public static bool gpz(veltezo.slmSupportPinEditControl* p, uint x, uint y, uint selSize)
+        {
+            gpy(p, x, y, selSize);
+            p->mModifying = p->mHot;
+            p->mStart = p->mEnd = new screenPoint(x, y);
+            return p->mModifying;
+        }
+
+        public static void gqa(veltezo.slmSupportPinEditControl* p, uint x, uint y)
+        {
+            if (p->mModifying)
+                p->mEnd = new screenPoint(x, y);
+        }
+
+        public static void gqb(veltezo.slmSupportPinEditControl* p, uint x, uint y)
+        {
+            if (!p->mModifying)
+                return;
+            p->mEnd = new screenPoint(x, y);
+            p->mModifying = false;
+            ObserverRegistry.Notify(p, sceneControl.kModifyEnded, null);
+        }
+
+        public static bool gqc(veltezo.slmSupportPinEditControl* p, uint x, uint y, uint selSize)
+        {
+            gpy(p, x, y, selSize);
+            gpx(p);
+            return p->mHot;
+        }
         public static void gps(veltezo.slmSupportPinEditControl* p) { p->mControl.AttachToScene(); }
         public static void gpt(veltezo.slmSupportPinEditControl* p) { p->mControl.DetachFromScene(); }
     }

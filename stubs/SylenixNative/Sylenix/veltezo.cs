@@ -56,10 +56,18 @@ namespace Sylenix.Dental
             public static traverseSetControl* Create() { return NativeAllocator.New<traverseSetControl>(); }
         }
 
+        /// <summary>
+        /// The observers say whether a pin is under the mouse when told it hovers (mHot); a drag
+        /// starts on one, and its start and end, or a pin to erase, are told.
+        /// </summary>
         public struct slmSupportPinEditControl
         {
             public sceneControl mControl;
             public double mSize;
+            public bool mHot;
+            public bool mModifying;
+            public screenPoint mStart;
+            public screenPoint mEnd;
 
             public static slmSupportPinEditControl* Create() { return NativeAllocator.New<slmSupportPinEditControl>(); }
         }

@@ -20,12 +20,14 @@ namespace fmGraphics
         /// <summary>
         /// What a control tells its observers (see fmUtils.ObserverRegistry): a point was
         /// recorded (the argument is its index), the rotation shown was applied, the mouse is
-        /// over the control (the observers say what is under it), a drag ended.
+        /// over the control (the observers say what is under it), a drag ended, what is under
+        /// the mouse is to be erased.
         /// </summary>
         public const int kPointAdded = 1;
         public const int kRotationApplied = 2;
         public const int kHovered = 3;
         public const int kModifyEnded = 4;
+        public const int kEraseRequested = 5;
 
         public bool mAttached;
         /// <summary>The last mouse position and pick size the control was given.</summary>

@@ -48,16 +48,75 @@ namespace qualaRen.Operations.LaserSintering
         }
         #endregion
 
+        /// <summary>
+        /// The selected parts (with a part): none without a selection or material.
+        /// </summary>
+        private List<NestedPart> SelectedParts()
+        {
+            List<NestedPart> parts = new List<NestedPart>();
+            if (mSelection != null && mMaterial != null)
+                foreach (object o in mSelection.GetObjects() ?? new object[0])
+                    if (o is NestedPart && ((NestedPart)o).Part != null)
+                        parts.Add((NestedPart)o);
+            return parts;
+        }
+
+        /// <summary>
+        /// The part types of the selected parts, each once.
+        /// </summary>
         private void UpdateSelectedPartTypes()
         {
+            mSelectedPartTypes.Clear();
+            foreach (NestedPart part in SelectedParts())
+                if (!mSelectedPartTypes.Exists(t => t.EqualsPartType(part.Part.Type)))
+                    mSelectedPartTypes.Add(part.Part.Type);
         }
 
+        /// <summary>
+        /// Lists the templates of the blank's material (and the machine) that can be given to
+        /// every selected part type: those of the one type the selected parts share, else those
+        /// of any type.
+        /// </summary>
         private void UpdateProfileSelection()
         {
+            comboBoxTemplateProfiles.Items.Clear();
+            mSelectedPartTypeProfiles.Clear();
+            if (mSelectedPartTypes.Count == 0)
+                return;
+            IPartType common = mSelectedPartTypes.Count == 1 ? mSelectedPartTypes[0] : null;
+            List<MillStrategyProfile> profiles = qualaRen.AppLogic.FilterOperations.GetValidMillStrategies(common, mMaterial, mModel.GetMachinetool());
+            foreach (MillStrategyProfile profile in profiles ?? new List<MillStrategyProfile>())
+                if (profile != null && mSelectedPartTypes.TrueForAll(t => profile.IsAssignableTo(MillTemplateType.PartTypeDependent(t))))
+                {
+                    mSelectedPartTypeProfiles.Add(profile);
+                    comboBoxTemplateProfiles.Items.Add(profile.Name);
+                }
+            UpdateProfileComboBoxWidth();
         }
 
+        /// <summary>
+        /// Shows the template all selected parts are based on, marked when one of them was changed
+        /// from it; nothing when they have no common one.
+        /// </summary>
         private void SelectCommonBaseProfile()
         {
+            MillStrategyProfile common = null;
+            bool modified = false;
+            foreach (NestedPart part in SelectedParts())
+            {
+                MillStrategy strategy = part.MillStrategy;
+                if (strategy == null || strategy.BaseProfile == null || (common != null && common != strategy.BaseProfile))
+                    return;
+                common = strategy.BaseProfile;
+                modified |= !strategy.IsEqualToBaseProfile();
+            }
+            int index = common != null ? mSelectedPartTypeProfiles.FindIndex(p => p.ID == common.ID) : -1;
+            if (index < 0)
+                return;
+            mDisableSelectedIndexChanged = true;
+            comboBoxTemplateProfiles.SelectedIndex = index;
+            SetProfileNameLayout(modified);
+            mDisableSelectedIndexChanged = false;
         }
 
         private void SetProfileNameLayout(bool modified)
@@ -163,8 +222,23 @@ namespace qualaRen.Operations.LaserSintering
             InsertTemplateData();
         }
 
+        /// <summary>
+        /// Fills the template list for the selection without enabling Accept; the material is the
+        /// blank's (for laser sintering the blank of the machine).
+        /// </summary>
         private void InsertTemplateData()
         {
+            mModel = mModelView != null ? mModelView.Handler.Scene.Model : null;
+            Blank blank = mModel != null ? mModel.GetBlank() : null;
+            mMaterial = blank != null ? blank.Mat : null;
+
+            comboBoxTemplateProfiles.SelectedIndexChanged -= comboBoxTemplateProfiles_SelectedIndexChanged;
+            UpdateSelectedPartTypes();
+            // The list is cleared first, so nothing stays chosen unless the parts share a template.
+            UpdateProfileSelection();
+            SelectCommonBaseProfile();
+            comboBoxTemplateProfiles.SelectedIndexChanged += comboBoxTemplateProfiles_SelectedIndexChanged;
+            EnableAcceptButton(false);
         }
         #endregion
 
@@ -182,10 +256,25 @@ namespace qualaRen.Operations.LaserSintering
 
         private void comboBoxTemplateProfiles_SelectedIndexChanged(System.Object sender, System.EventArgs e)
         {
+            EnableAcceptButton(true);
+            if (!mDisableSelectedIndexChanged && comboBoxTemplateProfiles.SelectedIndex > -1)
+                SetProfileNameLayout(false);
         }
 
+        /// <summary>
+        /// Gives the chosen template to every selected part with a strategy, as one undo step.
+        /// </summary>
         protected override void buttonAccept_Click(object sender, EventArgs e)
         {
+            int index = comboBoxTemplateProfiles.SelectedIndex;
+            if (index < 0 || index >= mSelectedPartTypeProfiles.Count)
+                return;
+            mModel.GetUndoManager().StartTransaction();
+            foreach (NestedPart part in SelectedParts())
+                if (part.MillStrategy != null)
+                    part.MillStrategy.Assign(mSelectedPartTypeProfiles[index]);
+            mModel.GetUndoManager().CommitTransaction();
+            EnableAcceptButton(false);
         }
         #endregion
 

@@ -194,6 +194,12 @@ namespace Sylenix.Dental
             }
             if (np.CountSinterPins() > 0)
                 e.SetAttribute("sinterpintopplane", Number(np.SinterPinTopPlane));
+            foreach (SLMSupportStructure s in np.GetSupportStructures())
+            {
+                XmlElement x = Add(e, "supportstructure");
+                x.SetAttribute("pindiameter", Number(s.PinDiameter));
+                x.InnerText = string.Join(";", Array.ConvertAll(s.GetPins(), Vector));
+            }
             foreach (SinterPin p in np.GetSinterPins())
             {
                 if (p == null || p.IsDeleted())
@@ -299,6 +305,15 @@ namespace Sylenix.Dental
                 }
                 else if (c.Name == "sinterpin")
                     np.CreateSinterPin(nesting * ParsePoint(c.GetAttribute("position")), Double(c, "diameter", 0), Double(c, "angle", 0));
+                else if (c.Name == "supportstructure")
+                {
+                    SupportStructureConfig config = SupportStructures.GetDefaultConfig();
+                    config.PinDiameter = Double(c, "pindiameter", config.PinDiameter);
+                    List<Point3d> pins = new List<Point3d>();
+                    foreach (string p in c.InnerText.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                        pins.Add(ParsePoint(p));
+                    np.AddSupportStructure(new SLMSupportStructure(np, config, pins));
+                }
                 else if (c.Name == "sinterframe")
                 {
                     int result = 0;
