@@ -424,8 +424,10 @@ namespace qualaRen.Tests
             if (Directory.Exists(calcs))
                 Directory.Delete(calcs, true);
             Directory.CreateDirectory(calcs);
+            object calculationPath = AppGlobals.Instance().GetValue("calculationpath");
             AppGlobals.Instance().SetValue("calculationpath", calcs);
             using (fmHyperDentForm form = Start())
+            try
             {
                 Click<ProjectNew_Hybrid>(form);
                 ToolStripButton laser = (ToolStripButton)Entry<SwitchToLaserSinteringView>(form), milling = (ToolStripButton)Entry<SwitchToMillingView>(form);
@@ -476,6 +478,11 @@ namespace qualaRen.Tests
                 Assert.Equal(pins.Length, doc.SelectNodes("/lsjob/part/supportpin").Count);
                 Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(job), ((System.Xml.XmlElement)doc.SelectSingleNode("/lsjob/part")).GetAttribute("mesh"))));
                 form.CloseFormImmediately();
+            }
+            finally
+            {
+                // The setting is kept in the user's settings file: the next start must find it.
+                AppGlobals.Instance().SetValue("calculationpath", calculationPath);
             }
         }
     }
