@@ -312,13 +312,17 @@ namespace Sylenix.Dental
         }
 
         /// <summary>
-        /// A connector along each screw channel, from the channel centre against its axis,
-        /// twice the diameter long.
+        /// A connector along each screw channel, from the channel centre against its axis, held
+        /// by the blank's implant interface (blank dependent): as thick as the blank's occlusal
+        /// screw hole with the wall thickness on both sides, twice that long.
         /// </summary>
-        public void CreateScrewchannelConnector(DomainModel model, double diameter, double angle, double cutDepthPercentage, double cutSafetyDist)
+        public void CreateScrewchannelConnector(DomainModel model, double wallThickness, double angle, double cutDepthPercentage, double cutSafetyDist)
         {
             if (mPart == null)
                 return;
+            Blank blank = model != null ? model.GetBlank() : null;
+            BlankGeometry geom = blank != null && blank.Type != null ? blank.Type.Geom : null;
+            double diameter = (geom != null ? geom.ScrewHoleOccDiameter : 0) + 2 * wallThickness;
             Matrix3d m = PartToNestedPartTransformation;
             foreach (ScrewChannel sc in mPart.GetAllScrewChannels())
             {
@@ -327,6 +331,7 @@ namespace Sylenix.Dental
                 Connector c = new Connector(this, a, a - axis.Unit() * (2 * diameter), diameter, angle);
                 c.MillingCutPercentage = cutDepthPercentage;
                 c.MillingCutObjectDist = cutSafetyDist;
+                c.BlankDependent = true;
                 addItem(mConnectors, c, "connectors");
             }
         }
@@ -343,6 +348,19 @@ namespace Sylenix.Dental
             con.MillingCutObjectDist = cutSafetyDist;
             addItem(mConnectors, con, "connectors");
             return con;
+        }
+
+        private double? mSinterPinTopPlane;
+
+        /// <summary>
+        /// The height (nested-part Z) the sinter pins of the part stand up to from their
+        /// positions: the top of the part until it is set (the change is recorded by an open
+        /// UndoManager transaction).
+        /// </summary>
+        public double SinterPinTopPlane
+        {
+            get { return mSinterPinTopPlane ?? PartGeometry.Box(NestedVertices()).Maximum.Z; }
+            set { Sylenix.Utils.UndoManager.Change(SinterPinTopPlane, value, v => { mSinterPinTopPlane = v; raise_FieldChanged(this, "sinterpins"); }); }
         }
 
         /// <summary>
@@ -388,14 +406,36 @@ namespace Sylenix.Dental
         }
 
         /// <summary>
-        /// The support structure of a laser-sintered part from the parameters given (kept with
-        /// it; the structure's geometry is the engine's).
+        /// The support structure of a laser-sintered part from the parameters given: a pin
+        /// wherever a vertical ray from below, on a grid of the pin distance over the part's box,
+        /// meets the part on a face turned down by no more than the maximum angle from straight
+        /// down (any downward face without an angle).
         /// </summary>
         public SLMSupportStructure GeneratePrimarySupportStructure(SupportStructureConfig config)
         {
-            SLMSupportStructure s = new SLMSupportStructure(this, config);
-            addItem(mSupportStructures, s, "supportstructures");
+            List<Point3d> pins = new List<Point3d>();
+            BoundingBox3d b = PartGeometry.Box(NestedVertices());
+            double step = config != null && config.PinDistance > 0 ? config.PinDistance : 2.0;
+            double minDown = config != null && config.FltMaxAngle > 0 ? Math.Cos(config.FltMaxAngle * Math.PI / 180) : 1e-9;
+            Matrix3d toWorld = mNesting, toNested = mNesting.Inverse();
+            Vector3d up = toWorld * new Vector3d(0, 0, 1);
+            for (double x = b.Minimum.X + step / 2; x < b.Maximum.X; x += step)
+                for (double y = b.Minimum.Y + step / 2; y < b.Maximum.Y; y += step)
+                {
+                    Point3d origin = toWorld * new Point3d(x, y, b.Minimum.Z - 1);
+                    Point3d hit = CalculateMinimumIntersectionPoint(origin, up);
+                    Vector3d normal = FindMinimumPatchNormal(origin, up);
+                    if (hit != null && normal != null && -(toNested * normal).Z >= minDown)
+                        pins.Add(toNested * hit);
+                }
+            SLMSupportStructure s = new SLMSupportStructure(this, config, pins);
+            AddSupportStructure(s);
             return s;
+        }
+
+        internal void AddSupportStructure(SLMSupportStructure s)
+        {
+            addItem(mSupportStructures, s, "supportstructures");
         }
 
         #endregion
