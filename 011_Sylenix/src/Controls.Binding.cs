@@ -53,6 +53,7 @@ namespace Sylenix
         {
             private unsafe void managedDisposeFinalizer()
             {
+                ObserverRegistry.Detach(mObserver);
                 NativeAllocator.Delete(mpControl);
                 mpControl = null;
             }
@@ -97,6 +98,7 @@ namespace Sylenix
 
             private unsafe void gsr()
             {
+                ObserverRegistry.Detach(mObserver);
                 NativeAllocator.Delete(mpControl);
                 mpControl = null;
             }
@@ -111,6 +113,7 @@ namespace Sylenix
 
             protected virtual unsafe void Dispose(bool disposing)
             {
+                ObserverRegistry.Detach(mObserver);
                 NativeAllocator.Delete(mpControl);
                 mpControl = null;
             }

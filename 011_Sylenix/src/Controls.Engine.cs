@@ -179,12 +179,169 @@ namespace Sylenix
             }
         }
 
+        public partial class SLMSupportPinEditControl
+        {
+            private NestedPart mPart;
+            private SLMSupportStructure mStructure;
+            private Scene mScene;
+            private int mObserver;
+            private int mHovered = -1;
+
+            /// <summary>
+            /// The index of the structure's pin under the pixel (within selSize pixels and half
+            /// the pin diameter), or -1.
+            /// </summary>
+            private int pinAt(uint x, uint y, uint selSize)
+            {
+                if (mStructure == null || mPart == null || mScene == null)
+                    return -1;
+                Point3d[] pins = mStructure.GetPins();
+                for (int i = 0; i < pins.Length; i++)
+                {
+                    Point3d p = mPart.NestedPartToWorldTransformation * pins[i];
+                    double pixel = (ControlGeometry.PointInViewPlane(mScene, x + 1, y, p) - ControlGeometry.PointInViewPlane(mScene, x, y, p)).Length;
+                    if (ControlGeometry.DistanceToRay(mScene, x, y, p) <= selSize * pixel + mStructure.PinDiameter / 2)
+                        return i;
+                }
+                return -1;
+            }
+
+            /// <summary>
+            /// A pin dragged goes where the view ray at the end of the drag meets the part (it
+            /// stays where it was beside the part); a pin to erase is removed.
+            /// </summary>
+            private unsafe void onNative(int ev)
+            {
+                if (ev == sceneControl.kHovered)
+                {
+                    mHovered = pinAt(mpControl->mControl.mHover.x, mpControl->mControl.mHover.y, mpControl->mControl.mSelSize);
+                    mpControl->mHot = mHovered >= 0;
+                }
+                else if (ev == sceneControl.kEraseRequested && mHovered >= 0)
+                {
+                    mStructure.SetPin(mHovered, null);
+                    mHovered = -1;
+                    mpControl->mHot = false;
+                }
+                else if (ev == sceneControl.kModifyEnded && mHovered >= 0)
+                {
+                    Point3d hit = ControlGeometry.PartPointAt(mScene, mPart, mpControl->mEnd.x, mpControl->mEnd.y);
+                    if (hit != null)
+                        mStructure.SetPin(mHovered, mPart.PartToNestedPartTransformation * hit);
+                }
+            }
+        }
+
+        public partial class SinterPinTopPlaneControl
+        {
+            private Scene mScene;
+            private ObjectSelection mSelection;
+            private int mObserver;
+            private SinterPin mGrabbed;
+
+            /// <summary>
+            /// The pin of the parts selected when the control was made whose top (its position
+            /// raised to its part's top plane, see NestedPart.SinterPinTopPlane) lies under the
+            /// pixel, within selSize pixels and half the pin's diameter; null if none.
+            /// </summary>
+            private SinterPin pinTopAt(uint x, uint y, uint selSize)
+            {
+                if (mScene == null || mSelection == null)
+                    return null;
+                foreach (object o in mSelection.GetObjects())
+                {
+                    NestedPart part = o as NestedPart;
+                    if (part == null || part.IsDeleted())
+                        continue;
+                    foreach (SinterPin pin in part.GetSinterPins())
+                    {
+                        Point3d top = topOf(pin);
+                        double pixel = (ControlGeometry.PointInViewPlane(mScene, x + 1, y, top) - ControlGeometry.PointInViewPlane(mScene, x, y, top)).Length;
+                        if (ControlGeometry.DistanceToRay(mScene, x, y, top) <= selSize * pixel + pin.Diameter / 2)
+                            return pin;
+                    }
+                }
+                return null;
+            }
+
+            private static Point3d topOf(SinterPin pin)
+            {
+                return pin.PinToWorldTrafo * new Point3d(pin.Position.X, pin.Position.Y, pin.NestedPart.SinterPinTopPlane);
+            }
+
+            /// <summary>
+            /// Over a pin's top the control moves the plane up and down; a drag ended raises or
+            /// lowers the top plane of each selected part with pins by the height the grabbed top
+            /// was dragged in the view plane.
+            /// </summary>
+            private unsafe void onNative(int ev)
+            {
+                if (ev == sceneControl.kHovered)
+                {
+                    mGrabbed = pinTopAt(mpControl->mControl.mHover.x, mpControl->mControl.mHover.y, mpControl->mControl.mSelSize);
+                    mpControl->mHotOperation = mGrabbed != null ? eMoveRotOperation.kMoveZ : eMoveRotOperation.kNone;
+                    return;
+                }
+                if (ev != sceneControl.kModifyEnded || mGrabbed == null || mGrabbed.NestedPart == null)
+                    return;
+                Point3d grabbed = topOf(mGrabbed);
+                Matrix3d toNested = mGrabbed.NestedPart.NestedPartToWorldTransformation.Inverse();
+                double dz = (toNested * ControlGeometry.PointInViewPlane(mScene, mpControl->mEnd.x, mpControl->mEnd.y, grabbed)).Z
+                    - (toNested * ControlGeometry.PointInViewPlane(mScene, mpControl->mStart.x, mpControl->mStart.y, grabbed)).Z;
+                foreach (object o in mSelection.GetObjects())
+                {
+                    NestedPart part = o as NestedPart;
+                    if (part != null && !part.IsDeleted() && part.CountSinterPins() > 0)
+                        part.SinterPinTopPlane += dz;
+                }
+            }
+        }
+
         public partial class TraverseSetControl
         {
+            private Scene mScene;
+            private int mObserver;
+            private NestedPart mStartPart;
+            private Point3d mStartPoint;
+
             unsafe public double Angle
             {
                 get { return mpControl->mAngle; }
                 set { mpControl->mAngle = value; }
+            }
+
+            /// <summary>
+            /// The start point is kept on the part under it (part coordinates); at the end point a
+            /// traverse joins the two parts: a connector on each from its point towards the
+            /// other's, the two connected with each other, with the control's values. Nothing
+            /// happens for an end beside a part or a start that was not on one.
+            /// </summary>
+            private unsafe void onNative(int ev, object arg)
+            {
+                if (ev != sceneControl.kPointAdded || !(arg is int))
+                    return;
+                screenPoint p = (int)arg == 0 ? mpControl->mStart : mpControl->mEnd;
+                NestedPart part = mScene != null ? mScene.PickSelect(p.x, p.y, (uint)PickFilterEnum.PART) as NestedPart : null;
+                Point3d hit = ControlGeometry.PartPointAt(mScene, part, p.x, p.y);
+                if ((int)arg == 0)
+                {
+                    mStartPart = hit != null ? part : null;
+                    mStartPoint = hit;
+                    return;
+                }
+                if (mStartPart == null || hit == null)
+                    return;
+                Point3d start = mStartPart.PartToWorldTransformation * mStartPoint, end = part.PartToWorldTransformation * hit;
+                ModelScene scene = mScene as ModelScene;
+                DomainModel model = scene != null ? scene.Model : null;
+                Connector a = mStartPart.CreateSingleConnector(model, start, end, true, Diameter, Angle, DistToPrep, MillingCutPercentage, MillingCutObjectDist, false);
+                Connector b = part.CreateSingleConnector(model, end, start, true, Diameter, Angle, DistToPrep, MillingCutPercentage, MillingCutObjectDist, false);
+                if (a != null && b != null)
+                {
+                    a.ConnectedWith = b;
+                    b.ConnectedWith = a;
+                }
+                mStartPart = null;
             }
         }
     }
