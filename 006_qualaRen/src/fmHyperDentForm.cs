@@ -3071,6 +3071,7 @@ namespace qualaRen
 			{
 				StatusMessage goodbye = new StatusMessage("goodbye") ;
 				PipeManager.SendBroadcastMessage(goodbye.ToXML()) ;
+				PipeManager.Stop() ;
 			}
 		}
 

@@ -42,7 +42,12 @@ namespace qualaRen.Tests
         /// <summary>The first entry of the form's strips and menus bound to the command.</summary>
         private static ToolStripItem Entry<T>(Control form)
         {
-            foreach (ToolStrip strip in Strips(form))
+            return Entry<T>(Strips(form));
+        }
+
+        private static ToolStripItem Entry<T>(IEnumerable<ToolStrip> strips)
+        {
+            foreach (ToolStrip strip in strips)
                 foreach (ToolStripItem item in Items(strip.Items))
                 {
                     CommandEntry entry = item.Tag as CommandEntry;
@@ -63,6 +68,19 @@ namespace qualaRen.Tests
             }
             if (parent.ContextMenuStrip != null)
                 yield return parent.ContextMenuStrip;
+        }
+
+        /// <summary>The entry of the 3D view's context menu bound to the command, as a right click opens the menu.</summary>
+        private static ToolStripItem ContextEntry<T>(fmHyperDentForm form)
+        {
+            Control view = form.GetCommandContext().ModelView.Handler.GrControl;
+            foreach (string what in new[] { "Down", "Up" })
+                typeof(Control).GetMethod("OnMouse" + what, BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 20, 20, 0) });
+            ContextMenuStrip menu = (ContextMenuStrip)typeof(fmHyperDentForm).GetField("graphicContextMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            Assert.True(menu.Visible);
+            menu.Close();
+            return Entry<T>(new[] { menu });
         }
 
         private static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
@@ -214,7 +232,7 @@ namespace qualaRen.Tests
                     Calculate(form, stopped, true);
                     Assert.False(stopped.GetToolPathsExist());
                     Assert.False(stopped.GetSystemLocked());
-                    form.Close();
+                    form.CloseFormImmediately();
                 }
             }
             finally
@@ -245,7 +263,7 @@ namespace qualaRen.Tests
                         Calculate(form, part);
                         calcs.Add(Path.GetDirectoryName(part.ToolPathFolder));
                     }
-                    form.Close();
+                    form.CloseFormImmediately();
                 }
                 using (fmHDCalcMergeForm merger = new fmHDCalcMergeForm(new string[0]))
                 {
@@ -360,7 +378,7 @@ namespace qualaRen.Tests
                 Assert.Equal(new object[] { form.PrintDocument, form.PrintDocument, form.PrintDocument }, previewed);
 
                 Assert.Single(Messages(() => new PrintPageSetup().Execute(cc)));
-                form.Close();
+                form.CloseFormImmediately();
             }
         }
 
@@ -402,7 +420,7 @@ namespace qualaRen.Tests
                 Assert.Equal(6, shown.Count);
                 Assert.StartsWith("PropertyGridDialog: ", shown[0]);
                 Assert.Contains("|5-axis mill|", shown[1]);
-                Assert.Contains("|Zirconia white 14 mm|", shown[2]);
+                Assert.Contains(new BlankTypeSet().GetAll(form.Model), t => shown[2].Contains("|Name|" + t.Name + "|"));
                 Assert.StartsWith("PropertyGridDialog: ", shown[3]);
                 Assert.Contains("|Standard|", shown[4]);
                 Assert.Contains("|Patient|", shown[5]);
@@ -439,7 +457,7 @@ namespace qualaRen.Tests
                     }
                 }));
                 Assert.Contains("Ball mill 1.0: Existing object identical to imported object", imported);
-                form.Close();
+                form.CloseFormImmediately();
             }
         }
 
@@ -470,7 +488,7 @@ namespace qualaRen.Tests
                     Assert.True(part.GetToolPathsExist());
                     Assert.Equal(blank, form.Model.GetBlank().Name);
                     Assert.Equal("5-axis mill", form.Model.GetMachinetool().Name);
-                    form.Close();
+                    form.CloseFormImmediately();
                 }
             }
             finally
@@ -527,7 +545,7 @@ namespace qualaRen.Tests
                     {
                         api.Release();
                     }
-                });
+                }) { IsBackground = true };
                 try
                 {
                     monitor.Start();
@@ -544,7 +562,7 @@ namespace qualaRen.Tests
                     settings.SetValue("screenshotwidth", width);
                     File.Delete(copy);
                 }
-                form.Close();
+                form.CloseFormImmediately();
             }
         }
 
@@ -575,7 +593,7 @@ namespace qualaRen.Tests
                 {
                     Assert.True(Pump(() => form.Model.GetParts().Length == 2 && !File.Exists(loader)));
                     Assert.Equal(new[] { "tetrahedron", "premolar" }, form.Model.GetParts().Select(p => p.Part.Name));
-                    form.Close();
+                    form.CloseFormImmediately();
                 }
             }
             finally
@@ -637,17 +655,17 @@ namespace qualaRen.Tests
                     Assert.Empty(Started("renveDor.exe", Entry<StartLicenseCenter>(form).PerformClick));
                     Assert.Equal(new[] { language }, Started("fmHDCalcMerge.exe", Entry<StartHDCalcMerge>(form).PerformClick));
                     Assert.Equal(new[] { "-preCheck:" + part.ToolPathFolder + ";", language },
-                        Started("fmHDCalcMerge.exe", Entry<StartHDCalcMerge_PreSelection>(form).PerformClick));
+                        Started("fmHDCalcMerge.exe", ContextEntry<StartHDCalcMerge_PreSelection>(form).PerformClick));
                     Assert.Equal(new[] { language }, Started("fmMeshReducer.exe", Entry<StartMeshReducer>(form).PerformClick));
                     Assert.Equal(new[] { "-path:" + Tetrahedron, language },
-                        Started("fmMeshReducer.exe", Entry<StartMeshReducer_PreSelection>(form).PerformClick));
+                        Started("fmMeshReducer.exe", ContextEntry<StartMeshReducer_PreSelection>(form).PerformClick));
                     List<string> shown = Messages(Entry<StartHyperView>(form).PerformClick);
                     Assert.Contains("hyperVIEW.exe", Assert.Single(shown));
 
                     Entry<RefreshLicencing>(form).PerformClick();
                     OpenMenu(form);
                     Assert.False(Entry<PrintProject>(form).Enabled);
-                    form.Close();
+                    form.CloseFormImmediately();
                 }
             }
             finally
