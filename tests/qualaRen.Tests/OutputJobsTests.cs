@@ -495,6 +495,7 @@ namespace qualaRen.Tests
             {
                 DeleteCalculations(new[] { blank });
                 File.Delete(project);
+                File.Delete(project + ".lock");
             }
         }
 
