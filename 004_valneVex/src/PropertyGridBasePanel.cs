@@ -87,6 +87,9 @@ namespace valneVex
 #region Form events
 		private void PropertyGridBasePanel_Load(object sender, EventArgs e)
 		{
+			// A panel set to use the category list gets it before the panels fill it.
+			if (mCategoryMode == CategoryMode.UseCategoryList && mCategoriesOLV == null)
+				ShowCategoryList(true, false, false, false, false);
 			this.isCategoryListSplitterMoved = false;
 			SetCategoryListWidth(AdjustListWidth());
 			// The handler is attached only at Load. Selection changes made during construction or
@@ -1408,10 +1411,11 @@ namespace valneVex
 			HideCategories,
 			ShowCategories,
 			UseCategoryList,
-			// Other spellings of the panels, one meaning each.
+			// Other spellings of the panels, one meaning each: the split panels show the
+			// category list beside the grid, which shows the properties of the category chosen.
 			CategoriesNone = HideCategories, compact = HideCategories,
-			CategoriesSplit = ShowCategories,
-			CategoriesUseList = UseCategoryList, UseSelectedCategoryListBox = UseCategoryList
+			CategoriesUseList = ShowCategories,
+			CategoriesSplit = UseCategoryList, UseSelectedCategoryListBox = UseCategoryList
 		}
 
 		/// <summary>
