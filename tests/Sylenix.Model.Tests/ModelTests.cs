@@ -145,7 +145,7 @@ namespace Sylenix.Model.Tests
             Assert.Equal(-3, box.Minimum.Y, 6);
             Assert.Equal(7, box.Maximum.Z, 6);
 
-            // Tilting turns the part before the nesting moves it: upside down about X.
+            // Tilting turns the part before the nesting moves it: half round about Z.
             np.Rotate180Deg();
             Assert.Equal(2, np.BoundingBox.Minimum.Z, 6);
             Assert.Equal(5, np.RequiredHeight, 6);

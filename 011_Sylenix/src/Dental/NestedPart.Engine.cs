@@ -86,12 +86,12 @@ namespace Sylenix.Dental
         }
 
         /// <summary>
-        /// Turns the part upside down (180 degrees about the X axis through its box centre).
+        /// Turns the part half round (180 degrees about the Z axis through its box centre).
         /// </summary>
         public void Rotate180Deg()
         {
             Point3d c = PartGeometry.Center(PartGeometry.Box(NestedVertices()));
-            TiltTransformation = Matrix3d.CreateRotationMatrix(180, new Vector3d(1, 0, 0), c) * mTilt;
+            TiltTransformation = Matrix3d.CreateRotationMatrix(180, new Vector3d(0, 0, 1), c) * mTilt;
         }
 
         /// <summary>
