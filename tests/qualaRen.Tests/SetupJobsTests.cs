@@ -1,0 +1,496 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Sylenix.Dental;
+using Sylenix.Geo;
+using valneVex.Commands;
+using valneVex.Components;
+using valneVex.Windows.Dialogs;
+using qualaRen.AppLogic;
+using qualaRen.Commands;
+using qualaRen.Dialogs.Blank.NewBlankDialog;
+using Xunit;
+
+namespace qualaRen.Tests
+{
+    /// <summary>
+    /// Setting up the milling: blank, machining, directions, position and nesting of the parts,
+    /// templates. Each job is started from the entry the program built from
+    /// config\fmMenuSettings.xml; modal dialogs are filled from a timer running in their loop.
+    /// </summary>
+    public class SetupJobsTests
+    {
+        private const string BlankType = "Zirconia white 14 mm";
+        private const string Template = "Zirconia standard";
+
+        /// <summary>
+        /// The program started as Main starts it, over a copy of the shipped configuration
+        /// database (saved blanks are registered there); the settings a test changes are put back
+        /// when it ends.
+        /// </summary>
+        private sealed class Program : IDisposable
+        {
+            private static readonly string[] sKept = { "configdbpath", "savedBlank_Activate" };
+            private readonly Dictionary<string, object> mKept = new Dictionary<string, object>();
+            public readonly fmHyperDentForm Form;
+            public readonly string Folder = Path.Combine(Path.GetTempPath(), "qualaRen.SetupJobsTests");
+
+            public Program()
+            {
+                ProgramStart.PrepareAsMain();
+                foreach (string name in sKept)
+                    mKept[name] = AppGlobals.Instance().GetValue(name);
+                if (Directory.Exists(Folder))
+                    Directory.Delete(Folder, true);
+                string db = Path.Combine(Folder, "Database");
+                Directory.CreateDirectory(db);
+                foreach (string file in Directory.GetFiles(Path.Combine(ProgramStart.RootFolder, "config", "Database")))
+                    File.Copy(file, Path.Combine(db, Path.GetFileName(file)));
+                ForgetClosedForms(typeof(ShowOperation), null);
+                ForgetClosedForms(typeof(CommandHandler), CommandHandler.GetInstance());
+                Form = ProgramStart.ShowForm("-ns", "-configdbpath:" + db);
+            }
+
+            /// <summary>
+            /// The program has one main form per process, which stays subscribed to the static
+            /// operation window events and to the command handler; the forms of earlier tests are
+            /// taken off them, so that the form of this test answers.
+            /// </summary>
+            private static void ForgetClosedForms(Type type, object instance)
+            {
+                BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Public | (instance == null ? BindingFlags.Static : BindingFlags.Instance);
+                foreach (FieldInfo field in type.GetFields(flags).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                {
+                    Delegate handlers = (Delegate)field.GetValue(instance);
+                    if (handlers == null)
+                        continue;
+                    foreach (Delegate handler in handlers.GetInvocationList())
+                        if (handler.Target is Form && ((Form)handler.Target).IsDisposed)
+                            handlers = Delegate.Remove(handlers, handler);
+                    field.SetValue(instance, handlers);
+                }
+            }
+
+            public DomainModel Model
+            {
+                get { return Form.Model; }
+            }
+
+            public CommandContext Cc
+            {
+                get { return valneVex.Globals.GetCommandContext(); }
+            }
+
+            public NestedPart AddSelectedPart()
+            {
+                NestedPart np = Model.AddPart(new Part(Path.Combine(Path.GetDirectoryName(typeof(SetupJobsTests).Assembly.Location), "Data", "tetrahedron.stl")));
+                Select(np);
+                return np;
+            }
+
+            public void Select(object obj)
+            {
+                Cc.Selection.Clear();
+                Cc.Selection.Add(obj);
+                Application.DoEvents();
+            }
+
+            /// <summary>
+            /// Runs the commands as a macro file given to the program does.
+            /// </summary>
+            public void Macro(string commands)
+            {
+                string file = Path.Combine(Folder, "setup.hdmacro");
+                File.WriteAllText(file, "<camorder>" + commands + "</camorder>");
+                new MacroInterpreter().Load(file, Form);
+                Application.DoEvents();
+            }
+
+            public void Dispose()
+            {
+                Form.Close();
+                Form.Dispose();
+                foreach (KeyValuePair<string, object> kept in mKept)
+                    AppGlobals.Instance().SetValue(kept.Key, kept.Value);
+            }
+        }
+
+        #region helpers
+
+        private static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                yield return item;
+                ToolStripDropDownItem dropDown = item as ToolStripDropDownItem;
+                if (dropDown != null)
+                    foreach (ToolStripItem sub in Items(dropDown.DropDownItems))
+                        yield return sub;
+            }
+        }
+
+        private static IEnumerable<T> AllOf<T>(Control parent) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is T)
+                    yield return (T)c;
+                foreach (T inner in AllOf<T>(c))
+                    yield return inner;
+            }
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return AllOf<T>(parent).First(c => c.Name == name);
+        }
+
+        /// <summary>
+        /// The menu or tool bar entry the form built for the command.
+        /// </summary>
+        private static ToolStripItem Entry(Form form, string command)
+        {
+            Application.DoEvents();
+            return AllOf<ToolStrip>(form).SelectMany(s => Items(s.Items))
+                .First(i => i.Tag is CommandEntry && ((CommandEntry)i.Tag).CmdType.Name == command);
+        }
+
+        private static void Click(Form form, string command)
+        {
+            ToolStripItem item = Entry(form, command);
+            Assert.True(item.Enabled, command + " is disabled");
+            item.PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Acts once on the first visible form of type T (a modal dialog about to open), from a
+        /// timer that runs in the dialog's message loop.
+        /// </summary>
+        private static void OnDialog<T>(Action<T> act) where T : Form
+        {
+            Timer timer = new Timer { Interval = 50 };
+            int ticks = 0;
+            timer.Tick += delegate
+            {
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null && ++ticks < 100)
+                    return;
+                timer.Stop();
+                timer.Dispose();
+                if (dialog != null)
+                    act(dialog);
+            };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// The panel shown in the operation window.
+        /// </summary>
+        private static T Panel<T>(Program p) where T : valneVex.OperationBasePanel
+        {
+            valneVex.OperationWindow window = p.Form.OperationWindow;
+            Assert.False(window.IsClosed);
+            return Assert.IsType<T>(window.Panel);
+        }
+
+        /// <summary>
+        /// The buttons all operation panels share (Accept, Reset, Close).
+        /// </summary>
+        private static Button PanelButton(Control panel, string text)
+        {
+            return AllOf<Button>(panel).First(b => b.Text == text);
+        }
+
+        private static Point3d Centre(BoundingBox3d box)
+        {
+            return new Point3d((box.Minimum.X + box.Maximum.X) / 2, (box.Minimum.Y + box.Maximum.Y) / 2, (box.Minimum.Z + box.Maximum.Z) / 2);
+        }
+
+        private static void AssertEqual(Vector3d expected, Vector3d actual)
+        {
+            Assert.True((expected - actual).Length < 1e-6, expected + " expected, but " + actual);
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Job 5: "Choose blank" offers a new blank (the blank administration is licensed, so the
+        /// plain dialog opens), whose type and entered scaling give the project's blank; "Rotate
+        /// blank" turns it.
+        /// </summary>
+        [Fact]
+        public void NewBlankGetsTheTypeAndScalingChosenAndIsRotated()
+        {
+            using (Program p = new Program())
+            {
+                OnDialog<NewBlankDialogNoBlankAdmin>(d => d.buttonNew.PerformClick());
+                OnDialog<NewBlankDialog>(d =>
+                {
+                    AllOf<CustomNumericUpDownControl>(d).First(c => c.Visible).Value = 1.2m;
+                    Find<Button>(d, "buttonOK").PerformClick();
+                });
+                Click(p.Form, "ShowOpenBlankDialog");
+
+                Blank blank = p.Model.GetBlank();
+                Assert.Equal(BlankType, blank.Type.Name);
+                Assert.Equal(new[] { 1.2, 1.2, 1.2 }, new[] { blank.ScalingX, blank.ScalingY, blank.ScalingZ });
+
+                p.Select(blank);
+                OnDialog<RotateBlankDialog>(d =>
+                {
+                    d.Angle = 90;
+                    Find<Button>(d, "buttonOK").PerformClick();
+                });
+                Click(p.Form, "RotateBlank");
+                Assert.Equal(90, p.Model.BlankZRotation);
+            }
+        }
+
+        /// <summary>
+        /// Jobs 5 and 6 by macro: a blank is created and rescaled, the machine and fixture are
+        /// loaded, the project is kept in the blank administration; a saved blank is opened by
+        /// its name, and removing it deletes that project only.
+        /// </summary>
+        [Fact]
+        public void MacrosCreateScaleOpenAndRemoveSavedBlanksAndLoadTheMachining()
+        {
+            using (Program p = new Program())
+            {
+                string first = Path.Combine(p.Folder, "first.hdproj"), second = Path.Combine(p.Folder, "second.hdproj");
+                p.Macro("<setsetting><name>savedBlank_Activate</name><value>true</value></setsetting>"
+                    + "<createblank><type>" + BlankType + "</type><name>B1</name><scalexy>1.2</scalexy></createblank>"
+                    + "<modifyblankscaling><scalexy>1.1</scalexy><scalez>1.3</scalez></modifyblankscaling>"
+                    + "<loadmachinetool><name>5-axis mill</name></loadmachinetool><loadfixture><name>Disc holder 98.5</name></loadfixture>"
+                    + "<saveproject><file>" + first + "</file></saveproject>"
+                    + "<newproject/><createblank><type>" + BlankType + "</type><name>B2</name></createblank>"
+                    + "<saveproject><file>" + second + "</file></saveproject>"
+                    + "<newproject/><openblank><file>B1</file></openblank>");
+
+                Blank blank = p.Model.GetBlank();
+                Assert.Equal("B1", blank.Name);
+                Assert.Equal(new[] { 1.1, 1.1, 1.3 }, new[] { blank.ScalingX, blank.ScalingY, blank.ScalingZ });
+                Assert.Equal("5-axis mill", p.Model.GetMachinetool().Name);
+                Assert.Equal("Disc holder 98.5", p.Model.GetFixture().Type.Name);
+
+                p.Macro("<removeblank><name>B1</name><deleteproject>1</deleteproject></removeblank>");
+                Assert.False(File.Exists(first));
+                Assert.True(File.Exists(second));
+                ModelDatabaseManagerItem kept = Assert.Single(new ModelDatabaseManager().GetAll(false, null, false, null, false, 0, 0, false, null));
+                Assert.Equal("B2", kept.BlankName);
+            }
+        }
+
+        /// <summary>
+        /// Job 6: the machining dialog sets machine and fixture, the laser sintering dialog the
+        /// sintering machine.
+        /// </summary>
+        [Fact]
+        public void MachineFixtureAndSinteringMachineAreChosenInTheirDialogs()
+        {
+            using (Program p = new Program())
+            {
+                OnDialog<SelectMachiningDialog>(d =>
+                {
+                    foreach (ComboBox choice in AllOf<ComboBox>(d))
+                        choice.SelectedIndex = 0;
+                    Find<Button>(d, "buttonOK").PerformClick();
+                });
+                Click(p.Form, "ShowMachiningDialog");
+                Assert.Equal("5-axis mill", p.Model.GetMachinetool().Name);
+                Assert.Equal("Disc holder 98.5", p.Model.GetFixture().Type.Name);
+
+                OnDialog<GenericDataDialog>(d =>
+                {
+                    AllOf<ComboBox>(d).Single().SelectedIndex = 0;
+                    Find<Button>(d, "buttonOK").PerformClick();
+                });
+                Click(p.Form, "ShowLSMachiningDialog");
+                Assert.Equal("Sintering plate 100", p.Model.GetLSMachine().Name);
+            }
+        }
+
+        /// <summary>
+        /// Job 7: the milling direction panel turns the part by its step per button press; the
+        /// occlusal insertion direction and the margin line's insertion direction are taken from
+        /// the view, and the view is turned to the opposite of the latter.
+        /// </summary>
+        [Fact]
+        public void DirectionsFollowTheMillingDirectionButtonsAndTheView()
+        {
+            using (Program p = new Program())
+            {
+                NestedPart np = p.AddSelectedPart();
+                Point3d centre = Centre(np.BoundingBox);
+                Click(p.Form, "ShowOperationMillingDirection");
+                OperationMillingDirectionPanel panel = Panel<OperationMillingDirectionPanel>(p);
+                Point3d before = np.PartToWorldTransformation * new Point3d(0, 0, 5);
+                Find<Button>(panel, "buttonRight").PerformClick();
+                Find<Button>(panel, "buttonRight").PerformClick();
+                PanelButton(panel, "Close").PerformClick();
+                Application.DoEvents();
+                // Two steps of 1 degree about Y through the centre of the part.
+                Point3d after = np.PartToWorldTransformation * new Point3d(0, 0, 5);
+                AssertEqual(Matrix3d.CreateRotationMatrix(2, new Vector3d(0, 1, 0), centre) * before - new Point3d(0, 0, 0), after - new Point3d(0, 0, 0));
+
+                Sylenix.Graphics.Scene scene = (Sylenix.Graphics.Scene)p.Cc.Scene;
+                Point3d origin;
+                Vector3d view;
+                scene.SetCustomViewDirection(1, 0, -1, new Point3d(0, 0, 0));
+                scene.GetViewRayAt(0, 0, out origin, out view);
+                Click(p.Form, "SetPartOcclusalInsertDirection");
+                AssertEqual(np.PartToWorldTransformation.Inverse() * view, np.Part.OcclusalInsertionDirection);
+
+                PrepLine line = new PrepLine(new Polyline3d(), PrepLineType.Preparation);
+                foreach (Point3d corner in new[] { new Point3d(1, 1, 0), new Point3d(8, 1, 0), new Point3d(1, 17, 0), new Point3d(1, 1, 0) })
+                    line.Curve.AddPoint(corner);
+                np.Part.AddPrepLine(line);
+                p.Select(line);
+                Click(p.Form, "SetMarginLineInsertDirection");
+                AssertEqual(np.PartToWorldTransformation.Inverse() * (view * -1), line.InsertionDirection);
+
+                Click(p.Form, "SetViewToOppositeMarginLineInsertDirection");
+                Vector3d turned;
+                scene.GetViewRayAt(0, 0, out origin, out turned);
+                AssertEqual(view * (-1 / view.Length), turned * (1 / turned.Length));
+            }
+        }
+
+        /// <summary>
+        /// Job 10: the tilt panel turns the part half round about Z and centres it; tilting to the
+        /// least height is licensed, so its controls stay disabled and the command runs behind
+        /// the check. The scale correction is entered in its dialog.
+        /// </summary>
+        [Fact]
+        public void PartIsTurnedCentredAndScaledAndTiltedBehindTheLicenceCheck()
+        {
+            using (Program p = new Program())
+            {
+                NestedPart np = p.AddSelectedPart();
+                Point3d apex = np.PartToWorldTransformation * new Point3d(0, 0, 5);
+                Point3d centre = Centre(np.BoundingBox);
+
+                Click(p.Form, "ShowOperationTiltPartPanel");
+                OperationTiltPartPanel panel = Panel<OperationTiltPartPanel>(p);
+                Find<Button>(panel, "buttonRotate180").PerformClick();
+                Point3d turned = np.PartToWorldTransformation * new Point3d(0, 0, 5);
+                Assert.Equal(new[] { 2 * centre.X - apex.X, 2 * centre.Y - apex.Y, apex.Z }, new[] { turned.X, turned.Y, turned.Z });
+
+                Find<Button>(panel, "buttonCenterPart").PerformClick();
+                Point3d centred = Centre(np.BoundingBox);
+                Assert.Equal(new[] { 0.0, 0.0 }, new[] { Math.Round(centred.X, 9), Math.Round(centred.Y, 9) });
+
+                Assert.False(Find<Button>(panel, "buttonTiltToMinHeight").Enabled);
+                Assert.False(Find<Button>(panel, "buttonRotationOpt").Enabled);
+                PanelButton(panel, "Close").PerformClick();
+                Application.DoEvents();
+
+                OnDialog<GenericDataDialog>(d =>
+                {
+                    AllOf<CustomNumericUpDownControl>(d).Single().Value = 1.02m;
+                    Find<Button>(d, "buttonOK").PerformClick();
+                });
+                Click(p.Form, "SetPartScaleCorrection");
+                AssertEqual(new Vector3d(1.02, 1.02, 1.02), np.GetScaleCorrection());
+
+                double height = np.RequiredHeight;
+                Assert.True(CommandHandler.GetInstance().CommandExe(new MinimizeHeight(20, 1, ERotAxis.AxisX, true, false)));
+                Assert.True(np.RequiredHeight < height - 0.1, height + " -> " + np.RequiredHeight);
+            }
+        }
+
+        /// <summary>
+        /// Job 11: a part is moved in the blank by dragging it in the view (Move part) and placed
+        /// by a nesting transformation (macro); the automatic nesting is licensed, so its entry
+        /// stays disabled and the command runs behind the check, placing the part in the blank.
+        /// </summary>
+        [Fact]
+        public void PartsAreNestedByHandAndAutomaticallyBehindTheLicenceCheck()
+        {
+            using (Program p = new Program())
+            {
+                p.Macro("<createblank><type>" + BlankType + "</type><name>B1</name></createblank>"
+                    + "<loadmachinetool><name>5-axis mill</name></loadmachinetool><loadfixture><name>Disc holder 98.5</name></loadfixture>");
+                NestedPart np = p.AddSelectedPart();
+                p.Macro("<settemplate><name>" + Template + "</name></settemplate>");
+                Sylenix.Graphics.Scene scene = (Sylenix.Graphics.Scene)p.Cc.Scene;
+                scene.SetTopViewImmediate(new Point3d(0, 0, 0));
+                scene.ZoomAll();
+                BoundingBox3d before = np.BoundingBox;
+
+                Click(p.Form, "MovePart");
+                Point3d at = scene.WorldToWinCoordinates(Centre(before));
+                int x = (int)Math.Round(at.X), y = (int)Math.Round(scene.ViewportHeight() + at.Y);
+                Control view = (Control)typeof(valneVex.Graphics.ModelView3D).GetField("mGrControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p.Cc.ModelView);
+                foreach (KeyValuePair<string, int> step in new[] { Pair("OnMouseDown", 0), Pair("OnMouseMove", 10), Pair("OnMouseUp", 20) })
+                    typeof(Control).GetMethod(step.Key, BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x + step.Value, y, 0) });
+                double moved = np.BoundingBox.Minimum.X - before.Minimum.X;
+                Assert.True(moved > 0 && Math.Abs(np.BoundingBox.Minimum.Y - before.Minimum.Y) < 1e-6, "moved by " + moved);
+                CommandHandler.GetInstance().EndAllCommands();
+
+                p.Macro("<setnestingtransformation m00='1' m01='0' m02='0' m03='-20' m10='0' m11='1' m12='0' m13='5' m20='0' m21='0' m22='1' m23='0' m30='0' m31='0' m32='0' m33='1'/>");
+                Assert.Equal(new[] { -20.0, 5.0 }, new[] { np.BoundingBox.Minimum.X, np.BoundingBox.Minimum.Y });
+
+                Assert.False(Entry(p.Form, "NestPartsInBlank_Global").Enabled);
+                Assert.True(NestPartsInBlank.CanBeExecuted(p.Cc));
+                Assert.True(CommandHandler.GetInstance().CommandExe(new NestPartsInBlank_Global()));
+                BoundingBox3d nested = np.BoundingBox;
+                // The blank is a disc of 98.5 mm about the origin, 14 mm high about Z = 0.
+                Assert.NotEqual(-20.0, nested.Minimum.X);
+                foreach (Point3d corner in new[] { nested.Minimum, nested.Maximum })
+                    Assert.True(Math.Sqrt(corner.X * corner.X + corner.Y * corner.Y) < 98.5 / 2 && Math.Abs(corner.Z) < 7, corner.ToString());
+            }
+        }
+
+        private static KeyValuePair<string, int> Pair(string key, int value)
+        {
+            return new KeyValuePair<string, int>(key, value);
+        }
+
+        /// <summary>
+        /// Job 12: the template panel offers the templates of the blank's material for the part
+        /// type and assigns the one chosen; the macro settemplate assigns one by name. Editing a
+        /// template's parameters is licensed: the entry stays disabled, and the dialog the
+        /// strategy settings open keeps a changed parameter on OK.
+        /// </summary>
+        [Fact]
+        public void TemplatesAreAssignedAndTheirParametersEditedBehindTheLicenceCheck()
+        {
+            using (Program p = new Program())
+            {
+                p.Macro("<createblank><type>" + BlankType + "</type><name>B1</name></createblank>");
+                NestedPart first = p.AddSelectedPart();
+
+                Click(p.Form, "ShowOperationTemplatePanel");
+                OperationTemplatePanel panel = Panel<OperationTemplatePanel>(p);
+                ComboBox templates = AllOf<ComboBox>(panel).Single();
+                Assert.Equal(new object[] { Template }, templates.Items.Cast<object>());
+                templates.SelectedIndex = 0;
+                PanelButton(panel, "Accept").PerformClick();
+                Assert.Equal(Template, first.MillStrategy.BaseProfile.Name);
+                PanelButton(panel, "Close").PerformClick();
+
+                NestedPart second = p.AddSelectedPart();
+                p.Macro("<settemplate><name>" + Template + "</name></settemplate>");
+                Assert.Equal(Template, second.MillStrategy.BaseProfile.Name);
+
+                Assert.False(Entry(p.Form, "ShowMillStrategy").Enabled);
+                MillStrategyProfile profile = new MillStrategyProfileSet().GetAll().Single(t => t.Name == Template);
+                OnDialog<PropertyGridDialogMillStrategy>(d =>
+                {
+                    PropertyGrid grid = AllOf<PropertyGrid>(d).Single();
+                    PropertyDescriptor allowance = TypeDescriptor.GetProperties(grid.SelectedObject).Cast<PropertyDescriptor>().Single(pd => pd.DisplayName == "Stock allowance");
+                    allowance.SetValue(grid.SelectedObject, 0.05);
+                    Find<Button>(d, "buttonOK").PerformClick();
+                });
+                Assert.True(CommandHandler.GetInstance().CommandExe(new ShowMillStrategy(profile, p.Model, false)));
+                Assert.Equal(0.05, Convert.ToDouble(profile.MillingStrategy.GetValue("stockallowance")));
+            }
+        }
+    }
+}
