@@ -163,27 +163,64 @@ namespace qualaRen.Tests
         {
             ToolStripItem item = Entry(form, command);
             Assert.True(item.Enabled, command + " is disabled");
+            sDialogError = null;
             item.PerformClick();
             Application.DoEvents();
+            if (sDialogError != null)
+                throw new InvalidOperationException("in a dialog of " + command, sDialogError);
         }
 
         /// <summary>
+        /// Types the text into the number field and leaves it, which takes the number over.
+        /// </summary>
+        private static void Type(CustomNumericUpDownControl field, string text)
+        {
+            TextBox box = AllOf<TextBox>(field).Single();
+            box.Text = text;
+            typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+        }
+
+        private static Exception sDialogError;
+
+        /// <summary>
         /// Acts once on the first visible form of type T (a modal dialog about to open), from a
-        /// timer that runs in the dialog's message loop.
+        /// timer that runs in the dialog's message loop. A dialog that fails or stays open is
+        /// closed, and the failure is reported by Click.
         /// </summary>
         private static void OnDialog<T>(Action<T> act) where T : Form
         {
             Timer timer = new Timer { Interval = 50 };
             int ticks = 0;
+            T dialog = null;
             timer.Tick += delegate
             {
-                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (dialog == null && ++ticks < 100)
-                    return;
-                timer.Stop();
-                timer.Dispose();
-                if (dialog != null)
-                    act(dialog);
+                if (dialog == null)
+                {
+                    dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null && ++ticks < 100)
+                        return;
+                    if (dialog == null)
+                    {
+                        timer.Dispose();
+                        return;
+                    }
+                    try
+                    {
+                        act(dialog);
+                    }
+                    catch (Exception e)
+                    {
+                        sDialogError = e;
+                    }
+                    ticks = 0;
+                }
+                else if (dialog.Visible && ++ticks >= 20)
+                {
+                    sDialogError = sDialogError ?? new InvalidOperationException(typeof(T).Name + " stayed open");
+                    dialog.Close();
+                }
+                else if (!dialog.Visible)
+                    timer.Dispose();
             };
             timer.Start();
         }
@@ -231,7 +268,8 @@ namespace qualaRen.Tests
                 OnDialog<NewBlankDialogNoBlankAdmin>(d => d.buttonNew.PerformClick());
                 OnDialog<NewBlankDialog>(d =>
                 {
-                    AllOf<CustomNumericUpDownControl>(d).First(c => c.Visible).Value = 1.2m;
+                    AllOf<ComboBox>(d).Single(c => c.Items.Contains(BlankType)).SelectedItem = BlankType;
+                    Type(AllOf<CustomNumericUpDownControl>(d).First(c => c.Visible), "1.2");
                     Find<Button>(d, "buttonOK").PerformClick();
                 });
                 Click(p.Form, "ShowOpenBlankDialog");
@@ -391,7 +429,7 @@ namespace qualaRen.Tests
 
                 OnDialog<GenericDataDialog>(d =>
                 {
-                    AllOf<CustomNumericUpDownControl>(d).Single().Value = 1.02m;
+                    Type(AllOf<CustomNumericUpDownControl>(d).Single(), "1.02");
                     Find<Button>(d, "buttonOK").PerformClick();
                 });
                 Click(p.Form, "SetPartScaleCorrection");
@@ -400,6 +438,34 @@ namespace qualaRen.Tests
                 double height = np.RequiredHeight;
                 Assert.True(CommandHandler.GetInstance().CommandExe(new MinimizeHeight(20, 1, ERotAxis.AxisX, true, false)));
                 Assert.True(np.RequiredHeight < height - 0.1, height + " -> " + np.RequiredHeight);
+            }
+        }
+
+        /// <summary>
+        /// Job 10: an abutment with its screw channel is placed in a prefab stock (the blank's
+        /// implant interface at the origin) and moved along the channel's axis in the panel.
+        /// </summary>
+        [Fact]
+        public void AbutmentIsPlacedInThePrefabStockAndMovedAlongItsScrewChannel()
+        {
+            using (Program p = new Program())
+            {
+                p.Macro("<createblank><type>Zirconia prefab abutment 10 mm</type><name>B1</name></createblank>");
+                NestedPart np = p.AddSelectedPart();
+                np.Part.Type = PartType.Abutment();
+                // The channel through the circle of radius 1 about (3, 5, 0) in the XY plane.
+                ScrewChannel channel = np.FindScrewChannelNear(new Point3d(4, 5, 0), new Point3d(3, 6, 0), new Point3d(2, 5, 0), false, 0, 0);
+
+                Click(p.Form, "AdjustPartOnAxis");
+                BoundingBox3d placed = np.BoundingBox;
+                Assert.Equal(new[] { 0.0, 0.0, 0.0 }, new[] { Centre(placed).X, Centre(placed).Y, placed.Minimum.Z });
+                OperationAdjustPartOnAxisPanel panel = Panel<OperationAdjustPartOnAxisPanel>(p);
+                Point3d centre = np.PartToWorldTransformation * channel.Center;
+                Find<Button>(panel, "buttonOffsetPos").PerformClick();
+                Vector3d moved = np.PartToWorldTransformation * channel.Center - centre;
+                AssertEqual(np.PartToWorldTransformation * channel.MainAxis * -(1 / channel.MainAxis.Length) * moved.Length, moved);
+                Assert.True(moved.Length > 0);
+                PanelButton(panel, "Close").PerformClick();
             }
         }
 

@@ -176,6 +176,8 @@ namespace Sylenix.Dental
             CatalogXml.WriteValue(e, "tolerancedepth", DepthTolerance);
             CatalogXml.WriteValue(e, "toleranceheight", HeightTolerance);
             CatalogXml.WriteValue(e, "tolerancediameter", DiameterTolerance);
+            if (ImplantPositionDataValid)
+                CatalogXml.WriteValue(e, "iposholeoccdiameter", ScrewHoleOccDiameter);
             if (mPoly != null)
                 CatalogXml.WriteValue(e, "outline", CatalogXml.OutlineToText(mPoly));
             CatalogXml.WriteMesh(e, "mesh", "geometry_" + ID, mMesh);
@@ -208,6 +210,10 @@ namespace Sylenix.Dental
             DepthTolerance = CatalogXml.ReadDouble(e, "tolerancedepth", 0.0);
             HeightTolerance = CatalogXml.ReadDouble(e, "toleranceheight", 0.0);
             DiameterTolerance = CatalogXml.ReadDouble(e, "tolerancediameter", 0.0);
+            // A prefab stock (its implant interface already made, at the origin) gives the
+            // estimated occlusal diameter of its screw hole; its implant position data are valid.
+            blankGeometry()->mIposHoleOccDiameter = CatalogXml.ReadDouble(e, "iposholeoccdiameter", 0.0);
+            blankGeometry()->mIposDataValid = blankGeometry()->mIposHoleOccDiameter > 0;
             mAttachment = CatalogXml.ReadMesh(e, "attachment");
             XmlElement common = e.SelectSingleNode("common") as XmlElement;
             if (common != null)
