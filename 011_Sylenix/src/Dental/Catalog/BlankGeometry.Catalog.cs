@@ -176,8 +176,8 @@ namespace Sylenix.Dental
             CatalogXml.WriteValue(e, "tolerancedepth", DepthTolerance);
             CatalogXml.WriteValue(e, "toleranceheight", HeightTolerance);
             CatalogXml.WriteValue(e, "tolerancediameter", DiameterTolerance);
-            if (ImplantPositionDataValid)
-                CatalogXml.WriteValue(e, "iposholeoccdiameter", ScrewHoleOccDiameter);
+            CatalogXml.WriteValue(e, "implantpositiondatavalid", ImplantPositionDataValid);
+            CatalogXml.WriteValue(e, "screwholeoccdiameter", ScrewHoleOccDiameter);
             if (mPoly != null)
                 CatalogXml.WriteValue(e, "outline", CatalogXml.OutlineToText(mPoly));
             CatalogXml.WriteMesh(e, "mesh", "geometry_" + ID, mMesh);
@@ -210,10 +210,9 @@ namespace Sylenix.Dental
             DepthTolerance = CatalogXml.ReadDouble(e, "tolerancedepth", 0.0);
             HeightTolerance = CatalogXml.ReadDouble(e, "toleranceheight", 0.0);
             DiameterTolerance = CatalogXml.ReadDouble(e, "tolerancediameter", 0.0);
-            // A prefab stock (its implant interface already made, at the origin) gives the
-            // estimated occlusal diameter of its screw hole; its implant position data are valid.
-            blankGeometry()->mIposHoleOccDiameter = CatalogXml.ReadDouble(e, "iposholeoccdiameter", 0.0);
-            blankGeometry()->mIposDataValid = blankGeometry()->mIposHoleOccDiameter > 0;
+            // A prefabricated blank's implant interface: the occlusal screw hole it holds.
+            blankGeometry()->mIposDataValid = CatalogXml.ReadBool(e, "implantpositiondatavalid", false);
+            blankGeometry()->mIposHoleOccDiameter = CatalogXml.ReadDouble(e, "screwholeoccdiameter", 0.0);
             mAttachment = CatalogXml.ReadMesh(e, "attachment");
             XmlElement common = e.SelectSingleNode("common") as XmlElement;
             if (common != null)
