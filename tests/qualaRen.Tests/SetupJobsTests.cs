@@ -50,29 +50,7 @@ namespace qualaRen.Tests
                 Directory.CreateDirectory(db);
                 foreach (string file in Directory.GetFiles(Path.Combine(ProgramStart.RootFolder, "config", "Database")))
                     File.Copy(file, Path.Combine(db, Path.GetFileName(file)));
-                ForgetClosedForms(typeof(ShowOperation), null);
-                ForgetClosedForms(typeof(CommandHandler), CommandHandler.GetInstance());
                 Form = ProgramStart.ShowForm("-ns", "-configdbpath:" + db);
-            }
-
-            /// <summary>
-            /// The program has one main form per process, which stays subscribed to the static
-            /// operation window events and to the command handler; the forms of earlier tests are
-            /// taken off them, so that the form of this test answers.
-            /// </summary>
-            private static void ForgetClosedForms(Type type, object instance)
-            {
-                BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Public | (instance == null ? BindingFlags.Static : BindingFlags.Instance);
-                foreach (FieldInfo field in type.GetFields(flags).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
-                {
-                    Delegate handlers = (Delegate)field.GetValue(instance);
-                    if (handlers == null)
-                        continue;
-                    foreach (Delegate handler in handlers.GetInvocationList())
-                        if (handler.Target is Form && ((Form)handler.Target).IsDisposed)
-                            handlers = Delegate.Remove(handlers, handler);
-                    field.SetValue(instance, handlers);
-                }
             }
 
             public DomainModel Model
@@ -112,7 +90,7 @@ namespace qualaRen.Tests
 
             public void Dispose()
             {
-                Form.Close();
+                Form.CloseFormImmediately();
                 Form.Dispose();
                 foreach (KeyValuePair<string, object> kept in mKept)
                     AppGlobals.Instance().SetValue(kept.Key, kept.Value);
@@ -320,6 +298,19 @@ namespace qualaRen.Tests
                 Assert.True(File.Exists(second));
                 ModelDatabaseManagerItem kept = Assert.Single(new ModelDatabaseManager().GetAll(false, null, false, null, false, 0, 0, false, null));
                 Assert.Equal("B2", kept.BlankName);
+
+                // Choosing a saved blank in the blank administration is licensed: the dialog the
+                // command would open puts the saved blank into the project.
+                sDialogError = null;
+                OnDialog<OpenBlankDialog>(d =>
+                {
+                    AllOf<DataGridView>(d).Single().Rows[0].Selected = true;
+                    Find<Button>(d, "buttonOK").PerformClick();
+                });
+                using (OpenBlankDialog dialog = new OpenBlankDialog(p.Model, OpenBlankDialog.LoadMode.LoadBlank))
+                    DialogUtil.ShowModalDialog(dialog, p.Form);
+                Assert.Null(sDialogError);
+                Assert.Equal("B2", p.Model.GetBlank().Name);
             }
         }
 
@@ -442,7 +433,7 @@ namespace qualaRen.Tests
         }
 
         /// <summary>
-        /// Job 10: an abutment with its screw channel is placed in a prefab stock (the blank's
+        /// Job 10: an abutment with its screw channel is placed in a prefabricated blank (the blank's
         /// implant interface at the origin) and moved along the channel's axis in the panel.
         /// </summary>
         [Fact]
@@ -450,7 +441,7 @@ namespace qualaRen.Tests
         {
             using (Program p = new Program())
             {
-                p.Macro("<createblank><type>Zirconia prefab abutment 10 mm</type><name>B1</name></createblank>");
+                p.Macro("<createblank><type>Titanium abutment 14 mm</type><name>B1</name></createblank>");
                 NestedPart np = p.AddSelectedPart();
                 np.Part.Type = PartType.Abutment();
                 // The channel through the circle of radius 1 about (3, 5, 0) in the XY plane.
