@@ -44,6 +44,7 @@ namespace Sylenix
 
             protected virtual unsafe void Dispose(bool disposing)
             {
+                ObserverRegistry.Detach(mObserver);
                 NativeAllocator.Delete(mpControl);
                 mpControl = null;
             }

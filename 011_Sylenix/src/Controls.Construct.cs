@@ -36,6 +36,10 @@ namespace Sylenix
             public unsafe PreplineEditControl(NestedPart part, PrepLine prepLine, Scene scene)
             {
                 mpControl = preplineEditControl.Create();
+                mPart = part;
+                mPrep = prepLine;
+                mScene = scene;
+                mObserver = ControlObserver.Attach(mpControl, this, (c, ev, arg) => c.onNative(ev, arg as uint[]));
             }
         }
 

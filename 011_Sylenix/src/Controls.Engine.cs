@@ -120,6 +120,66 @@ namespace Sylenix
             }
         }
 
+        public partial class PreplineEditControl
+        {
+            private NestedPart mPart;
+            private PrepLine mPrep;
+            private Scene mScene;
+            private int mObserver;
+
+            /// <summary>
+            /// Grabs or erases the point of the line nearest the view ray at the pixel (within
+            /// half the handle size and the pick size), or moves the point grabbed to where the
+            /// ray meets the part (a margin line stays on the part, so a ray beside it moves
+            /// nothing). A closed line keeps its ends together; an erase leaves three points at
+            /// least.
+            /// </summary>
+            private unsafe void onNative(int ev, uint[] at)
+            {
+                if (at == null || mPart == null || mPrep == null || mScene == null || mPrep.IsDeleted())
+                    return;
+                List<Point3d> pts = new List<Point3d>();
+                for (uint i = 0; i < mPrep.Curve.Count; i++)
+                    pts.Add(mPrep.Curve.Point(i));
+                bool closed = pts.Count > 1 && (pts[0] - pts[pts.Count - 1]).Length < 1e-9;
+                int last = closed ? pts.Count - 2 : pts.Count - 1;
+                if (ev == sceneControl.kModify)
+                {
+                    Point3d p = ControlGeometry.PartPointAt(mScene, mPart, at[0], at[1]);
+                    int i = mpControl->mGrabbed - 1;
+                    if (p == null || i < 0 || i > last)
+                        return;
+                    pts[i] = p;
+                }
+                else
+                {
+                    int nearest = -1;
+                    double reach = mpControl->Size() / 2 + at[2] * mScene.PixelSize, best = reach;
+                    for (int i = 0; i <= last; i++)
+                    {
+                        double d = ControlGeometry.DistanceToRay(mScene, at[0], at[1], mPart.PartToWorldTransformation * pts[i]);
+                        if (d <= best)
+                        {
+                            best = d;
+                            nearest = i;
+                        }
+                    }
+                    if (ev == sceneControl.kStartModify)
+                        mpControl->mGrabbed = nearest + 1;
+                    if (ev != sceneControl.kErasePoint || nearest < 0 || last < 3)
+                        return;
+                    pts.RemoveAt(nearest);
+                    mpControl->mErased = true;
+                }
+                if (closed)
+                    pts[pts.Count - 1] = pts[0];
+                Polyline3d curve = new Polyline3d();
+                foreach (Point3d p in pts)
+                    curve.AddPoint(p);
+                mPrep.Curve = curve;
+            }
+        }
+
         public partial class ScrewChannelDrawControl
         {
             private NestedPart mPart;

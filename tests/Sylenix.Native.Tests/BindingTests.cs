@@ -61,6 +61,8 @@ namespace Sylenix.Native.Tests
             Assert.Empty(events);
             Assert.False(sel.IsSelected("a"));
             sel.EnableSelectionChangedEvent = true;
+            Assert.Equal(new[] { "changed" }, events);
+            events.Clear();
 
             sel.DisableChanges = true;
             sel.Add("c");

@@ -403,22 +403,22 @@ namespace Sylenix.Dental
         #region feature detection
 
         /// <summary>
-        /// A prep line of the given type through the point (world): the outline of the mesh
-        /// vertices within 0.5 mm of the point's height (part coordinates), seen along the part's
-        /// Z axis, at that height. Added to the part; null when there are too few vertices.
+        /// A prep line of the given type about the cavity clicked: the rim of the mesh nearest the
+        /// point (world), where the surface folds back by more than 90 + angle degrees (the sharp
+        /// margin where the cavity's inner surface meets the outer one) or ends, closed, in part
+        /// coordinates. Added to the part; null when there is no such rim.
         /// </summary>
         public PrepLine FindPrepLineNear(Point3d point, double angle, PrepLineType type)
         {
             if (point == null || mPart == null)
                 return null;
-            Point3d p = PartToWorldTransformation.Inverse() * point;
-            List<Point3d> band = new List<Point3d>();
-            foreach (Point3d v in PartGeometry.Vertices(mesh(), new Matrix3d()))
-                if (Math.Abs(v.Z - p.Z) <= 0.5)
-                    band.Add(v);
-            Polyline3d curve = PartGeometry.Outline3d(band, p.Z);
-            if (curve.Count < 4)
+            List<Point3d> rim = PartGeometry.RimNear(mesh(), 90 + angle, PartToWorldTransformation.Inverse() * point);
+            if (rim.Count < 3)
                 return null;
+            Polyline3d curve = new Polyline3d();
+            foreach (Point3d p in rim)
+                curve.AddPoint(p);
+            curve.AddPoint(rim[0]);
             PrepLine line = new PrepLine(curve, type);
             mPart.AddPrepLine(line);
             return line;

@@ -232,9 +232,9 @@ namespace Sylenix.Dental
         }
 
         /// <summary>
-        /// Replaces a prep line by one moved inwards (towards the line's centre) by at most
-        /// maxDist, staying on the part's mesh: each point goes to the mesh vertex nearest to
-        /// the moved point.
+        /// Replaces a prep line by one moved inwards (towards the line's centre) by maxDist,
+        /// staying on the part's mesh: each point goes to the point of the mesh surface nearest
+        /// to the moved point.
         /// </summary>
         public void ModifyToInnerPrepLine(PrepLine prep, double maxDist)
         {
@@ -242,25 +242,13 @@ namespace Sylenix.Dental
                 return;
             Polyline3d curve = prep.Curve;
             Point3d c = PartGeometry.Center(prep.BoundingBox);
-            List<Point3d> vertices = PartGeometry.Vertices(mMesh, new Matrix3d());
             Polyline3d inner = new Polyline3d();
             for (uint i = 0; i < curve.Count; i++)
             {
                 Point3d p = curve.Point(i);
                 Vector3d toCentre = new Vector3d(c.X - p.X, c.Y - p.Y, 0);
                 Point3d moved = toCentre.Length > maxDist ? p + toCentre.Unit() * maxDist : p;
-                Point3d best = moved;
-                double bestDist = maxDist;
-                foreach (Point3d v in vertices)
-                {
-                    double d = (v - moved).Length;
-                    if (d < bestDist)
-                    {
-                        bestDist = d;
-                        best = v;
-                    }
-                }
-                inner.AddPoint(best);
+                inner.AddPoint(PartGeometry.NearestOnMesh(mMesh, moved) ?? moved);
             }
             prep.Curve = inner;
         }

@@ -224,6 +224,121 @@ namespace Sylenix.Dental
         }
 
         /// <summary>
+        /// The point of the mesh's surface nearest to p (mesh coordinates), or null for an empty
+        /// mesh.
+        /// </summary>
+        public static Point3d NearestOnMesh(Mesh3d mesh, Point3d p)
+        {
+            Point3d best = null;
+            double bestDist = double.MaxValue;
+            for (int t = 0; mesh != null && t < mesh.NrOfPatches; t++)
+            {
+                Point3d q = NearestOnTriangle(p, ToPoint(mesh.Vertex(mesh.Corner(t, 0))), ToPoint(mesh.Vertex(mesh.Corner(t, 1))), ToPoint(mesh.Vertex(mesh.Corner(t, 2))));
+                double d = (q - p).Length;
+                if (d < bestDist)
+                {
+                    bestDist = d;
+                    best = q;
+                }
+            }
+            return best;
+        }
+
+        /// <summary>
+        /// The point of the triangle abc nearest to p: its foot on the triangle's plane when that
+        /// lies inside, else the nearest point of its edges.
+        /// </summary>
+        private static Point3d NearestOnTriangle(Point3d p, Point3d a, Point3d b, Point3d c)
+        {
+            Vector3d n = (b - a).Cross(c - a);
+            if (n.Length > 0)
+            {
+                Point3d q = p - n * ((p - a).Dot(n) / n.Dot(n));
+                if ((b - a).Cross(q - a).Dot(n) >= 0 && (c - b).Cross(q - b).Dot(n) >= 0 && (a - c).Cross(q - c).Dot(n) >= 0)
+                    return q;
+            }
+            Point3d best = NearestOnSegment(p, a, b);
+            foreach (Point3d e in new[] { NearestOnSegment(p, b, c), NearestOnSegment(p, c, a) })
+                if ((e - p).Length < (best - p).Length)
+                    best = e;
+            return best;
+        }
+
+        private static Point3d NearestOnSegment(Point3d p, Point3d a, Point3d b)
+        {
+            Vector3d ab = b - a;
+            double len2 = ab.Dot(ab);
+            return len2 > 0 ? a + ab * Math.Max(0, Math.Min(1, (p - a).Dot(ab) / len2)) : a;
+        }
+
+        /// <summary>
+        /// The rim nearest to p: of the loops of mesh edges where the surface folds back by more
+        /// than fold degrees (the sharp edge where a cavity's inner surface meets the outer one) or
+        /// ends (the border of a hole), the one passing nearest to p, its points in order (mesh
+        /// coordinates); empty when the mesh has no such edge.
+        /// </summary>
+        public static List<Point3d> RimNear(Mesh3d mesh, double fold, Point3d p)
+        {
+            List<Point3d> loop = new List<Point3d>();
+            if (mesh == null || mesh.Empty || p == null)
+                return loop;
+            Mesh3d m = mesh.Rebuild(1e-6, null);
+            Dictionary<long, List<int>> edges = new Dictionary<long, List<int>>();
+            long n = m.VertexCount;
+            for (int t = 0; t < m.NrOfPatches; t++)
+                for (int c = 0; c < 3; c++)
+                {
+                    int a = m.Corner(t, c), b = m.Corner(t, (c + 1) % 3);
+                    long key = Math.Min(a, b) * n + Math.Max(a, b);
+                    List<int> tris;
+                    if (!edges.TryGetValue(key, out tris))
+                        edges[key] = tris = new List<int>();
+                    tris.Add(t);
+                }
+            double cosFold = Math.Cos(fold * Math.PI / 180);
+            Dictionary<int, List<int>> rim = new Dictionary<int, List<int>>();
+            foreach (KeyValuePair<long, List<int>> e in edges)
+            {
+                List<int> tris = e.Value;
+                if (tris.Count == 2 && m.AreaNormal(tris[0]).Unit().Dot(m.AreaNormal(tris[1]).Unit()) >= cosFold)
+                    continue;
+                int a = (int)(e.Key / n), b = (int)(e.Key % n);
+                foreach (int[] ab in new[] { new[] { a, b }, new[] { b, a } })
+                {
+                    List<int> next;
+                    if (!rim.TryGetValue(ab[0], out next))
+                        rim[ab[0]] = next = new List<int>();
+                    next.Add(ab[1]);
+                }
+            }
+            int start = -1;
+            double best = double.MaxValue;
+            foreach (int v in rim.Keys)
+            {
+                double d = (ToPoint(m.Vertex(v)) - p).Length;
+                if (d < best)
+                {
+                    best = d;
+                    start = v;
+                }
+            }
+            HashSet<int> seen = new HashSet<int>();
+            for (int v = start; v >= 0 && seen.Add(v); )
+            {
+                loop.Add(ToPoint(m.Vertex(v)));
+                int following = -1;
+                foreach (int w in rim[v])
+                    if (!seen.Contains(w))
+                    {
+                        following = w;
+                        break;
+                    }
+                v = following;
+            }
+            return loop;
+        }
+
+        /// <summary>
         /// The height (Z extent) of the mesh under m.
         /// </summary>
         public static double Height(Mesh3d mesh, Matrix3d m)

@@ -1,7 +1,7 @@
 // Stands in for the native engine core of the kernel (not in the tree): the interactive draw and
 // edit controls. They keep state only (see fmGraphics.sceneControl): points are recorded as
-// screen positions (the control's observers are told of each, and of a rotation applied), and
-// nothing is grabbed or erased since nothing can be picked.
+// screen positions (the control's observers are told of each, and of a rotation applied); the
+// observers of the prep line edit control grab, move and erase its points.
 using System;
 using fmGraphics;
 using fmUtils;
@@ -35,18 +35,52 @@ namespace fmdental
         }
     }
 
-    public struct preplineEditControl
+    /// <summary>
+    /// Its observers, which know the line and the scene, grab, move and erase the points: they
+    /// set mGrabbed (1 + the index of the point grabbed, 0 for none) and mErased.
+    /// </summary>
+    public unsafe struct preplineEditControl
     {
         public sceneControl mControl;
         public double mSize;
+        public int mGrabbed;
+        public bool mErased;
 
         public double Size() { return mSize; }
         public void SetSize(double v) { mSize = v; }
         public void Hover(uint x, uint y, uint selSize) { mControl.Hover(x, y, selSize); }
-        public bool StartModify(uint x, uint y, uint selSize) { return false; }
-        public void Modify(uint x, uint y) { }
-        public void EndModify(uint x, uint y) { }
-        public bool ErasePoint(uint x, uint y, uint selSize) { return false; }
+
+        public bool StartModify(uint x, uint y, uint selSize)
+        {
+            mGrabbed = 0;
+            Notify(sceneControl.kStartModify, new[] { x, y, selSize });
+            return mGrabbed > 0;
+        }
+
+        public void Modify(uint x, uint y)
+        {
+            if (mGrabbed > 0)
+                Notify(sceneControl.kModify, new[] { x, y });
+        }
+
+        public void EndModify(uint x, uint y)
+        {
+            Modify(x, y);
+            mGrabbed = 0;
+        }
+
+        public bool ErasePoint(uint x, uint y, uint selSize)
+        {
+            mErased = false;
+            Notify(sceneControl.kErasePoint, new[] { x, y, selSize });
+            return mErased;
+        }
+
+        private void Notify(int ev, uint[] at)
+        {
+            fixed (preplineEditControl* self = &this)
+                ObserverRegistry.Notify(self, ev, at);
+        }
         public void AttachToScene() { mControl.AttachToScene(); }
         public void DetachFromScene() { mControl.DetachFromScene(); }
 

@@ -9,8 +9,9 @@ namespace fmdental
     /// <summary>
     /// The selected objects, as keys the managed side gives them, in the order they were added.
     /// mBitField bit 0: changes disabled (Add, Remove and Clear do nothing); bit 1: the Changed
-    /// event is off. Observers hear kAdded/kRemoved (argument: the key), kCleared (argument:
-    /// the keys that were selected) and kChanged.
+    /// event is off; bit 2: the selection changed while it was off (Changed is raised once when
+    /// it is turned on again). Observers hear kAdded/kRemoved (argument: the key), kCleared
+    /// (argument: the keys that were selected) and kChanged.
     /// </summary>
     public unsafe struct objectSelection
     {
@@ -24,9 +25,15 @@ namespace fmdental
         public void EnableSelectionChangedEvent(bool off)
         {
             if (off)
+            {
                 mBitField |= 2;
-            else
-                mBitField &= ~(uint)2;
+                return;
+            }
+            bool pending = (mBitField & 4) != 0;
+            mBitField &= ~(uint)6;
+            if (pending)
+                fixed (objectSelection* self = &this)
+                    ObserverRegistry.Notify(self, kChanged, null);
         }
 
         public int IndexOf(long key)
@@ -74,6 +81,8 @@ namespace fmdental
                 ObserverRegistry.Notify(self, evt, arg);
                 if ((mBitField & 2) == 0)
                     ObserverRegistry.Notify(self, kChanged, null);
+                else
+                    mBitField |= 4;
             }
         }
 
