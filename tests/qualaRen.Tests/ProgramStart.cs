@@ -1,11 +1,9 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Sylenix.Dental;
 using qualaRen.AppLogic;
-using qualaRen.Commands;
 
 // The tests start the main form; Windows Forms and the program's caches serve one thread, so the
 // tests run one after the other.
@@ -60,28 +58,7 @@ namespace qualaRen.Tests
             fmHyperDentForm form = new fmHyperDentForm(args);
             form.Show();
             Application.DoEvents();
-            ForgetFormsBefore(form);
             return form;
-        }
-
-        /// <summary>
-        /// The program starts one main form a process and leaves it on the process-wide events
-        /// that show operation panels; the tests start one a test, so the forms before are taken
-        /// off them (else they would take the panels).
-        /// </summary>
-        private static void ForgetFormsBefore(fmHyperDentForm form)
-        {
-            foreach (string name in new[] { "mShowOperationWindow", "mChangeOperationWindow" })
-            {
-                FieldInfo field = typeof(ShowOperation).GetField(name, BindingFlags.Static | BindingFlags.NonPublic);
-                Delegate handlers = (Delegate)field.GetValue(null);
-                if (handlers == null)
-                    continue;
-                foreach (Delegate handler in handlers.GetInvocationList())
-                    if (handler.Target is fmHyperDentForm && handler.Target != form)
-                        handlers = Delegate.Remove(handlers, handler);
-                field.SetValue(null, handlers);
-            }
         }
     }
 }

@@ -19,15 +19,10 @@ namespace fmGraphics
     {
         /// <summary>
         /// What a control tells its observers (see fmUtils.ObserverRegistry): a point was
-        /// recorded (the argument is its index), the rotation shown was applied; a point is to be
-        /// grabbed, moved or erased at a screen position (the argument: x, y and for a grab or
-        /// erase the pick size).
+        /// recorded (the argument is its index), the rotation shown was applied.
         /// </summary>
         public const int kPointAdded = 1;
         public const int kRotationApplied = 2;
-        public const int kStartModify = 3;
-        public const int kModify = 4;
-        public const int kErasePoint = 5;
 
         public bool mAttached;
         /// <summary>The last mouse position and pick size the control was given.</summary>

@@ -1,7 +1,7 @@
 // Stands in for the native engine core of the kernel (not in the tree): the interactive draw and
 // edit controls. They keep state only (see fmGraphics.sceneControl): points are recorded as
-// screen positions (the control's observers are told of each, and of a rotation applied); the
-// observers of the prep line edit control grab, move and erase its points.
+// screen positions (the control's observers are told of each, and of a rotation applied), and
+// nothing is grabbed or erased since nothing can be picked.
 using System;
 using fmGraphics;
 using fmUtils;
@@ -36,11 +36,15 @@ namespace fmdental
     }
 
     /// <summary>
-    /// Its observers, which know the line and the scene, grab, move and erase the points: they
-    /// set mGrabbed (1 + the index of the point grabbed, 0 for none) and mErased.
+    /// Unlike the other controls its points can be picked: its observers, which know the line
+    /// and the scene, are told where a point is to be grabbed, moved or erased (the argument: x,
+    /// y and for a grab or erase the pick size) and set mGrabbed (1 + the index of the point
+    /// grabbed, 0 for none) and mErased.
     /// </summary>
     public unsafe struct preplineEditControl
     {
+        public const int kStartModify = 3, kModify = 4, kErasePoint = 5;
+
         public sceneControl mControl;
         public double mSize;
         public int mGrabbed;
@@ -53,14 +57,14 @@ namespace fmdental
         public bool StartModify(uint x, uint y, uint selSize)
         {
             mGrabbed = 0;
-            Notify(sceneControl.kStartModify, new[] { x, y, selSize });
+            Notify(kStartModify, new[] { x, y, selSize });
             return mGrabbed > 0;
         }
 
         public void Modify(uint x, uint y)
         {
             if (mGrabbed > 0)
-                Notify(sceneControl.kModify, new[] { x, y });
+                Notify(kModify, new[] { x, y });
         }
 
         public void EndModify(uint x, uint y)
@@ -72,7 +76,7 @@ namespace fmdental
         public bool ErasePoint(uint x, uint y, uint selSize)
         {
             mErased = false;
-            Notify(sceneControl.kErasePoint, new[] { x, y, selSize });
+            Notify(kErasePoint, new[] { x, y, selSize });
             return mErased;
         }
 
