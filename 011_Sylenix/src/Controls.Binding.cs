@@ -54,6 +54,7 @@ namespace Sylenix
         {
             private unsafe void managedDisposeFinalizer()
             {
+                ObserverRegistry.Detach(mObserver);
                 NativeAllocator.Delete(mpControl);
                 mpControl = null;
             }
@@ -98,6 +99,7 @@ namespace Sylenix
 
             private unsafe void gsr()
             {
+                ObserverRegistry.Detach(mObserver);
                 NativeAllocator.Delete(mpControl);
                 mpControl = null;
             }
@@ -112,6 +114,7 @@ namespace Sylenix
 
             protected virtual unsafe void Dispose(bool disposing)
             {
+                ObserverRegistry.Detach(mObserver);
                 NativeAllocator.Delete(mpControl);
                 mpControl = null;
             }

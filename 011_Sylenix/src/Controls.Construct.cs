@@ -48,6 +48,9 @@ namespace Sylenix
             public unsafe SinterPinTopPlaneControl(Scene scene, ObjectSelection selection)
             {
                 mpControl = sinterPinTopPlaneControl.Create();
+                mScene = scene;
+                mSelection = selection;
+                mObserver = ControlObserver.Attach(mpControl, this, (c, ev, arg) => c.onNative(ev));
             }
         }
 
@@ -76,6 +79,8 @@ namespace Sylenix
             public unsafe TraverseSetControl(Scene scene)
             {
                 mpControl = veltezo.traverseSetControl.Create();
+                mScene = scene;
+                mObserver = ControlObserver.Attach(mpControl, this, (c, ev, arg) => c.onNative(ev, arg));
             }
         }
 
@@ -84,6 +89,10 @@ namespace Sylenix
             public unsafe SLMSupportPinEditControl(NestedPart part, SLMSupportStructure structure, Scene scene)
             {
                 mpControl = veltezo.slmSupportPinEditControl.Create();
+                mPart = part;
+                mStructure = structure;
+                mScene = scene;
+                mObserver = ControlObserver.Attach(mpControl, this, (c, ev, arg) => c.onNative(ev));
             }
         }
     }

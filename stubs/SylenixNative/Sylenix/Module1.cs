@@ -27,7 +27,8 @@ namespace Sylenix.Dental
 
         // TraverseSetControl: Diameter, MillingCutPercentage, MillingCutObjectDist, DistToPrep
         // (get, set), Hover (nothing is hit), CreateTraverse, StartSet, Reset, SetStart,
-        // AttachToScene, DetachFromScene.
+        // AttachToScene, DetachFromScene. The start point (index 0) and the end point (index 1)
+        // are told to the observers when recorded; the wrapper builds the traverse at the end.
         public static double fng(veltezo.traverseSetControl* p) { return p->mDiameter; }
         public static void fnh(veltezo.traverseSetControl* p, double v) { p->mDiameter = v; }
         public static double fnk(veltezo.traverseSetControl* p) { return p->mMillingCutPerc; }
@@ -47,8 +48,9 @@ namespace Sylenix.Dental
         {
             if (!p->mHasStart)
                 return;
-            p->mCreated++;
+            p->mEnd = new screenPoint(x, y);
             p->mHasStart = false;
+            ObserverRegistry.Notify(p, sceneControl.kPointAdded, 1);
         }
 
         public static bool fnt(veltezo.traverseSetControl* p) { return p->mHasStart; }
@@ -58,22 +60,59 @@ namespace Sylenix.Dental
         {
             p->mStart = new screenPoint(x, y);
             p->mHasStart = true;
+            ObserverRegistry.Notify(p, sceneControl.kPointAdded, 0);
         }
 
         public static void fne(veltezo.traverseSetControl* p) { p->mControl.AttachToScene(); }
         public static void fnf(veltezo.traverseSetControl* p) { p->mControl.DetachFromScene(); }
 
-        // SLMSupportPinEditControl: Size (get, set), DeletePin (no pin is picked), Hover,
-        // StartModify, Modify, EndModify, ErasePoint (nothing is grabbed or erased),
-        // AttachToScene, DetachFromScene.
+        // SLMSupportPinEditControl: Size (get, set), DeletePin (the pin last hovered), Hover,
+        // StartModify, Modify, EndModify, ErasePoint (the pin under the mouse), AttachToScene,
+        // DetachFromScene. What lies under the mouse the observers say (mHot).
         public static double gpv(veltezo.slmSupportPinEditControl* p) { return p->mSize; }
         public static void gpw(veltezo.slmSupportPinEditControl* p, double v) { p->mSize = v; }
-        public static void gpx(veltezo.slmSupportPinEditControl* p) { }
-        public static void gpy(veltezo.slmSupportPinEditControl* p, uint x, uint y, uint selSize) { p->mControl.Hover(x, y, selSize); }
-        public static bool gpz(veltezo.slmSupportPinEditControl* p, uint x, uint y, uint selSize) { return false; }
-        public static void gqa(veltezo.slmSupportPinEditControl* p, uint x, uint y) { }
-        public static void gqb(veltezo.slmSupportPinEditControl* p, uint x, uint y) { }
-        public static bool gqc(veltezo.slmSupportPinEditControl* p, uint x, uint y, uint selSize) { return false; }
+
+        public static void gpx(veltezo.slmSupportPinEditControl* p)
+        {
+            if (p->mHot)
+                ObserverRegistry.Notify(p, sceneControl.kEraseRequested, null);
+        }
+
+        public static void gpy(veltezo.slmSupportPinEditControl* p, uint x, uint y, uint selSize)
+        {
+            p->mControl.Hover(x, y, selSize);
+            ObserverRegistry.Notify(p, sceneControl.kHovered, null);
+        }
+
+        public static bool gpz(veltezo.slmSupportPinEditControl* p, uint x, uint y, uint selSize)
+        {
+            gpy(p, x, y, selSize);
+            p->mModifying = p->mHot;
+            p->mStart = p->mEnd = new screenPoint(x, y);
+            return p->mModifying;
+        }
+
+        public static void gqa(veltezo.slmSupportPinEditControl* p, uint x, uint y)
+        {
+            if (p->mModifying)
+                p->mEnd = new screenPoint(x, y);
+        }
+
+        public static void gqb(veltezo.slmSupportPinEditControl* p, uint x, uint y)
+        {
+            if (!p->mModifying)
+                return;
+            p->mEnd = new screenPoint(x, y);
+            p->mModifying = false;
+            ObserverRegistry.Notify(p, sceneControl.kModifyEnded, null);
+        }
+
+        public static bool gqc(veltezo.slmSupportPinEditControl* p, uint x, uint y, uint selSize)
+        {
+            gpy(p, x, y, selSize);
+            gpx(p);
+            return p->mHot;
+        }
         public static void gps(veltezo.slmSupportPinEditControl* p) { p->mControl.AttachToScene(); }
         public static void gpt(veltezo.slmSupportPinEditControl* p) { p->mControl.DetachFromScene(); }
     }
