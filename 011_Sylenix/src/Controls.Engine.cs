@@ -143,7 +143,7 @@ namespace Sylenix
                     pts.Add(mPrep.Curve.Point(i));
                 bool closed = pts.Count > 1 && (pts[0] - pts[pts.Count - 1]).Length < 1e-9;
                 int last = closed ? pts.Count - 2 : pts.Count - 1;
-                if (ev == preplineEditControl.kModify)
+                if (ev == fmdental.preplineEditControl.kModify)
                 {
                     Point3d p = ControlGeometry.PartPointAt(mScene, mPart, at[0], at[1]);
                     int i = mpControl->mGrabbed - 1;
@@ -164,9 +164,9 @@ namespace Sylenix
                             nearest = i;
                         }
                     }
-                    if (ev == preplineEditControl.kStartModify)
+                    if (ev == fmdental.preplineEditControl.kStartModify)
                         mpControl->mGrabbed = nearest + 1;
-                    if (ev != preplineEditControl.kErasePoint || nearest < 0 || last < 3)
+                    if (ev != fmdental.preplineEditControl.kErasePoint || nearest < 0 || last < 3)
                         return;
                     pts.RemoveAt(nearest);
                     mpControl->mErased = true;

@@ -2,7 +2,7 @@
 // edit controls. They keep state only (see fmGraphics.sceneControl): points are recorded as
 // screen positions (the control's observers are told of each, and of a rotation applied), and
 // nothing is grabbed or erased since nothing can be picked, except what the observers say is
-// under the mouse (the sinter pins' top plane).
+// under the mouse (the prep line's points, the sinter pins' top plane).
 using System;
 using fmGraphics;
 using fmUtils;
