@@ -2,7 +2,7 @@
 // edit controls. They keep state only (see fmGraphics.sceneControl): points are recorded as
 // screen positions (the control's observers are told of each, and of a rotation applied), and
 // nothing is grabbed or erased since nothing can be picked, except what the observers say is
-// under the mouse (the sinter pins' top plane).
+// under the mouse (the prep line's points, the sinter pins' top plane).
 using System;
 using fmGraphics;
 using fmUtils;
@@ -36,18 +36,56 @@ namespace fmdental
         }
     }
 
-    public struct preplineEditControl
+    /// <summary>
+    /// Unlike the other controls its points can be picked: its observers, which know the line
+    /// and the scene, are told where a point is to be grabbed, moved or erased (the argument: x,
+    /// y and for a grab or erase the pick size) and set mGrabbed (1 + the index of the point
+    /// grabbed, 0 for none) and mErased.
+    /// </summary>
+    public unsafe struct preplineEditControl
     {
+        public const int kStartModify = 3, kModify = 4, kErasePoint = 5;
+
         public sceneControl mControl;
         public double mSize;
+        public int mGrabbed;
+        public bool mErased;
 
         public double Size() { return mSize; }
         public void SetSize(double v) { mSize = v; }
         public void Hover(uint x, uint y, uint selSize) { mControl.Hover(x, y, selSize); }
-        public bool StartModify(uint x, uint y, uint selSize) { return false; }
-        public void Modify(uint x, uint y) { }
-        public void EndModify(uint x, uint y) { }
-        public bool ErasePoint(uint x, uint y, uint selSize) { return false; }
+
+        public bool StartModify(uint x, uint y, uint selSize)
+        {
+            mGrabbed = 0;
+            Notify(kStartModify, new[] { x, y, selSize });
+            return mGrabbed > 0;
+        }
+
+        public void Modify(uint x, uint y)
+        {
+            if (mGrabbed > 0)
+                Notify(kModify, new[] { x, y });
+        }
+
+        public void EndModify(uint x, uint y)
+        {
+            Modify(x, y);
+            mGrabbed = 0;
+        }
+
+        public bool ErasePoint(uint x, uint y, uint selSize)
+        {
+            mErased = false;
+            Notify(kErasePoint, new[] { x, y, selSize });
+            return mErased;
+        }
+
+        private void Notify(int ev, uint[] at)
+        {
+            fixed (preplineEditControl* self = &this)
+                ObserverRegistry.Notify(self, ev, at);
+        }
         public void AttachToScene() { mControl.AttachToScene(); }
         public void DetachFromScene() { mControl.DetachFromScene(); }
 
