@@ -67,23 +67,11 @@ namespace InterfaceListView
     /// <summary>The row (and column) under the mouse changed.</summary>
     public class HotItemChangedEventArgs : EventArgs
     {
-        public int HotRowIndex { get; internal set; }
-        public int HotColumnIndex { get; internal set; }
-        public int OldHotRowIndex { get; internal set; }
-        public int OldHotColumnIndex { get; internal set; }
         public bool Handled { get; set; }
     }
 
     /// <summary>The set of row objects changed.</summary>
     public class ItemsChangedEventArgs : EventArgs
     {
-        public ItemsChangedEventArgs(int oldObjectCount, int newObjectCount)
-        {
-            OldObjectCount = oldObjectCount;
-            NewObjectCount = newObjectCount;
-        }
-
-        public int OldObjectCount { get; private set; }
-        public int NewObjectCount { get; private set; }
     }
 }

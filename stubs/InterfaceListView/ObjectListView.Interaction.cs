@@ -194,10 +194,8 @@ namespace InterfaceListView
             if (cell.RowIndex == mHotRow && cell.ColumnIndex == mHotColumn)
                 return;
             HotItemChangedEventArgs hot = new HotItemChangedEventArgs();
-            hot.OldHotRowIndex = mHotRow;
-            hot.OldHotColumnIndex = mHotColumn;
-            hot.HotRowIndex = mHotRow = cell.RowIndex;
-            hot.HotColumnIndex = mHotColumn = cell.ColumnIndex;
+            mHotRow = cell.RowIndex;
+            mHotColumn = cell.ColumnIndex;
             EventHandler<HotItemChangedEventArgs> hotHandler = HotItemChanged;
             if (hotHandler != null)
                 hotHandler(this, hot);

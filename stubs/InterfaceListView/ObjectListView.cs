@@ -177,10 +177,9 @@ namespace InterfaceListView
 
         public void SetObjects(IEnumerable collection)
         {
-            int oldCount = GetItemCount();
             mObjects = collection;
             BuildList();
-            OnItemsChanged(new ItemsChangedEventArgs(oldCount, GetItemCount()));
+            OnItemsChanged(new ItemsChangedEventArgs());
         }
 
         public void AddObject(object modelObject)
