@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -11,6 +10,7 @@ using valneVex.Commands;
 using valneVex.Components;
 using qualaRen.Commands;
 using Xunit;
+using static qualaRen.Tests.FormDriver;
 
 namespace qualaRen.Tests
 {
@@ -21,65 +21,6 @@ namespace qualaRen.Tests
     /// </summary>
     public class ElementJobsTests
     {
-        private static string Tetrahedron
-        {
-            get { return Path.Combine(Path.GetDirectoryName(typeof(ElementJobsTests).Assembly.Location), "Data", "tetrahedron.stl"); }
-        }
-
-        private static fmHyperDentForm Start(params string[] args)
-        {
-            return ProgramStart.ShowForm(new[] { "-ns", "-configdbpath:" + Path.Combine(ProgramStart.RootFolder, "config", "Database") }.Concat(args).ToArray());
-        }
-
-        /// <summary>The first entry of the form's strips and menus bound to the command.</summary>
-        private static ToolStripItem Entry<T>(Control form)
-        {
-            // The tool bars are brought up to date as after each command, the main menu as when
-            // the user opens it.
-            valneVex.Globals.UIBuilderUpdate();
-            typeof(MenuStrip).GetMethod("OnMenuActivate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(((Form)form).MainMenuStrip, new object[] { EventArgs.Empty });
-            foreach (ToolStrip strip in Strips(form))
-                foreach (ToolStripItem item in Items(strip.Items))
-                {
-                    CommandEntry entry = item.Tag as CommandEntry;
-                    if (entry != null && entry.CmdType == typeof(T))
-                        return item;
-                }
-            return null;
-        }
-
-        private static IEnumerable<ToolStrip> Strips(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if (c is ToolStrip)
-                    yield return (ToolStrip)c;
-                foreach (ToolStrip s in Strips(c))
-                    yield return s;
-            }
-        }
-
-        private static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
-        {
-            foreach (ToolStripItem item in items)
-            {
-                yield return item;
-                ToolStripDropDownItem dd = item as ToolStripDropDownItem;
-                if (dd != null)
-                    foreach (ToolStripItem sub in Items(dd.DropDownItems))
-                        yield return sub;
-            }
-        }
-
-        private static void Click<T>(fmHyperDentForm form)
-        {
-            ToolStripItem item = Entry<T>(form);
-            Assert.True(item != null, typeof(T).Name + " has an entry");
-            Assert.True(item.Enabled, typeof(T).Name + " is enabled");
-            item.PerformClick();
-            Application.DoEvents();
-        }
-
         private static NestedPart AddSelectedPart(fmHyperDentForm form)
         {
             NestedPart part = form.Model.AddPart(new Part(Tetrahedron));
@@ -90,61 +31,16 @@ namespace qualaRen.Tests
             return part;
         }
 
-        /// <summary>The view control the commands' mouse handlers listen to.</summary>
-        private static Control View(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if (c is CPF.GRV10.GRControl)
-                    return c;
-                Control found = View(c);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         /// <summary>A left click (press and release) in the view on the world point.</summary>
-        private static void ClickAt(fmHyperDentForm form, Point3d world, int clicks = 1)
+        private static void ClickAt(Point3d world, int clicks = 1)
         {
             Scene scene = (Scene)valneVex.Globals.GetCommandContext().Scene;
             Point3d at = scene.WorldToWinCoordinates(world);
             int x = (int)Math.Round(at.X), y = (int)Math.Round(scene.ViewportHeight() + at.Y);
-            Control view = View(form);
             MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, clicks, x, y, 0);
-            Raise(view, "OnMouseDown", e);
-            Raise(view, "OnMouseUp", e);
+            Mouse("Down", e);
+            Mouse("Up", e);
             Application.DoEvents();
-        }
-
-        private static void Raise(Control control, string method, MouseEventArgs e)
-        {
-            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
-        }
-
-        /// <summary>The control of the type shown in any open window (the operation panels float).</summary>
-        private static T Shown<T>() where T : Control
-        {
-            foreach (Form f in Application.OpenForms)
-            {
-                T found = Find<T>(f);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        private static T Find<T>(Control parent) where T : Control
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if (c is T)
-                    return (T)c;
-                T found = Find<T>(c);
-                if (found != null)
-                    return found;
-            }
-            return null;
         }
 
         private static void Press(Control panel, string name)
@@ -152,18 +48,7 @@ namespace qualaRen.Tests
             Control[] found = panel.Controls.Find(name, true);
             Assert.True(found.Length == 1, name);
             // As a mouse click on the button or box (Control.OnClick checks and unchecks).
-            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(found[0], new object[] { EventArgs.Empty });
-            Application.DoEvents();
-        }
-
-        private static void Select(fmHyperDentForm form, params object[] objects)
-        {
-            // SetSelection adds to the selection; without one it clears it.
-            ObjectSelection sel = new ObjectSelection();
-            foreach (object o in objects)
-                sel.Add(o);
-            form.CommandExe(new SetSelection());
-            form.CommandExe(new SetSelection { Selection = sel });
+            Raise(found[0], "OnClick", EventArgs.Empty);
             Application.DoEvents();
         }
 
@@ -217,28 +102,14 @@ namespace qualaRen.Tests
             Application.DoEvents();
         }
 
-        private static T Find<T>(Control parent, Func<T, bool> match) where T : Control
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if (c is T && match((T)c))
-                    return (T)c;
-                T found = Find<T>(c, match);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        private static void Drag(fmHyperDentForm form, Point3d from, Point3d to)
+        private static void Drag(Point3d from, Point3d to)
         {
             Scene scene = (Scene)valneVex.Globals.GetCommandContext().Scene;
-            Control view = View(form);
             Point3d a = scene.WorldToWinCoordinates(from), b = scene.WorldToWinCoordinates(to);
             int h = scene.ViewportHeight();
-            Raise(view, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, (int)Math.Round(a.X), (int)Math.Round(h + a.Y), 0));
-            Raise(view, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, (int)Math.Round(b.X), (int)Math.Round(h + b.Y), 0));
-            Raise(view, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, (int)Math.Round(b.X), (int)Math.Round(h + b.Y), 0));
+            Mouse("Down", new MouseEventArgs(MouseButtons.Left, 1, (int)Math.Round(a.X), (int)Math.Round(h + a.Y), 0));
+            Mouse("Move", new MouseEventArgs(MouseButtons.Left, 0, (int)Math.Round(b.X), (int)Math.Round(h + b.Y), 0));
+            Mouse("Up", new MouseEventArgs(MouseButtons.Left, 1, (int)Math.Round(b.X), (int)Math.Round(h + b.Y), 0));
             Application.DoEvents();
         }
 
@@ -265,23 +136,23 @@ namespace qualaRen.Tests
                 Click<ShowOperationConnectorPanel>(form);
                 OperationConnectorPanel panel = Shown<OperationConnectorPanel>();
                 Assert.IsType<SetConnector>(CommandHandler.GetInstance().CurrentCommand);
-                ClickAt(form, OnTop(part, 3, 5));
+                ClickAt(OnTop(part, 3, 5));
                 Assert.Equal(1u, part.CountConnectors());
 
                 Press(panel, "buttonTraverse");
-                ClickAt(form, OnTop(part, 1, 14));
-                ClickAt(form, OnTop(other, 1, 14));
+                ClickAt(OnTop(part, 1, 14));
+                ClickAt(OnTop(other, 1, 14));
                 Connector traverse = Assert.Single(other.GetConnectors());
                 Assert.Same(part.GetConnectors()[1], traverse.ConnectedWith);
                 Assert.Same(traverse, traverse.ConnectedWith.ConnectedWith);
 
                 Press(panel, "buttonSuggest");
-                ClickAt(form, OnTop(part, 7, 2));
+                ClickAt(OnTop(part, 7, 2));
                 Assert.Equal(1u, part.CountConnectors());
                 Assert.Null(part.GetConnectors()[0].ConnectedWith);
 
                 Press(panel, "buttonScrewchannel");
-                ClickAt(form, OnTop(part, 3, 8));
+                ClickAt(OnTop(part, 3, 8));
                 Connector screw = Assert.Single(part.GetConnectors());
                 Assert.True(screw.BlankDependent);
                 Assert.Equal(2.2 + 2 * 2, screw.Diameter, 6);
@@ -297,28 +168,12 @@ namespace qualaRen.Tests
 
                 Point3d end = other.NestedPartToWorldTransformation * traverse.EndPos;
                 Click<MoveConnector>(form);
-                Drag(form, end, end + new Vector3d(0, -3, 0));
+                Drag(end, end + new Vector3d(0, -3, 0));
                 Assert.Equal(end.Y - 3, (other.NestedPartToWorldTransformation * traverse.EndPos).Y, 1);
-                ClickAt(form, end + new Vector3d(0, 40, 0));
+                ClickAt(end + new Vector3d(0, 40, 0));
                 Assert.Null(CommandHandler.GetInstance().CurrentCommand);
                 form.CloseFormImmediately();
             }
-        }
-
-        private static string Data(string file)
-        {
-            return Path.Combine(Path.GetDirectoryName(typeof(ElementJobsTests).Assembly.Location), "Data", file);
-        }
-
-        private static bool Pump(Func<bool> done, double seconds = 20)
-        {
-            System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
-            while (!done() && watch.Elapsed.TotalSeconds < seconds)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-            return done();
         }
 
         /// <summary>
@@ -371,7 +226,7 @@ namespace qualaRen.Tests
 
                 Click<ShowOperationSinteringPinPanel>(form);
                 Assert.IsType<SetSinterPin>(CommandHandler.GetInstance().CurrentCommand);
-                ClickAt(form, OnTop(part, 2, 12));
+                ClickAt(OnTop(part, 2, 12));
                 SinterPin pin = Assert.Single(part.GetSinterPins());
                 Assert.Equal(OnTop(part, 2, 12).X, (pin.PinToWorldTrafo * pin.Position).X, 1);
                 Close(Shown<OperationSinteringPinPanel>());
@@ -379,9 +234,9 @@ namespace qualaRen.Tests
                 Select(form, pin);
                 Point3d at = pin.PinToWorldTrafo * pin.Position;
                 Click<MoveSinterPin>(form);
-                Drag(form, at, at + new Vector3d(2, 0, 0));
+                Drag(at, at + new Vector3d(2, 0, 0));
                 Assert.Equal(at.X + 2, (pin.PinToWorldTrafo * pin.Position).X, 1);
-                ClickAt(form, at + new Vector3d(0, 40, 0));
+                ClickAt(at + new Vector3d(0, 40, 0));
 
                 Select(form, pin);
                 ChooseProfile<SetSinterPinProfile>(form, "Standard");
@@ -396,15 +251,15 @@ namespace qualaRen.Tests
                 Scene scene = (Scene)valneVex.Globals.GetCommandContext().Scene;
                 scene.SetCustomViewDirection(0, 1, 0, top);
                 Click<SetSinterPinTopPlane>(form);
-                Drag(form, top, top + new Vector3d(0, 0, 3));
+                Drag(top, top + new Vector3d(0, 0, 3));
                 Assert.Equal(plane + 3, part.SinterPinTopPlane, 1);
-                ClickAt(form, top + new Vector3d(40, 0, 0));
+                ClickAt(top + new Vector3d(40, 0, 0));
                 Assert.Null(CommandHandler.GetInstance().CurrentCommand);
 
                 TopView(part);
                 Click<ShowOperationConnectorPanel>(form);
                 Press(Shown<OperationConnectorPanel>(), "buttonFrame");
-                ClickAt(form, OnTop(part, 4, 8));
+                ClickAt(OnTop(part, 4, 8));
                 Assert.NotNull(part.SFrame);
                 Close(Shown<OperationConnectorPanel>());
                 form.CloseFormImmediately();
@@ -456,7 +311,7 @@ namespace qualaRen.Tests
                 scene.ZoomAll();
                 Click<ShowOperationSupportStructurePanel>(form);
                 Assert.IsType<SetSupportStructure>(CommandHandler.GetInstance().CurrentCommand);
-                ClickAt(form, part.PartToWorldTransformation * new Point3d(2, 6, 0));
+                ClickAt(part.PartToWorldTransformation * new Point3d(2, 6, 0));
                 Close(Shown<qualaRen.Operations.LaserSintering.OperationSupportStructurePanel>());
                 SLMSupportStructure structure = Assert.Single(part.GetSupportStructures());
                 Point3d[] pins = structure.GetPins();
@@ -465,9 +320,9 @@ namespace qualaRen.Tests
                 Select(form, structure);
                 Click<MoveSLMSupportPin>(form);
                 Point3d from = part.NestedPartToWorldTransformation * pins[0], to = part.PartToWorldTransformation * new Point3d(4.5, 4.5, 0);
-                Drag(form, from, to);
+                Drag(from, to);
                 Assert.Equal(4.5, structure.GetPins()[0].X, 1);
-                ClickAt(form, to + new Vector3d(40, 0, 0));
+                ClickAt(to + new Vector3d(40, 0, 0));
 
                 Select(form, part);
                 Click<CalculateLSProcess>(form);

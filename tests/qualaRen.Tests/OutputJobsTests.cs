@@ -17,6 +17,7 @@ using fmHDCalcMerge;
 using fmHDCalcMerge.Commands;
 using fmHDCalcMerge.DataModels;
 using Xunit;
+using static qualaRen.Tests.FormDriver;
 
 namespace qualaRen.Tests
 {
@@ -28,82 +29,15 @@ namespace qualaRen.Tests
     {
         private static readonly string Work = Path.Combine(Path.GetTempPath(), "qualaRenOutputJobs");
 
-        /// <summary>The form as Main starts it on the shipped configuration database.</summary>
-        private static fmHyperDentForm Start(params string[] args)
-        {
-            return ProgramStart.ShowForm(new[] { "-ns", "-configdbpath:" + Path.Combine(ProgramStart.RootFolder, "config", "Database") }.Concat(args).ToArray());
-        }
-
-        private static string Tetrahedron
-        {
-            get { return Path.Combine(Path.GetDirectoryName(typeof(OutputJobsTests).Assembly.Location), "Data", "tetrahedron.stl"); }
-        }
-
-        /// <summary>The first entry of the form's strips and menus bound to the command.</summary>
-        private static ToolStripItem Entry<T>(Control form)
-        {
-            return Entry<T>(Strips(form));
-        }
-
-        private static ToolStripItem Entry<T>(IEnumerable<ToolStrip> strips)
-        {
-            foreach (ToolStrip strip in strips)
-                foreach (ToolStripItem item in Items(strip.Items))
-                {
-                    CommandEntry entry = item.Tag as CommandEntry;
-                    if (entry != null && entry.CmdType == typeof(T))
-                        return item;
-                }
-            return null;
-        }
-
-        private static IEnumerable<ToolStrip> Strips(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if (c is ToolStrip)
-                    yield return (ToolStrip)c;
-                foreach (ToolStrip s in Strips(c))
-                    yield return s;
-            }
-            if (parent.ContextMenuStrip != null)
-                yield return parent.ContextMenuStrip;
-        }
-
         /// <summary>The entry of the 3D view's context menu bound to the command, as a right click opens the menu.</summary>
         private static ToolStripItem ContextEntry<T>(fmHyperDentForm form)
         {
-            Control view = form.GetCommandContext().ModelView.Handler.GrControl;
             foreach (string what in new[] { "Down", "Up" })
-                typeof(Control).GetMethod("OnMouse" + what, BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 20, 20, 0) });
+                Mouse(what, new MouseEventArgs(MouseButtons.Right, 1, 20, 20, 0));
             ContextMenuStrip menu = (ContextMenuStrip)typeof(fmHyperDentForm).GetField("graphicContextMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
             Assert.True(menu.Visible);
             menu.Close();
-            return Entry<T>(new[] { menu });
-        }
-
-        private static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
-        {
-            foreach (ToolStripItem item in items)
-            {
-                yield return item;
-                ToolStripDropDownItem dd = item as ToolStripDropDownItem;
-                if (dd != null)
-                    foreach (ToolStripItem sub in Items(dd.DropDownItems))
-                        yield return sub;
-            }
-        }
-
-        private static bool Pump(Func<bool> done, double seconds = 20)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.Elapsed.TotalSeconds < seconds)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            return done();
+            return Entry<T>(menu);
         }
 
         private static NestedPart PrepareCalculation(fmHyperDentForm form, string blankName, string partFile = null)
@@ -113,11 +47,7 @@ namespace qualaRen.Tests
             form.Model.SetFixture(new Fixture(FixtureTypeSet.GetAll()[0]));
             NestedPart part = form.Model.AddPart(new Part(partFile ?? Tetrahedron));
             part.MillStrategy.Assign(new MillStrategyProfileSet().GetAll()[0]);
-            ObjectSelection sel = new ObjectSelection();
-            sel.Add(part);
-            form.CommandExe(new SetSelection());
-            form.CommandExe(new SetSelection { Selection = sel });
-            Application.DoEvents();
+            Select(form, part);
             return part;
         }
 
@@ -157,7 +87,6 @@ namespace qualaRen.Tests
         private static void Calculate(fmHyperDentForm form, NestedPart part, bool stop = false)
         {
             ToolStripItem calc = Entry<CalculateToolpaths>(form);
-            valneVex.Globals.UIBuilderUpdate();
             Assert.True(calc.Enabled);
             calc.PerformClick();
             CalculationOutputAdministrationControl admin = (CalculationOutputAdministrationControl)form.CalcDockContent.Controls[0];
@@ -215,7 +144,6 @@ namespace qualaRen.Tests
                     Assert.Equal(new[] { "Calculation started...", "tetrahedron", folder, "Calculation done." },
                         messages.Items.Cast<object>().Select(i => i.ToString()));
 
-                    valneVex.Globals.UIBuilderUpdate();
                     List<string> shown = Messages(() =>
                     {
                         Entry<OpenExplorerCalcPath>(form).PerformClick();
@@ -318,12 +246,6 @@ namespace qualaRen.Tests
             }
         }
 
-        /// <summary>Activates the main menu as a click on it does: its entries are updated.</summary>
-        private static void OpenMenu(fmHyperDentForm form)
-        {
-            typeof(MenuStrip).GetMethod("OnMenuActivate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form.MainMenuStrip, new object[] { EventArgs.Empty });
-        }
-
         /// <summary>
         /// Printing is licensed ("report"): with the licence refused the print entries are
         /// disabled. Past the check the preview shows the project's print document; the project
@@ -336,7 +258,6 @@ namespace qualaRen.Tests
             using (fmHyperDentForm form = Start())
             {
                 form.Model.AddPart(new Part(Tetrahedron));
-                OpenMenu(form);
                 Assert.False(Entry<PrintProject>(form).Enabled);
                 Assert.False(Entry<PrintProjectPreview>(form).Enabled);
                 Assert.False(Entry<PrintProjectPageSetup>(form).Enabled);
@@ -382,16 +303,6 @@ namespace qualaRen.Tests
             }
         }
 
-        private static IEnumerable<Control> Descendants(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control d in Descendants(c))
-                    yield return d;
-            }
-        }
-
         /// <summary>
         /// The settings dialogs open from the settings menu on the shipped configuration
         /// database; the licensed ones (tools and milling strategies: "templateedit", import
@@ -406,11 +317,10 @@ namespace qualaRen.Tests
             string export = Path.Combine(Work, "tools" + hyperDENTDBConst.HDDBEXP);
             using (fmHyperDentForm form = Start())
             {
-                OpenMenu(form);
                 List<string> shown = new List<string>();
                 Action<Form> read = d =>
                 {
-                    shown.Add(d.GetType().Name + ": " + string.Join("|", Descendants(d).Select(c => c.Text)));
+                    shown.Add(d.GetType().Name + ": " + string.Join("|", Controls(d).Select(c => c.Text)));
                     d.Close();
                 };
                 foreach (ToolStripItem entry in new[] { Entry<ShowGeneralSettingsDialog>(form), Entry<ShowMachiningSettingsDialog>(form),
@@ -447,13 +357,13 @@ namespace qualaRen.Tests
                 {
                     if (d is ControlViewDialog)
                     {
-                        imported.AddRange(Descendants(d).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value + ": " + r.Cells[2].Value));
+                        imported.AddRange(Controls(d).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value + ": " + r.Cells[2].Value));
                         d.Close();
                     }
                     else if (!(d is InfoBox.InformationBoxForm))
                     {
-                        Descendants(d).OfType<ComboBox>().ElementAt(1).Text = export;
-                        Descendants(d).OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                        Controls(d).OfType<ComboBox>().ElementAt(1).Text = export;
+                        Controls(d).OfType<Button>().Single(b => b.Text == "Open").PerformClick();
                     }
                 }));
                 Assert.Contains("Ball mill 1.0: Existing object identical to imported object", imported);
@@ -650,7 +560,6 @@ namespace qualaRen.Tests
                 {
                     NestedPart part = PrepareCalculation(form, blank);
                     Calculate(form, part);
-                    OpenMenu(form);
                     string language = "-s:language:" + AppGlobals.Instance().GetValue("language");
 
                     Assert.Empty(Started("renveDor.exe", Entry<StartLicenseCenter>(form).PerformClick));
@@ -664,7 +573,6 @@ namespace qualaRen.Tests
                     Assert.Contains("hyperVIEW.exe", Assert.Single(shown));
 
                     Entry<RefreshLicencing>(form).PerformClick();
-                    OpenMenu(form);
                     Assert.False(Entry<PrintProject>(form).Enabled);
                     form.CloseFormImmediately();
                 }

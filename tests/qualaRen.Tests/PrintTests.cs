@@ -8,6 +8,7 @@ using Sylenix.Dental;
 using valneVex.Commands;
 using qualaRen.AppLogic;
 using Xunit;
+using static qualaRen.Tests.FormDriver;
 
 namespace qualaRen.Tests
 {
@@ -17,11 +18,6 @@ namespace qualaRen.Tests
     /// </summary>
     public class PrintTests
     {
-        private static string Tetrahedron
-        {
-            get { return Path.Combine(Path.GetDirectoryName(typeof(PrintTests).Assembly.Location), "Data", "tetrahedron.stl"); }
-        }
-
         /// <summary>
         /// The project printout holds one group of lines per part and flows onto further pages
         /// when the parts do not fit one page.

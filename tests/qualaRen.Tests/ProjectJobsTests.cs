@@ -1,14 +1,14 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Sylenix.Dental;
 using valneVex.AppLogic;
 using valneVex.Commands;
+using qualaRen.Commands;
 using Xunit;
+using static qualaRen.Tests.FormDriver;
 
 namespace qualaRen.Tests
 {
@@ -17,11 +17,6 @@ namespace qualaRen.Tests
     /// </summary>
     public class ProjectJobsTests
     {
-        private static string Tetrahedron
-        {
-            get { return Path.Combine(Path.GetDirectoryName(typeof(ProjectJobsTests).Assembly.Location), "Data", "tetrahedron.stl"); }
-        }
-
         private static string Folder(string name)
         {
             string dir = Path.Combine(Path.GetTempPath(), "qualaRen.Tests", name);
@@ -31,125 +26,12 @@ namespace qualaRen.Tests
             return dir;
         }
 
-        /// <summary>
-        /// The form as Main starts it, on the shipped configuration database (the tests run from
-        /// their own bin folder, beside which the default database folder is empty).
-        /// </summary>
-        private static fmHyperDentForm Start(params string[] args)
-        {
-            string db = "-configdbpath:" + Path.Combine(ProgramStart.RootFolder, "config", "Database");
-            return ProgramStart.ShowForm(new[] { "-ns", db }.Concat(args).ToArray());
-        }
-
-        /// <summary>The main menu entry of a command, updated as the opened menu updates it.</summary>
-        private static ToolStripItem MenuEntry(fmHyperDentForm form, string command)
-        {
-            form.UIBuilder.UpdateMenuStrip(valneVex.Globals.GetCommandContext(), form.MainMenuStrip);
-            return Entry(form.MainMenuStrip.Items, command);
-        }
-
-        /// <summary>The entry the form built for a command, searched through the items and their submenus.</summary>
-        private static ToolStripItem Entry(ToolStripItemCollection items, string command)
-        {
-            foreach (ToolStripItem item in items)
-            {
-                CommandEntry entry = item.Tag as CommandEntry;
-                if (entry != null && entry.CmdType != null && entry.CmdType.Name == command)
-                    return item;
-                ToolStripDropDownItem drop = item as ToolStripDropDownItem;
-                if (drop != null)
-                {
-                    ToolStripItem found = Entry(drop.DropDownItems, command);
-                    if (found != null)
-                        return found;
-                }
-            }
-            return null;
-        }
-
-        /// <summary>Clicks the main menu entry of a command, as the user does.</summary>
-        private static void Click(fmHyperDentForm form, string command)
-        {
-            ToolStripItem item = MenuEntry(form, command);
-            Assert.True(item != null, command + " is in the main menu");
-            Assert.True(item.Enabled, command + " is enabled");
-            item.PerformClick();
-            Application.DoEvents();
-        }
-
-        private static readonly List<Form> sAnswered = new List<Form>();
-
-        /// <summary>Answers the next modal dialog that opens (the handler runs once, from a timer).</summary>
-        private static void OnDialog(Action<Form> answer)
-        {
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !sAnswered.Contains(f));
-                if (dialog == null)
-                    return;
-                sAnswered.Add(dialog);
-                timer.Stop();
-                timer.Dispose();
-                try
-                {
-                    answer(dialog);
-                }
-                finally
-                {
-                    if (dialog.Visible && dialog.DialogResult == DialogResult.None)
-                        dialog.DialogResult = DialogResult.Cancel;
-                }
-            };
-            timer.Start();
-        }
-
-        /// <summary>Answers an open or save dialog with a file: the name typed into its name field, then accepted.</summary>
-        private static void AnswerFileDialog(string file)
-        {
-            OnDialog(dialog => FillFileDialog(dialog, file));
-        }
-
-        private static void FillFileDialog(Form dialog, string file)
-        {
-            Control list = Controls(dialog).FirstOrDefault(c => c.GetType().Name == "FileListPanel");
-            Control name = list != null ? Controls(list).First(c => c is TextBox && c.Parent is TableLayoutPanel)
-                : Controls(dialog).First(c => c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown);
-            name.Text = file;
-            ((Button)dialog.AcceptButton).PerformClick();
-        }
-
-        private static IEnumerable<Control> Controls(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control child in Controls(c))
-                    yield return child;
-            }
-        }
-
-        /// <summary>Runs the form's events until the condition holds (at most a few seconds).</summary>
-        private static void WaitFor(Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(5);
-            while (!condition() && DateTime.Now < end)
-                Application.DoEvents();
-        }
-
-        /// <summary>Sends a mouse event to the 3D view as Windows Forms raises it.</summary>
-        private static void Mouse(Control view, string what, MouseButtons button, int x, int y)
-        {
-            typeof(Control).GetMethod("OnMouse" + what, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(view, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
-        }
-
         /// <summary>A milling project with the shipped blank type and one part.</summary>
         private static void BlankWithPart(fmHyperDentForm form)
         {
             CommandContext cc = valneVex.Globals.GetCommandContext();
             BlankType type = new BlankTypeSet().GetAll(form.Model)[0];
-            CommandHandler.GetInstance().CommandExe(new qualaRen.Commands.LoadBlank(1, 1, 1, type, "B-1"));
+            CommandHandler.GetInstance().CommandExe(new LoadBlank(1, 1, 1, type, "B-1"));
             Assert.NotNull(form.Model.GetBlank());
             form.Model.AddPart(new Part(Tetrahedron));
         }
@@ -164,18 +46,18 @@ namespace qualaRen.Tests
             using (fmHyperDentForm form = Start())
             {
                 DomainModel first = form.Model;
-                Click(form, "ProjectNew_LaserSintering");
+                Click<ProjectNew_LaserSintering>(form.MainMenuStrip);
                 Assert.NotSame(first, form.Model);
                 Assert.Equal(ProjectType.LaserSintering, form.Model.GetProjectType());
-                Assert.NotNull(Entry(form.OperationToolBar().Items, "CalculateLSProcess"));
-                Click(form, "ProjectNew_Hybrid");
+                Assert.NotNull(Entry<CalculateLSProcess>(form.OperationToolBar()));
+                Click<ProjectNew_Hybrid>(form.MainMenuStrip);
                 Assert.Equal(ProjectType.Hybrid, form.Model.GetProjectType());
                 valneVex.Globals.GetCommandContext().Handler.SelectObject(form.Model.AddPart(new Part(Tetrahedron)));
-                Click(form, "ProjectClose");
+                Click<ProjectClose>(form.MainMenuStrip);
                 Assert.Empty(valneVex.Globals.GetCommandContext().Selection.GetObjects());
                 Assert.Equal(ProjectType.Milling, form.Model.GetProjectType());
                 Assert.Empty(form.Model.GetParts());
-                Assert.Null(Entry(form.OperationToolBar().Items, "CalculateLSProcess"));
+                Assert.Null(Entry<CalculateLSProcess>(form.OperationToolBar()));
                 form.Close();
             }
         }
@@ -194,28 +76,28 @@ namespace qualaRen.Tests
             {
                 BlankWithPart(form);
                 AnswerFileDialog(first);
-                Click(form, "SaveProjectAs");
+                Click<SaveProjectAs>(form.MainMenuStrip);
                 Assert.True(File.Exists(first));
                 Assert.Equal(first, form.mModelDatabase.Filename);
 
                 form.Model.AddPart(new Part(Tetrahedron));
-                Click(form, "SaveProject");
+                Click<SaveProject>(form.MainMenuStrip);
                 AnswerFileDialog(copy);
-                Click(form, "SaveProjectCopy");
+                Click<SaveProjectCopy>(form.MainMenuStrip);
                 Assert.True(File.Exists(copy));
                 Assert.Equal(first, form.mModelDatabase.Filename);
 
-                Click(form, "ProjectClose");
+                Click<ProjectClose>(form.MainMenuStrip);
                 Assert.Null(form.Model.GetBlank());
                 AnswerFileDialog(copy);
-                Click(form, "ProjectOpen");
+                Click<ProjectOpen>(form.MainMenuStrip);
                 Assert.Equal("B-1", form.Model.GetBlank().Name);
                 Assert.Equal(2, form.Model.GetParts().Length);
                 form.Close();
             }
             using (fmHyperDentForm form = Start(first))
             {
-                WaitFor(() => form.Model.GetParts().Length > 0);
+                Pump(() => form.Model.GetParts().Length > 0);
                 Assert.Equal(2, form.Model.GetParts().Length);
                 form.Close();
             }
@@ -243,18 +125,18 @@ namespace qualaRen.Tests
                 try
                 {
                     AnswerFileDialog(project);
-                    Click(form, "SaveProjectAs");
+                    Click<SaveProjectAs>(form.MainMenuStrip);
                 }
                 finally
                 {
                     AppGlobals.Instance().SetValue("savedBlank_Activate", false);
                 }
-                Click(form, "ProjectClose");
+                Click<ProjectClose>(form.MainMenuStrip);
                 Assert.Null(form.Model.GetBlank());
 
                 using (OpenBlankDialog dialog = new OpenBlankDialog(form.Model, OpenBlankDialog.LoadMode.LoadProject))
                 {
-                    OnDialog(shown =>
+                    OnDialog<Form>(shown =>
                     {
                         DataGridView grid = Controls(shown).OfType<DataGridView>().First();
                         grid.Rows[0].Selected = true;
@@ -281,19 +163,18 @@ namespace qualaRen.Tests
             File.WriteAllText(macro, "<camorder><loadparts><file>" + Tetrahedron + "</file></loadparts></camorder>");
             using (fmHyperDentForm form = Start(macro))
             {
-                WaitFor(() => form.Model.GetParts().Length == 1);
+                Pump(() => form.Model.GetParts().Length == 1);
                 Assert.Single(form.Model.GetParts());
 
                 AnswerFileDialog(Tetrahedron);
-                Click(form, "ShowOpenPartDialog");
+                Click<ShowOpenPartDialog>(form.MainMenuStrip);
                 CommandContext cc = valneVex.Globals.GetCommandContext();
                 Assert.Equal(2, form.Model.GetParts().Length);
                 Assert.Same(form.Model.GetParts()[1], cc.Selection.GetObjects()[0]);
 
                 DataObject data = new DataObject(DataFormats.FileDrop, new[] { Tetrahedron });
                 Point centre = cc.ModelView.PointToScreen(new Point(cc.ModelView.Width / 2, cc.ModelView.Height / 2));
-                typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(cc.ModelView, new object[] { new DragEventArgs(data, 0, centre.X, centre.Y, DragDropEffects.Copy, DragDropEffects.Copy) });
+                Raise(cc.ModelView, "OnDragDrop", new DragEventArgs(data, 0, centre.X, centre.Y, DragDropEffects.Copy, DragDropEffects.Copy));
                 NestedPart[] parts = form.Model.GetParts();
                 Assert.Equal(3, parts.Length);
                 Assert.Same(parts[2], cc.Selection.GetObjects()[0]);
@@ -349,12 +230,12 @@ namespace qualaRen.Tests
                 CommandContext cc = valneVex.Globals.GetCommandContext();
                 BlankWithPart(form);
                 NestedPart part = form.Model.AddPart(new Part(partFile));
-                CommandHandler.GetInstance().CommandExe(new qualaRen.Commands.SaveProject { SaveName = Path.Combine(dir, "admin.hdproj") });
+                CommandHandler.GetInstance().CommandExe(new SaveProject { SaveName = Path.Combine(dir, "admin.hdproj") });
                 Assert.Equal(new[] { "B-1" }, form.PartManager.GetPartNestingBlankNames(partFile));
                 cc.Handler.SelectObject(part);
 
                 IPartType chosen = null;
-                OnDialog(dialog =>
+                OnDialog<Form>(dialog =>
                 {
                     qualaRen.Dialogs.Object.ObjectTypeListView list = Controls(dialog).OfType<qualaRen.Dialogs.Object.ObjectTypeListView>().First();
                     int index = Array.FindIndex(list.AllPartTypes, t => !t.EqualsPartType(part.Part.Type));
@@ -362,18 +243,18 @@ namespace qualaRen.Tests
                     chosen = list.AllPartTypes[index];
                     ((Button)dialog.AcceptButton).PerformClick();
                 });
-                Click(form, "ChangePartType");
+                Click<ChangePartType>(form.MainMenuStrip);
                 Assert.True(chosen.EqualsPartType(part.Part.Type));
 
-                Click(form, "SetPartLock");
+                Click<SetPartLock>(form.MainMenuStrip);
                 Assert.True(part.GetUserLocked());
-                Click(form, "SetPartLock");
+                Click<SetPartLock>(form.MainMenuStrip);
                 Assert.False(part.GetUserLocked());
-                Assert.False(MenuEntry(form, "SetCodeProtection").Enabled);
+                Assert.False(Entry(form.MainMenuStrip, typeof(SetPartLock).Assembly.GetType("qualaRen.Commands.SetCodeProtection")).Enabled);
 
                 part.NestingTransformation = Sylenix.Geo.Matrix3d.CreateMoveMatrix(new Sylenix.Geo.Vector3d(1, 2, 3));
                 AnswerFileDialog(other);
-                Click(form, "ExchangePart");
+                Click<ExchangePart>(form.MainMenuStrip);
                 NestedPart exchanged = (NestedPart)cc.Selection.GetObjects()[0];
                 Assert.True(part.IsDeleted());
                 Assert.Equal("other", Path.GetFileNameWithoutExtension(exchanged.Part.ModelFilename));
@@ -383,15 +264,15 @@ namespace qualaRen.Tests
                     .Single(c => c.Name == typeof(PartMessageDataGridView).ToString());
                 messages.Hide();
                 exchanged.NestingTransformation = Sylenix.Geo.Matrix3d.CreateMoveMatrix(new Sylenix.Geo.Vector3d(500, 0, 0));
-                Click(form, "ShowPartMessages");
+                Click<ShowPartMessages>(form.MainMenuStrip);
                 Assert.True(messages.Visible);
                 Assert.Single(Controls(messages).OfType<PartMessageDataGridView>().Single().ObjectListView.Items.Cast<ListViewItem>());
 
-                Click(form, "DeletePart");
+                Click<DeletePart>(form.MainMenuStrip);
                 Assert.Single(form.Model.GetParts());
 
                 File.Delete(partFile);
-                Click(form, "PartAdminCleanUp");
+                Click<PartAdminCleanUp>(form.MainMenuStrip);
                 Assert.Empty(form.PartManager.GetPartNestingBlankNames(partFile));
                 form.Close();
             }
@@ -418,23 +299,23 @@ namespace qualaRen.Tests
                 cc.Handler.SelectObject(part);
 
                 AnswerFileDialog(saved);
-                Click(form, "SavePart");
+                Click<SavePart>(form.MainMenuStrip);
                 Assert.True(File.Exists(saved));
 
                 AppGlobals.Instance().SetValue("lastUsedExportPartFolder", exported);
-                OnDialog(dialog =>
+                OnDialog<Form>(dialog =>
                 {
                     FillFileDialog(dialog, script);
-                    OnDialog(folders => ((Button)folders.AcceptButton).PerformClick());
+                    OnDialog<Form>(folders => ((Button)folders.AcceptButton).PerformClick());
                 });
-                Click(form, "ExportPart");
+                Click<ExportPart>(form.MainMenuStrip);
                 Assert.True(File.Exists(Path.Combine(exported, "B-1_" + part.Part.Name + ".stl")));
                 Assert.True(File.Exists(Path.Combine(exported, part.Part.Name + ".hdpartz")));
                 part.Part.SetCodeProtection("C-1", 7);
-                Assert.False(MenuEntry(form, "ExportPart").Enabled);
+                Assert.False(Entry<ExportPart>(form.MainMenuStrip).Enabled);
 
                 AnswerFileDialog(saved);
-                Click(form, "ShowOpenPartDialog");
+                Click<ShowOpenPartDialog>(form.MainMenuStrip);
                 NestedPart again = form.Model.GetParts()[1];
                 Assert.Equal(part.Part.Name, again.Part.Name);
                 Assert.Equal(part.Part.Mesh.NrOfPatches, again.Part.Mesh.NrOfPatches);
@@ -460,43 +341,42 @@ namespace qualaRen.Tests
 
                 ObjectSelection chosen = new ObjectSelection();
                 chosen.Add(right);
-                form.CommandExe(new qualaRen.Commands.SetSelection { Selection = chosen });
+                form.CommandExe(new SetSelection { Selection = chosen });
                 Assert.Same(right, cc.Selection.GetObjects().Single());
 
-                Click(form, "ZoomSelected");
+                Click<ZoomSelected>(form.MainMenuStrip);
                 Assert.Equal(right.BoundingBox.Minimum.X + right.BoundingBox.Maximum.X, 2 * scene.CurrentViewCentre().X, 6);
-                Click(form, "ZoomAll");
+                Click<ZoomAll>(form.MainMenuStrip);
                 Assert.True(scene.CurrentViewCentre().X < right.BoundingBox.Minimum.X);
                 Sylenix.Geo.Point3d centre = scene.CurrentViewCentre();
-                Click(form, "ZoomWindow");
-                Control view = cc.ModelView.Handler.GrControl;
-                Mouse(view, "Down", MouseButtons.Left, 10, 10);
-                Mouse(view, "Move", MouseButtons.Left, 60, 50);
-                Mouse(view, "Up", MouseButtons.Left, 60, 50);
-                Mouse(view, "Up", MouseButtons.Right, 60, 50);
+                Click<ZoomWindow>(form.MainMenuStrip);
+                Mouse("Down", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+                Mouse("Move", new MouseEventArgs(MouseButtons.Left, 1, 60, 50, 0));
+                Mouse("Up", new MouseEventArgs(MouseButtons.Left, 1, 60, 50, 0));
+                Mouse("Up", new MouseEventArgs(MouseButtons.Right, 1, 60, 50, 0));
                 Assert.Null(CommandHandler.GetInstance().CurrentCommand);
                 Assert.NotEqual(centre.ToString(), scene.CurrentViewCentre().ToString());
 
-                Click(form, "HideAllExceptSelected");
+                Click<HideAllExceptSelected>(form.MainMenuStrip);
                 Assert.False(scene.IsShown(left));
                 Assert.True(scene.IsShown(right));
-                Click(form, "HideSelected");
+                Click<HideSelected>(form.MainMenuStrip);
                 Assert.False(scene.IsShown(right));
                 Assert.Empty(cc.Selection.GetObjects());
-                Click(form, "ShowAll");
+                Click<ShowAll>(form.MainMenuStrip);
                 Assert.True(scene.IsShown(left) && scene.IsShown(right));
 
-                form.CommandExe(new qualaRen.Commands.SetSelection { Selection = chosen });
-                Click(form, "DeleteSelection");
+                form.CommandExe(new SetSelection { Selection = chosen });
+                Click<DeleteSelection>(form.MainMenuStrip);
                 Assert.True(right.IsDeleted());
-                Click(form, "Undo");
+                Click<Undo>(form.MainMenuStrip);
                 Assert.False(right.IsDeleted());
-                Click(form, "Redo");
+                Click<Redo>(form.MainMenuStrip);
                 Assert.True(right.IsDeleted());
 
                 SinterPin pin = left.CreateSinterPin(left.BoundingBox.Maximum, 1.0, 0.0);
                 cc.Handler.SelectObject(pin);
-                Click(form, "ShowSelectionEditPanel");
+                Click<ShowSelectionEditPanel>(form.MainMenuStrip);
                 Assert.IsType<OperationSinteringPinEditPanel>(form.OperationWindow.Panel);
                 form.OperationWindow.Hide();
                 Assert.Null(CommandHandler.GetInstance().CurrentCommand);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Sylenix.Dental;
 using Sylenix.Geo;
@@ -14,6 +13,7 @@ using qualaRen.AppLogic;
 using qualaRen.Commands;
 using qualaRen.Dialogs.Blank.NewBlankDialog;
 using Xunit;
+using static qualaRen.Tests.FormDriver;
 
 namespace qualaRen.Tests
 {
@@ -65,7 +65,7 @@ namespace qualaRen.Tests
 
             public NestedPart AddSelectedPart()
             {
-                NestedPart np = Model.AddPart(new Part(Path.Combine(Path.GetDirectoryName(typeof(SetupJobsTests).Assembly.Location), "Data", "tetrahedron.stl")));
+                NestedPart np = Model.AddPart(new Part(Tetrahedron));
                 Select(np);
                 return np;
             }
@@ -99,55 +99,6 @@ namespace qualaRen.Tests
 
         #region helpers
 
-        private static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
-        {
-            foreach (ToolStripItem item in items)
-            {
-                yield return item;
-                ToolStripDropDownItem dropDown = item as ToolStripDropDownItem;
-                if (dropDown != null)
-                    foreach (ToolStripItem sub in Items(dropDown.DropDownItems))
-                        yield return sub;
-            }
-        }
-
-        private static IEnumerable<T> AllOf<T>(Control parent) where T : Control
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if (c is T)
-                    yield return (T)c;
-                foreach (T inner in AllOf<T>(c))
-                    yield return inner;
-            }
-        }
-
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return AllOf<T>(parent).First(c => c.Name == name);
-        }
-
-        /// <summary>
-        /// The menu or tool bar entry the form built for the command.
-        /// </summary>
-        private static ToolStripItem Entry(Form form, string command)
-        {
-            Application.DoEvents();
-            return AllOf<ToolStrip>(form).SelectMany(s => Items(s.Items))
-                .First(i => i.Tag is CommandEntry && ((CommandEntry)i.Tag).CmdType.Name == command);
-        }
-
-        private static void Click(Form form, string command)
-        {
-            ToolStripItem item = Entry(form, command);
-            Assert.True(item.Enabled, command + " is disabled");
-            sDialogError = null;
-            item.PerformClick();
-            Application.DoEvents();
-            if (sDialogError != null)
-                throw new InvalidOperationException("in a dialog of " + command, sDialogError);
-        }
-
         /// <summary>
         /// Types the text into the number field and leaves it, which takes the number over.
         /// </summary>
@@ -155,52 +106,7 @@ namespace qualaRen.Tests
         {
             TextBox box = AllOf<TextBox>(field).Single();
             box.Text = text;
-            typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
-        }
-
-        private static Exception sDialogError;
-
-        /// <summary>
-        /// Acts once on the first visible form of type T (a modal dialog about to open), from a
-        /// timer that runs in the dialog's message loop. A dialog that fails or stays open is
-        /// closed, and the failure is reported by Click.
-        /// </summary>
-        private static void OnDialog<T>(Action<T> act) where T : Form
-        {
-            Timer timer = new Timer { Interval = 50 };
-            int ticks = 0;
-            T dialog = null;
-            timer.Tick += delegate
-            {
-                if (dialog == null)
-                {
-                    dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                    if (dialog == null && ++ticks < 100)
-                        return;
-                    if (dialog == null)
-                    {
-                        timer.Dispose();
-                        return;
-                    }
-                    try
-                    {
-                        act(dialog);
-                    }
-                    catch (Exception e)
-                    {
-                        sDialogError = e;
-                    }
-                    ticks = 0;
-                }
-                else if (dialog.Visible && ++ticks >= 20)
-                {
-                    sDialogError = sDialogError ?? new InvalidOperationException(typeof(T).Name + " stayed open");
-                    dialog.Close();
-                }
-                else if (!dialog.Visible)
-                    timer.Dispose();
-            };
-            timer.Start();
+            Raise(box, "OnLeave", EventArgs.Empty);
         }
 
         /// <summary>
@@ -250,7 +156,7 @@ namespace qualaRen.Tests
                     Type(AllOf<CustomNumericUpDownControl>(d).First(c => c.Visible), "1.2");
                     Find<Button>(d, "buttonOK").PerformClick();
                 });
-                Click(p.Form, "ShowOpenBlankDialog");
+                Click<ShowOpenBlankDialog>(p.Form);
 
                 Blank blank = p.Model.GetBlank();
                 Assert.Equal(BlankType, blank.Type.Name);
@@ -262,7 +168,7 @@ namespace qualaRen.Tests
                     d.Angle = 90;
                     Find<Button>(d, "buttonOK").PerformClick();
                 });
-                Click(p.Form, "RotateBlank");
+                Click<RotateBlank>(p.Form);
                 Assert.Equal(90, p.Model.BlankZRotation);
             }
         }
@@ -301,7 +207,7 @@ namespace qualaRen.Tests
 
                 // Choosing a saved blank in the blank administration is licensed: the dialog the
                 // command would open puts the saved blank into the project.
-                sDialogError = null;
+                DialogError = null;
                 OnDialog<OpenBlankDialog>(d =>
                 {
                     AllOf<DataGridView>(d).Single().Rows[0].Selected = true;
@@ -309,7 +215,7 @@ namespace qualaRen.Tests
                 });
                 using (OpenBlankDialog dialog = new OpenBlankDialog(p.Model, OpenBlankDialog.LoadMode.LoadBlank))
                     DialogUtil.ShowModalDialog(dialog, p.Form);
-                Assert.Null(sDialogError);
+                Assert.Null(DialogError);
                 Assert.Equal("B2", p.Model.GetBlank().Name);
             }
         }
@@ -329,7 +235,7 @@ namespace qualaRen.Tests
                         choice.SelectedIndex = 0;
                     Find<Button>(d, "buttonOK").PerformClick();
                 });
-                Click(p.Form, "ShowMachiningDialog");
+                Click<ShowMachiningDialog>(p.Form);
                 Assert.Equal("5-axis mill", p.Model.GetMachinetool().Name);
                 Assert.Equal("Disc holder 98.5", p.Model.GetFixture().Type.Name);
 
@@ -338,7 +244,7 @@ namespace qualaRen.Tests
                     AllOf<ComboBox>(d).Single().SelectedIndex = 0;
                     Find<Button>(d, "buttonOK").PerformClick();
                 });
-                Click(p.Form, "ShowLSMachiningDialog");
+                Click<ShowLSMachiningDialog>(p.Form);
                 Assert.Equal("Sintering plate 100", p.Model.GetLSMachine().Name);
             }
         }
@@ -355,7 +261,7 @@ namespace qualaRen.Tests
             {
                 NestedPart np = p.AddSelectedPart();
                 Point3d centre = Centre(np.BoundingBox);
-                Click(p.Form, "ShowOperationMillingDirection");
+                Click<ShowOperationMillingDirection>(p.Form);
                 OperationMillingDirectionPanel panel = Panel<OperationMillingDirectionPanel>(p);
                 Point3d before = np.PartToWorldTransformation * new Point3d(0, 0, 5);
                 Find<Button>(panel, "buttonRight").PerformClick();
@@ -371,7 +277,7 @@ namespace qualaRen.Tests
                 Vector3d view;
                 scene.SetCustomViewDirection(1, 0, -1, new Point3d(0, 0, 0));
                 scene.GetViewRayAt(0, 0, out origin, out view);
-                Click(p.Form, "SetPartOcclusalInsertDirection");
+                Click<SetPartOcclusalInsertDirection>(p.Form);
                 AssertEqual(np.PartToWorldTransformation.Inverse() * view, np.Part.OcclusalInsertionDirection);
 
                 PrepLine line = new PrepLine(new Polyline3d(), PrepLineType.Preparation);
@@ -379,10 +285,10 @@ namespace qualaRen.Tests
                     line.Curve.AddPoint(corner);
                 np.Part.AddPrepLine(line);
                 p.Select(line);
-                Click(p.Form, "SetMarginLineInsertDirection");
+                Click<SetMarginLineInsertDirection>(p.Form);
                 AssertEqual(np.PartToWorldTransformation.Inverse() * (view * -1), line.InsertionDirection);
 
-                Click(p.Form, "SetViewToOppositeMarginLineInsertDirection");
+                Click<SetViewToOppositeMarginLineInsertDirection>(p.Form);
                 Vector3d turned;
                 scene.GetViewRayAt(0, 0, out origin, out turned);
                 AssertEqual(view * (-1 / view.Length), turned * (1 / turned.Length));
@@ -403,7 +309,7 @@ namespace qualaRen.Tests
                 Point3d apex = np.PartToWorldTransformation * new Point3d(0, 0, 5);
                 Point3d centre = Centre(np.BoundingBox);
 
-                Click(p.Form, "ShowOperationTiltPartPanel");
+                Click<ShowOperationTiltPartPanel>(p.Form);
                 OperationTiltPartPanel panel = Panel<OperationTiltPartPanel>(p);
                 Find<Button>(panel, "buttonRotate180").PerformClick();
                 Point3d turned = np.PartToWorldTransformation * new Point3d(0, 0, 5);
@@ -423,7 +329,7 @@ namespace qualaRen.Tests
                     Type(AllOf<CustomNumericUpDownControl>(d).Single(), "1.02");
                     Find<Button>(d, "buttonOK").PerformClick();
                 });
-                Click(p.Form, "SetPartScaleCorrection");
+                Click<SetPartScaleCorrection>(p.Form);
                 AssertEqual(new Vector3d(1.02, 1.02, 1.02), np.GetScaleCorrection());
 
                 double height = np.RequiredHeight;
@@ -447,7 +353,7 @@ namespace qualaRen.Tests
                 // The channel through the circle of radius 1 about (3, 5, 0) in the XY plane.
                 ScrewChannel channel = np.FindScrewChannelNear(new Point3d(4, 5, 0), new Point3d(3, 6, 0), new Point3d(2, 5, 0), false, 0, 0);
 
-                Click(p.Form, "AdjustPartOnAxis");
+                Click<AdjustPartOnAxis>(p.Form);
                 BoundingBox3d placed = np.BoundingBox;
                 Assert.Equal(new[] { 0.0, 0.0, 0.0 }, new[] { Centre(placed).X, Centre(placed).Y, placed.Minimum.Z });
                 OperationAdjustPartOnAxisPanel panel = Panel<OperationAdjustPartOnAxisPanel>(p);
@@ -479,13 +385,12 @@ namespace qualaRen.Tests
                 scene.ZoomAll();
                 BoundingBox3d before = np.BoundingBox;
 
-                Click(p.Form, "MovePart");
+                Click<MovePart>(p.Form);
                 Point3d at = scene.WorldToWinCoordinates(Centre(before));
                 int x = (int)Math.Round(at.X), y = (int)Math.Round(scene.ViewportHeight() + at.Y);
-                Control view = (Control)typeof(valneVex.Graphics.ModelView3D).GetField("mGrControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p.Cc.ModelView);
-                foreach (KeyValuePair<string, int> step in new[] { Pair("OnMouseDown", 0), Pair("OnMouseMove", 10), Pair("OnMouseUp", 20) })
-                    typeof(Control).GetMethod(step.Key, BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x + step.Value, y, 0) });
+                Mouse("Down", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+                Mouse("Move", new MouseEventArgs(MouseButtons.Left, 1, x + 10, y, 0));
+                Mouse("Up", new MouseEventArgs(MouseButtons.Left, 1, x + 20, y, 0));
                 double moved = np.BoundingBox.Minimum.X - before.Minimum.X;
                 Assert.True(moved > 0 && Math.Abs(np.BoundingBox.Minimum.Y - before.Minimum.Y) < 1e-6, "moved by " + moved);
                 CommandHandler.GetInstance().EndAllCommands();
@@ -493,7 +398,7 @@ namespace qualaRen.Tests
                 p.Macro("<setnestingtransformation m00='1' m01='0' m02='0' m03='-20' m10='0' m11='1' m12='0' m13='5' m20='0' m21='0' m22='1' m23='0' m30='0' m31='0' m32='0' m33='1'/>");
                 Assert.Equal(new[] { -20.0, 5.0 }, new[] { np.BoundingBox.Minimum.X, np.BoundingBox.Minimum.Y });
 
-                Assert.False(Entry(p.Form, "NestPartsInBlank_Global").Enabled);
+                Assert.False(Entry<NestPartsInBlank_Global>(p.Form).Enabled);
                 Assert.True(NestPartsInBlank.CanBeExecuted(p.Cc));
                 Assert.True(CommandHandler.GetInstance().CommandExe(new NestPartsInBlank_Global()));
                 BoundingBox3d nested = np.BoundingBox;
@@ -502,11 +407,6 @@ namespace qualaRen.Tests
                 foreach (Point3d corner in new[] { nested.Minimum, nested.Maximum })
                     Assert.True(Math.Sqrt(corner.X * corner.X + corner.Y * corner.Y) < 98.5 / 2 && Math.Abs(corner.Z) < 7, corner.ToString());
             }
-        }
-
-        private static KeyValuePair<string, int> Pair(string key, int value)
-        {
-            return new KeyValuePair<string, int>(key, value);
         }
 
         /// <summary>
@@ -523,7 +423,7 @@ namespace qualaRen.Tests
                 p.Macro("<createblank><type>" + BlankType + "</type><name>B1</name></createblank>");
                 NestedPart first = p.AddSelectedPart();
 
-                Click(p.Form, "ShowOperationTemplatePanel");
+                Click<ShowOperationTemplatePanel>(p.Form);
                 OperationTemplatePanel panel = Panel<OperationTemplatePanel>(p);
                 ComboBox templates = AllOf<ComboBox>(panel).Single();
                 Assert.Equal(new object[] { Template }, templates.Items.Cast<object>());
@@ -536,7 +436,7 @@ namespace qualaRen.Tests
                 p.Macro("<settemplate><name>" + Template + "</name></settemplate>");
                 Assert.Equal(Template, second.MillStrategy.BaseProfile.Name);
 
-                Assert.False(Entry(p.Form, "ShowMillStrategy").Enabled);
+                Assert.False(Entry<ShowMillStrategy>(p.Form).Enabled);
                 MillStrategyProfile profile = new MillStrategyProfileSet().GetAll().Single(t => t.Name == Template);
                 OnDialog<PropertyGridDialogMillStrategy>(d =>
                 {
