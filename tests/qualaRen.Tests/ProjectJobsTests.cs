@@ -63,8 +63,8 @@ namespace qualaRen.Tests
         }
 
         /// <summary>
-        /// Save as, save and save a copy from the File menu, then open the copy; a project given
-        /// on the command line is loaded by the form's timer.
+        /// Save as, save and save a copy from the File menu, then open the copy (with its blank
+        /// rotation); a project given on the command line is loaded by the form's timer.
         /// </summary>
         [Fact]
         public void SaveAsSaveCopyAndOpenProject()
@@ -75,6 +75,7 @@ namespace qualaRen.Tests
             using (fmHyperDentForm form = Start())
             {
                 BlankWithPart(form);
+                form.Model.BlankZRotation = 45;
                 AnswerFileDialog(first);
                 Click<SaveProjectAs>(form.MainMenuStrip);
                 Assert.True(File.Exists(first));
@@ -92,6 +93,7 @@ namespace qualaRen.Tests
                 AnswerFileDialog(copy);
                 Click<ProjectOpen>(form.MainMenuStrip);
                 Assert.Equal("B-1", form.Model.GetBlank().Name);
+                Assert.Equal(45, form.Model.BlankZRotation);
                 Assert.Equal(2, form.Model.GetParts().Length);
                 form.Close();
             }

@@ -23,6 +23,7 @@ namespace Sylenix.Dental
             XmlElement info = Add(root, "info");
             XmlElement m = Add(root, "model");
             m.SetAttribute("projecttype", ((int)model.GetProjectType()).ToString(CultureInfo.InvariantCulture));
+            m.SetAttribute("blankzrotation", Number(model.BlankZRotation));
             Machinetool machine = model.GetMachinetool();
             if (machine != null)
             {
@@ -230,6 +231,7 @@ namespace Sylenix.Dental
                 int type;
                 if (int.TryParse(m.GetAttribute("projecttype"), NumberStyles.Integer, CultureInfo.InvariantCulture, out type))
                     model.SetProjectType((ProjectType)type);
+                model.BlankZRotation = Double(m, "blankzrotation", 0);
                 if (m["machinetool"] != null)
                     model.SetMachinetool(Catalogs.Machinetool(m["machinetool"].GetAttribute("name")));
                 XmlElement f = m["fixture"];
