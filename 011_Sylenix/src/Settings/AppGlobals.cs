@@ -41,13 +41,22 @@ namespace Sylenix.Dental
             string config = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(AppGlobals).Assembly.Location), "..", "config"));
             string temp = Path.Combine(Global.SystemTempDir(), "Sylenix");
 
+            // The settings of a category stand together: the settings dialogs list a category where it starts.
             Define("configdbpath", "directory", Path.Combine(config, "Database"), ProjectMan, "Setup_dbpath", "Database directory");
             Define("temppath", "directory", temp, ProjectMan, "Setup_temppath", "Temporary directory");
             Define("fixturespath", "directory", Path.Combine(config, "Fixtures"), ProjectMan, "Setup_fixturespath", "Fixtures directory");
             Define("implantinterfacespath", "directory", Path.Combine(config, "ImplantInterfaces"), ProjectMan, "Setup_implantinterfacespath", "Implant interfaces directory");
+            Define("savemodelauto", "int", 0, ProjectMan);
+            Define("keepSavedProjectImage", "bool", false, ProjectMan);
+            Define("screenshotbeforecalc", "bool", false, ProjectMan);
+            Define("screenshotwidth", "int", 800, ProjectMan);
+            Define("screenshotheight", "int", 600, ProjectMan);
+            Define("ls_laserSinteringEnabled", "bool", true, ProjectMan);
             Define("cycledirectory", "directory", Path.Combine(config, "Cycles"), Calculation, "Setup_cycledir", "Cycle directory");
             Define("cyclelocalizationdirectory", "directory", Path.Combine(config, "Cycles", "Localization"), Calculation, "Setup_cyclelocdir", "Cycle localization directory");
             Define("calculationpath", "directory", Path.Combine(temp, "Calculations"), Calculation, "Setup_calcpath", "Calculation/Output directory");
+            Define("forceSinglePartCalculation", "bool", false, Calculation);
+            Define("exitappaftercalc", "bool", false, Calculation);
             Define("partstatmanagerpath", "directory", Path.Combine(config, "PartStatus"), PartTracking, "Setup_partstatmanagerpath", "Part status directory");
 
             Define("language", "string", "english", Misc, "Setup_language", "Language");
@@ -70,17 +79,8 @@ namespace Sylenix.Dental
             Define("autonesting", "bool", false, LoadWizard);
             Define("disallowFreeModelFiles", "bool", false, LoadWizard);
 
-            Define("savemodelauto", "int", 0, ProjectMan);
-            Define("keepSavedProjectImage", "bool", false, ProjectMan);
-            Define("screenshotbeforecalc", "bool", false, ProjectMan);
-            Define("screenshotwidth", "int", 800, ProjectMan);
-            Define("screenshotheight", "int", 600, ProjectMan);
-            Define("ls_laserSinteringEnabled", "bool", true, ProjectMan);
-
             Define("showPartWarningsCalculation", "bool", true, Consistency);
 
-            Define("forceSinglePartCalculation", "bool", false, Calculation);
-            Define("exitappaftercalc", "bool", false, Calculation);
             Define("printAutoAfterCalc", "bool", false, Postprocessing);
 
             Define("zoomMouseKeyBindings", "int", 0, Navigation);
