@@ -334,6 +334,14 @@ namespace qualaRen.Tests
                 Assert.StartsWith("PropertyGridDialog: ", shown[3]);
                 Assert.Contains("|Standard|", shown[4]);
                 Assert.Contains("|Patient|", shown[5]);
+                // Opened again: its position, kept in the settings when it closed, is no setting listed; each category is listed once.
+                List<string> listed = new List<string>();
+                WithDialogs(Entry<ShowGeneralSettingsDialog>(form).PerformClick, d => { listed.AddRange(AllOf<InterfaceListView.ObjectListView>(d).Single().Objects.Cast<object>().Select(o => o.ToString())
+                    .Concat(System.ComponentModel.TypeDescriptor.GetProperties(AllOf<PropertyGrid>(d).Single().SelectedObject).Cast<System.ComponentModel.PropertyDescriptor>().Select(p => p.DisplayName))); d.Close(); });
+                Assert.NotNull(AppGlobals.Instance().GetValue("settingsDialog_Left"));
+                Assert.Single(listed, "Calculation");
+                Assert.Contains("Database directory", listed);
+                Assert.DoesNotContain("settingsDialog_Left", listed);
 
                 foreach (ToolStripItem entry in new[] { Entry<ShowToolSettingsDialog>(form), Entry<ShowMillStrategySettingsDialog>(form), Entry<ShowImportSettingsDialog>(form) })
                     Assert.False(entry.Enabled || entry.Available);

@@ -75,6 +75,8 @@ namespace Sylenix.Dental
 
         public override bool SetValue(string name, object value)
         {
+            if (GetInfo(name) == null && !string.IsNullOrEmpty(name))
+                Define(name, TypeName(value), null, null); // a value the code keeps, not listed as a setting
             bool taken = base.SetValue(name, value);
             AutoSave();
             return taken;
@@ -126,7 +128,7 @@ namespace Sylenix.Dental
                         : Array.Find(sStoredTypes, t => t.FullName == e.GetAttribute("type"));
                     try
                     {
-                        base.SetValue(name, type != null ? TypeDescriptor.GetConverter(type).ConvertFromInvariantString(e.InnerText) : e.InnerText);
+                        SetValue(name, type != null ? TypeDescriptor.GetConverter(type).ConvertFromInvariantString(e.InnerText) : e.InnerText);
                     }
                     catch (Exception ex)
                     {
