@@ -13,7 +13,7 @@ namespace Sylenix.Dental
         private AppGlobalsCalcMerge() : base("AppGlobalsCalcMerge.xml")
         {
             const string misc = "Setup_cat_misc|Miscellaneous";
-            Define("calcdatafilter", "bool", false, misc);
+            Define("calcdatafilter", "bool", false, misc, "Setup_calcdatafilter", "Filter calculations by time span");
             Define("calcdatafiltertimespan", "int", 48, misc);
             Define("restartrequired", "bool", false, null);
             Define("mainformMaximised", "bool", false, null);
