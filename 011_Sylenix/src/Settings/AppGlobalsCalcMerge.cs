@@ -14,7 +14,7 @@ namespace Sylenix.Dental
         {
             const string misc = "Setup_cat_misc|Miscellaneous";
             Define("calcdatafilter", "bool", false, misc, "Setup_calcdatafilter", "Filter calculations by time span");
-            Define("calcdatafiltertimespan", "int", 48, misc);
+            Define("calcdatafiltertimespan", "int", 48, misc, "Setup_calcdatafiltertimespan", "Time span of the calculation filter (hours)");
             Define("restartrequired", "bool", false, null);
             Define("mainformMaximised", "bool", false, null);
             Define("openFileDialogAddCalc_Directory", "string", "", null);
