@@ -28,7 +28,7 @@ namespace valneVex.Windows.Dialogs
          // 
          this.CustomTableLayoutPanelContent.ColumnCount = 1;
          this.CustomTableLayoutPanelContent.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
-         this.CustomTableLayoutPanelContent.Controls.Add(this.CustomTableLayoutPanelButtons, 0, 1);
+         this.CustomTableLayoutPanelContent.Controls.Add(this.CustomTableLayoutPanelButtons, 0, 2);
          this.CustomTableLayoutPanelContent.Dock = System.Windows.Forms.DockStyle.Fill;
          this.CustomTableLayoutPanelContent.Name = "CustomTableLayoutPanelContent";
          this.CustomTableLayoutPanelContent.RowCount = 3;

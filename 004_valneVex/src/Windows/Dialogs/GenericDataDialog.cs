@@ -136,10 +136,11 @@ namespace valneVex.Windows.Dialogs
          SetDialogHeight();
 
          // The minimum width comes from the absolute button columns plus the window border (Width
-         // - ClientSize.Width), so both buttons stay visible; a locked axis uses the current size
-         // instead.
+         // - ClientSize.Width), so both buttons stay visible; the minimum height from the absolute
+         // rows plus the data panel's rows, so these stay visible too. A locked axis uses the
+         // current size instead.
          this.MinimumSize = new Size(mLockWidth ? this.Size.Width : (int)(landaRex.ControlUtil.GetTableAbsoluteWidth(this.CustomTableLayoutPanelButtons) + (this.Width - this.ClientSize.Width)),
-                                     mLockHeight ? this.Size.Height : (int)(landaRex.ControlUtil.GetTableAbsoluteHeight(this.CustomTableLayoutPanelContent) + landaRex.ControlUtil.GetTitleBarHeight(this)));
+                                     mLockHeight ? this.Size.Height : (int)(landaRex.ControlUtil.GetTableAbsoluteHeight(this.CustomTableLayoutPanelContent) + mDataPanel.GetPanelHeight() + landaRex.ControlUtil.GetTitleBarHeight(this)));
 
          // A locked axis gets min == max == current size, which fixes it. An unlocked axis is
          // capped at 1000.
