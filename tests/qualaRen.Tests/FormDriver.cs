@@ -178,6 +178,19 @@ namespace qualaRen.Tests
             timer.Start();
         }
 
+        /// <summary>
+        /// The control shows in the dialog: it has height and lies in the dialog's client area,
+        /// apart from the OK button.
+        /// </summary>
+        public static void AssertShown(Form dialog, Control control)
+        {
+            Control ok = (Control)dialog.AcceptButton;
+            System.Drawing.Rectangle shown = dialog.RectangleToClient(control.RectangleToScreen(control.ClientRectangle));
+            System.Drawing.Rectangle button = dialog.RectangleToClient(ok.RectangleToScreen(ok.ClientRectangle));
+            Assert.True(shown.Height > 0 && dialog.ClientRectangle.Contains(shown) && !shown.IntersectsWith(button),
+                shown + " beside " + button + " in " + dialog.ClientRectangle);
+        }
+
         /// <summary>Answers an open or save dialog with a file: the name typed into its name field, then accepted.</summary>
         public static void AnswerFileDialog(string file)
         {

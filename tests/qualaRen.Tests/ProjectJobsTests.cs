@@ -214,8 +214,9 @@ namespace qualaRen.Tests
         }
 
         /// <summary>
-        /// Part type, lock, exchange, messages, delete and the clean-up of the part tracking from
-        /// the Part and Extras menus; code protection stays refused (licence).
+        /// Part type (chosen in the list its dialog shows), lock, exchange, messages, delete and the
+        /// clean-up of the part tracking from the Part and Extras menus; code protection stays
+        /// refused (licence).
         /// </summary>
         [Fact]
         public void PartAdministration()
@@ -238,10 +239,11 @@ namespace qualaRen.Tests
                 OnDialog<Form>(dialog =>
                 {
                     qualaRen.Dialogs.Object.ObjectTypeListView list = Controls(dialog).OfType<qualaRen.Dialogs.Object.ObjectTypeListView>().First();
+                    AssertShown(dialog, list);
                     int index = Array.FindIndex(list.AllPartTypes, t => !t.EqualsPartType(part.Part.Type));
-                    list.SetSelectedIndex(index);
+                    list.ObjectListView.Items[index].Selected = true;
                     chosen = list.AllPartTypes[index];
-                    ((Button)dialog.AcceptButton).PerformClick();
+                    Raise(list.ObjectListView, "OnDoubleClick", EventArgs.Empty);
                 });
                 Click<ChangePartType>(form.MainMenuStrip);
                 Assert.True(chosen.EqualsPartType(part.Part.Type));

@@ -221,8 +221,8 @@ namespace qualaRen.Tests
         }
 
         /// <summary>
-        /// Job 6: the machining dialog sets machine and fixture, the laser sintering dialog the
-        /// sintering machine.
+        /// Job 6: the machining dialog, opened from its tool bar entry, shows its machine and
+        /// fixture rows and sets them; the laser sintering dialog sets the sintering machine.
         /// </summary>
         [Fact]
         public void MachineFixtureAndSinteringMachineAreChosenInTheirDialogs()
@@ -232,15 +232,19 @@ namespace qualaRen.Tests
                 OnDialog<SelectMachiningDialog>(d =>
                 {
                     foreach (ComboBox choice in AllOf<ComboBox>(d))
+                    {
+                        AssertShown(d, choice);
                         choice.SelectedIndex = 0;
+                    }
                     Find<Button>(d, "buttonOK").PerformClick();
                 });
-                Click<ShowMachiningDialog>(p.Form);
+                Click<ShowMachiningDialog>(Find<ToolStrip>(p.Form, "ObjectToolStrip"));
                 Assert.Equal("5-axis mill", p.Model.GetMachinetool().Name);
                 Assert.Equal("Disc holder 98.5", p.Model.GetFixture().Type.Name);
 
                 OnDialog<GenericDataDialog>(d =>
                 {
+                    AssertShown(d, AllOf<ComboBox>(d).Single());
                     AllOf<ComboBox>(d).Single().SelectedIndex = 0;
                     Find<Button>(d, "buttonOK").PerformClick();
                 });
