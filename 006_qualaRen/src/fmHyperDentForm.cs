@@ -2055,6 +2055,16 @@ namespace qualaRen
         #endregion
 
 		#region override OperationWindowInformation methods
+		protected override void OnEnabledChanged(EventArgs e)
+		{
+			base.OnEnabledChanged(e);
+			// A closed modal dialog enables the form again: its active control takes the keyboard
+			// back, which under Mono without a window manager nothing else does (the keys, the menu
+			// shortcuts too, would reach no window).
+			if (Enabled && ActiveControl != null && !ContainsFocus)
+				ActiveControl.Focus();
+		}
+
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
 			// Overriding this method allows us to take control of the keyboard

@@ -211,6 +211,22 @@ namespace qualaRen.Tests
             typeof(Control).GetMethod(handler, Hidden).Invoke(control, new object[] { e });
         }
 
+        /// <summary>
+        /// Presses the key as Mono's message loop hands a key press on: to the window with the
+        /// keyboard focus, whose pre-processing runs ProcessCmdKey (the menu shortcuts). Mono joins
+        /// the key code with the keyboard's modifiers; here they come with the key.
+        /// </summary>
+        public static void Key(Keys keys)
+        {
+            IntPtr focus = (IntPtr)typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI")
+                .GetMethod("GetFocus", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            Control target = Control.FromHandle(focus);
+            Assert.True(target != null, keys + " reaches a window of the program");
+            Message down = Message.Create(focus, 0x100, (IntPtr)(int)keys, IntPtr.Zero);
+            target.PreProcessControlMessage(ref down);
+            Application.DoEvents();
+        }
+
         /// <summary>The control of the 3D view the commands' mouse handlers listen to.</summary>
         public static Control View
         {

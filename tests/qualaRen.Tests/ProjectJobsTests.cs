@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Drawing;
 using System.Windows.Forms;
 using Sylenix.Dental;
@@ -320,6 +321,29 @@ namespace qualaRen.Tests
                 Assert.Equal(part.Part.Name, again.Part.Name);
                 Assert.Equal(part.Part.Mesh.NrOfPatches, again.Part.Mesh.NrOfPatches);
                 form.Close();
+            }
+        }
+
+        /// <summary>
+        /// The shortcut keys run their commands once a modal dialog (Add object) has closed: Del
+        /// deletes the part just added, Ctrl+Z brings it back.
+        /// </summary>
+        [Fact]
+        public void ShortcutKeysAfterADialog()
+        {
+            using (fmHyperDentForm form = Start())
+            {
+                // The context Application.Run gives the form in Main: a modal dialog then enables
+                // the form's window only when the dialog's loop has ended.
+                typeof(Form).GetField("context", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, new ApplicationContext());
+                AnswerFileDialog(Tetrahedron);
+                Click<ShowOpenPartDialog>(form.MainMenuStrip);
+                NestedPart part = form.Model.GetParts().Single();
+                Key(Keys.Delete);
+                Assert.True(part.IsDeleted());
+                Key(Keys.Control | Keys.Z);
+                Assert.False(part.IsDeleted());
+                form.CloseFormImmediately();
             }
         }
 
