@@ -46,6 +46,9 @@ namespace qualaRen.Tests
             AppGlobals.Instance();
             AppChecks.CheckConfigDirs();
             AppChecks.CheckCorrectVersion();
+            // Mono's file dialogs open on the desktop when the program names no folder, and refuse
+            // even a full file name while that folder is missing, as in a fresh machine's home.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
             sStarted = true;
         }
 
