@@ -380,6 +380,77 @@ namespace qualaRen.Tests
         }
 
         /// <summary>
+        /// In the blank type settings (on a copy of the shipped database) a geometry made with the
+        /// type "Cylinder" is a cylinder in the catalogue and can be edited; a blank type made on
+        /// it is user-defined, kept so in the catalogue, and can be edited and deleted; the
+        /// shipped types stay read-only.
+        /// </summary>
+        [Fact]
+        public void BlankTypeAndGeometryMadeInTheSettingsAreEditedAndDeleted()
+        {
+            string db = Path.Combine(Work, "Database");
+            Directory.CreateDirectory(db);
+            foreach (string file in Directory.GetFiles(Path.Combine(ProgramStart.RootFolder, "config", "Database")))
+                File.Copy(file, Path.Combine(db, Path.GetFileName(file)), true);
+            Func<string, string, string, string> saved = (file, entry, name) =>
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.Load(Path.Combine(db, file));
+                XmlNode node = doc.SelectSingleNode("//entry[@name='" + entry + "']/value[@name='" + name + "']");
+                return node != null ? node.InnerText : null;
+            };
+            Exception failed = null;
+            using (fmHyperDentForm form = Start("-configdbpath:" + db))
+            {
+                WithDialogs(Entry<ShowBlankTypeSettingsDialog>(form).PerformClick, d =>
+                {
+                    try
+                    {
+                        Func<Control, string, ToolStripItem> button = (panel, text) => AllOf<ToolStrip>(panel).SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Text == text);
+                        TabControl tabs = AllOf<TabControl>(d).Single();
+                        Control geo = AllOf<qualaRen.Settings.Panels.GeometrySettingsPanel>(d).Single();
+                        tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => Controls(t).Contains(geo));
+                        button(geo, "New").PerformClick();
+                        Find<TextBox>(geo, "textBoxNewSettingName").Text = "Test cylinder";
+                        Find<ComboBox>(geo, "comboBoxGeometryTypes").SelectedItem = "Cylinder";
+                        button(geo, "Apply").PerformClick();
+                        Assert.Equal("Cylinder", saved("BlankGeometries.xml", "Test cylinder", "type"));
+                        Assert.True(button(geo, "Edit").Enabled && button(geo, "Delete").Enabled);
+
+                        Control bt = AllOf<qualaRen.Settings.Panels.BlankTypeSettingsPanel>(d).Single();
+                        tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => Controls(t).Contains(bt));
+                        valneVex.Components.CustomNumericUpDownControl transparency = AllOf<valneVex.Components.CustomNumericUpDownControl>(bt).Single();
+                        button(bt, "New").PerformClick();
+                        Find<TextBox>(bt, "textBoxNewSettingName").Text = "Test type";
+                        Find<ComboBox>(bt, "comboBoxMaterials").SelectedItem = "Zirconia";
+                        Find<ComboBox>(bt, "comboBoxGeometries").SelectedItem = "Test cylinder";
+                        foreach (ComboBox colors in AllOf<valneVex.Components.CustomColorListComboBox>(bt))
+                            colors.SelectedIndex = 0;
+                        transparency.Value = 0.4m;
+                        button(bt, "Apply").PerformClick();
+                        Assert.Equal("True", saved("BlankTypes.xml", "Test type", "userdefined"));
+                        Assert.Equal(new[] { "Test type" }, new BlankTypeSet().GetAll().Where(t => t.IsUserdefined).Select(t => t.Name));
+                        button(bt, "Edit").PerformClick();
+                        transparency.Value = 0.3m;
+                        button(bt, "Apply").PerformClick();
+                        Assert.Equal("0.3", saved("BlankTypes.xml", "Test type", "transparency"));
+                        button(bt, "Delete").PerformClick();
+                        Assert.Null(saved("BlankTypes.xml", "Test type", "userdefined"));
+                    }
+                    catch (Exception e)
+                    {
+                        failed = e;
+                    }
+                    d.Close();
+                });
+                form.CloseFormImmediately();
+            }
+            AppGlobals.Instance().SetValue("configdbpath", Path.Combine(ProgramStart.RootFolder, "config", "Database"));
+            if (failed != null)
+                throw new InvalidOperationException("in the blank type settings", failed);
+        }
+
+        /// <summary>
         /// A macro given on the command line runs its commands: blank, machine, fixture, parts
         /// and template are set, the calculation runs, and the macro goes on after its end to
         /// save the project.

@@ -6,10 +6,10 @@ namespace Sylenix.Dental
     /// </summary>
     public enum BlankGeometryType
     {
-        Box = 0,
-        Cylinder = 1,
-        Disc = 2,
-        Extrusion = 3,
-        Freeform = 4
+        Box = 1,
+        Cylinder = 2,
+        Disc = 3,
+        Extrusion = 4,
+        Freeform = 5
     }
 }

@@ -7,7 +7,7 @@ namespace fmdental
     public struct blankGeometry
     {
         /// <summary>Values of get_blank_type (the kernel casts them to BlankGeometryType).</summary>
-        public const int kBox = 0, kCylinder = 1, kDisc = 2;
+        public const int kBox = 1, kCylinder = 2, kDisc = 3;
 
         public int mTouchObjID;
         public bool local_only;

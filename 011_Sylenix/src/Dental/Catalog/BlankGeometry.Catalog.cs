@@ -61,6 +61,11 @@ namespace Sylenix.Dental
             blankGeometry()->local_only = localOnly;
         }
 
+        internal unsafe void SetUserdefined(bool userdefined)
+        {
+            blankGeometry()->mUserdefined = userdefined;
+        }
+
         /// <summary>
         /// Makes the geometry an extrusion of the outline by the height.
         /// </summary>
@@ -178,6 +183,7 @@ namespace Sylenix.Dental
             CatalogXml.WriteValue(e, "tolerancediameter", DiameterTolerance);
             CatalogXml.WriteValue(e, "implantpositiondatavalid", ImplantPositionDataValid);
             CatalogXml.WriteValue(e, "screwholeoccdiameter", ScrewHoleOccDiameter);
+            CatalogXml.WriteValue(e, "userdefined", IsUserdefined);
             if (mPoly != null)
                 CatalogXml.WriteValue(e, "outline", CatalogXml.OutlineToText(mPoly));
             CatalogXml.WriteMesh(e, "mesh", "geometry_" + ID, mMesh);
@@ -213,6 +219,7 @@ namespace Sylenix.Dental
             // A prefabricated blank's implant interface: the occlusal screw hole it holds.
             blankGeometry()->mIposDataValid = CatalogXml.ReadBool(e, "implantpositiondatavalid", false);
             blankGeometry()->mIposHoleOccDiameter = CatalogXml.ReadDouble(e, "screwholeoccdiameter", 0.0);
+            SetUserdefined(CatalogXml.ReadBool(e, "userdefined", false));
             mAttachment = CatalogXml.ReadMesh(e, "attachment");
             XmlElement common = e.SelectSingleNode("common") as XmlElement;
             if (common != null)
@@ -277,6 +284,7 @@ namespace Sylenix.Dental
         {
             BlankGeometry g = new BlankGeometry();
             g.Name = name;
+            g.SetUserdefined(true);
             sStore.Add(g);
             return g;
         }

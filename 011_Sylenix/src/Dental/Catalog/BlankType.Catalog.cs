@@ -83,6 +83,11 @@ namespace Sylenix.Dental
             blankType()->local_only = localOnly;
         }
 
+        internal unsafe void SetUserdefined(bool userdefined)
+        {
+            blankType()->mUserdefinedGeometry = userdefined;
+        }
+
         public void AddMillStrategyProfile(MillStrategyProfile profile)
         {
             if (profile != null)
@@ -111,6 +116,7 @@ namespace Sylenix.Dental
             mTopColor.Write(e, "topcolor");
             mBottomColor.Write(e, "bottomcolor");
             CatalogXml.WriteValue(e, "transparency", mTransparency);
+            CatalogXml.WriteValue(e, "userdefined", IsUserdefined);
             mProfiles.Write(e, "millstrategyprofile");
         }
 
@@ -124,6 +130,7 @@ namespace Sylenix.Dental
             mTopColor.Read(e, "topcolor");
             mBottomColor.Read(e, "bottomcolor");
             mTransparency = CatalogXml.ReadDouble(e, "transparency", mTransparency);
+            SetUserdefined(CatalogXml.ReadBool(e, "userdefined", false));
             mProfiles.Read(e, "millstrategyprofile");
         }
 
@@ -160,6 +167,7 @@ namespace Sylenix.Dental
             t.TopColor = topColor;
             t.BottomColor = bottomColor;
             t.Transparency = transparency;
+            t.SetUserdefined(true);
             sStore.Add(t);
             return t;
         }
