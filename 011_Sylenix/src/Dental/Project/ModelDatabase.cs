@@ -19,7 +19,7 @@ namespace Sylenix.Dental
         public const string ProjectExtension = ProjectFile.Extension;
         private const string LockExtension = ".lock";
 
-        private readonly DomainModel mModel;
+        private DomainModel mModel;
         private readonly string mFilename;
         private bool mLocked;
 
@@ -107,11 +107,11 @@ namespace Sylenix.Dental
             ProjectFile.Save(doc, mFilename);
         }
 
-        /// <summary>A new model holding what the project file holds.</summary>
+        /// <summary>A new model holding what the project file holds; the database holds it from then on.</summary>
         public DomainModel LoadModel()
         {
             CheckNotLockedByOther();
-            return ModelWriter.Read(ProjectFile.Load(mFilename).DocumentElement, Path.GetDirectoryName(mFilename));
+            return mModel = ModelWriter.Read(ProjectFile.Load(mFilename).DocumentElement, Path.GetDirectoryName(mFilename));
         }
 
         public void Dispose()
