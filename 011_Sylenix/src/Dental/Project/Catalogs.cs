@@ -10,6 +10,11 @@ namespace Sylenix.Dental
             return Find(MachinetoolSet.GetMachinetools(), m => m.Name == name);
         }
 
+        public static MillStrategyProfile MillStrategyProfile(string name)
+        {
+            return Find(MillStrategyProfileSet.sStore.ToArray(), p => p.Name == name);
+        }
+
         public static FixtureType FixtureType(string name)
         {
             return Find(FixtureTypeSet.GetAll(), f => f.Name == name);

@@ -13,8 +13,8 @@ namespace Sylenix.Dental
     /// catalogues; the blank's type, material, geometry and colours are carried along and taken
     /// from the database when it has them (by ID). A part is kept as the bytes of its .hdpartz
     /// file (the part file format, PartFile), with the file it came from; a nested part with its
-    /// tilt, nesting and scale correction, locks, toolpath state, mill strategy values,
-    /// connectors, sinter pins and sinter frame.
+    /// tilt, nesting and scale correction, locks, toolpath state, mill strategy values with their
+    /// template (by name), connectors, sinter pins and sinter frame.
     /// </summary>
     internal static class ModelWriter
     {
@@ -171,6 +171,8 @@ namespace Sylenix.Dental
             if (strategy != null)
             {
                 XmlElement s = Add(e, "strategy");
+                if (strategy.BaseProfile != null)
+                    s.SetAttribute("template", strategy.BaseProfile.Name ?? string.Empty);
                 foreach (string name in strategy.GetProperties())
                 {
                     object value = strategy.GetValue(name);
@@ -287,6 +289,9 @@ namespace Sylenix.Dental
             np.NestingTransformation = ParseMatrix(e.GetAttribute("nesting"));
             np.RotationUserLock = e.GetAttribute("rotationlocked") == "1";
             np.ToolPathFolder = e.GetAttribute("toolpathfolder");
+            MillStrategyProfile template = e["strategy"] != null ? Catalogs.MillStrategyProfile(e["strategy"].GetAttribute("template")) : null;
+            if (template != null)
+                np.MillStrategy.Assign(template);
             if (e["strategy"] != null)
                 foreach (XmlNode v in e["strategy"].ChildNodes)
                     if (v is XmlElement)
