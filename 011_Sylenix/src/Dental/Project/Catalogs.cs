@@ -10,6 +10,11 @@ namespace Sylenix.Dental
             return Find(MachinetoolSet.GetMachinetools(), m => m.Name == name);
         }
 
+        public static LSMachineType LSMachineType(string name)
+        {
+            return Find(LSMachineTypeSet.GetAll(), t => t.Name == name);
+        }
+
         public static MillStrategyProfile MillStrategyProfile(string name)
         {
             return Find(MillStrategyProfileSet.sStore.ToArray(), p => p.Name == name);

@@ -9,10 +9,10 @@ namespace Sylenix.Dental
 {
     /// <summary>
     /// Writes a model into a project document and makes a model from one (see ProjectFile). The
-    /// machine tool and fixture type are written by name and found again by name in the
-    /// catalogues; the blank's type, material, geometry and colours are carried along and taken
-    /// from the database when it has them (by ID). A part is kept as the bytes of its .hdpartz
-    /// file (the part file format, PartFile), with the file it came from; a nested part with its
+    /// machine tool, laser sintering machine and fixture type are written by name and found again
+    /// by name in the catalogues; the blank's type, material, geometry and colours are carried
+    /// along and taken from the database when it has them (by ID). A part is kept as the bytes of
+    /// its .hdpartz file (the part file format, PartFile), with the file it came from; a nested part with its
     /// tilt, nesting and scale correction, locks, toolpath state, mill strategy values with their
     /// template (by name), connectors, sinter pins and sinter frame.
     /// </summary>
@@ -30,6 +30,8 @@ namespace Sylenix.Dental
                 Add(m, "machinetool").SetAttribute("name", machine.Name ?? string.Empty);
                 info.SetAttribute("machinetoolname", machine.Name ?? string.Empty);
             }
+            if (model.GetLSMachine() != null)
+                Add(m, "lsmachine").SetAttribute("name", model.GetLSMachine().Name);
             Fixture fixture = model.GetFixture();
             if (fixture != null)
             {
@@ -236,6 +238,9 @@ namespace Sylenix.Dental
                 model.BlankZRotation = Double(m, "blankzrotation", 0);
                 if (m["machinetool"] != null)
                     model.SetMachinetool(Catalogs.Machinetool(m["machinetool"].GetAttribute("name")));
+                LSMachineType lsType = m["lsmachine"] != null ? Catalogs.LSMachineType(m["lsmachine"].GetAttribute("name")) : null;
+                if (lsType != null)
+                    model.SetLSMachine(new LSMachine(lsType));
                 XmlElement f = m["fixture"];
                 FixtureType fixtureType = f != null ? Catalogs.FixtureType(f.GetAttribute("type")) : null;
                 if (fixtureType != null)
