@@ -9,7 +9,7 @@ namespace Sylenix.Dental
 {
     /// <summary>
     /// The program's own part files. A .hdpart file is XML:
-    /// &lt;hdpart version="1" name=".." type="(part type identifier)" codeid=".."&gt;
+    /// &lt;hdpart version="1" name=".." type="(part type identifier)" codeid=".." material="(intended material, by name)"&gt;
     ///   &lt;mesh file="(STL file, relative to the .hdpart file)"/&gt;
     ///   &lt;basetransformation&gt;(16 numbers, row by row)&lt;/basetransformation&gt;
     ///   &lt;occlusal&gt;x y z&lt;/occlusal&gt;
@@ -36,6 +36,8 @@ namespace Sylenix.Dental
             root.SetAttribute("name", part.Name);
             root.SetAttribute("type", part.Type != null ? part.Type.IdentifierString : string.Empty);
             root.SetAttribute("codeid", part.CodeId());
+            if (part.IntendedMaterial != null)
+                root.SetAttribute("material", part.IntendedMaterial.Name);
 
             XmlElement mesh = add(root, "mesh", null);
             string stl = packed ? Path.GetTempFileName() : Path.ChangeExtension(fileName, ".stl");
@@ -101,6 +103,7 @@ namespace Sylenix.Dental
             IPartType type = partType(root.GetAttribute("type"));
             if (type != null)
                 part.Type = type;
+            part.IntendedMaterial = Catalogs.Material(root.GetAttribute("material"));
 
             XmlElement mesh = root["mesh"];
             if (mesh != null)

@@ -20,6 +20,11 @@ namespace Sylenix.Dental
             return Find(MillStrategyProfileSet.sStore.ToArray(), p => p.Name == name);
         }
 
+        public static Material Material(string name)
+        {
+            return Find(MaterialSet.sStore.ToArray(), m => m.Name == name);
+        }
+
         public static FixtureType FixtureType(string name)
         {
             return Find(FixtureTypeSet.GetAll(), f => f.Name == name);
