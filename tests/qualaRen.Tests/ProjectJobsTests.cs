@@ -65,7 +65,9 @@ namespace qualaRen.Tests
 
         /// <summary>
         /// Save as, save and save a copy from the File menu, then open the copy (with its blank
-        /// rotation); a project given on the command line is loaded by the form's timer.
+        /// rotation, the part's template and material) and save it again; a project given on the
+        /// command line is loaded by the form's timer; a laser sintering project opens with its
+        /// machine and blank.
         /// </summary>
         [Fact]
         public void SaveAsSaveCopyAndOpenProject()
@@ -73,10 +75,13 @@ namespace qualaRen.Tests
             string dir = Folder("projects");
             string first = Path.Combine(dir, "first.hdproj");
             string copy = Path.Combine(dir, "copy.hdprojz");
+            string sintering = Path.Combine(dir, "sintering.hdproj");
             using (fmHyperDentForm form = Start())
             {
                 BlankWithPart(form);
                 form.Model.BlankZRotation = 45;
+                form.Model.GetParts()[0].MillStrategy.Assign(new MillStrategyProfileSet().GetAll()[0]);
+                form.Model.GetParts()[0].Part.IntendedMaterial = new MaterialSet().GetAll()[1];
                 AnswerFileDialog(first);
                 Click<SaveProjectAs>(form.MainMenuStrip);
                 Assert.True(File.Exists(first));
@@ -96,12 +101,30 @@ namespace qualaRen.Tests
                 Assert.Equal("B-1", form.Model.GetBlank().Name);
                 Assert.Equal(45, form.Model.BlankZRotation);
                 Assert.Equal(2, form.Model.GetParts().Length);
+                NestedPart part = form.Model.GetParts()[0];
+                Assert.Equal(new MillStrategyProfileSet().GetAll()[0].Name, part.MillStrategy.BaseProfile.Name);
+                Assert.Equal(ProcessStatus.Ready, part.ProcessStatus);
+                Assert.Equal(new MaterialSet().GetAll()[1].Name, part.Part.IntendedMaterial.Name);
+                Click<SaveProject>(form.MainMenuStrip);
+                Assert.Equal(2, new ModelDatabaseInfo(copy).NestedPartNames.Length);
                 form.Close();
             }
             using (fmHyperDentForm form = Start(first))
             {
                 Pump(() => form.Model.GetParts().Length > 0);
                 Assert.Equal(2, form.Model.GetParts().Length);
+
+                Click<ProjectNew_LaserSintering>(form.MainMenuStrip);
+                qualaRen.AppLogic.EventResponses.CurrentLSMachine = new LSMachine(LSMachineTypeSet.GetAll()[0]);
+                form.Model.AddPart(new Part(Tetrahedron));
+                AnswerFileDialog(sintering);
+                Click<SaveProjectAs>(form.MainMenuStrip);
+                Click<ProjectClose>(form.MainMenuStrip);
+                AnswerFileDialog(sintering);
+                Click<ProjectOpen>(form.MainMenuStrip);
+                Assert.Equal(LSMachineTypeSet.GetAll()[0].Name, form.Model.GetLSMachine().Name);
+                Assert.NotNull(form.Model.GetBlank());
+                Click<SaveProject>(form.MainMenuStrip);
                 form.Close();
             }
         }
