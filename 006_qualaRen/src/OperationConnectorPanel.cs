@@ -19,7 +19,8 @@ namespace qualaRen
     /// Operation panel to set connectors on the selected part: connectors by click, traverses,
     /// suggested connectors, the sinter frame and, on a blank with an implant interface, screw
     /// channel connectors (the mode buttons). The values come from a connector profile of the
-    /// blank's material (the screw channel profiles in the screw channel mode) or are typed in.
+    /// blank's material (the screw channel profiles in the screw channel mode) or are typed in;
+    /// the sinter frame mode shows the frame's own rows instead.
     /// </summary>
     public class OperationConnectorPanel : OperationSetElementPanel
     {
@@ -46,6 +47,11 @@ namespace qualaRen
         private CustomNumericUpDownControl mCustomUpDownDistToPrep;
         private CustomNumericUpDownControl mCustomUpDownMillCut;
         private CustomNumericUpDownControl mCustomUpDownCutDist;
+        private CustomNumericUpDownControl mCustomUpDownWallThickness;
+        private CustomNumericUpDownControl mCustomUpDownBaseHeight;
+        private CustomNumericUpDownControl mCustomUpDownBaseExtendedWidth;
+        private CustomNumericUpDownControl mCustomUpDownSupportPlateThickness;
+        private CustomNumericUpDownControl mCustomUpDownSupportPlateCenterOffset;
         private ToolTip mToolTip;
         private bool mHasBeenDisposed;
 
@@ -100,6 +106,25 @@ namespace qualaRen
             mCustomUpDownDistToPrep = AddValueRow(table, 3, "Form_Operation_Connector_DistToPrep", "Distance to margin", "Math_Millimeter_Short", "mm", 0m, 10m, 0.1m, Globals.NrDecimalDigits(), 1m);
             mCustomUpDownMillCut = AddValueRow(table, 4, "Form_Operation_Connector_MillingCut", "Milling cut", "Math_Percent_Short", "%", 0m, 100m, 1m, 0, 0m);
             mCustomUpDownCutDist = AddValueRow(table, 5, "Form_Operation_Connector_CutSafetyDist", "Cut safety distance", "Math_Millimeter_Short", "mm", 0m, 10m, 0.1m, Globals.NrDecimalDigits(), 0m);
+            // The sinter frame's rows (rows 6 to 10), shown in place of the connector rows in the frame mode.
+            table.RowCount = 11;
+            for (int row = 6; row < table.RowCount; row++)
+                table.RowStyles.Add(new RowStyle(SizeType.Absolute, OperationParameterRows.RowHeight));
+            mCustomUpDownWallThickness = AddValueRow(table, 6, "Form_Operation_SetScrewChannelConnectors_WallThickness", "Wall thickness", "Math_Millimeter_Short", "mm", 0.1m, 10m, 0.1m, Globals.NrDecimalDigits(), 1m);
+            mCustomUpDownBaseHeight = AddValueRow(table, 7, "Form_Operation_SetSinterFrame_BaseHeight", "Base height", "Math_Millimeter_Short", "mm", 0.1m, 10m, 0.1m, Globals.NrDecimalDigits(), 1m);
+            mCustomUpDownBaseExtendedWidth = AddValueRow(table, 8, "Form_Operation_SetSinterFrame_BaseExtendedWidth", "Extended width", "Math_Millimeter_Short", "mm", 0m, 10m, 0.1m, Globals.NrDecimalDigits(), 0m);
+            mCustomUpDownSupportPlateThickness = AddValueRow(table, 9, "Form_Operation_SetSinterFrame_SupportPlateThickness", "Support plate thickness", "Math_Millimeter_Short", "mm", 0m, 10m, 0.1m, Globals.NrDecimalDigits(), 0m);
+            mCustomUpDownSupportPlateCenterOffset = AddValueRow(table, 10, "Form_Operation_SetSinterFrame_SupportPlateCenterOffset", "Support plate center offset", "Math_Millimeter_Short", "mm", -10m, 10m, 0.1m, Globals.NrDecimalDigits(), 0m);
+            ShowModeRows();
+        }
+
+        /// <summary>
+        /// Shows the sinter frame's rows in the frame mode and the connector rows in the others.
+        /// </summary>
+        private void ShowModeRows()
+        {
+            for (int row = 1; row < CustomTableLayoutPanelValues.RowCount; row++)
+                ControlUtil.SetTableRowVisibility(CustomTableLayoutPanelValues, row, OperationParameterRows.RowHeight, (row > 5) == (mMode == ConnectorMode.Frame));
         }
 
         /// <summary>
@@ -164,6 +189,7 @@ namespace qualaRen
             else
                 mMode = ConnectorMode.Manual;
 
+            ShowModeRows();
             ReloadProfiles();
             StartCommand();
         }
@@ -192,7 +218,8 @@ namespace qualaRen
                     return new SuggestConnectors(false, ConnectorDiameter, ConnectorAngle, ConnectorDistToPrep, groupSize, honourPontics, (int)Math.Round(ConnectorMillingCut), ConnectorCutDist);
                 case ConnectorMode.Frame:
                     pictureBoxOperation.Image = Globals.imBmpOperationSinterFrame;
-                    return new SetSinterFrame();
+                    return new SetSinterFrame(false, (double)mCustomUpDownWallThickness.Value, (double)mCustomUpDownBaseHeight.Value, (double)mCustomUpDownBaseExtendedWidth.Value,
+                        (double)mCustomUpDownSupportPlateThickness.Value, (double)mCustomUpDownSupportPlateCenterOffset.Value);
                 case ConnectorMode.Screwchannel:
                     pictureBoxOperation.Image = Globals.imBmpOperationConnectors_screw;
                     return new SetScrewchannelConnector(false, ConnectorDiameter, ConnectorAngle, (int)Math.Round(ConnectorMillingCut), ConnectorCutDist);

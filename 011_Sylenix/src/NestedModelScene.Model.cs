@@ -8,7 +8,7 @@ namespace Sylenix
     {
         /// <summary>
         /// The scene of a model (a plain stand-in, see Scene): its objects are the blank and the
-        /// model's parts with their prep lines, screw channels, connectors and sinter pins; each
+        /// model's parts with their prep lines, screw channels, connectors, sinter pins and frames; each
         /// object gets a presentation on first request, whose drawables cover the object's box.
         /// </summary>
         public partial class ModelScene
@@ -58,6 +58,9 @@ namespace Sylenix
                         foreach (SinterPin pin in np.GetSinterPins())
                             if (!pin.IsDeleted())
                                 list.Add(new Pickable(pin, (uint)PickFilterEnum.PREPLINE, EngineGeometry.PiecesOf(pin)[3]()));
+                        // Ranked with the part: the part wins where both are hit at the same depth.
+                        if (np.SFrame != null)
+                            list.Add(new Pickable(np.SFrame, line, EngineGeometry.FrameBox(np), 1));
                     }
                 Blank blank = mModel.GetBlank();
                 if (blank != null)

@@ -212,7 +212,7 @@ namespace qualaRen.Tests
         /// Sintering pins from the pin panel of the operation tool bar, moved, given a profile's
         /// values and edited in the edit panel from their menu entries; the pins' top plane raised
         /// in a side view; and a sinter frame from the connector panel on the part with a margin
-        /// line.
+        /// line, with the values typed into the panel's frame rows.
         /// </summary>
         [Fact]
         public void SinterPinsAndFrameAreSetFromTheirEntries()
@@ -258,9 +258,16 @@ namespace qualaRen.Tests
 
                 TopView(part);
                 Click<ShowOperationConnectorPanel>(form);
-                Press(Shown<OperationConnectorPanel>(), "buttonFrame");
+                OperationConnectorPanel connectors = Shown<OperationConnectorPanel>();
+                Press(connectors, "buttonFrame");
+                Type("mCustomUpDownWallThickness", connectors, "1.5");
+                Type("mCustomUpDownBaseHeight", connectors, "2");
+                Type("mCustomUpDownBaseExtendedWidth", connectors, "0.5");
+                Type("mCustomUpDownSupportPlateThickness", connectors, "0.8");
+                Type("mCustomUpDownSupportPlateCenterOffset", connectors, "0.3");
                 ClickAt(OnTop(part, 4, 8));
-                Assert.NotNull(part.SFrame);
+                SinterFrame frame = part.SFrame;
+                Assert.Equal(new[] { 1.5, 2, 0.5, 0.8, 0.3 }, new[] { frame.WallThickness, frame.BaseHeight, frame.BaseExtendedWidth, frame.SupportPlateThickness, frame.SupportPlateCenterOffset });
                 Close(Shown<OperationConnectorPanel>());
                 form.CloseFormImmediately();
             }

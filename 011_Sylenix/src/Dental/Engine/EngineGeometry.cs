@@ -96,6 +96,15 @@ namespace Sylenix.Dental
             return Box(new List<Point3d> { PinPoint(pin, from), PinPoint(pin, to) }, pin.Diameter / 4);
         }
 
+        /// <summary>A sinter frame's box in the world: the part's box widened by the wall and extended width, down to the base height below it.</summary>
+        public static BoundingBox3d FrameBox(NestedPart np)
+        {
+            BoundingBox3d b = np.BoundingBox;
+            SinterFrame f = np.SFrame;
+            double w = f.WallThickness + f.BaseExtendedWidth;
+            return new BoundingBox3d(new Point3d(b.Minimum.X - w, b.Minimum.Y - w, b.Minimum.Z - f.BaseHeight), new Point3d(b.Maximum.X + w, b.Maximum.Y + w, b.Maximum.Z));
+        }
+
         /// <summary>The box of the points, widened by the margin; null without points.</summary>
         public static BoundingBox3d Box(List<Point3d> points, double margin)
         {
