@@ -311,7 +311,6 @@ namespace qualaRen
 				if (AppGlobals.Instance() != null && AppGlobals.Instance().OverlayId() != null)
 					LocString.SetOverlayId(AppGlobals.Instance().OverlayId());
 
-				((Sylenix.Dental.Properties) AppGlobals.Instance()).FieldChanged += new FieldChangedHandler(globals_FieldChanged);
             
 				if ( !( args == null ))
 				{
@@ -378,6 +377,10 @@ namespace qualaRen
 						}
 					}
 				}
+
+				// Subscribed after the arguments: a -s: setting is read by the form as it is built
+				// (its panels do not exist yet for the handler).
+				((Sylenix.Dental.Properties) AppGlobals.Instance()).FieldChanged += new FieldChangedHandler(globals_FieldChanged);
 
                 LocString launchError;
 				if ( !hidden && hyperDENT.cl( "hyperDENT" ) && !hyperDENT.cl( "hyperDENTGUI" ) )

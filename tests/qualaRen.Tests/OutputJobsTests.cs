@@ -113,7 +113,8 @@ namespace qualaRen.Tests
         /// messages) and the calculation folder gets the description, the part's toolpath, the
         /// screenshot taken before and the project sketch; the results become available for the part: the folder (explorer.exe,
         /// not on this platform), the toolpath viewer (not in the tree) and the result mesh. The
-        /// output window's stop button cancels a run: its part gets no toolpaths.
+        /// output window's stop button cancels a run: its part gets no toolpaths. Asked about a
+        /// selected part that has toolpaths, Yes calculates the others.
         /// </summary>
         [Fact]
         public void CalculateToolpathsShowsTheRunAndItsResults_StopCancelsIt()
@@ -155,6 +156,12 @@ namespace qualaRen.Tests
                     bool resultMesh = presentation.DrawResultMesh;
                     Entry<SwitchResultMeshDisplay>(form).PerformClick();
                     Assert.NotEqual(resultMesh, presentation.DrawResultMesh);
+
+                    // A part with toolpaths in the selection: Yes (the question's default answer) calculates the other part.
+                    NestedPart other = PrepareCalculation(form, blank);
+                    Select(form, part, other);
+                    Calculate(form, other);
+                    Assert.True(other.GetToolPathsExist());
 
                     NestedPart stopped = PrepareCalculation(form, blank);
                     Calculate(form, stopped, true);
@@ -335,13 +342,23 @@ namespace qualaRen.Tests
                 Assert.Contains("|Standard|", shown[4]);
                 Assert.Contains("|Patient|", shown[5]);
                 // Opened again: its position, kept in the settings when it closed, is no setting listed; each category is listed once.
-                List<string> listed = new List<string>();
-                WithDialogs(Entry<ShowGeneralSettingsDialog>(form).PerformClick, d => { listed.AddRange(AllOf<InterfaceListView.ObjectListView>(d).Single().Objects.Cast<object>().Select(o => o.ToString())
-                    .Concat(System.ComponentModel.TypeDescriptor.GetProperties(AllOf<PropertyGrid>(d).Single().SelectedObject).Cast<System.ComponentModel.PropertyDescriptor>().Select(p => p.DisplayName))); d.Close(); });
+                Func<ToolStripItem, List<string>> list = entry =>
+                {
+                    List<string> listed = new List<string>();
+                    WithDialogs(entry.PerformClick, d => { listed.AddRange(AllOf<InterfaceListView.ObjectListView>(d).Single().Objects.Cast<object>().Select(o => o.ToString())
+                        .Concat(System.ComponentModel.TypeDescriptor.GetProperties(AllOf<PropertyGrid>(d).Single().SelectedObject).Cast<System.ComponentModel.PropertyDescriptor>().Select(p => p.DisplayName))); d.Close(); });
+                    return listed;
+                };
+                List<string> general = list(Entry<ShowGeneralSettingsDialog>(form));
                 Assert.NotNull(AppGlobals.Instance().GetValue("settingsDialog_Left"));
-                Assert.Single(listed, "Calculation");
-                Assert.Contains("Database directory", listed);
-                Assert.DoesNotContain("settingsDialog_Left", listed);
+                Assert.Single(general, "Calculation");
+                Assert.Contains("Database directory", general);
+                Assert.DoesNotContain("settingsDialog_Left", general);
+                // The categories given to the dialogs as "id|text": General leaves them out, Blank administration lists them.
+                Assert.Empty(general.Intersect(new[] { "Print settings", "New blanks", "Saved blanks" }));
+                List<string> blankAdmin = list(Entry<ShowBlankAdminSettingsDialog>(form));
+                Assert.Equal(new[] { "New blanks", "Saved blanks" }, blankAdmin.Take(2));
+                Assert.Contains("New blanks display", blankAdmin);
 
                 foreach (ToolStripItem entry in new[] { Entry<ShowToolSettingsDialog>(form), Entry<ShowMillStrategySettingsDialog>(form), Entry<ShowImportSettingsDialog>(form) })
                     Assert.False(entry.Enabled || entry.Available);

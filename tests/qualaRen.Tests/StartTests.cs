@@ -1,5 +1,7 @@
+using Color = System.Drawing.Color;
 using System.Linq;
 using System.Windows.Forms;
+using Sylenix.Dental;
 using Xunit;
 
 namespace qualaRen.Tests
@@ -25,6 +27,30 @@ namespace qualaRen.Tests
                 Control[] operations = form.Controls.Find("HyperDentOperationToolStrip", true);
                 Assert.True(operations.Length == 1 && ((ToolStrip)operations[0]).Items.Count > 0);
                 form.Close();
+            }
+        }
+
+        /// <summary>
+        /// Settings given with -s: whose change the form handles (the language, the selection
+        /// colour of the 3D view) are in force once it has started.
+        /// </summary>
+        [Fact]
+        public void FormStartsWithSettingsFromTheCommandLine()
+        {
+            try
+            {
+                using (fmHyperDentForm form = ProgramStart.ShowForm("-ns", "-s:language:English", "-s:selobjcolor:Red"))
+                {
+                    Assert.Equal("&File", form.MainMenuStrip.Items[0].Text);
+                    Assert.Equal("English", AppGlobals.Instance().GetValue("language"));
+                    Assert.Equal(Color.Red, form.GetCommandContext().ModelView.Handler.SelectedColor);
+                    form.Close();
+                }
+            }
+            finally
+            {
+                AppGlobals.Instance().SetValue("language", "english");
+                AppGlobals.Instance().SetValue("selobjcolor", Color.Orange);
             }
         }
     }

@@ -218,7 +218,7 @@ namespace qualaRen.Commands
 				{
 					InformationBoxResult res = Globals.ShowMessageBox(MultiLanguageUtil.TranslateStringID("Command_Calc_Msg_PartWToolpaths", "One or more parts in the selection already have toolpaths and will not be calculated. Continue anyway?"),
 						MultiLanguageUtil.TranslateStringID("Msg_Title_Warning", "Warning"), InformationBoxButtons.YesNo, InformationBoxIcon.Warning);
-					if (res == InformationBoxResult.No)
+					if (res == InformationBoxResult.Yes)
 					{
 						break;
 					}

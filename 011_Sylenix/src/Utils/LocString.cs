@@ -40,10 +40,17 @@ namespace Sylenix.Utils
         }
 
         /// <summary>
-        /// Without a default text the id itself is shown when the language file lacks it.
+        /// Without a default text the id itself is shown when the language file lacks it; an id
+        /// of the form "id|text" gives the id and the default text.
         /// </summary>
         public LocString(string stringId) : this(stringId, null)
         {
+            int bar = stringId != null ? stringId.IndexOf('|') : -1;
+            if (bar >= 0)
+            {
+                mStringId = stringId.Substring(0, bar);
+                mDefaultText = stringId.Substring(bar + 1);
+            }
         }
 
         public LocString(string stringId, string defaultText)
