@@ -103,7 +103,7 @@ namespace Sylenix.Dental
             IPartType type = partType(root.GetAttribute("type"));
             if (type != null)
                 part.Type = type;
-            part.IntendedMaterial = Catalogs.Material(root.GetAttribute("material"));
+            part.IntendedMaterial = new MaterialSet().GetMaterialByName(root.GetAttribute("material"));
 
             XmlElement mesh = root["mesh"];
             if (mesh != null)

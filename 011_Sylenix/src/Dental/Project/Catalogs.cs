@@ -15,16 +15,6 @@ namespace Sylenix.Dental
             return Find(LSMachineTypeSet.GetAll(), t => t.Name == name);
         }
 
-        public static MillStrategyProfile MillStrategyProfile(string name)
-        {
-            return Find(MillStrategyProfileSet.sStore.ToArray(), p => p.Name == name);
-        }
-
-        public static Material Material(string name)
-        {
-            return Find(MaterialSet.sStore.ToArray(), m => m.Name == name);
-        }
-
         public static FixtureType FixtureType(string name)
         {
             return Find(FixtureTypeSet.GetAll(), f => f.Name == name);

@@ -10,9 +10,9 @@ namespace Sylenix.Dental
     /// <summary>
     /// Writes a model into a project document and makes a model from one (see ProjectFile). The
     /// machine tool, laser sintering machine and fixture type are written by name and found again
-    /// by name in the catalogues; the blank's type, material, geometry and colours are carried
-    /// along and taken from the database when it has them (by ID). A part is kept as the bytes of
-    /// its .hdpartz file (the part file format, PartFile), with the file it came from; a nested part with its
+    /// by name in the catalogues; the blank's type, material, geometry and colours are carried along and taken
+    /// from the database when it has them (by ID). A part is kept as the bytes of its .hdpartz
+    /// file (the part file format, PartFile), with the file it came from; a nested part with its
     /// tilt, nesting and scale correction, locks, toolpath state, mill strategy values with their
     /// template (by name), connectors, sinter pins and sinter frame.
     /// </summary>
@@ -294,7 +294,7 @@ namespace Sylenix.Dental
             np.NestingTransformation = ParseMatrix(e.GetAttribute("nesting"));
             np.RotationUserLock = e.GetAttribute("rotationlocked") == "1";
             np.ToolPathFolder = e.GetAttribute("toolpathfolder");
-            MillStrategyProfile template = e["strategy"] != null ? Catalogs.MillStrategyProfile(e["strategy"].GetAttribute("template")) : null;
+            MillStrategyProfile template = e["strategy"] != null ? MillStrategyProfileSet.sStore.FindByName(e["strategy"].GetAttribute("template")) : null;
             if (template != null)
                 np.MillStrategy.Assign(template);
             if (e["strategy"] != null)
