@@ -35,7 +35,7 @@ namespace Sylenix.Catalog.Tests
         /// </summary>
         private static string ShippedDatabase()
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string dir = Path.GetDirectoryName(typeof(CatalogTests).Assembly.Location);
             while (dir != null && !File.Exists(Path.Combine(dir, "config", "Database", "Materials.xml")))
                 dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
             return Path.Combine(dir, "config", "Database");

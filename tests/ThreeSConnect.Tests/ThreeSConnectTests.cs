@@ -36,7 +36,7 @@ namespace ThreeSConnect.Tests
             List<string> paths = new List<string>();
             foreach (string name in new[] { "order1.3ox", "missing.3ox", "order2.3ox" })
             {
-                string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Orders", name);
+                string source = Path.Combine(Path.GetDirectoryName(typeof(ThreeSConnectTests).Assembly.Location), "Orders", name);
                 string path = Path.Combine(Root, name);
                 if (File.Exists(source))
                     File.WriteAllText(path, File.ReadAllText(source).Replace("%ORDERS%", Path.Combine(Root, "orders")));

@@ -37,7 +37,7 @@ namespace fmHDCalcMerge.Tests
             // Forms takes from the first command line argument: here that of the program.
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "home"));
             Environment.SetEnvironmentVariable(InfoBox.InformationBox.NonInteractiveVariable, "1");
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string dir = Path.GetDirectoryName(typeof(CalcMergeTests).Assembly.Location);
             while (!File.Exists(Path.Combine(dir, "DentalCam.slnx")))
                 dir = Path.GetDirectoryName(dir);
             mono_runtime_set_main_args(1, new[] { Path.Combine(dir, "bin", "fmHDCalcMerge.exe") });
