@@ -640,6 +640,12 @@ namespace qualaRen
 						// panel.
 						if (ts != null && !panel.Controls.Contains(ts))
 						{
+							// The strip takes its own size before it joins: laid out as wide as
+							// the panel, it keeps every button, and the row need not resize it
+							// (under Mono a strip the row resizes and moves at once keeps its old
+							// place, under the strips joined before it).
+							ts.Size = panel.Size;
+							ts.Size = ts.PreferredSize;
 							panel.Join(ts, currRow);
 						}
 					}

@@ -11,7 +11,8 @@ namespace qualaRen.Tests
         /// <summary>
         /// The form started as Main starts it builds its main menu and tool bars from
         /// config\fmMenuSettings.xml, keeps the tool bars when it places them by the stored docking,
-        /// and, with the licence refused, runs as the non-commercial version.
+        /// also by the docking it stored when closed, and, with the licence refused, runs as the
+        /// non-commercial version.
         /// </summary>
         [Fact]
         public void FormStartsWithMainMenuFromConfigAsNonCommercialVersion()
@@ -26,6 +27,16 @@ namespace qualaRen.Tests
                 Assert.Contains("Non commercial version", form.Text);
                 Control[] operations = form.Controls.Find("HyperDentOperationToolStrip", true);
                 Assert.True(operations.Length == 1 && ((ToolStrip)operations[0]).Items.Count > 0);
+                form.Close();
+            }
+            // Started again with the tool bar layout that closing saved, the operation strip lies
+            // beside the others in the top panel, with all its buttons on the strip.
+            using (fmHyperDentForm form = ProgramStart.ShowForm("-ns"))
+            {
+                FormDriver.Pump(() => false, 1);
+                ToolStrip operations = (ToolStrip)form.Controls.Find("HyperDentOperationToolStrip", true).Single();
+                Assert.All(operations.Parent.Controls.Cast<Control>().Where(c => c != operations), c => Assert.False(c.Bounds.IntersectsWith(operations.Bounds), c.Name));
+                Assert.All(operations.Items.Cast<ToolStripItem>(), i => Assert.Equal(ToolStripItemPlacement.Main, i.Placement));
                 form.Close();
             }
         }
