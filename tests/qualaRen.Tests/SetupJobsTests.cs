@@ -175,8 +175,9 @@ namespace qualaRen.Tests
 
         /// <summary>
         /// Jobs 5 and 6 by macro: a blank is created and rescaled, the machine and fixture are
-        /// loaded, the project is kept in the blank administration; a saved blank is opened by
-        /// its name, and removing it deletes that project only.
+        /// loaded, the project is kept in the blank administration (listed by its blank's height,
+        /// a cylinder's being its diameter); a saved blank is opened by its name, and removing it
+        /// deletes that project only.
         /// </summary>
         [Fact]
         public void MacrosCreateScaleOpenAndRemoveSavedBlanksAndLoadTheMachining()
@@ -189,7 +190,7 @@ namespace qualaRen.Tests
                     + "<modifyblankscaling><scalexy>1.1</scalexy><scalez>1.3</scalez></modifyblankscaling>"
                     + "<loadmachinetool><name>5-axis mill</name></loadmachinetool><loadfixture><name>Disc holder 98.5</name></loadfixture>"
                     + "<saveproject><file>" + first + "</file></saveproject>"
-                    + "<newproject/><createblank><type>" + BlankType + "</type><name>B2</name></createblank>"
+                    + "<newproject/><createblank><type>Titanium abutment 14 mm</type><name>B2</name></createblank>"
                     + "<saveproject><file>" + second + "</file></saveproject>"
                     + "<newproject/><openblank><file>B1</file></openblank>");
 
@@ -202,7 +203,8 @@ namespace qualaRen.Tests
                 p.Macro("<removeblank><name>B1</name><deleteproject>1</deleteproject></removeblank>");
                 Assert.False(File.Exists(first));
                 Assert.True(File.Exists(second));
-                ModelDatabaseManagerItem kept = Assert.Single(new ModelDatabaseManager().GetAll(false, null, false, null, false, 0, 0, false, null));
+                // B2's blank is a cylinder of 14 mm diameter: it is kept as 14 mm high.
+                ModelDatabaseManagerItem kept = Assert.Single(new ModelDatabaseManager().GetAll(false, null, false, null, true, 10, 20, false, null));
                 Assert.Equal("B2", kept.BlankName);
 
                 // Choosing a saved blank in the blank administration is licensed: the dialog the

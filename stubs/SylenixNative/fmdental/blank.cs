@@ -49,10 +49,11 @@ namespace fmdental
             mHeight = height;
         }
 
+        /// <summary>A cylinder lies along its width: its height and depth are its diameter.</summary>
         public void set_cylinder_param(double diameter, double width)
         {
             mBlankType = kCylinder;
-            mDiameter = diameter;
+            mDiameter = mHeight = mDepth = diameter;
             mWidth = width;
         }
 
