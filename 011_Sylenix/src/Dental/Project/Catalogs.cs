@@ -10,11 +10,6 @@ namespace Sylenix.Dental
             return Find(MachinetoolSet.GetMachinetools(), m => m.Name == name);
         }
 
-        public static LSMachineType LSMachineType(string name)
-        {
-            return Find(LSMachineTypeSet.GetAll(), t => t.Name == name);
-        }
-
         public static FixtureType FixtureType(string name)
         {
             return Find(FixtureTypeSet.GetAll(), f => f.Name == name);

@@ -238,7 +238,7 @@ namespace Sylenix.Dental
                 model.BlankZRotation = Double(m, "blankzrotation", 0);
                 if (m["machinetool"] != null)
                     model.SetMachinetool(Catalogs.Machinetool(m["machinetool"].GetAttribute("name")));
-                LSMachineType lsType = m["lsmachine"] != null ? Catalogs.LSMachineType(m["lsmachine"].GetAttribute("name")) : null;
+                LSMachineType lsType = m["lsmachine"] != null ? LSMachineTypeSet.sStore.FindByName(m["lsmachine"].GetAttribute("name")) : null;
                 if (lsType != null)
                     model.SetLSMachine(new LSMachine(lsType));
                 XmlElement f = m["fixture"];
