@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Sylenix.Dental;
 using Sylenix.Geo;
+using valneVex;
 using valneVex.Commands;
 using valneVex.Components;
 using valneVex.Windows.Dialogs;
@@ -177,7 +178,8 @@ namespace qualaRen.Tests
         /// Jobs 5 and 6 by macro: a blank is created and rescaled, the machine and fixture are
         /// loaded, the project is kept in the blank administration (listed by its blank's height,
         /// a cylinder's being its diameter); a saved blank is opened by its name, and removing it
-        /// deletes that project only.
+        /// deletes that project only. A part added since is the New blank dialog's minimum height
+        /// and goes into a saved blank chosen next; the opened blank's own part stays behind.
         /// </summary>
         [Fact]
         public void MacrosCreateScaleOpenAndRemoveSavedBlanksAndLoadTheMachining()
@@ -189,7 +191,7 @@ namespace qualaRen.Tests
                     + "<createblank><type>" + BlankType + "</type><name>B1</name><scalexy>1.2</scalexy></createblank>"
                     + "<modifyblankscaling><scalexy>1.1</scalexy><scalez>1.3</scalez></modifyblankscaling>"
                     + "<loadmachinetool><name>5-axis mill</name></loadmachinetool><loadfixture><name>Disc holder 98.5</name></loadfixture>"
-                    + "<saveproject><file>" + first + "</file></saveproject>"
+                    + "<loadparts><file>" + Tetrahedron + "</file></loadparts><saveproject><file>" + first + "</file></saveproject>"
                     + "<newproject/><createblank><type>Titanium abutment 14 mm</type><name>B2</name></createblank>"
                     + "<saveproject><file>" + second + "</file></saveproject>"
                     + "<newproject/><openblank><file>B1</file></openblank>");
@@ -207,6 +209,13 @@ namespace qualaRen.Tests
                 ModelDatabaseManagerItem kept = Assert.Single(new ModelDatabaseManager().GetAll(false, null, false, null, true, 10, 20, false, null));
                 Assert.Equal("B2", kept.BlankName);
 
+                NestedPart added = p.Model.AddPart(new Part(Data("coping.stl")));
+                Assert.Equal(2, p.Model.GetParts().Length);
+                FilterOperations filter = new FilterOperations(p.Model);
+                double minHeight = 0;
+                Assert.True(filter.GetMinHeight(((PropertyGridPanelFiltering.enumItem)filter.BuildMinHeightFilterList(null)[1]).Name, ref minHeight));
+                Assert.Equal((added.BoundingBox.Maximum.Z - added.BoundingBox.Minimum.Z) / 1.3, minHeight, 2);
+
                 // Choosing a saved blank in the blank administration is licensed: the dialog the
                 // command would open puts the saved blank into the project.
                 DialogError = null;
@@ -219,6 +228,7 @@ namespace qualaRen.Tests
                     DialogUtil.ShowModalDialog(dialog, p.Form);
                 Assert.Null(DialogError);
                 Assert.Equal("B2", p.Model.GetBlank().Name);
+                Assert.Equal(new[] { added }, p.Model.GetParts());
             }
         }
 

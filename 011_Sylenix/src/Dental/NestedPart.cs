@@ -34,7 +34,6 @@ namespace Sylenix.Dental
         public NestedPart(Part part)
         {
             mPart = part;
-            Persistent = true;
             UpdateDependents = true;
         }
 
@@ -256,7 +255,8 @@ namespace Sylenix.Dental
         public bool UpdateDependents { get; set; }
 
         /// <summary>
-        /// False for a part only shown for a moment (a preview), which is not saved.
+        /// True for a part read from a project file, which belongs to that file's blank; false for
+        /// a part added to the project since.
         /// </summary>
         public bool Persistent { get; set; }
 

@@ -53,7 +53,7 @@ namespace Sylenix.Dental
             NestedPart[] nested = model.GetParts();
             if (nested != null)
                 foreach (NestedPart np in nested)
-                    if (np != null && !np.IsDeleted() && np.IsPersistent() && np.Part != null)
+                    if (np != null && !np.IsDeleted() && np.Part != null)
                     {
                         WritePart(Add(parts, "nestedpart"), np);
                         Add(info, "part").SetAttribute("name", np.Part.Name ?? string.Empty);
@@ -287,6 +287,7 @@ namespace Sylenix.Dental
             part.ModelPath = e.GetAttribute("modelpath");
             part.ModelFilename = e.GetAttribute("modelfilename");
             NestedPart np = model.AddPart(part);
+            np.Persistent = true;
             Vector3d scale = ParseVector(e.GetAttribute("scale"));
             if (scale != null)
                 np.SetScaleCorrection(scale.X, scale.Y, scale.Z);
