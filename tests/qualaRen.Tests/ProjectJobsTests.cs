@@ -65,9 +65,9 @@ namespace qualaRen.Tests
 
         /// <summary>
         /// Save as, save and save a copy from the File menu, then open the copy (with its blank
-        /// rotation, the part's template and material) and save it again; a project given on the
-        /// command line is loaded by the form's timer; a laser sintering project opens with its
-        /// machine and blank.
+        /// rotation, the part's template and material) and save it again, and Exit after a change
+        /// saves it (the questions answered Yes); a project given on the command line is loaded by
+        /// the form's timer; a laser sintering project opens with its machine and blank.
         /// </summary>
         [Fact]
         public void SaveAsSaveCopyAndOpenProject()
@@ -107,7 +107,11 @@ namespace qualaRen.Tests
                 Assert.Equal(new MaterialSet().GetAll()[1].Name, part.Part.IntendedMaterial.Name);
                 Click<SaveProject>(form.MainMenuStrip);
                 Assert.Equal(2, new ModelDatabaseInfo(copy).NestedPartNames.Length);
-                form.Close();
+                form.Model.GetUndoManager().StartTransaction();
+                form.Model.AddPart(new Part(Tetrahedron));
+                form.Model.GetUndoManager().CommitTransaction();
+                Click<ExitMainForm>(form.MainMenuStrip);
+                Assert.Equal(3, new ModelDatabaseInfo(copy).NestedPartNames.Length);
             }
             using (fmHyperDentForm form = Start(first))
             {

@@ -427,9 +427,10 @@ namespace qualaRen.Tests
 
         /// <summary>
         /// Job 12: the template panel offers the templates of the blank's material for the part
-        /// type and assigns the one chosen; the macro settemplate assigns one by name. Editing a
-        /// template's parameters is licensed: the entry stays disabled, and the dialog the
-        /// strategy settings open keeps a changed parameter on OK.
+        /// type and assigns the one chosen (Undo takes it back, Redo gives it again); the macro
+        /// settemplate assigns one by name. Editing a template's parameters is licensed: the entry
+        /// stays disabled, and the dialog the strategy settings open keeps a changed parameter on
+        /// OK.
         /// </summary>
         [Fact]
         public void TemplatesAreAssignedAndTheirParametersEditedBehindTheLicenceCheck()
@@ -447,6 +448,10 @@ namespace qualaRen.Tests
                 PanelButton(panel, "Accept").PerformClick();
                 Assert.Equal(Template, first.MillStrategy.BaseProfile.Name);
                 PanelButton(panel, "Close").PerformClick();
+                Click<Undo>(p.Form);
+                Assert.Null(first.MillStrategy.BaseProfile);
+                Click<Redo>(p.Form);
+                Assert.Equal(Template, first.MillStrategy.BaseProfile.Name);
 
                 NestedPart second = p.AddSelectedPart();
                 p.Macro("<settemplate><name>" + Template + "</name></settemplate>");

@@ -6,7 +6,7 @@ using InfoBox;
 
 namespace qualaRen.Commands
 {
-    public class ExitMainForm : Command
+    public class ExitMainForm : ProjectBase
     {
 		public ExitMainForm()
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
+using Sylenix.Utils;
 
 namespace Sylenix.Dental
 {
@@ -91,19 +92,23 @@ namespace Sylenix.Dental
         {
             if (profile == null || profile.MillingStrategy == null)
                 return;
-            Assign(profile.MillingStrategy);
-            mBaseProfile = profile;
+            MillStrategy assigned = profile.MillingStrategy.CloneStrategy();
+            assigned.mBaseProfile = profile;
+            Assign(assigned);
         }
 
         /// <summary>
-        /// Takes over the template type, values, jobs and password of the other strategy.
+        /// Takes over the template type, values, jobs, password and base profile of the other
+        /// strategy; an open UndoManager transaction records the change.
         /// </summary>
         public void Assign(MillStrategy other)
         {
             if (other == null || other == this)
                 return;
+            MillStrategy before = CloneStrategy(), after = other.CloneStrategy();
             CopyFrom(other);
             mBaseProfile = other.mBaseProfile;
+            UndoManager.Record(() => Assign(before), () => Assign(after));
         }
 
         /// <summary>
