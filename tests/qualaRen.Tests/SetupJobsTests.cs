@@ -427,8 +427,8 @@ namespace qualaRen.Tests
 
         /// <summary>
         /// Job 12: the template panel offers the templates of the blank's material for the part
-        /// type and assigns the one chosen (Undo takes it back, Redo gives it again); the macro
-        /// settemplate assigns one by name. Editing a template's parameters is licensed: the entry
+        /// type and assigns the one chosen, which the part's grid shows at once (Undo takes it back,
+        /// Redo gives it again); the macro settemplate assigns one by name. Editing a template's parameters is licensed: the entry
         /// stays disabled, and the dialog the strategy settings open keeps a changed parameter on
         /// OK.
         /// </summary>
@@ -445,13 +445,19 @@ namespace qualaRen.Tests
                 ComboBox templates = AllOf<ComboBox>(panel).Single();
                 Assert.Equal(new object[] { Template }, templates.Items.Cast<object>());
                 templates.SelectedIndex = 0;
+                PropertyGrid partGrid = AllOf<PropertyGrid>(AllOf<PartInfoPropertyGridView>(p.Form).Single()).Single();
+                Func<object> shownTemplate = () => TypeDescriptor.GetProperties(partGrid.SelectedObject).Cast<PropertyDescriptor>()
+                    .Single(pd => pd.DisplayName == "Milling template").GetValue(partGrid.SelectedObject);
                 PanelButton(panel, "Accept").PerformClick();
                 Assert.Equal(Template, first.MillStrategy.BaseProfile.Name);
+                Assert.Equal(Template, shownTemplate());
                 PanelButton(panel, "Close").PerformClick();
                 Click<Undo>(p.Form);
                 Assert.Null(first.MillStrategy.BaseProfile);
+                Assert.Equal("No name", shownTemplate());
                 Click<Redo>(p.Form);
                 Assert.Equal(Template, first.MillStrategy.BaseProfile.Name);
+                Assert.Equal(Template, shownTemplate());
 
                 NestedPart second = p.AddSelectedPart();
                 p.Macro("<settemplate><name>" + Template + "</name></settemplate>");

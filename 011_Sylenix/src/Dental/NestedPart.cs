@@ -35,6 +35,7 @@ namespace Sylenix.Dental
         {
             mPart = part;
             UpdateDependents = true;
+            mMillStrategy.FieldChanged += (sender, field) => { if (field == "millstrategy") raise_FieldChanged(this, field); };
         }
 
         /// <summary>

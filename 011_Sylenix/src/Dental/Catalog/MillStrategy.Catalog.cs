@@ -99,7 +99,7 @@ namespace Sylenix.Dental
 
         /// <summary>
         /// Takes over the template type, values, jobs, password and base profile of the other
-        /// strategy; an open UndoManager transaction records the change.
+        /// strategy and announces "millstrategy"; an open UndoManager transaction records the change.
         /// </summary>
         public void Assign(MillStrategy other)
         {
@@ -108,6 +108,7 @@ namespace Sylenix.Dental
             MillStrategy before = CloneStrategy(), after = other.CloneStrategy();
             CopyFrom(other);
             mBaseProfile = other.mBaseProfile;
+            raise_FieldChanged(this, "millstrategy");
             UndoManager.Record(() => Assign(before), () => Assign(after));
         }
 
