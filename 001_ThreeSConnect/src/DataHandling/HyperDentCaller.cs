@@ -38,7 +38,7 @@ namespace ThreeSConnect.DataHandling
                         {
                             #region "call hyperDENT with param"
                             // The macro path is the only command-line argument.
-                            Process.Start(fullProgramPath, macroPath);
+                            Process.Start(fullProgramPath, "\"" + macroPath + "\"");
 
                             // sleep 8,5 secs to wait for hyperDENT to execute macro (maybe not optimal solution!)
                             Thread.Sleep(8500);
