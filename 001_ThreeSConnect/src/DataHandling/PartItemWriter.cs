@@ -655,8 +655,8 @@ namespace ThreeSConnect.DataHandling
         }
 
         /// <summary>
-        /// Checks in this order: the node's own InnerText, which includes all descendant text and
-        /// is returned without any extension check; then attribute values whose extension equals
+        /// Checks in this order: the node's own InnerText, only when the node holds text and no
+        /// child elements and its extension equals the argument; then attribute values whose extension equals
         /// the argument exactly and case-sensitively, so ".STL" does not match ".stl"; then each
         /// child, recursively. Never returns null; returns string.Empty when nothing is found.
         /// </summary>
@@ -665,7 +665,7 @@ namespace ThreeSConnect.DataHandling
             if (parentNode != null)
             {
                 string value = parentNode.InnerText;
-                if ((value != null) && !value.Equals(string.Empty))
+                if ((value != null) && !value.Equals(string.Empty) && IsValueNode(parentNode) && string.Equals(System.IO.Path.GetExtension(value), extension))
                 {
                     return value;
                 }
