@@ -310,7 +310,9 @@ namespace zalviNor.Controls.CustomControls
                 if (item != null && chHit.Tag != null)
                 {
                     // The Tag is looked up as one property name on the item's runtime type.
-                    object cellVal = item.GetType().GetProperty(chHit.Tag as string).GetValue(item, null);
+                    string propName = chHit.Tag as string;
+                    System.Reflection.PropertyInfo prop = string.IsNullOrEmpty(propName) ? null : item.GetType().GetProperty(propName);
+                    object cellVal = prop != null ? prop.GetValue(item, null) : null;
                     if (cellVal != null)
                     {
                         mLastTextContent = cellVal.ToString();
