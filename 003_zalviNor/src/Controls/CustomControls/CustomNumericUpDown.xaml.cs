@@ -381,7 +381,7 @@ namespace zalviNor.Controls.CustomControls {
                         // Raising mValidating here keeps KeyDown from letting keys through while
                         // the text is being restored.
                         mValidating = true;
-                        mLastValidValue = (decimal)val;
+                        mLastValidValue = mValue;
                         // Restores the text from before the key press and moves the caret back one
                         // position to cover the rejected character, never before position 0.
                         int n = TextBoxValue.SelectionStart;
@@ -394,7 +394,7 @@ namespace zalviNor.Controls.CustomControls {
                     int val = 0;
                     if (!StringUtil.CultureParse(TextBoxValue.Text, ref val)) {
                         mValidating = true;
-                        mLastValidValue = (decimal)val;
+                        mLastValidValue = mValue;
                         int n = TextBoxValue.SelectionStart;
                         TextBoxValue.Text = mLastText;
                         TextBoxValue.SelectionStart = (n == 0 ? n : n - 1);
