@@ -460,7 +460,7 @@ namespace zalviNor.Controls.UserControls
 
             // Event up
             if (ToolbarPageChangedEvent != null)
-                ToolbarPageChangedEvent(newPanel.Name);
+                ToolbarPageChangedEvent(Utilities.PropertyUtil.GetTagProperty(newPanel, "identifier"));
         }
 
         #endregion events
