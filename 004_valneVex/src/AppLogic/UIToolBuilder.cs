@@ -2009,7 +2009,7 @@ namespace valneVex.AppLogic
 			overlayPath = string.Empty;
 			if(AppGlobals.Instance().OverlayId() != null)
 			{
-				overlayPath = PathUtil.GetAbsolutePath("..\\..\\config\\", AppGlobals.Instance().OverlayId() + "_shortcutXML");
+				overlayPath = PathUtil.GetAbsolutePath("..\\..\\config\\", AppGlobals.Instance().OverlayId() + "_" + shortcutXML);
 			}
 			logger.Log_Trace("overlay_shortcutXML.xml - path: " + overlayPath);
 			xmlDoc.Load(xmlPath);
@@ -2597,7 +2597,7 @@ namespace valneVex.AppLogic
 			}
 			// The tilt panel button is dropped only when the "opButtonTiltingVisible" setting
 			// exists and is false.
-			if(StringUtil.EqualsNonCaseSensitive(cmdEntry.CmdType.ToString(), "showoperationtiltpartpanel"))
+			if(StringUtil.EqualsNonCaseSensitive(cmdEntry.CmdType.Name, "showoperationtiltpartpanel"))
 			{
                 if (AppGlobals.Instance().GetValue("opButtonTiltingVisible") != null)
 				{
