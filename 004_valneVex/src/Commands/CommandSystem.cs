@@ -142,8 +142,16 @@ namespace valneVex.Commands
 					continue;
 
 				// Assembly.GetTypes throws ReflectionTypeLoadException if any type cannot be
-				// loaded, and that escapes this method.
-				Type[] curAssemTypes = assembly.GetTypes();
+				// loaded; the types that did load are kept and the missing ones stay null.
+				Type[] curAssemTypes;
+				try
+				{
+					curAssemTypes = assembly.GetTypes();
+				}
+				catch (ReflectionTypeLoadException e)
+				{
+					curAssemTypes = e.Types;
+				}
 				int oldCount = 0;
 				if (assemTypes != null)
 					oldCount = assemTypes.Length;
