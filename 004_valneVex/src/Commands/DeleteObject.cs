@@ -29,20 +29,18 @@ namespace valneVex.Commands
 
         public override bool Execute(CommandContext cc)
         {
-            if(validTypes == null)
-            {
-                validTypes = new System.Collections.Generic.List<Type>();
-            }
+            System.Collections.Generic.List<Type> configuredTypes = validTypes;
+            validTypes = new System.Collections.Generic.List<Type>();
 
             // validTypes is shared static state on Delete, so it is filled just before the base
-            // run and cleared after it.
+            // run and the configured list is put back after it.
             validTypes.Add(typeof(T));
 
             bool result = base.Execute(cc);
 
-            // Clearing resets the shared list so later deletes and DeleteSelection.CanBeExecuted
-            // do not see this type; an exception from base.Execute would skip the clearing.
-            validTypes.Clear();
+            // Restoring the configured list means later deletes and DeleteSelection.CanBeExecuted
+            // do not see this type; an exception from base.Execute would skip the restoring.
+            validTypes = configuredTypes;
 
             return result;
         }
@@ -74,16 +72,14 @@ namespace valneVex.Commands
 
         public override bool Execute(CommandContext cc)
         {
-            if (validTypes == null)
-            {
-                validTypes = new System.Collections.Generic.List<Type>();
-            }
+            System.Collections.Generic.List<Type> configuredTypes = validTypes;
+            validTypes = new System.Collections.Generic.List<Type>();
 
             validTypes.Add(typeof(NestedPart));
 
             bool result = base.Execute(cc);
 
-            validTypes.Clear();
+            validTypes = configuredTypes;
 
             return result;
         }
