@@ -28,12 +28,12 @@ namespace valneVex.Commands
 
         public override bool Execute(CommandContext cc)
         {
-            if (cc != null && cc.Scene != null)
+            if (cc != null && cc.Scene != null && cc.Selection != null)
             {
                 // Hide everything first, then show the selection again; the selection is kept.
                 cc.Scene.HideAll();
 
-                // Selection is not null-checked here, unlike in HideSelected.
+                // Selection is null-checked above, as in HideSelected.
                 object[] objs = cc.Selection.GetObjects();
                 foreach (object obj in objs)
                 {
