@@ -340,6 +340,7 @@ namespace valneVex.Components
 				if (this.enableSorting)
 				{
 					this.HeaderStyle = ColumnHeaderStyle.Clickable;
+					this.ListViewItemSorter = this.listViewSorter;
 				}
 				else
 				{
