@@ -269,9 +269,9 @@ namespace valneVex.Components
 			{
 				return String.Empty;
 			}
-			// The bytes pass through Encoding.Default before hex encoding, so restoring must use
-			// the same code page.
-			return StringUtil.EncodeHexCharacters(Encoding.Default.GetString(state));
+			// The bytes pass through a single-byte encoding before hex encoding, so restoring must
+			// use the same code page.
+			return StringUtil.EncodeHexCharacters(GetStateEncoding().GetString(state));
 		}
 		
 		public void RestoreStateFromString(String saveState)
@@ -282,7 +282,14 @@ namespace valneVex.Components
 				return;
 			}
 			
-			this.RestoreState(Encoding.Default.GetBytes(StringUtil.DecodeEncodedHexCharacters(saveState)));
+			this.RestoreState(GetStateEncoding().GetBytes(StringUtil.DecodeEncodedHexCharacters(saveState)));
+		}
+
+		private static Encoding GetStateEncoding()
+		{
+			if (Encoding.Default.IsSingleByte)
+				return Encoding.Default;
+			return Encoding.GetEncoding("iso-8859-1");
 		}
 
 		#endregion
