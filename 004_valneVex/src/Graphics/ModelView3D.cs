@@ -480,6 +480,7 @@ namespace valneVex.Graphics
       if (e.Data.GetDataPresent(System.Windows.Forms.DataFormats.FileDrop))
       {
         String[] fileNames = (string[])e.Data.GetData(DataFormats.FileDrop);
+        UndoManager undoManager = null;
         try
         {
           if (fileNames.Length > 0)
@@ -522,7 +523,9 @@ namespace valneVex.Graphics
               {
                 // Adding the part and setting its position form one undo step, so a single undo
                 // removes the dropped part.
-                mModel.GetUndoManager().StartTransaction();
+                undoManager = mModel.GetUndoManager();
+                if (undoManager != null)
+                  undoManager.StartTransaction();
 
                 Part apart = new Part(filename);
                 NestedPart npart = mModel.AddPart(apart);
@@ -561,7 +564,9 @@ namespace valneVex.Graphics
                   }
                 }
 
-                mModel.GetUndoManager().CommitTransaction();
+                if (undoManager != null)
+                  undoManager.CommitTransaction();
+                undoManager = null;
 
                 // Listeners are told about the new part only after the undo step is committed.
                 if (npart != null && ObjectDroppedEvent != null)
@@ -572,6 +577,8 @@ namespace valneVex.Graphics
         }
         catch (Exception generalEx)
         {
+          if (undoManager != null)
+            undoManager.RollbackTransaction();
           LocString caption = new LocString("Msg_Title_Error", "Error");
           Globals.ShowMessageBox(generalEx.Message, new Object[] { caption.GetString(), 
                                                            MessageBoxButtons.OK, 
@@ -689,6 +696,7 @@ namespace valneVex.Graphics
             mGrControl = null;
           }
         }
+        base.Dispose(disposing);
       }
       mHasBeenDisposed = true;
     }
