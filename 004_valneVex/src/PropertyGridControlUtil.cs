@@ -265,7 +265,7 @@ namespace valneVex
                 {
                     return gridItem;
                 }
-                if (gridItem.PropertyDescriptor.Attributes != null)
+                if ((gridItem.PropertyDescriptor != null) && (gridItem.PropertyDescriptor.Attributes != null))
                 {
                     foreach (Attribute attr in gridItem.PropertyDescriptor.Attributes)
                     {
