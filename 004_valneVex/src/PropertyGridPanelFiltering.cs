@@ -184,11 +184,12 @@ namespace valneVex
         public PropertyGridPanelFiltering Copy()
         {
             PropertyGridPanelFiltering copy = new PropertyGridPanelFiltering(this.mSelectFirstBlankType);
-            // The constructor already ran InsertProperties on empty lists. Nothing here rebuilds
-            // the bag, so the copy's grid shows no rows until something calls InsertProperties.
+            // The constructor already ran InsertProperties on empty lists, so the bag is rebuilt
+            // once the lists are filled.
             copy.SetEnums(this.propEnums);
             copy.SetStrings(this.propStrings);
             copy.SetBooleans(this.propBooleans);
+            copy.InsertProperties();
             return copy;
         }
 
@@ -1141,7 +1142,7 @@ namespace valneVex
         /// <summary>
         /// An enum counts as set when its selection's name differs from the translated no-filter
         /// text; a text counts as set when it is non-empty. Booleans are never taken into account.
-        /// A text filter with a null Selected throws here.
+        /// A text filter with a null Selected counts as not set.
         /// </summary>
         public bool IsFilterSelected()
         {
@@ -1161,7 +1162,7 @@ namespace valneVex
             {
                 foreach (propString item in this.propStrings)
                 {
-                    if (item.Selected.Length > 0)
+                    if (!string.IsNullOrEmpty(item.Selected))
                     {
                         isFilterSelected = true;
                     }
