@@ -80,6 +80,7 @@ namespace valneVex
                     {
                         if ((mHideReadOnlyProperties == false) ||
                             (mHideReadOnlyProperties == true && propertyInfo.CanWrite == true))
+                        if (propertyInfo.GetIndexParameters().Length == 0)
                         {
                             mPropertyTable.Properties.Add(new PropertySpec(propertyInfo.Name, propertyInfo.PropertyType, "Data"));
                             if (propertyInfo.CanWrite == false)
@@ -96,10 +97,11 @@ namespace valneVex
                     // already present in the table.
                     propertyGrid.SelectedObjects = objects.ToArray();
 
-                    // Reads every property, including ones skipped above as read-only; a getter
+                    // Reads every non-indexed property, including ones skipped above as read-only; a getter
                     // that throws stops the fill.
                     foreach (PropertyInfo propertyInfo in propertyInfos)
                     {
+                        if (propertyInfo.GetIndexParameters().Length == 0)
                             mPropertyTable[propertyInfo.Name] = propertyInfo.GetValue(mObject, null);
                     }
                 }
@@ -161,6 +163,8 @@ namespace valneVex
                         mModel.GetUndoManager().StartTransaction();
                     }
 
+                    try
+                    {
                     for (int i = 0; i < mPropertyTable.Properties.Count; i++)
                     {
                         string propertyName = mPropertyTable.Properties[i].Name;
@@ -176,12 +180,14 @@ namespace valneVex
                             }
                         }
                     }
-
-                    if (mModel != null)
+                    }
+                    finally
                     {
-                        // If a setter throws, this commit is not reached and the transaction stays
-                        // open.
-                        mModel.GetUndoManager().CommitTransaction();
+                        if (mModel != null)
+                        {
+                            // Runs even when a setter throws, so the transaction is always closed.
+                            mModel.GetUndoManager().CommitTransaction();
+                        }
                     }
 
                 }
