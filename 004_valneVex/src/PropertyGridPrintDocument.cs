@@ -34,6 +34,7 @@ namespace valneVex
         int mTotalPageNr = 0;
 
         fmPrintUtil.TextLineGroups mTextLineGroups = new fmPrintUtil.TextLineGroups();
+        fmPrintUtil.TextLineGroups mOriginalTextLineGroups;
         
         bool mInitiatePrint = true;
         bool mHasBeenDisposed;
@@ -74,6 +75,16 @@ namespace valneVex
 
         // Methods
 
+        protected override void OnBeginPrint(PrintEventArgs e)
+        {
+            base.OnBeginPrint(e);
+            if (mOriginalTextLineGroups != null)
+            {
+                mTextLineGroups = new fmPrintUtil.TextLineGroups(mOriginalTextLineGroups);
+                mInitiatePrint = true;
+            }
+        }
+
         protected override void OnPrintPage(PrintPageEventArgs e)
         {            
             base.OnPrintPage(e);
@@ -89,6 +100,7 @@ namespace valneVex
                 saveOriginal = new fmPrintUtil.TextLineGroups(mTextLineGroups);
                 CalculatePrintPreview(e);
                 mTextLineGroups = saveOriginal;
+                mOriginalTextLineGroups = new fmPrintUtil.TextLineGroups(saveOriginal);
             }
 
             //Print something
@@ -104,7 +116,7 @@ namespace valneVex
                 DrawHeader(e, myBrush, ref  verticalPos, ref lineCount);   
             
                 // Drops a leading empty group so that it takes no lines.
-                if (mTextLineGroups.Count > 0  && mTextLineGroups[0].Count == 0)
+                while (mTextLineGroups.Count > 0  && mTextLineGroups[0].Count == 0)
                     mTextLineGroups.RemoveAt(0);
                 //Start printing, Textline by Text line
                 if (mTextLineGroups.Count > 0)
@@ -125,6 +137,8 @@ namespace valneVex
                         if (mTextLineGroups[0].Count == 0)
                         {                     
                             mTextLineGroups.RemoveAt(0);
+                            while (mTextLineGroups.Count > 0 && mTextLineGroups[0].Count == 0)
+                                mTextLineGroups.RemoveAt(0);
                             // A blank spacer line is counted only if another non-empty group
                             // follows and room remains.
                             if (mTextLineGroups.Count > 0 && mTextLineGroups[0].Count > 0 && lineCount < maxLine) //Check if there is more data next time
