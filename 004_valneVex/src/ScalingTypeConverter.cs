@@ -54,7 +54,7 @@ namespace valneVex
                 mMsgBoxVisible = false;
                 // On any failure the property's current value is returned, so the grid keeps the
                 // old value.
-                return typeDescContext.PropertyDescriptor.GetValue(this);
+                return typeDescContext.PropertyDescriptor.GetValue(typeDescContext.Instance);
             }
         }
 
