@@ -396,9 +396,9 @@ namespace valneVex.Settings.Panels
             }
 
 
-            // With a unit, the control goes into the left cell of the nested table. Otherwise it
-            // goes into column 1 of this row.
-            if (unit != "" && helpTableLayoutPanel != null)
+            // A Label keeps its full-width cell. With a unit, any other control goes into the left
+            // cell of the nested table. Otherwise it goes into column 1 of this row.
+            else if (unit != "" && helpTableLayoutPanel != null)
             {
                 helpTableLayoutPanel.Controls.Add(control, 0, 0);
             }
