@@ -936,11 +936,12 @@ namespace valneVex.Settings.Panels
                     {
                         if (profileOLV.SelectedIndex > -1 && profileOLV.SelectedObject != null)
                         {
-                            SelectItem(profileOLV.SelectedObject);
+                            ProfileItem selItem = profileOLV.SelectedObject as ProfileItem;
+                            SelectItem(selItem != null ? selItem.ItemObject : profileOLV.SelectedObject);
                         }
                         else
                         {
-                            SelectItem(mEditedObject);
+                            SelectItem(mEditedObject != null ? mEditedObject.ItemObject : null);
                         }
                     }
                 }
