@@ -430,7 +430,7 @@ namespace valneVex
                 return;
             }
 
-            profileOLV.Font = ObjectCache.GetFont(this.Font, FontStyle.Regular);
+            profileOLV.Font = new Font(ObjectCache.GetFont(this.Font, FontStyle.Regular), FontStyle.Regular);
 
             // The list is frozen while columns and handlers are set up, and is released at the end
             // of the method.
