@@ -312,7 +312,15 @@ namespace valneVex.Windows.Dialogs
                     continue;
 				}
 
-				System.Type[] tmpTypes = assembly.GetTypes();
+				System.Type[] tmpTypes;
+				try
+				{
+					tmpTypes = assembly.GetTypes();
+				}
+				catch (ReflectionTypeLoadException e)
+				{
+					tmpTypes = e.Types;
+				}
 
 				int length = 0;
 
@@ -568,10 +576,14 @@ namespace valneVex.Windows.Dialogs
                     components.Dispose();
                 }
 
-                // The form icon is disposed here along with the container components.
-                if (this.Icon != null)
+                // An icon assigned to the form is disposed here along with the container
+                // components. The shared default form icon is left alone.
+                using (Form defaultIconForm = new Form())
                 {
-                    this.Icon.Dispose();
+                    if (this.Icon != null && !System.Object.ReferenceEquals(this.Icon, defaultIconForm.Icon))
+                    {
+                        this.Icon.Dispose();
+                    }
                 }
             }
 
