@@ -53,8 +53,8 @@ namespace valneVex.Windows.Dialogs
          mLockWidth = lockWidth;
          mLockHeight = lockHeight;
 
-         // Width is the panel width minus both column widths. For example, 400 - 150 - 50 = 200.
-         this.Width = dataPanelWidth - labelColWidth - unitColWidth;
+         // Width is the panel width plus the base width (margins), so the panel fits inside the dialog.
+         this.Width = (int)(dataPanelWidth + mBaseWidth);
       }
 
       /// <summary>
