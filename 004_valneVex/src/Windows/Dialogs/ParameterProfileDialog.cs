@@ -406,13 +406,16 @@ namespace valneVex.Windows.Dialogs
             {
                 SetButtonSaveAsNewLayout();
 
-                // Restores the original name. The combo box keeps its last selection, and that
-                // selection is passed to the callback again so that listeners reload its values.
+                // Restores the name of the combo box's last selection, or the original name when
+                // there is none. That selection is passed to the callback again so that listeners
+                // reload its values.
                 textBoxProfileName.Text = mOrigProfileName;
                 // The name hasnt been saved yet, ie no name-comboBox is available
                 if (mAllProfileNames != null && mAllProfileNames.Length > 0)
                 {
                     SetProfileNameLayout(true);
+                    if (mComboBoxProfileNames.SelectedIndex > -1)
+                        textBoxProfileName.Text = mComboBoxProfileNames.SelectedItem.ToString();
                     if (cp != null && mComboBoxProfileNames.SelectedIndex > -1)
                         cp(mComboBoxProfileNames.SelectedIndex);
                 }
