@@ -308,16 +308,17 @@ namespace valneVex.Windows.Panels  {
 				return item;
 			}
 
-			Int32 curIndex = 0;
+			Int32 curIndex = -1;
 			foreach (RelationControlRow row in relations) {
+				curIndex++;
 				if (row == null) {
 					continue;
 				}
 
 				List<RelationItem> list = row.GetItems();
 
-				// Null rows and empty lists use up no index, so indices[k] goes to the k-th row
-				// that has items.
+				// Null rows and empty lists still use up their index, so indices[k] goes to the
+				// k-th row, as in IncrementDefaultIndices and ListEnded.
 				if (list == null || list.Count == 0 || curIndex >= indices.Length) {
 					continue;
 				}
@@ -329,7 +330,6 @@ namespace valneVex.Windows.Panels  {
 				}
 
 				item.AddRelationItem(list[indices[curIndex]]);
-				curIndex++;
 			}
 			return item;
 		}
