@@ -52,7 +52,7 @@ namespace valneVex.Windows.PropertyGrid
                 helpButton = value;
                 if (mainForm != null)
                 {
-                    mainForm.HelpButton = false;
+                    mainForm.HelpButton = helpButton;
                 }
             }
         }
