@@ -84,6 +84,7 @@ namespace valneVex
 
     protected ObjectSelection mSelection = new ObjectSelection();
     protected FormWindowState mLastFormWindowState;
+    private FormWindowState mLastShownFormWindowState = FormWindowState.Normal;
 
     protected OperationWindow mOperationWindow;
     public OperationWindow OperationWindow
@@ -256,6 +257,9 @@ namespace valneVex
     protected override void OnResize(EventArgs e)
     {
       base.OnResize(e);
+
+      if (this.WindowState != FormWindowState.Minimized)
+        mLastShownFormWindowState = this.WindowState;
 
       // The state is compared with the last value seen, so plain resizes do not fire
       // WindowStateVisibilityChanged. Only a change of window state fires it, for example from
@@ -449,7 +453,7 @@ namespace valneVex
       // A minimized form is first restored to its last non-minimized state, so that any closing
       // dialog shown next is visible to the user.
       if (this.WindowState == FormWindowState.Minimized)
-        this.WindowState = mLastFormWindowState;
+        this.WindowState = mLastShownFormWindowState;
 
       // mClosingImmediately bypasses the dialog. CloseFormImmediately sets it and never clears it,
       // so every later close attempt on this instance also skips the dialog.
