@@ -349,12 +349,10 @@ namespace qualaRen.AppLogic
                     blank = new Blank(blankType, name);
                 }
 
-                // The blank is set before the machine. This line dereferences Model without the
-                // null check used just below.
-                Globals.GetCommandContext().Model.SetBlank(blank);
-
+                // The blank is set before the machine. Both are set only when a model is loaded.
                 if (Globals.GetCommandContext().Model != null)
                 {
+                    Globals.GetCommandContext().Model.SetBlank(blank);
                     Globals.GetCommandContext().Model.SetLSMachine(machine);
                 }
 
