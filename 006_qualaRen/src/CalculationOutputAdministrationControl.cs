@@ -123,7 +123,9 @@ namespace qualaRen
             {
                 // Each call removes row 0, so the row count is taken once before the loop and the
                 // index is not used. RemoveCalculation returns early unless exactly one row is
-                // selected, so rows can remain and the close event below then does not fire.
+                // selected, so row 0 is selected alone before each call.
+                this.dataGridViewCalculationOverview.ClearSelection();
+                this.dataGridViewCalculationOverview.Rows[0].Selected = true;
                 this.RemoveCalculation(0);
             }
 
@@ -477,7 +479,10 @@ namespace qualaRen
                 msg.ProgressValue = nth-1;
 
                 // report to API
-                Globals.GetApplicationForm().PipeManager.SendBroadcastMessage(msg.ToXML());          
+                if (Globals.GetApplicationForm().PipeManager != null)
+                {
+                    Globals.GetApplicationForm().PipeManager.SendBroadcastMessage(msg.ToXML());
+                }
             }
         }
 
