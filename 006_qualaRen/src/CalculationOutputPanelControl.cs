@@ -185,6 +185,8 @@ namespace qualaRen
 
             if (cc == null || cc.Model == null || cc.Model.GetBlank() == null)
             {
+                mCalculator.Dispose();
+                mCalculator = null;
                 return false;
             }
 
@@ -677,7 +679,7 @@ namespace qualaRen
                 // save model automatically
                 bool saveAuto = true;
                 // Without AppGlobals, saving is on by default.
-                if(AppGlobals.Instance() != null)
+                if(AppGlobals.Instance() != null && AppGlobals.Instance().GetValue("savemodelauto") != null)
                     saveAuto = ((int)AppGlobals.Instance().GetValue("savemodelauto") > 0);
 
                 // send to server if error occured
