@@ -52,7 +52,7 @@ namespace qualaRen.Commands
                         mPart.OptimizeInclinationsFor(new Vector3d(0, 1, 0));
                     }
                     // Commit is reached only when the optimisation does not throw; on an exception
-                    // the transaction is left uncommitted here.
+                    // the transaction is rolled back in the catch below.
                     cc.Model.GetUndoManager().CommitTransaction();
                 }
                 commandMessage.MessageType = CommandMessage.MessageTypeEnum.InfoShort;
@@ -61,6 +61,7 @@ namespace qualaRen.Commands
             }
             catch (Exception e)
             {
+                cc.Model.GetUndoManager().RollbackTransaction();
                 LocString caption = new LocString("Msg_Title_Error", "Error");
                 Globals.ShowMessageBox(e.Message, caption.GetString(),
                     System.Windows.Forms.MessageBoxButtons.OK,
