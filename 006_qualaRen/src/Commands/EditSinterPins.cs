@@ -238,6 +238,7 @@ namespace qualaRen.Commands
                     // The double-click handler pops itself before starting the move, so it fires
                     // only once for each arm.
                     mCc.KbMHandlerStack.PopMouseDoubleClickHandler();
+                    mMouseDblClickHandler = null;
                 }
                 if (CommandHandler.GetInstance() != null)
                 {
