@@ -25,7 +25,7 @@ namespace qualaRen.Commands
     /// </summary>
     protected Sylenix.Dental.ScrewChannel mCurrentSelectedScrewChannel;
     /// <summary>
-    /// Captured in PreExecute from the selection; nothing shown here writes it back.
+    /// Captured in PreExecute from the selection; PostExecute writes it back.
     /// </summary>
     protected bool mSelectionChangesDisabled;
 
@@ -142,6 +142,9 @@ namespace qualaRen.Commands
       if (mKeyUpHandler != null)
         cc.KbMHandlerStack.PopKeyUpHandler();
       mKeyUpHandler = null;
+
+      cc.Selection.DisableChanges = mSelectionChangesDisabled;
+      cc.Selection.EnableSelectionChangedEvent = true;
 
 
     }
