@@ -211,6 +211,9 @@ namespace qualaRen.Commands
         cc.KbMHandlerStack.PopKeyUpHandler();
       mKeyUpHandler = null;
 
+      cc.Selection.DisableChanges = mSelectionChangesDisabled;
+      cc.Selection.EnableSelectionChangedEvent = true;
+
       DisposeCornerDraw();
     }
 
@@ -377,6 +380,7 @@ namespace qualaRen.Commands
 
       // Pop right away, since each press on the model pushes this handler once.
       mCc.KbMHandlerStack.PopMouseUpHandler();
+      mMouseLMouseUpHandler = null;
 
       if (mAllowExplicitDetectFunctionality && mCurrentSelectedScrewChannel != null)
       {
