@@ -194,6 +194,8 @@ namespace qualaRen.Commands
 			mKeyDownHandler = null;
 			if (mKeyUpHandler != null) cc.KbMHandlerStack.PopKeyUpHandler();
 			mKeyUpHandler = null;
+			cc.Selection.DisableChanges = mSelectionChangesDisabled;
+			cc.Selection.EnableSelectionChangedEvent = true;
 			DisposePlaneBoundaryDraw();
 		}
 
@@ -342,6 +344,7 @@ namespace qualaRen.Commands
 
 			// The handler pops itself so each part click produces exactly one point.
 			mCc.KbMHandlerStack.PopMouseUpHandler();
+			mMouseLMouseUpHandler = null;
 
 			if (mAllowExplicitDetectFunctionality && mCurrentSelectedScrewChannel != null)
 			{
