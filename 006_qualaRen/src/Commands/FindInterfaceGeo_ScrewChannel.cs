@@ -261,6 +261,7 @@ namespace qualaRen.Commands
             // Pop before drawing so the handler stack stays balanced even if the lookup below
             // throws.
             mCc.KbMHandlerStack.PopMouseUpHandler();
+            mMouseLMouseUpHandler = null;
 
             //start screw channel draw
             if (mScrewChannelDrawControl == null)
@@ -301,7 +302,10 @@ namespace qualaRen.Commands
                             mCc.Model.GetUndoManager().CommitTransaction();
                         }
                       
-                        mCc.Model.GetUndoManager().RollbackTransaction();
+                        else
+                        {
+                            mCc.Model.GetUndoManager().RollbackTransaction();
+                        }
 
                     }
                 }
@@ -359,7 +363,7 @@ namespace qualaRen.Commands
                     {
                         // Return only leaves drawing mode once three points produced a channel;
                         // otherwise it is swallowed with no effect.
-                        if (mScrewChannelDrawControl != null && mScrewChannelDrawControl.NrOfPoints() == 3)
+                        if (mScrewChannelDrawControl != null && mScrewChannelDrawControl.NrOfPoints() == 0)
                         {
 
                             if (mCurrentDrawnScrewChannel != null)  // exit screw channel drawing mode
