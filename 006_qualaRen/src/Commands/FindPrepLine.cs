@@ -188,9 +188,10 @@ namespace qualaRen.Commands
 			}
 			else
 			{
-				// Any pending mouse-up handler is popped on every left press, before picking, so
+				// This command's pending mouse-up handler, if any, is popped on every left press, before picking, so
 				// the stack stays balanced even when the click hits nothing.
-				mCc.KbMHandlerStack.PopMouseUpHandler();
+				if (mMouseMouseUpHandler != null) mCc.KbMHandlerStack.PopMouseUpHandler();
+				mMouseMouseUpHandler = null;
 				Object mObj = ((Scene)mCc.Scene).PickSelect((uint)e.X, (uint)e.Y, (uint)PickFilterEnum.PART | (uint)PickFilterEnum.PREPLINE);
 				if (mObj == null)
 				{
