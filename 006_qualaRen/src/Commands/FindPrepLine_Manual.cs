@@ -341,6 +341,7 @@ namespace qualaRen.Commands
             }
 
             mCc.KbMHandlerStack.PopMouseUpHandler();
+            mMouseMouseUpHandler = null;
 
 
             if (mPrepEditControl != null)
@@ -401,8 +402,10 @@ namespace qualaRen.Commands
             {
                 if (mPreplineDrawControl != null)
                 {
-                    // The point count is not decremented here.
+                    // The point count is decremented along with the removed point.
                     mPreplineDrawControl.RemoveLastPoint();
+                    if (mCurrentPointCount > 0)
+                        mCurrentPointCount--;
                     return true;
                 }        
             }
@@ -418,6 +421,7 @@ namespace qualaRen.Commands
             if ((e.Button & MouseButtons.Left) == MouseButtons.Left)
             {
                 mCc.KbMHandlerStack.PopMouseDoubleClickHandler();
+                mMouseDblClickHandler = null;
 
                 if (CommandHandler.GetInstance() != null)
                 {
