@@ -223,9 +223,11 @@ namespace qualaRen.Commands
               //---- Close Undo transaction
               mModel.GetUndoManager().CommitTransaction();
             }
-
-            // Rollback
-            mModel.GetUndoManager().RollbackTransaction();
+            else
+            {
+              // Rollback
+              mModel.GetUndoManager().RollbackTransaction();
+            }
           }
         }
         catch (System.Exception ex)
