@@ -97,17 +97,21 @@ namespace qualaRen.Commands
           // All files go into one undo transaction, so a single undo removes every loaded
           // preparation line.
           mModel.GetUndoManager().StartTransaction();
-
-          foreach (string fileName in fileNames)
+          try
           {
-            // One file can yield several preparation lines; each is added to the same part.
-            PrepLine[] prepLines = PrepLine.LoadPrepLines(fileName);
+            foreach (string fileName in fileNames)
+            {
+              // One file can yield several preparation lines; each is added to the same part.
+              PrepLine[] prepLines = PrepLine.LoadPrepLines(fileName);
 
-            foreach (PrepLine prepLine in prepLines)
-              mPart.Part.AddPrepLine(prepLine);
+              foreach (PrepLine prepLine in prepLines)
+                mPart.Part.AddPrepLine(prepLine);
+            }
           }
-
-          mModel.GetUndoManager().CommitTransaction();
+          finally
+          {
+            mModel.GetUndoManager().CommitTransaction();
+          }
 
         }
       }
