@@ -206,10 +206,10 @@ namespace qualaRen.Commands
                 mMoveRotControl.ZRotationEnabled = mMoveRotControl.XRotationEnabled = mMoveRotControl.YRotationEnabled = false;
             }
 
-            // prst is used without a null check here, although the check above allows it to be
-            // null.
-            foreach (Sylenix.Graphics.Drawable ent in prst.Drawables)
-                mMoveRotControl.AddToXYMove(ent);
+            // prst may be null, as the check above allows, so its drawables are added only when present.
+            if (prst != null)
+                foreach (Sylenix.Graphics.Drawable ent in prst.Drawables)
+                    mMoveRotControl.AddToXYMove(ent);
 
             MultiplyWithPartNestingTrafo func = new MultiplyWithPartNestingTrafo(part);
             mMoveRotControl.SetFunctor(func);
@@ -363,9 +363,10 @@ namespace qualaRen.Commands
                 CommandHandler.GetInstance().CommandIdleEvent -= new CommandHandler.CommandIdle(MovePart_CommandIdleEvent);
             }
 
+            bool hadMoveRotControl = mMoveRotControl != null;
             DisposeMoveRotControl();
 
-            if (mCancelOnInterrupt && mMoveRotControl != null)
+            if (mCancelOnInterrupt && hadMoveRotControl)
                 CancelCommand();
         }
 
