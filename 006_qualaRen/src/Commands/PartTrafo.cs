@@ -137,8 +137,9 @@ namespace qualaRen.Commands
           }
           catch (System.Exception)
           {
-            // The error is swallowed after the rollback, so Success is still reported below.
+            // The error is passed on after the rollback, so Error is reported below.
             cc.Model.GetUndoManager().RollbackTransaction();
+            throw;
           }
         }
         this.commandMessage.MessageType = CommandMessage.MessageTypeEnum.Success;
@@ -233,6 +234,8 @@ namespace qualaRen.Commands
       }
       catch (System.Exception ex)
       {
+        mModel.GetUndoManager().RollbackTransaction();
+
         LocString locTitleError = new LocString("Msg_Title_Error", "Error");
         Globals.ShowMessageBox(ex.Message, new Object[] { locTitleError.GetString(), MessageBoxButtons.OK, MessageBoxIcon.Hand });
         commandMessage.MessageType = CommandMessage.MessageTypeEnum.Error;
