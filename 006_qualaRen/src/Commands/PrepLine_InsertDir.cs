@@ -139,6 +139,7 @@ namespace qualaRen.Commands
             else
             {
                 mCc.KbMHandlerStack.PopMouseUpHandler();
+                mMouseMouseUpHandler = null;
 
                 uint x = (uint)e.X;
                 uint y = (uint)e.Y;
@@ -166,11 +167,11 @@ namespace qualaRen.Commands
                             // transaction is opened and the model stays unchanged.
                             point = np.FindMinimumVertexPoint(pickPoint, hit);
 
-                            if (point != null)
+                            if (point != null && np == mPart)
                             {
                                 mModel.GetUndoManager().StartTransaction();
-                                // mAngle is converted to double for the search; mPart is the
-                                // command's part, not necessarily the picked np.
+                                // mAngle is converted to double for the search; the search only
+                                // runs when the picked np is the command's part mPart.
                                 mPart.FindPrepLineNear(point, (double)mAngle, mPrepType);
                                 mModel.GetUndoManager().CommitTransaction();
                             }
