@@ -80,10 +80,13 @@ namespace qualaRen.Commands
                 // after PreExecute.
                 List<NestedPart> validParts = GetSelectedValidParts(cc);
 
-                // Returning here skips FireCommandEnded, unlike every other path through this
+                // Returning here still calls FireCommandEnded, like every other path through this
                 // method.
                 if (validParts == null || validParts.Count == 0)
+                {
+                    FireCommandEnded( );
                     return false;
+                }
 
                 // The dialog gets only the unlocked parts and is disposed when it closes.
                 using (SetCodeProtectionDialog ppd = new SetCodeProtectionDialog(validParts))
