@@ -430,6 +430,7 @@ namespace qualaRen.Commands
 
 			//disable handler
 			mCc.KbMHandlerStack.PopMouseUpHandler( );
+			mMouseLMouseUpHandler = null;
 
 			uint x = ( uint )e.X;
 			uint y = ( uint )e.Y;
@@ -465,7 +466,10 @@ namespace qualaRen.Commands
 			if( ( e.Button & MouseButtons.Left ) == MouseButtons.Left )
 			{
 				if( mCc != null && mCc.KbMHandlerStack != null )
+				{
 					mCc.KbMHandlerStack.PopMouseDoubleClickHandler( );
+					mMouseDblClickHandler = null;
+				}
 
 				// Pops itself first so that MoveConnector starts with no double-click handler left
 				// over from this command.
