@@ -353,6 +353,7 @@ namespace qualaRen.Commands
                 // Popped first, so each left release removes the handler pushed on mouse down,
                 // whatever the pick finds.
                 mCc.KbMHandlerStack.PopMouseUpHandler();
+                this.mMouseLMouseUpHandler = null;
 
                 uint x = (uint)e.X;
                 uint y = (uint)e.Y;
@@ -420,6 +421,7 @@ namespace qualaRen.Commands
                 if (mCc != null && mCc.KbMHandlerStack != null)
                 {
                     mCc.KbMHandlerStack.PopMouseDoubleClickHandler();
+                    mMouseDblClickHandler = null;
                 }
                 //move connectors command is called here to simplify switching between single/all connector move, so its only one double click instead of two single clicks
                 if (CommandHandler.GetInstance() != null)
