@@ -65,14 +65,20 @@ namespace qualaRen.Commands
                     // Events are suppressed while the objects are added one by one, so listeners
                     // react once at the end rather than once per object.
                     cc.Selection.EnableSelectionChangedEvent = false;
-                    object[] objects = this.Selection.GetObjects();
-                    foreach (object obj in objects)
+                    try
                     {
-                        // Objects are added to the existing selection, which is not cleared first.
-                        cc.Selection.Add(obj);
+                        object[] objects = this.Selection.GetObjects();
+                        foreach (object obj in objects)
+                        {
+                            // Objects are added to the existing selection, which is not cleared first.
+                            cc.Selection.Add(obj);
+                        }
                     }
-                    cc.Selection.EnableSelectionChangedEvent = true;
-                    cc.Selection.DisableChanges = disabledChange;
+                    finally
+                    {
+                        cc.Selection.EnableSelectionChangedEvent = true;
+                        cc.Selection.DisableChanges = disabledChange;
+                    }
                 }
 
             }
