@@ -348,6 +348,7 @@ namespace qualaRen.Commands
             // The up handler is popped at once, before any early return, so every push from
             // LMouseDown is paired with a pop.
             mCc.KbMHandlerStack.PopMouseUpHandler();
+            mMouseLMouseUpHandler = null;
 
             uint pickX = (uint)e.X;
             uint pickY = (uint)e.Y;
