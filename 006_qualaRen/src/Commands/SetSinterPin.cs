@@ -217,7 +217,7 @@ namespace qualaRen.Commands
         {
             // On resume after an interruption, the handlers are still pushed, so only the
             // selection is restored. Pushing them again would unbalance the handler stack.
-            if (mPinSelectMode)
+            if (mMouseMoveHandler != null)
             {
                 ResetPartSelection(true);
                 mCc.Selection.EnableSelectionChangedEvent = false;
@@ -453,6 +453,7 @@ namespace qualaRen.Commands
 
             // The one-shot up handler is popped at once, so each press places at most one pin.
             mCc.KbMHandlerStack.PopMouseUpHandler();
+            mMouseLMouseUpHandler = null;
             uint x = (uint)e.X;
             uint y = (uint)e.Y;
             Object o = ((Sylenix.Graphics.Scene)mCc.Scene).PickSelect(x, y, 2);
@@ -511,6 +512,7 @@ namespace qualaRen.Commands
                     // The handler is popped before MoveSinterPin starts, so a second double click
                     // cannot start it twice.
                     mCc.KbMHandlerStack.PopMouseDoubleClickHandler();
+                    mMouseDblClickHandler = null;
                 }
 
                 if (CommandHandler.GetInstance() != null)
