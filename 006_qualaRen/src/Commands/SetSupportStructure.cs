@@ -314,6 +314,7 @@ namespace qualaRen.Commands
                 // This pop balances the push made on mouse down, so each press uses one up
                 // handler.
                 mCc.KbMHandlerStack.PopMouseUpHandler();
+                mMouseLMouseUpHandler = null;
                 UInt32 clicked_screen_x = (UInt32)e.X;
                 UInt32 clicked_screen_y = (UInt32)e.Y;
                 Sylenix.Graphics.Scene scene = (mCc.Scene as Scene);
