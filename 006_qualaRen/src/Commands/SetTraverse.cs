@@ -282,6 +282,7 @@ namespace qualaRen.Commands {
 
 			// Pops the up handler first, so every press is matched by exactly one release.
 			mCc.KbMHandlerStack.PopMouseUpHandler ();
+			mMouseLMouseUpHandler = null;
 
 			uint X = (uint) e.X;
 			uint Y = (uint) e.Y;
@@ -321,6 +322,7 @@ namespace qualaRen.Commands {
 		public void MouseDblClick(object sender, MouseEventArgs e) {
 			if ((e.Button & MouseButtons.Left)==MouseButtons.Left) {
 				if (mCc !=null && mCc.KbMHandlerStack != null)mCc.KbMHandlerStack.PopMouseDoubleClickHandler ();
+				mMouseDblClickHandler = null;
 				if(CommandHandler.GetInstance()!=null) CommandHandler.GetInstance().CommandExe(new MoveConnector());
 			}
 		}
