@@ -76,7 +76,7 @@ namespace qualaRen.Commands
                     {
                         cmbLSType.SelectedIndex = -1;
                         LSMachine currentMachine = qualaRen.AppLogic.EventResponses.CurrentLSMachine;
-                        if (currentMachine != null)
+                        if (currentMachine != null && machineTypes != null)
                         {
                             // Preselects by matching names; if several types share a name, the
                             // last match wins.
