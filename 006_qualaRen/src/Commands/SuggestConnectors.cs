@@ -378,6 +378,7 @@ namespace qualaRen.Commands
                 // Popped first, so every left release removes the handler pushed on mouse down,
                 // even if the pick below finds nothing.
                 mCc.KbMHandlerStack.PopMouseUpHandler();
+                this.mMouseLMouseUpHandler = null;
 
                 uint x = (uint)e.X;
                 uint y = (uint)e.Y;
@@ -439,6 +440,7 @@ namespace qualaRen.Commands
                 if (mCc != null && mCc.KbMHandlerStack != null)
                 {
                     mCc.KbMHandlerStack.PopMouseDoubleClickHandler();
+                    mMouseDblClickHandler = null;
                 }
                 //move connectors command is called here to simplify switching between single/all connector move, so its only one double click instead of two single clicks
                 if(CommandHandler.GetInstance() != null)
