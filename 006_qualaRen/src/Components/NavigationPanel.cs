@@ -584,7 +584,7 @@ namespace qualaRen.Components
             this.CustomTableLayoutPanelNavigation.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 0F));
             this.CustomTableLayoutPanelNavigation.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 0F));
             this.CustomTableLayoutPanelNavigation.Controls.Add(this.CustomTableLayoutPanelPositionButtons, 0, 0);
-            this.CustomTableLayoutPanelNavigation.Controls.Add(this.CustomTableLayoutPanelToolBar, 1, 0);
+            this.CustomTableLayoutPanelNavigation.Controls.Add(this.CustomTableLayoutPanelToolBar, 2, 0);
             this.CustomTableLayoutPanelNavigation.Dock = System.Windows.Forms.DockStyle.Fill;
             this.CustomTableLayoutPanelNavigation.Margin = new System.Windows.Forms.Padding(0);
             this.CustomTableLayoutPanelNavigation.Name = "CustomTableLayoutPanelNavigation";
