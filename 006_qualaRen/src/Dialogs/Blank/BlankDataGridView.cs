@@ -576,6 +576,8 @@ namespace qualaRen.Dialogs.Blank
 						{
 							mDataGridView.Rows.Remove(deletedRows[i]);
 						}
+						// The removed rows raise no further events, so this call ends the sequence.
+						mSelectedRowCount = 1;
 					}
 				}
 				else
