@@ -541,8 +541,8 @@ namespace qualaRen.Dialogs.Blank.NewBlankDialog
 			if (!Sylenix.Dental.ScaleCodeManager.NonUniformScalingSupported())
 			{
 				// When ScaleCodeManager reports no non-uniform support, the uniform check box is
-				// unchecked and locked, leaving Y and Z visible.
-				this.checkBoxUniScaling.Checked = false;
+				// checked and locked, hiding Y and Z.
+				this.checkBoxUniScaling.Checked = true;
 				this.checkBoxUniScaling.Enabled = false;
 			}
 
