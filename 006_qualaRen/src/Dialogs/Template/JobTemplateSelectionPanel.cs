@@ -318,7 +318,7 @@ namespace qualaRen.Dialogs.Template
                 {
                     // Hidden templates are never listed, and each remaining template is matched
                     // against its category through a full XML scan.
-                    if (!mAllJobTemplates[j].Hidden && StringUtil.EqualsNonCaseSensitive(GetJobTemplateCategory(mAllJobTemplates[j].Type), category.mID))
+                    if (!mAllJobTemplates[j].Hidden && StringUtil.EqualsNonCaseSensitive(GetJobTemplateCategory(mAllJobTemplates[j].Type.ToLower()), category.mID))
                     {
                         mSelectedCategoryJobTemplates.Add(mAllJobTemplates[j]);
                         listBoxJobTemplate.Items.Add(mAllJobTemplates[j].Name.GetString());
