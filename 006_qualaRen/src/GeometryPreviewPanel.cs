@@ -174,6 +174,11 @@ namespace qualaRen
       if (mNestedPart != null && mNestedPart.Part != null &&
         mGraphicsView3d.Handler.Scene != null)
       {
+        if (mPartDrawControl != null)
+        {
+          mPartDrawControl.DetachFromScene();
+          mPartDrawControl.Dispose();
+        }
         mPartDrawControl = new PartDrawControl(mNestedPart, (Sylenix.Graphics.Scene)mGraphicsView3d.Handler.Scene);
         mPartDrawControl.AttachToScene();
         labelSelectedGeometryName.Text = mNestedPart.Part.Name;
