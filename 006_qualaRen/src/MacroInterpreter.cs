@@ -1255,21 +1255,21 @@ namespace qualaRen
                 XmlNodeList selNodes = cmdnode.ChildNodes;
                 foreach (XmlNode node in selNodes)
                 {
+                    file = null;
                     if (StringUtil.EqualsNonCaseSensitive(node.Name, "file") ||
                             StringUtil.EqualsNonCaseSensitive(node.Name, "filename"))
                         file = node.InnerText;
-                    // file keeps its last value, so each later child that is neither file nor
-                    // filename loads that same file again.
+                    // file is cleared for each child, so only file and filename children load a
+                    // part.
                     if (file != null)
                     {
                         try
                         {
-                            // A path beginning with "." is appended straight to the directory of
-                            // the macro file, with no separator added. For example, with the macro
-                            // at C:\m\a.xml and file "\p.stl", the path becomes C:\m.\p.stl. The
-                            // same happens if the path starts with a dot name such as ".\p.stl".
-                            if (file.StartsWith("."))
-                                file = Path.GetDirectoryName(mLoadFile) + file;
+                            // A path beginning with "." is combined with the directory of the
+                            // macro file. For example, with the macro at C:\m\a.xml and file
+                            // ".\p.stl", the path becomes C:\m\.\p.stl.
+                            if (file.StartsWith(".") && mLoadFile != null)
+                                file = Path.Combine(Path.GetDirectoryName(mLoadFile), file);
                             NestedPart np = null;
                             Part p = new Part(file);
                             if (p != null)
