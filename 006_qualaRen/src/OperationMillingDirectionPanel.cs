@@ -194,6 +194,7 @@ namespace qualaRen
                     // field to null afterwards keeps Dispose from disposing it a second time.
                     mPartDrawControl.ApplyCurrentRotation();
                     mPartDrawControl.DetachFromScene();
+                    mPartDrawControl.Dispose();
                     mPartDrawControl = null;
                 }
             }
