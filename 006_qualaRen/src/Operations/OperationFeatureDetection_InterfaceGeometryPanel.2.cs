@@ -131,13 +131,13 @@ namespace qualaRen.Operations
 
             if (this.buttonAOATranslation != null)
             {
-                // This button runs the rotation handler, and buttonAOARotation below runs the
-                // translation handler.
-                this.buttonAOATranslation.Click += new System.EventHandler(ExtGeoAOARotation_Click);
+                // This button runs the translation handler, and buttonAOARotation below runs the
+                // rotation handler.
+                this.buttonAOATranslation.Click += new System.EventHandler(ExtGeoAOATranslation_Click);
             }
             if (this.buttonAOARotation != null)
             {
-                this.buttonAOARotation.Click += new System.EventHandler(ExtGeoAOATranslation_Click);
+                this.buttonAOARotation.Click += new System.EventHandler(ExtGeoAOARotation_Click);
             }
             this.IsActive = active;
 
@@ -690,7 +690,7 @@ namespace qualaRen.Operations
         {
             // Offsets are stored only while the channel has a thread. Edits made without a thread
             // are discarded.
-            if (this.mSelectedScrewChannel != null && this.mSelectedScrewChannel.Thread != null)
+            if (!this.isInBuildMode && this.mSelectedScrewChannel != null && this.mSelectedScrewChannel.Thread != null)
             {
                 decimal decOffset = this.customNumericUpDownControlThreadOffsetBegin.Value;
                 this.mSelectedScrewChannel.ThreadStartOffset = (double)decOffset;
@@ -699,7 +699,7 @@ namespace qualaRen.Operations
 
         private void ThreadOffsetEnd_ValueChangedEvent()
         {
-            if ((this.mSelectedScrewChannel != null) && (this.mSelectedScrewChannel.Thread != null))
+            if (!this.isInBuildMode && (this.mSelectedScrewChannel != null) && (this.mSelectedScrewChannel.Thread != null))
             {
                 decimal decOffset = this.customNumericUpDownControlThreadOffsetEnd.Value;
                 this.mSelectedScrewChannel.ThreadEndOffset = (double)decOffset;

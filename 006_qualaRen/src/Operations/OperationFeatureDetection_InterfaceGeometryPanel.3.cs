@@ -408,11 +408,11 @@ namespace qualaRen.Operations
 			}
 			if (buttonAOATranslation != null)
 			{
-				buttonAOATranslation.Click -= new EventHandler(this.ExtGeoAOARotation_Click);
+				buttonAOATranslation.Click -= new EventHandler(this.ExtGeoAOATranslation_Click);
 			}
 			if (buttonAOARotation != null)
 			{
-				buttonAOARotation.Click -= new EventHandler(this.ExtGeoAOATranslation_Click);
+				buttonAOARotation.Click -= new EventHandler(this.ExtGeoAOARotation_Click);
 			}
 		}
 
