@@ -62,7 +62,19 @@ namespace qualaRen
                 // The grid is rebuilt only when a different selection object is assigned.
                 if (this.mSelection != value)
                 {
+                    if (this.mSelection != null)
+                    {
+                        this.mSelection.ObjectAdded -= new ObjectAddedHandler(mSelection_ObjectAdded);
+                        this.mSelection.ObjectRemoved -= new ObjectRemovedHandler(mSelection_ObjectRemoved);
+                        this.mSelection.Cleared -= new ClearedHandler(mSelection_Cleared);
+                    }
                     this.mSelection = value;
+                    if (this.mSelection != null)
+                    {
+                        this.mSelection.ObjectAdded += new ObjectAddedHandler(mSelection_ObjectAdded);
+                        this.mSelection.ObjectRemoved += new ObjectRemovedHandler(mSelection_ObjectRemoved);
+                        this.mSelection.Cleared += new ClearedHandler(mSelection_Cleared);
+                    }
                     UpdateGrid();
                 }
             }
