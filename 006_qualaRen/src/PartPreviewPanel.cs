@@ -129,7 +129,7 @@ namespace qualaRen
 			// request is ignored.
 			foreach (IPartType pType in mObjectTypeListView.AllPartTypes){
 				if (pType != null && pType.EqualsPartType(intendedPartType)){
-					mObjectTypeListView.ObjectListView.SelectedObject = intendedPartType;
+					mObjectTypeListView.ObjectListView.SelectedObject = pType;
 				}
 			}
 		}
