@@ -544,6 +544,7 @@ namespace qualaRen
                                    if (!pinfo.IsDisabled)
                                    {
                                         InsertPreInfoText(pinfo, currentPropertyBag, category); // query a tool / layer specific preinfo text
+                                        int rowsBefore = currentPropertyBag.Properties.Count;
                                         // IMPORTANT: the object ID should be 'name', because seqPropPanel.mProperties.GetValue(name) is often queried as here
                                         objIdAttribute = new ObjectIDAttribute(pinfo.Name); // any attribute which has been set is stored in mPropertyBag.Properties postfix!
                                         #region property type selection
@@ -637,10 +638,8 @@ namespace qualaRen
                                         }
                                         else if (pinfo.Type == "list")
                                         {
-                                             // A list property with a null value gets no row, but
-                                             // cnt still counts it. The default selection may
-                                             // therefore land on a row taken from an earlier
-                                             // property.
+                                             // A list property with a null value gets no row, and
+                                             // cnt does not count it.
                                              if (obj != null)
                                              {
                                                   // using ObjectListView
@@ -716,9 +715,12 @@ namespace qualaRen
 
                                         // default selection:
                                         // -> default selection: property named exactly mLastValueSetPropName or first available
-                                        if ((mLastValueSetPropName != null && pinfo.Name == mLastValueSetPropName) || cnt == 0)
-                                             currentPropertyBag.DefaultPropertySpec = currentPropertyBag.Properties[currentPropertyBag.Properties.Count - 1];
-                                        cnt++;
+                                        if (currentPropertyBag.Properties.Count > rowsBefore)
+                                        {
+                                             if ((mLastValueSetPropName != null && pinfo.Name == mLastValueSetPropName) || cnt == 0)
+                                                  currentPropertyBag.DefaultPropertySpec = currentPropertyBag.Properties[currentPropertyBag.Properties.Count - 1];
+                                             cnt++;
+                                        }
                                    }
                               }
                          } // foreach (string name in names)
