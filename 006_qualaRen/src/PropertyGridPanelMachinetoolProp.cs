@@ -274,6 +274,7 @@ namespace qualaRen
 				// started a group above.
 				if (prop != null && !prop.IsDisabled){
 					var tmpID = new ObjectIDAttribute(prop.Name);
+					var rowsBefore = propertyBag.Properties.Count;
 					// Checked before Type, so a scaling value takes the scaling editor whatever
 					// its Type is. attr.GetType() throws if the value is null.
 					if (prop.CustomType == "scalingvalue"){
@@ -466,11 +467,13 @@ namespace qualaRen
 					// The first row added, or the row of the last edited property, becomes the
 					// default spec. cur counts rows across all groups, so only the very first row
 					// of the first group qualifies through cur == 0.
-					if ((mLastValueSetPropName != null && prop.Name == mLastValueSetPropName) || cur == 0){
-						propertyBag.DefaultPropertySpec = propertyBag.Properties[propertyBag.Properties.Count-1];
-					}
+					if (propertyBag.Properties.Count > rowsBefore){
+						if ((mLastValueSetPropName != null && prop.Name == mLastValueSetPropName) || cur == 0){
+							propertyBag.DefaultPropertySpec = propertyBag.Properties[propertyBag.Properties.Count-1];
+						}
 
-					cur++;
+						cur++;
+					}
 				}
 			}
 
