@@ -746,13 +746,13 @@ namespace qualaRen.Settings.Panels
                     // compares colour values, so choosing another entry with the same colour does
                     // not force a regeneration.
                     if (!regenerate)
-                        if (!selectedObject.TopColor.HasEqualColor(newTopColor))
+                        if ((selectedObject.TopColor == null) || !selectedObject.TopColor.HasEqualColor(newTopColor))
                             regenerate = true;
                     selectedObject.TopColor = newTopColor;
 
                     Color newBottomColor = this.mColors[this.mBottomColorComboBox.SelectedIndex];
                     if (!regenerate)
-                        if (!selectedObject.BottomColor.HasEqualColor(newBottomColor))
+                        if ((selectedObject.BottomColor == null) || !selectedObject.BottomColor.HasEqualColor(newBottomColor))
                             regenerate = true;
                     selectedObject.BottomColor = newBottomColor;
 
