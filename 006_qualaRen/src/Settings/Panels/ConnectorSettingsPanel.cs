@@ -241,8 +241,15 @@ namespace qualaRen.Settings.Panels
                         else
                             checkBoxDefaultForMaterial.Checked = false;
 
-                        mDisableChkDefault = false;
                     }
+                    else
+                    {
+                        comboBoxMaterials.SelectedIndex = -1;
+                        textBoxFilteringMaterial.Text = "";
+                        checkBoxDefaultForMaterial.Checked = conProfileSet.IsADefault(connectorProfile);
+                    }
+
+                    mDisableChkDefault = false;
                 }
             }
             else
