@@ -317,6 +317,7 @@ namespace qualaRen.Settings.Panels
                             );
                             if (ftp != null)
                                 ftp.RollbackTransaction();
+                            return false;
                         }
                         if (ftp != null)
                             ftp.CommitTransaction();
