@@ -517,7 +517,7 @@ namespace qualaRen.Settings.Panels
 
 				if (mInNewMode)
 				{
-					if (blankGeometrySet != null)
+					if (blankGeometrySet == null)
 						blankGeometrySet = new BlankGeometrySet();
 					if (mNewGeo != null)
 						mNewGeo.Dispose();
@@ -887,6 +887,8 @@ namespace qualaRen.Settings.Panels
 				else if (bgType == BlankGeometryType.Freeform)
 				{
 					bg = blankGeometrySet.CreateNewFreeform(textBoxNewSettingName.Text, mTempFreeformMesh);
+					textBoxFreeformFile.Clear();
+					mTempFreeformMesh = null;
 				}
 
 				if (bg == null)
@@ -1046,8 +1048,8 @@ namespace qualaRen.Settings.Panels
 				{
 					if (bg.Attachment != null)
 					{
-						// Removal clears the stored mesh in place rather than detaching it.
-						bg.Attachment.Clear();
+						// Removal detaches the stored mesh rather than clearing it in place.
+						bg.Attachment = null;
 						mRemoveAttMesh = false;
 					}
 				}
