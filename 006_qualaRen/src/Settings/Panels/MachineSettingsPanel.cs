@@ -216,10 +216,10 @@ namespace qualaRen.Settings.Panels
                     if (this.mToolBar != null)
                         this.mToolBar.EnableEditButton(true);
 
-                    // Re-enabled for any single valid selection, even when LoadSettings disabled
-                    // it through "machineEditDefault".
+                    // Re-enabled for a single valid selection only when "machineEditDefault"
+                    // allows it.
                     if (checkBoxDefaultMachine != null)
-                        checkBoxDefaultMachine.Enabled = true;
+                        checkBoxDefaultMachine.Enabled = AppGlobals.Instance() == null || (bool)AppGlobals.Instance().GetValue("machineEditDefault");
 
                     // Flag raised so syncing the checkbox to the stored default does not write the
                     // setting back.
@@ -317,6 +317,8 @@ namespace qualaRen.Settings.Panels
                         Globals.ShowMessageBox(exc.Message, MultiLanguageUtil.TranslateStringID("Msg_Title_Error", "Error"), InfoBox.InformationBoxButtons.OK, InfoBox.InformationBoxIcon.Error);
                         if (mMachinetoolProp != null)
                             mMachinetoolProp.RollbackTransaction();
+                        ResumeLayout();
+                        return false;
                     }
                     if (mMachinetoolProp != null)
                         mMachinetoolProp.CommitTransaction();
