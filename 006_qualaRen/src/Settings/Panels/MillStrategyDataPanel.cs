@@ -380,6 +380,8 @@ namespace qualaRen.Settings.Panels {
 														Globals.LockWindowUpdate(this.Handle);
 														this.ListUpdate_Begin(sender);
 
+														ArrayList oldMachineDefaults = null;
+														ArrayList oldDefaults = null;
 														using(this.mBuildModeUtil = BuildModeUtil.Start()) {
 																	if(this.allMachines == null) {
 																				return;
@@ -450,7 +452,7 @@ namespace qualaRen.Settings.Panels {
 																							// After an "All machines" change, part types that
 																							// were checked before are offered again as defaults
 																							// by CheckForOldMachineDefaults.
-																							this.CheckForOldMachineDefaults(oldListView);
+																							oldMachineDefaults = oldListView;
 																				}
 																				else if(this.allMachines.Length > (e.Index - 1)) {
 																							RelationControlRow row = this.GetRow("Milling_Machines");
@@ -492,10 +494,20 @@ namespace qualaRen.Settings.Panels {
 																										// Rows whose part type and machine were checked
 																										// before the rebuild are checked again, so changing
 																										// one machine does not drop other defaults.
-																										this.CheckForOldDefaults(oldListView);
+																										oldDefaults = oldListView;
 																							}
 																				}
 																	}
+														}
+
+														// The old defaults are restored after the scope above
+														// has ended, since both restore methods return early
+														// while a build-mode scope is open.
+														if(oldMachineDefaults != null) {
+																	this.CheckForOldMachineDefaults(oldMachineDefaults);
+														}
+														if(oldDefaults != null) {
+																	this.CheckForOldDefaults(oldDefaults);
 														}
 											} finally {
 														this.ListUpdate_End(sender);
@@ -1108,10 +1120,11 @@ namespace qualaRen.Settings.Panels {
 														// SaveDataToObject.
 														Commands.ShowMillStrategy showMillStrategy = new Commands.ShowMillStrategy(this.profileCopy, this.mModel, false);
 														valneVex.Commands.CommandHandler.GetInstance().CommandExe(showMillStrategy);
+														MillStrategyProfile editedProfile = this.profileCopy != null ? this.profileCopy : this.profile;
 
 
 														// The material name is kept because
-														// SetSelectedObjectData below resets the combo box
+														// the refresh below resets the combo box
 														// from the profile's own material.
 														string selectedMaterial = this.comboBoxMaterials.SelectedItem.ToString();
 
@@ -1125,7 +1138,7 @@ namespace qualaRen.Settings.Panels {
 														// sets it again if a listed valid type no longer
 														// fits the strategy.
 														foreach(Sylenix.Dental.IPartType type in userTypes) {
-																	if(this.profile.MillingStrategy.IsValidFor(MillTemplateType.PartTypeDependent(type))) {
+																	if(editedProfile.MillingStrategy.IsValidFor(MillTemplateType.PartTypeDependent(type))) {
 																				added = true;
 																				RelationControlRow partTypeRow = this.GetRow("General_PartType");
 																				if(partTypeRow != null) {
@@ -1153,7 +1166,7 @@ namespace qualaRen.Settings.Panels {
 																							foreach(RelationItem item in items) {
 																										if(item != null && item.RelationObject != null && item.IsValid) {
 																													Sylenix.Dental.IPartType tempItem = item.RelationObject as Sylenix.Dental.IPartType;
-																													if(tempItem != null && this.profile.MillingStrategy.IsValidFor(MillTemplateType.PartTypeDependent(tempItem)) == false) {
+																													if(tempItem != null && editedProfile.MillingStrategy.IsValidFor(MillTemplateType.PartTypeDependent(tempItem)) == false) {
 																																added = true;
 																																break;
 																													}
@@ -1166,7 +1179,15 @@ namespace qualaRen.Settings.Panels {
 														// The panel is rebuilt only when the strategy's
 														// valid part types may not match the list anymore.
 														if(added) {
-																	this.SetSelectedObjectData();
+																	this.mBuildModeUtil = BuildModeUtil.Start();
+																	using(this.mBuildModeUtil) {
+																				this.SetSelectedMaterial();
+																				this.UpdatePartTypeItems(editedProfile);
+																				this.UpdateMachineItems(this.profile == null);
+																				this.InsertDefaults();
+																				this.ListViewDefaultsResize();
+																				this.ListViewLayout();
+																	}
 																	this.comboBoxMaterials.SelectedItem = selectedMaterial;
 														}
 											}
