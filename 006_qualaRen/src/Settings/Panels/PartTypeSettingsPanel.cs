@@ -658,7 +658,10 @@ namespace qualaRen.Settings.Panels
 
                 if (userPTSet == null)
                     userPTSet = new UserPartTypeSet();
-                Sylenix.Dental.UserPartType[] allUserPartTypes = userPTSet.GetAll();
+                Sylenix.Dental.UserPartType[] storedUserPartTypes = userPTSet.GetAll();
+                List<Sylenix.Dental.UserPartType> allUserPartTypes = GetCurrentUserPartTypes();
+                if (storedUserPartTypes != null)
+                    allUserPartTypes.AddRange(storedUserPartTypes);
 
                 if (allUserPartTypes != null)
                 {
@@ -730,7 +733,10 @@ namespace qualaRen.Settings.Panels
 
                 if (userPTSet == null)
                     userPTSet = new UserPartTypeSet();
-                Sylenix.Dental.UserPartType[] allUserPartTypes = userPTSet.GetAll();
+                Sylenix.Dental.UserPartType[] storedUserPartTypes = userPTSet.GetAll();
+                List<Sylenix.Dental.UserPartType> allUserPartTypes = GetCurrentUserPartTypes();
+                if (storedUserPartTypes != null)
+                    allUserPartTypes.AddRange(storedUserPartTypes);
 
                 if (allUserPartTypes != null)
                 {
