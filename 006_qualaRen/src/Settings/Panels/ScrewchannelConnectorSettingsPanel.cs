@@ -257,9 +257,15 @@ namespace qualaRen.Settings.Panels
                     {
                         checkBoxDefaultForMaterial.Checked = false;
                     }
-
-                    mDisableChkDefault = false;
                 }
+                else
+                {
+                    comboBoxMaterials.SelectedIndex = -1;
+                    textBoxFilteringMaterial.Text = "";
+                    checkBoxDefaultForMaterial.Checked = new ConnectorProfileSet().IsADefault(conProfile);
+                }
+
+                mDisableChkDefault = false;
             }
             else
             {
@@ -692,7 +698,7 @@ namespace qualaRen.Settings.Panels
 
                 if (this.checkBoxDefaultForMaterial != null && this.checkBoxDefaultForMaterial.Font != null)
                 {
-                    this.checkBoxDefaultForMaterial.Font.Dispose();
+                    this.checkBoxDefaultForMaterial.Font = null;
                 }
             }
 
