@@ -395,7 +395,7 @@ namespace qualaRen.Settings.Panels
         protected override object GetBackupObject()
         {
             //Create a profile that is always new...
-            if (pinProfileSet != null)
+            if (pinProfileSet == null)
             {
                 pinProfileSet = new Sylenix.Dental.SinterPinProfileSet();
             }
@@ -605,7 +605,7 @@ namespace qualaRen.Settings.Panels
 
                 if (checkBoxDefaultForMaterial != null && checkBoxDefaultForMaterial.Font != null)
                 {
-                    checkBoxDefaultForMaterial.Font.Dispose();
+                    checkBoxDefaultForMaterial.Font = null;
                 }
             }
             base.Dispose( disposing );
