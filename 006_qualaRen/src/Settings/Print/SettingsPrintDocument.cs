@@ -33,6 +33,8 @@ namespace qualaRen.Settings.Print
         private string mTitle = "";
         // A visual representation of all data that is to be printed
         private GraphicalGroups mGraphicalGroups = new GraphicalGroups();
+        // A copy of the groups as they were before the first run, used to print again
+        private GraphicalGroups mPrintedGroups = null;
         // the tabs positions. 0 is off the margin
         private float[] mTabs = { 10.0f, 20.0f, 300f, 200.0f };
 
@@ -93,6 +95,21 @@ namespace qualaRen.Settings.Print
                     }
                 }
             }
+        }
+
+
+        /// <summary>
+        /// Prepares every run to print all groups from the first page.
+        /// </summary>
+        /// <param name="e"></param>
+        protected override void OnBeginPrint(PrintEventArgs e)
+        {
+            base.OnBeginPrint(e);
+            if (this.mPrintedGroups == null)
+                this.mPrintedGroups = new GraphicalGroups(this.mGraphicalGroups);
+            else
+                this.mGraphicalGroups = new GraphicalGroups(this.mPrintedGroups);
+            this.mInitiatePrint = true;
         }
 
 
