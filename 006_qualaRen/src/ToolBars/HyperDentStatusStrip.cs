@@ -22,6 +22,8 @@ namespace qualaRen.ToolBars
 
 		private DomainModel mModel;
 
+		private bool mButtonsEnabled = true;
+
 		private System.ComponentModel.IContainer components;
 
 		#endregion
@@ -329,7 +331,7 @@ namespace qualaRen.ToolBars
 				}
 				else
 				{
-					this.mToolStripButtonAppSaveAndClose.Enabled = true;
+					this.mToolStripButtonAppSaveAndClose.Enabled = this.mButtonsEnabled;
 				}
 			}
 
@@ -342,6 +344,7 @@ namespace qualaRen.ToolBars
         /// </summary>
         public void SetEnabled(bool enabled)
         {
+            this.mButtonsEnabled = enabled;
             this.mToolStripButtonAppSaveAndClose.Enabled = enabled;
             this.mToolStripButtonAppCloseWithoutSave.Enabled = enabled;
 
