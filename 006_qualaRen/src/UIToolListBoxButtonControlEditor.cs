@@ -245,7 +245,11 @@ namespace qualaRen
             // loaded.
             string filterValue = mListBoxButtonControl.FilterPanel.GetSelectedIDFromEnum(MultiLanguageUtil.TranslateStringID("Tool_type", "Tool type"), ref isValid);
             int filterValueToolType = -1;
-            if (isValid && Int32.TryParse(filterValue, out filterValueToolType))
+            if (mToolSet == null)
+            {
+                mAllTools = null;
+            }
+            else if (isValid && Int32.TryParse(filterValue, out filterValueToolType))
             {
                 mAllTools = mToolSet.GetAll(mModel, filterValueToolType);
             }
@@ -279,7 +283,7 @@ namespace qualaRen
 
 
             // Einträge hinzufügen
-            foreach (Sylenix.Dental.Tool tool in mAllTools)
+            foreach (Sylenix.Dental.Tool tool in (mAllTools ?? new Sylenix.Dental.Tool[0]))
             {
                 if (tool != null)
                 {
