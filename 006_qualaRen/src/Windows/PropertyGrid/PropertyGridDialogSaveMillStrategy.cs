@@ -165,13 +165,13 @@ namespace qualaRen.Windows.PropertyGrid
 
 		private void ProfileSelectedIndexChanged()
 		{
-			if (mComboBoxProfileNames.SelectedIndex > -1 && mProfile != null && mMillStrategyDataPanel != null && textBoxProfileName != null)
+			if (mComboBoxProfileNames.SelectedIndex > -1 && mMillStrategyDataPanel != null && textBoxProfileName != null)
 			{
                 MillStrategyProfile millStrategyProfile = mComboBoxProfileNames.SelectedItem as MillStrategyProfile;
 				// Switching to another profile requires the password check to pass; if it fails,
-				// mProfile, the panel and the text box keep the previous profile while the combo
-				// box still shows the new selection.
-				if (millStrategyProfile != null && mProfile.Name != millStrategyProfile.Name && ShowMillStrategy.PasswordControl(millStrategyProfile,true,this))
+				// mProfile, the panel and the text box keep the previous profile and the combo
+				// box returns to it.
+				if (millStrategyProfile != null && (mProfile == null || mProfile.Name != millStrategyProfile.Name) && ShowMillStrategy.PasswordControl(millStrategyProfile,true,this))
 				{
                     mProfile = millStrategyProfile;
 					mMillStrategyDataPanel.Profile = mProfile;
@@ -183,6 +183,19 @@ namespace qualaRen.Windows.PropertyGrid
 					{
 						comboBoxProfileNameSelectedHandler(mComboBoxProfileNames.SelectedIndex);
 					}
+				}
+				else if (millStrategyProfile != null && (mProfile == null || mProfile.Name != millStrategyProfile.Name))
+				{
+					int previousIndex = -1;
+					for (int i = 0; i < mComboBoxProfileNames.Items.Count; i++)
+					{
+						MillStrategyProfile item = mComboBoxProfileNames.Items[i] as MillStrategyProfile;
+						if (mProfile != null && item != null && item.Name == mProfile.Name)
+						{
+							previousIndex = i;
+						}
+					}
+					mComboBoxProfileNames.SelectedIndex = previousIndex;
 				}
 			}
 		}
@@ -324,11 +337,14 @@ namespace qualaRen.Windows.PropertyGrid
 				SetButtonCancelSaveAsNewLayout();
 				textBoxProfileName.Text = MultiLanguageUtil.TranslateStringID("Form_Dialog_SaveProfile_DefName", "NewProfile");
                 // The new profile copies the material, type and machine tool filters from the
-                // current mProfile, so mProfile must be non-null whenever the mode is switched on.
+                // current mProfile, when one is set.
                 MillStrategyProfile millStrategyProfile = new MillStrategyProfile(textBoxProfileName.Text, mMillStrategy);
-                millStrategyProfile.MaterialFilter = mProfile.MaterialFilter;
-                MillTemplateType[] allTypeFilters = mProfile.GetAllTypeFilters();
-                Machinetool[] allMachinetoolFilters = mProfile.GetAllMachinetoolFilters();
+                if (mProfile != null)
+                {
+                    millStrategyProfile.MaterialFilter = mProfile.MaterialFilter;
+                }
+                MillTemplateType[] allTypeFilters = mProfile != null ? mProfile.GetAllTypeFilters() : null;
+                Machinetool[] allMachinetoolFilters = mProfile != null ? mProfile.GetAllMachinetoolFilters() : null;
 
 				if (allTypeFilters != null)
 				{
