@@ -126,6 +126,10 @@ namespace qualaRen.Windows.PropertyGrid {
                 mCategoriesOLV.Width = mCategoriesOLV.Width - 1;
                 mCategoriesOLV.Width = mCategoriesOLV.Width + 1;
             }
+
+            if (mSplitContainer != null && width > 0) {
+                mSplitContainer.SplitterDistance = (int)width;
+            }
         }
 
         private float AdjustListWidth() {
@@ -689,8 +693,9 @@ namespace qualaRen.Windows.PropertyGrid {
         }
 
         protected override void Dispose (bool disposing) {
-            if (disposing && (components != null)) {
-                components.Dispose();
+            if (disposing) {
+                if (components != null)
+                    components.Dispose();
 
                 // The handler is detached from the current object so that it no longer refers to
                 // this disposed panel.
