@@ -198,7 +198,7 @@ namespace qualaRen
 
                     //disconnect partmanager from model
                     PartManager.SetCurrentProjectfile(null, null);
-                    PartManager.DisconnectFromModel(value);
+                    PartManager.DisconnectFromModel(mModel);
 
                     this.mModel = value;
                     if (mModelView3d != null)
@@ -965,7 +965,8 @@ namespace qualaRen
         	            msg.Text = "Invalid command \"" + mLoadFile + "\"\n" +
 								   e.Message ;
             	        msg.Severity = API.MsgSeverity.msError ;
-						PipeManager.SendBroadcastMessage(msg.ToXML());
+						if (PipeManager != null)
+							PipeManager.SendBroadcastMessage(msg.ToXML());
                     }
 
                     macroInterpreter = new MacroInterpreter () ;
@@ -999,6 +1000,12 @@ namespace qualaRen
 					else
 					{
 						OpenModel(mLoadFile) ;
+						if (mResultSync != null)
+						{
+							Monitor.Enter(mResultSync) ;
+							Monitor.PulseAll(mResultSync) ;
+							Monitor.Exit(mResultSync) ;
+						}
 					}
 					
 					mResultSync = null ;
@@ -2650,6 +2657,8 @@ namespace qualaRen
 						if  ( loader != null )
 						{
 							newModel = loader.Load(modelfile);
+							if  ( newModel != null )
+								mModelDatabase = null ;
 						}
 					}
 					else if  ( StringUtil.EqualsNonCaseSensitive ( ext, ".hforder" ) )
@@ -2662,6 +2671,7 @@ namespace qualaRen
 						if (newModel != null && newHFConnector != null)
 						{
 							newHFConnector.StartModel(newModel);
+							mModelDatabase = null ;
 						}
 					}
 					
