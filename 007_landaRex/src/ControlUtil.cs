@@ -663,7 +663,7 @@ namespace landaRex
                     List<Control> controlSoFar = new List<Control>();
                     for (int r = 0; r < tempTab.RowCount; r++)
                     {
-                        if (tempTab.RowStyles.Count >= r)
+                        if (tempTab.RowStyles.Count > r)
                         {
                             // Rows collapsed to an absolute height of 0 are skipped, so controls
                             // in hidden rows add nothing.
@@ -848,9 +848,9 @@ namespace landaRex
                     panel.SetRow(ctrl, r + 1);
                 }
             }
-            // This inserts on top of the shifted copies, so RowStyles ends with one more entry
-            // than RowCount.
-            panel.RowStyles.Insert(index, row);
+            // The new style takes the slot at index, whose old style was already copied down, so
+            // RowStyles keeps one entry per row.
+            panel.RowStyles[index] = row;
         }
 
         public static void InsertButtonImage(Button button, Bitmap bmp)
