@@ -309,14 +309,14 @@ namespace landaRex
         {
             public T Min() 
             {
-                Number<T> retVal = new Number<T>(default(T));
+                Number<T> retVal = new Number<T>(this.Count > 0 ? this[0] : default(T));
                 foreach (T val in this)
                     retVal = (new Number<T>(val) < retVal) ? new Number<T>(val) : retVal;
                 return retVal;
             }
             public T Max() 
             {
-                Number<T> retVal = new Number<T>(default(T));
+                Number<T> retVal = new Number<T>(this.Count > 0 ? this[0] : default(T));
                 foreach (T val in this)
                     retVal = (new Number<T>(val) > retVal) ? new Number<T>(val) : retVal;
                 return retVal;
