@@ -63,16 +63,15 @@ namespace landaRex
                 if (circular.ContainsKey(obj))
                     return circular[obj];
 
-                var cloneArray = Type.GetType(type.FullName.Replace("[]", string.Empty) + ", " + type.Assembly.FullName);
                 var array = obj as Array;
-                var copied = Array.CreateInstance(cloneArray, array.Length);
+                var copied = (Array)array.Clone();
                 // The copy is registered before its elements are filled. An element pointing back
                 // at this array then resolves to the copy instead of recursing without end.
                 circular[obj] = copied;
 
                 for (int i = 0; i < array.Length; i++)
                 {
-                    var value = array.GetValue(i);
+                    var value = array.GetValue(ArrayIndices(array, i));
                     object v = null;
 
                     if (value != null && circular.ContainsKey(value))
@@ -84,7 +83,7 @@ namespace landaRex
                         v = Process(value, circular);
                     }
 
-                    copied.SetValue(v, i);
+                    copied.SetValue(v, ArrayIndices(array, i));
                 }
                 return Convert.ChangeType(copied, obj.GetType());
             }
@@ -120,6 +119,18 @@ namespace landaRex
                 // Pointers and any other non-class, non-value types are rejected.
                 throw new ArgumentException("Unknown type");
             }
+        }
+
+        private static int[] ArrayIndices(Array array, int flat)
+        {
+            var indices = new int[array.Rank];
+            for (int d = array.Rank - 1; d >= 0; d--)
+            {
+                int length = array.GetLength(d);
+                indices[d] = flat % length + array.GetLowerBound(d);
+                flat /= length;
+            }
+            return indices;
         }
     }
 }
