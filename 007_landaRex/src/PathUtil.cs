@@ -161,13 +161,20 @@ namespace landaRex
             if (acl == null)
                 return false;
 
+            WindowsIdentity user = WindowsIdentity.GetCurrent();
             foreach (FileSystemAccessRule ace in acl)
             {
-                // A rule counts only if it grants every requested bit, so a Read request needs all
+                if (!ace.IdentityReference.Equals(user.User) &&
+                    (user.Groups == null || !user.Groups.Contains(ace.IdentityReference)))
+                    continue;
+                // A Deny rule counts if it denies any requested bit.
+                if (ace.AccessControlType == AccessControlType.Deny && (fileSystemRights & ace.FileSystemRights) != 0)
+                    isDeny = true;
+                // An Allow rule counts only if it grants every requested bit, so a Read request needs all
                 // Read bits and a Modify request needs all Modify bits in that one rule.
                 if ((fileSystemRights & ace.FileSystemRights) == fileSystemRights)
                 {
-                    // Rules for every identity in the list are checked, inherited ones included.
+                    // Rules for the current user and its groups are checked, inherited ones included.
                     // One matching Deny anywhere makes the result false, whatever the order of the
                     // rules.
                     if (!isAllow && ace.AccessControlType == AccessControlType.Allow)
@@ -226,10 +233,16 @@ namespace landaRex
             if (acl == null)
                 return false;
 
+            WindowsIdentity user = WindowsIdentity.GetCurrent();
             foreach (FileSystemAccessRule ace in acl)
             {
+                if (!ace.IdentityReference.Equals(user.User) &&
+                    (user.Groups == null || !user.Groups.Contains(ace.IdentityReference)))
+                    continue;
+                if (ace.AccessControlType == AccessControlType.Deny && (fileSystemRights & ace.FileSystemRights) != 0)
+                    isDeny = true;
                 // Same matching as in HasFolderPermission: a rule must grant every requested bit
-                // before its Allow or Deny counts.
+                // before its Allow counts.
                 if ((fileSystemRights & ace.FileSystemRights) == fileSystemRights)
                 {
                     if (!isAllow && ace.AccessControlType == AccessControlType.Allow)
@@ -267,12 +280,16 @@ namespace landaRex
                         if (dirPath != null && File.Exists(dirPath) == true &&
                             HasFileReadPermission(dirPath) == true)
                         {
-                            // Every occurrence of sourceDir in the path is replaced, which mirrors
+                            // The part of the path below sourceDir is placed under destDir, which mirrors
                             // subfolders under destDir when searchOption is AllDirectories.
-                            string nf = dirPath.Replace(sourceDir, destDir);
+                            string nf = Path.Combine(destDir, dirPath.Substring(sourceDir.Length).TrimStart(
+                                Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar));
                             // Files that already exist in the destination are never overwritten.
                             if (File.Exists(nf) == false)
+                            {
+                                Directory.CreateDirectory(Path.GetDirectoryName(nf));
                                 File.Copy(dirPath, nf);
+                            }
                         }
                     }
                 }
