@@ -492,13 +492,13 @@ namespace landaRex
                     mScaleFactor = 1;
 
                 // This rounds to a ratio of 1:n. A factor of 0.4 gives 1 / 2.5, which becomes 1:2
-                // when rounded, or 1:2 when floored for scaleDownOnly. A factor above 1 with
-                // flooring keeps its reciprocal below 1 and floors it to 0.
+                // when rounded, or 1:3 when rounded up for scaleDownOnly. A factor above 1 with
+                // rounding up keeps its reciprocal below 1 and raises it to 1, giving 1:1.
                 if (mScaleFactor != 1 && scaleToIntDim)
                 {
                     float reciScale = 1.0f / mScaleFactor;
                     if (scaleDownOnly)
-                        mScaleFactor = 1.0f / (float)Math.Floor(reciScale);
+                        mScaleFactor = 1.0f / (float)Math.Ceiling(reciScale);
                     else
                         mScaleFactor = 1.0f / (float)Math.Round(reciScale);
                 }
