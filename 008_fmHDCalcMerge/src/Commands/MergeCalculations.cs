@@ -177,6 +177,11 @@ namespace fmHDCalcMerge.Commands
                   aForm.OnCalculationStarted();
                }
             }
+            else
+            {
+               FireCommandEnded();
+               return false;
+            }
          }
          catch (Exception exc)
          {
