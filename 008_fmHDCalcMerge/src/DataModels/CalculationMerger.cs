@@ -260,6 +260,7 @@ namespace fmHDCalcMerge.DataModels
                             {
                                 if (addedPart != null && addedPart.CalcSuccess && addedPart.Name.Equals(part.Name))
                                 {
+                                    part.IndexMerge = addedPart.IndexMerge;
                                     duplicated = true;
                                     break;
                                 }
@@ -310,6 +311,7 @@ namespace fmHDCalcMerge.DataModels
                             {
                                 if (addedTool != null && addedTool.Name.Equals(tool.Name))
                                 {
+                                    tool.IndexMerge = addedTool.IndexMerge;
                                     duplicated = true;
                                     break;
                                 }
@@ -332,8 +334,8 @@ namespace fmHDCalcMerge.DataModels
         /// <summary>
         /// Copies each toolpath's merged part and tool indices from the entries whose Index equals
         /// the toolpath's own PartIndex and ToolIndex. This must run after GetMergedParts and
-        /// GetMergedTools have set IndexMerge. A part or tool dropped as a duplicate keeps whatever
-        /// IndexMerge it already had. A toolpath with no matching entry keeps its previous merge
+        /// GetMergedTools have set IndexMerge. A part or tool dropped as a duplicate takes the
+        /// IndexMerge of the kept entry with the same Name. A toolpath with no matching entry keeps its previous merge
         /// indices.
         /// </summary>
         public static void AssignMappedIdxs(List<CalculationInstance> calcsToMerge)
