@@ -637,7 +637,7 @@ namespace fmHDCalcMerge.UserControls
 
         private void mDataGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            if (DGV_RowFormattingEvent != null)
+            if (DGV_RowFormattingEvent != null && e.RowIndex >= 0)
             {
                 // e.RowIndex is used directly to fetch the row passed to the handler.
                 DGV_RowFormattingEvent(e, (mDataGridView.Rows[e.RowIndex]));
