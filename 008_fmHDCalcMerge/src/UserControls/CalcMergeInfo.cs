@@ -139,7 +139,7 @@ namespace fmHDCalcMerge.UserControls
 			this.OLVtools.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Clickable;
 			this.OLVtools.ShowHeaderInAllViews = true;
 	
-			this.CustomTableLayoutPanelData.Controls.Add(this.OLVtools,1,0);
+			this.CustomTableLayoutPanelData.Controls.Add(this.OLVtools,0,1);
 			this.OLVtools.Dock = System.Windows.Forms.DockStyle.Fill;		
 			this.OLVtools.Frozen = true;
 	
