@@ -86,7 +86,7 @@ namespace renveDor.DataHandling
             {
                 mTitle = value;
                 OnPropertyChanged("Title");
-                if (!CompanyValid)
+                if (!TitleValid)
                     throw new Exception("Title is empty.");
             }
         }
