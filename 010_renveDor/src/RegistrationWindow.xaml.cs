@@ -110,6 +110,7 @@ namespace renveDor
 
         void RegistrationWindow_Closing(object sender, CancelEventArgs e)
         {
+            Controls.ContentPageRegistration.RegistrationSuccessEvent -= new Controls.ContentPageRegistration.RegistrationSuccessHandler(RegistrationSuccessEvent);
             ReleaseUserActionRecordings();
         }
 
