@@ -91,11 +91,12 @@ namespace Sylenix.Dental
         [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool d)
         {
-            // Only a false argument reaches gsp; the public Dispose passes true.
-            if (!d)
+            // Both explicit disposal (true) and finalization (false) reach gsp.
+            if (d)
             {
-                this.gsp();
+                this.Destruct();
             }
+            this.gsp();
         }
         public void Dispose()
         {
@@ -215,10 +216,11 @@ namespace Sylenix.Dental
         [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool d)
         {
-            if (!d)
+            if (d)
             {
-                this.gsr();
+                this.Destruct();
             }
+            this.gsr();
         }
         public void Dispose()
         {
