@@ -66,9 +66,8 @@ namespace Sylenix.Dental
 			if (!IsValid() || !mtt.IsValid())
 				return false;
 
-			// Matches when either the number or the string agrees, so two types with different
-			// numbers but equal strings compare equal.
-			return mTypeVal == mtt.mTypeVal || mTypeStr == mtt.mTypeStr;
+			// Matches only when both the number and the string agree.
+			return mTypeVal == mtt.mTypeVal && mTypeStr == mtt.mTypeStr;
 		}
 
         public static bool operator ==(MillTemplateType pt1, MillTemplateType pt2)
