@@ -62,9 +62,10 @@ namespace Sylenix.Dental
 
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
           protected virtual void Dispose( bool d ) {
-		if (!d) {
-		      ReleaseUnmanaged();
+		if (d) {
+		      DisposeManaged();
 		  }
+		ReleaseUnmanaged();
         }
         public void Dispose() {
             Dispose( true );
