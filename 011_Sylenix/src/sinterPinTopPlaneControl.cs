@@ -113,12 +113,12 @@ namespace Sylenix
             [HandleProcessCorruptedStateExceptions]
             protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
             {
-                // Only the finalizer path does any cleanup. An explicit Dispose leaves the control
-                // in place.
-                if (!disposing)
+                // Both the finalizer path and an explicit Dispose release the native control.
+                if (disposing)
                 {
-                    managedDisposeFinalizer();
+                    destructor();
                 }
+                managedDisposeFinalizer();
             }
 
             /// <summary>
