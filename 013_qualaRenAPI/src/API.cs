@@ -285,7 +285,8 @@ namespace qualaRen.API
                 return instance.HandleServerXMLRequest(request);
             }
 
-            return HandleServerXMLRequest(request);
+            var handler = HandleServerXMLRequest;
+            return handler != null ? handler(request) : string.Empty;
         }
     }
 }
