@@ -84,12 +84,12 @@ namespace Sylenix
             [HandleProcessCorruptedStateExceptions]
             protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
             {
-                // An explicit Dispose does nothing here. Only the finalizer path calls
-                // managedDisposeFinalizer.
-                if (!disposing)
+                // Both the finalizer path and an explicit Dispose release the native control.
+                if (disposing)
                 {
-                    managedDisposeFinalizer();
+                    destructor();
                 }
+                managedDisposeFinalizer();
             }
 
             /// <summary>
