@@ -68,6 +68,7 @@ namespace ThreeSConnect.Tests
             // The missing file is skipped; the parts of the other files stay.
             Assert.Equal(new[] { "12_crown", "21_bridge", "36_inlay" }, parts.Select(p => p.PartName));
             Assert.Equal(Path.Combine("..", "..", "orders", "12_crown.stl"), parts[0].MeshFilePath);
+            Assert.Equal(Path.Combine("..", "..", "orders", "36_inlay.stl"), parts[2].MeshFilePath);
             Assert.Equal(new[] { "Zirconia HT", "PMMA", "EMAX" }, parts.Select(p => p.Material));
             Assert.Equal("A-1001", parts[1].GetAttribute("OrderNo"));
             Assert.False(parts[0].AttributeExists("StatusCode"));

@@ -89,6 +89,11 @@ namespace landaRex.Tests
             Assert.Equal(2 * 5f + drawing.Height, groups.GetTotalHeight(5f));
             drawing.ScaleToFit(5, 5, true, true);
             Assert.Equal(0.25f, drawing.ScaleFactor);
+            // 8 / 20 = 0.4 (1:2.5) only fits as 1:3 when scaling down.
+            fmPrintUtil.Drawing tall = new fmPrintUtil.Drawing();
+            tall.AddLine(new PointF(0, 0), new PointF(10, 20));
+            tall.ScaleToFit(8, 8, true, true);
+            Assert.Equal(1f / 3f, tall.ScaleFactor);
         }
 
         [Fact]
