@@ -190,7 +190,9 @@ namespace qualaRen.Tests
         public void PartsAddedByMacroDialogAndDrop()
         {
             string macro = Path.Combine(Folder("macro"), "load.hdmacro");
-            File.WriteAllText(macro, "<camorder><loadparts><file>" + Tetrahedron + "</file></loadparts></camorder>");
+            // A path starting with "." is taken beside the macro; a comment after it loads nothing.
+            File.Copy(Tetrahedron, Path.Combine(Path.GetDirectoryName(macro), "tetrahedron.stl"));
+            File.WriteAllText(macro, "<camorder><loadparts><file>./tetrahedron.stl</file><!-- one part --></loadparts></camorder>");
             using (fmHyperDentForm form = Start(macro))
             {
                 Pump(() => form.Model.GetParts().Length == 1);
