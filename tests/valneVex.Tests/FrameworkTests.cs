@@ -33,6 +33,13 @@ namespace valneVex.Tests
         }
     }
 
+    /// <summary>
+    /// Stands for the program's tilt panel command, which an installation can hide.
+    /// </summary>
+    public class ShowOperationTiltPartPanel : TestMenuCommand
+    {
+    }
+
     [Collection("MainForm")]
     public class FrameworkTests
     {
@@ -158,14 +165,17 @@ namespace valneVex.Tests
                 "<gone><name>TestMenuCommand</name><hidden>true</hidden></gone>" +
                 "</items></file></items></MainMenu>" +
                 "<Tools><name>mainToolbar</name><type>ToolStrip</type><items>" +
-                "<run><name>TestMenuCommand</name></run></items></Tools>" +
+                "<run><name>TestMenuCommand</name></run><tilt><name>ShowOperationTiltPartPanel</name></tilt></items></Tools>" +
                 "</menusettings>");
             File.WriteAllText(shortcuts, "<?xml version=\"1.0\"?><shortcuts><testmenucommand><value>CtrlT</value></testmenucommand></shortcuts>");
             Globals.ProjectAssemblies = new System.Collections.Generic.List<Assembly> { typeof(TestMenuCommand).Assembly };
+            // The installation hides the tilt panel button.
+            AppGlobals.Instance().SetValue("opButtonTiltingVisible", false);
 
             using (TestForm form = TestForm.Open(new CommandContext(new DomainModel(false))))
             {
                 UIToolBuilder builder = new UIToolBuilder(FromConfigFolder(menu), FromConfigFolder(shortcuts));
+                AppGlobals.Instance().SetValue("opButtonTiltingVisible", true);
 
                 MenuStrip mainMenu = builder.GetMenuStrip("mainMenu");
                 ToolStripItemEx file = (ToolStripItemEx)mainMenu.Items[0];
@@ -181,6 +191,7 @@ namespace valneVex.Tests
 
                 ToolStrip toolbar = builder.GetToolStrip("mainToolbar");
                 Assert.Equal("Test label", toolbar.Items[0].Text);
+                Assert.Equal(1, toolbar.Items.Count);
 
                 int executions = TestMenuCommand.Executions;
                 run.PerformClick();
