@@ -20,7 +20,7 @@ namespace qualaRen.Settings.Panels
                 components.Dispose();
 
                 if (this.checkBoxDefaultForMaterial != null && this.checkBoxDefaultForMaterial.Font != null)
-                    this.checkBoxDefaultForMaterial.Font.Dispose();
+                    this.checkBoxDefaultForMaterial.Font = null;
             }
             base.Dispose(disposing);
         }
