@@ -192,6 +192,8 @@ namespace qualaRen.Settings.Panels
 						    Globals.ShowMessageBox(ex.Message, MultiLanguageUtil.TranslateStringID("Msg_Title_Error", "Error"), InformationBoxButtons.OK, InformationBoxIcon.Error);
                             if (properties != null)
                                 properties.RollbackTransaction();
+                            ResumeLayout();
+                            return false;
                         }
                         if (properties != null)
                             properties.CommitTransaction();
