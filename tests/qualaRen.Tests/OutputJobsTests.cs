@@ -341,6 +341,17 @@ namespace qualaRen.Tests
                 Assert.StartsWith("PropertyGridDialog: ", shown[3]);
                 Assert.Contains("|Standard|", shown[4]);
                 Assert.Contains("|Patient|", shown[5]);
+                // The connector profile shown has no material; unchecking its default box removes the default, checking puts it back.
+                bool? defaultKept = null;
+                WithDialogs(Entry<ShowBuildingElementSettingsDialog>(form).PerformClick, d =>
+                {
+                    CheckBox box = Find<CheckBox>(AllOf<qualaRen.Settings.Panels.ConnectorSettingsPanel>(d).Single(), "checkBoxDefaultForMaterial");
+                    box.Checked = false;
+                    defaultKept = new ConnectorProfileSet().GetDefaultConnectorProfile() != null;
+                    box.Checked = true;
+                    d.Close();
+                });
+                Assert.False(defaultKept);
                 // Opened again: its position, kept in the settings when it closed, is no setting listed; each category is listed once.
                 Func<ToolStripItem, List<string>> list = entry =>
                 {
