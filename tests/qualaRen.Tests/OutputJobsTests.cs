@@ -177,7 +177,7 @@ namespace qualaRen.Tests
         }
 
         /// <summary>
-        /// The calculation merger (008, issue 11) lists two calculations of the program and
+        /// The calculation merger (008) lists two calculations of the program and
         /// merges them into one calculation holding both parts.
         /// </summary>
         [Fact]
