@@ -209,8 +209,8 @@ namespace valneVex
             using (var rightFmt = new StringFormat(StringFormat.GenericTypographic))
             {
                 rightFmt.Alignment = StringAlignment.Far;
-                var currentimtePage = MultiLanguageUtil.TranslateStringID("Form_Dialog_Print_Page", "Page") + " " + mCurrentPageNr.ToString() + "/" + mTotalPageNr.ToString();
-                e.Graphics.DrawString(currentimtePage, mFontDocText, brush, e.MarginBounds.Right, verticalPos, rightFmt);
+                var pageText = MultiLanguageUtil.TranslateStringID("Form_Dialog_Print_Page", "Page") + " " + mCurrentPageNr.ToString() + "/" + mTotalPageNr.ToString();
+                e.Graphics.DrawString(pageText, mFontDocText, brush, e.MarginBounds.Right, verticalPos, rightFmt);
             }
 
             verticalPos += textHeight;

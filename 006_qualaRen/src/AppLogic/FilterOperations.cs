@@ -251,10 +251,10 @@ namespace qualaRen.AppLogic
                     // blank's scaling.
                     adjustedHeight = defaultHeight * intendedMaterial.DefaultScaleZ;
                 }
-                int numberOfDecimalDigits2 = Globals.NrDecimalDigits();
+                int numberOfDecimalDigits = Globals.NrDecimalDigits();
                 if (adjustedHeight == 0)
-                    numberOfDecimalDigits2 = 0;
-                extension = MultiLanguageUtil.FormatDecimalNumber(adjustedHeight, numberOfDecimalDigits2) + extension;
+                    numberOfDecimalDigits = 0;
+                extension = MultiLanguageUtil.FormatDecimalNumber(adjustedHeight, numberOfDecimalDigits) + extension;
                 PropertyGridPanelFiltering.enumItem noBlankItem = new PropertyGridPanelFiltering.enumItem(extension, "1", true);
                 minHList.Add(noBlankItem);
             }

@@ -377,8 +377,8 @@ namespace qualaRen.AppLogic
 					return;
 				}
 
-				Blank blank2 = mModel.GetBlank();
-				if (SelectTemplate && blank2 != null)
+				Blank blank = mModel.GetBlank();
+				if (SelectTemplate && blank != null)
 				{
 					LoadObjectWizardExecuteCommand(new ShowOperationTemplatePanel());
 					return;
@@ -419,8 +419,8 @@ namespace qualaRen.AppLogic
 					return;
 				}
 
-				Blank blank3 = mModel.GetBlank();
-				if (SelectTemplate && blank3 != null)
+				Blank blank = mModel.GetBlank();
+				if (SelectTemplate && blank != null)
 				{
 					LoadObjectWizardExecuteCommand(new ShowOperationTemplatePanel());
 					return;
@@ -455,8 +455,8 @@ namespace qualaRen.AppLogic
 				RestoreSavedView();
 
 
-				Blank blank4 = mModel.GetBlank();
-				if (SelectTemplate && blank4 != null)
+				Blank blank = mModel.GetBlank();
+				if (SelectTemplate && blank != null)
 				{
 					LoadObjectWizardExecuteCommand(new ShowOperationTemplatePanel());
 					return;

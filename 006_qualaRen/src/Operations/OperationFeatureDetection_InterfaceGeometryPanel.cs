@@ -70,7 +70,7 @@ namespace qualaRen.Operations
         /// <summary>
         /// Flag if event handler will be disabled when update function triggers a value change.
         /// </summary>
-        private bool mComboBoxBoundaryType_ValueChanged = false;
+        private bool mDisableBoundaryType_ValueChanged = false;
 
         private System.Windows.Forms.ToolTip toolTipTextbox;
 

@@ -236,7 +236,7 @@ namespace qualaRen.Operations
 		private void comboBoxBoundaryType_SelectedValueChanged(object sender, EventArgs e)
 		{
 			// Guard flag against feedback while the combo box is filled in code.
-			if (mComboBoxBoundaryType_ValueChanged) return;
+			if (mDisableBoundaryType_ValueChanged) return;
 
 			if (comboBoxBoundaryType == null) return;
 

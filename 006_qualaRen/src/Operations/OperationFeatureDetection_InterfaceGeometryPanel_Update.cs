@@ -723,7 +723,7 @@ namespace qualaRen.Operations
                 // clearing a selection does not write zeros back into a boundary.
                 this.mDisableXYOffset_ValueChanged = true;
                 this.mDisablePlaneCategory_ValueChanged = true;
-                this.mComboBoxBoundaryType_ValueChanged = true;
+                this.mDisableBoundaryType_ValueChanged = true;
 
                 this.comboBoxBoundaryType.SelectedIndex = -1;
                 this.comboBoxBoundaryType.Text = string.Empty;
@@ -793,7 +793,7 @@ namespace qualaRen.Operations
                 // The flags are lowered only after every control holds its final value. Lowering
                 // them earlier would let the writes above echo back into the model.
                 this.mDisableXYOffset_ValueChanged = false;
-                this.mComboBoxBoundaryType_ValueChanged = false;
+                this.mDisableBoundaryType_ValueChanged = false;
                 this.mDisablePlaneCategory_ValueChanged = false;
             }
             finally

@@ -412,7 +412,7 @@ namespace qualaRen.Operations
             }
 
             // keep old selection, if available
-            object bla = comboBoxPrepLineTypes.SelectedItem;
+            object previousSelection = comboBoxPrepLineTypes.SelectedItem;
 
             comboBoxPrepLineTypes.Items.Clear();
             foreach (PrepLineType pType in Enum.GetValues(typeof(PrepLineType))) {
@@ -437,17 +437,17 @@ namespace qualaRen.Operations
             }
             comboBoxPrepLineTypes.Sorted = false;
 
-            bool blaFoundInTypes = false;
-            if (bla != null) {
+            bool previousSelectionFound = false;
+            if (previousSelection != null) {
                 foreach (Object obj in comboBoxPrepLineTypes.Items) {
                     if (obj == null) {
                         continue;
                     }
                     // Items are compared as strings, so the previous selection survives a rebuild
                     // only if its translated text is unchanged.
-                    if (obj.Equals(bla)) {
+                    if (obj.Equals(previousSelection)) {
                         comboBoxPrepLineTypes.SelectedItem = obj;
-                        blaFoundInTypes = true;
+                        previousSelectionFound = true;
                         break;
                     }
                 }
@@ -456,7 +456,7 @@ namespace qualaRen.Operations
             // Defaults: abutment types use coping margin, onlay types use onlay margin, and
             // overpress uses preparation only when the "margin_overpress" setting is "coping"
             // (otherwise onlay margin). Everything else uses preparation.
-            if (!blaFoundInTypes) {
+            if (!previousSelectionFound) {
                 // reintroduction of abutment/s copingmargin by default
                 if ((part.Part.Type.IsFromBaseType(PartType.Abutment())) ||
                 (part.Part.Type.IsFromBaseType(PartType.AbutmentCrown())) ||
@@ -478,8 +478,8 @@ namespace qualaRen.Operations
 
                 // reintroduction of overpress margin by default
                 if (part.Part.Type.IsFromBaseType(PartType.Overpress())) {
-                    String legacyModelBetaSupport = AppGlobals.Instance().GetValue("margin_overpress") as string;
-                    if (legacyModelBetaSupport != null && legacyModelBetaSupport == "coping") {
+                    String overpressMargin = AppGlobals.Instance().GetValue("margin_overpress") as string;
+                    if (overpressMargin != null && overpressMargin == "coping") {
                         comboBoxPrepLineTypes.SelectedItem = MultiLanguageUtil.TranslateStringID("Dental_" + PrepLineType.Preparation.ToString(), PrepLineType.Preparation.ToString());
                     } else {
                         comboBoxPrepLineTypes.SelectedItem = MultiLanguageUtil.TranslateStringID("Dental_" + PrepLineType.OnlayMargin.ToString(), PrepLineType.OnlayMargin.ToString());
@@ -488,7 +488,7 @@ namespace qualaRen.Operations
                 }
 
                 comboBoxPrepLineTypes.SelectedItem = MultiLanguageUtil.TranslateStringID("Dental_" + PrepLineType.Preparation.ToString(), PrepLineType.Preparation.ToString());
-            } // -- if (!blaFoundInTypes)
+            } // -- if (!previousSelectionFound)
         }
 
         /// <summary>
@@ -949,13 +949,13 @@ namespace qualaRen.Operations
                     // is not found, the label keeps its previous text.
                     PrepLine[] Prepset = mSelectedPart.Part.GetPrepLines();
                     if (Prepset != null) {
-                        int bla = 1;
+                        int position = 1;
                         foreach (PrepLine L in Prepset) {
                             if (L.ID == prepLine.ID) {
-                                labelContentPrepLinesSelected.Text = bla.ToString();
+                                labelContentPrepLinesSelected.Text = position.ToString();
                                 break;
                             }
-                            ++bla;
+                            ++position;
                         }
                     }
                     checkboxUndercutPrep.Checked = (mPrep != null && (mPrep.Type == PrepLineType.Preparation || mPrep.Type == PrepLineType.OnlayMargin) && mPrep.Undercut);

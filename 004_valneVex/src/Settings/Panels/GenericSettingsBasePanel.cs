@@ -560,8 +560,8 @@ namespace valneVex.Settings.Panels
                 DeleteGetWarningMessagesMultiple(ref locStrMsg);
 
 
-                LocString cationDeleteLS = new LocString("Msg_Title_Warning", "Warning");
-                InformationBoxResult result = Globals.ShowMessageBox(locStrMsg.GetString(), cationDeleteLS.GetString(), InformationBoxButtons.YesNo, InformationBoxIcon.Warning);
+                LocString captionDeleteLS = new LocString("Msg_Title_Warning", "Warning");
+                InformationBoxResult result = Globals.ShowMessageBox(locStrMsg.GetString(), captionDeleteLS.GetString(), InformationBoxButtons.YesNo, InformationBoxIcon.Warning);
 
                 if (result == InformationBoxResult.Yes)
                 {
@@ -604,8 +604,8 @@ namespace valneVex.Settings.Panels
                         LocString locStrMsg = new LocString();
                         DeleteGetWarningMessagesSingle(ref locStrMsg, pItem.ItemObject);
 
-                        LocString cationDeleteLS = new LocString("Msg_Title_Warning", "Warning");
-                        InformationBoxResult result = Globals.ShowMessageBox(locStrMsg.GetString(), cationDeleteLS.GetString(), InformationBoxButtons.YesNo, InformationBoxIcon.Warning);
+                        LocString captionDeleteLS = new LocString("Msg_Title_Warning", "Warning");
+                        InformationBoxResult result = Globals.ShowMessageBox(locStrMsg.GetString(), captionDeleteLS.GetString(), InformationBoxButtons.YesNo, InformationBoxIcon.Warning);
                         if (result == InformationBoxResult.Yes)
                         {
                             DeleteSingleObject(pItem.ItemObject);
@@ -717,8 +717,8 @@ namespace valneVex.Settings.Panels
                 {
                     LocString noNameLS = new LocString("Msg_SelectSpecificPlease", "Please select name");
                     noNameLS.InsertParameter("p1", MultiLanguageUtil.TranslateStringID("General_name", "name"));
-                    LocString cationErrorLS = new LocString("Msg_Title_Error", "Error");
-                    Globals.ShowMessageBox(noNameLS.GetString(), cationErrorLS.GetString(), InformationBoxButtons.OK, InformationBoxIcon.Error);
+                    LocString captionErrorLS = new LocString("Msg_Title_Error", "Error");
+                    Globals.ShowMessageBox(noNameLS.GetString(), captionErrorLS.GetString(), InformationBoxButtons.OK, InformationBoxIcon.Error);
 
                     return false;
                 }
@@ -730,8 +730,8 @@ namespace valneVex.Settings.Panels
                     LocString sameNameLS = new LocString("Form_Settings_CannotRename", string.Format("Cannot rename to '{0}', this name is already in use.", newProfileName));
                     sameNameLS.InsertParameter("p1", newProfileName);
 
-                    LocString cationErrorLS = new LocString("Msg_Title_Error", "Error");
-                    Globals.ShowMessageBox(sameNameLS.GetString(), cationErrorLS.GetString(), InformationBoxButtons.OK, InformationBoxIcon.Error);
+                    LocString captionErrorLS = new LocString("Msg_Title_Error", "Error");
+                    Globals.ShowMessageBox(sameNameLS.GetString(), captionErrorLS.GetString(), InformationBoxButtons.OK, InformationBoxIcon.Error);
 
                     return false;
                 }

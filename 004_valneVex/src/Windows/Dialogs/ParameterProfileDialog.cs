@@ -42,7 +42,7 @@ namespace valneVex.Windows.Dialogs
         ToolTip mToolTip;
 
         public delegate void ComboBoxProfileNameSelected(int selectedIndex);
-        private ComboBoxProfileNameSelected cp;
+        private ComboBoxProfileNameSelected mProfileNameSelectedHandler;
 
         bool mInSaveAsNewMode = false;
         bool mHasBeenDisposed = false;
@@ -82,7 +82,7 @@ namespace valneVex.Windows.Dialogs
             // This is a first estimate only. InsertPanels resizes the form on Load, once the real
             // panel heights are known.
             Size = new Size(dataPanelWidth + borderSize * 2,
-                            (int)Math.Round((float)ControlUtil.GetTableAbsoluteHeight(CustomTableLayoutPanelContent) +
+                            (int)Math.Round(ControlUtil.GetTableAbsoluteHeight(CustomTableLayoutPanelContent) +
                                             ControlUtil.GetControlAbsoluteHeight(groupBoxParameters, false)) + borderSize + SystemInformation.CaptionHeight);
 
             mComboBoxProfileNames = new ComboBox();
@@ -178,8 +178,8 @@ namespace valneVex.Windows.Dialogs
             {
                 textBoxProfileName.Text = mComboBoxProfileNames.SelectedItem.ToString();
 
-                if (cp != null)
-                    cp(mComboBoxProfileNames.SelectedIndex);
+                if (mProfileNameSelectedHandler != null)
+                    mProfileNameSelectedHandler(mComboBoxProfileNames.SelectedIndex);
             }
         }
 
@@ -251,8 +251,8 @@ namespace valneVex.Windows.Dialogs
         /// </summary>
         public event ComboBoxProfileNameSelected ComboBoxProfileNameSelectedEvent
         {
-            add { cp += value; }
-            remove { cp -= value; }
+            add { mProfileNameSelectedHandler += value; }
+            remove { mProfileNameSelectedHandler -= value; }
         }
 
         #endregion
@@ -306,8 +306,8 @@ namespace valneVex.Windows.Dialogs
             MultiLanguageUtil.TranslateCtrl(this);
 
             // Set init-values
-            if (cp != null && mComboBoxProfileNames.SelectedIndex > -1)
-                cp(mComboBoxProfileNames.SelectedIndex);
+            if (mProfileNameSelectedHandler != null && mComboBoxProfileNames.SelectedIndex > -1)
+                mProfileNameSelectedHandler(mComboBoxProfileNames.SelectedIndex);
         }
 
         private void buttonOK_Click(object sender, System.EventArgs e)
@@ -416,8 +416,8 @@ namespace valneVex.Windows.Dialogs
                     SetProfileNameLayout(true);
                     if (mComboBoxProfileNames.SelectedIndex > -1)
                         textBoxProfileName.Text = mComboBoxProfileNames.SelectedItem.ToString();
-                    if (cp != null && mComboBoxProfileNames.SelectedIndex > -1)
-                        cp(mComboBoxProfileNames.SelectedIndex);
+                    if (mProfileNameSelectedHandler != null && mComboBoxProfileNames.SelectedIndex > -1)
+                        mProfileNameSelectedHandler(mComboBoxProfileNames.SelectedIndex);
                 }
             }
         }

@@ -689,27 +689,27 @@ namespace qualaRen.Settings.Panels
 				return false;
 			}
 
-			System.Collections.Generic.List<MillStrategyProfile> mMillStrategyProfiles = new System.Collections.Generic.List<MillStrategyProfile>();
+			System.Collections.Generic.List<MillStrategyProfile> selectedProfiles = new System.Collections.Generic.List<MillStrategyProfile>();
 			foreach(object obj in objs)
 			{
 				if(obj != null)
 				{
-					MillStrategyProfile monitor = obj as MillStrategyProfile;
-					if (monitor != null)
+					MillStrategyProfile profile = obj as MillStrategyProfile;
+					if (profile != null)
 					{
-						mMillStrategyProfiles.Add(monitor);
+						selectedProfiles.Add(profile);
 					}
 				}
 			}
 			// All selected profiles are checked together, so either all of them are removed or
 			// none are.
-			if (ShowMillStrategy.PasswordControl(new System.Collections.Generic.List<MillStrategyProfile>(mMillStrategyProfiles), false, null, null, this))
+			if (ShowMillStrategy.PasswordControl(new System.Collections.Generic.List<MillStrategyProfile>(selectedProfiles), false, null, null, this))
 			{
-				foreach(MillStrategyProfile mon in mMillStrategyProfiles)
+				foreach(MillStrategyProfile profile in selectedProfiles)
 				{
-					if(mon != null)
+					if(profile != null)
 					{
-						mMillStartProfileSet.Remove( mon);
+						mMillStartProfileSet.Remove( profile);
 					}
 				}
 				return true;
@@ -1005,17 +1005,17 @@ namespace qualaRen.Settings.Panels
 				return;
 			}
 
-			System.Collections.Generic.List<MillStrategyProfile> mMillStrategyProfiles = new System.Collections.Generic.List<MillStrategyProfile>();
+			System.Collections.Generic.List<MillStrategyProfile> selectedProfiles = new System.Collections.Generic.List<MillStrategyProfile>();
 			foreach (GenericSettingsBasePanel.ProfileItem pItem in profileOLV.SelectedObjects)
 			{
 				if(pItem != null && pItem.ItemObject != null)
 				{
-					mMillStrategyProfiles.Add(pItem.ItemObject as MillStrategyProfile);
+					selectedProfiles.Add(pItem.ItemObject as MillStrategyProfile);
 				}
 			}
 			// Printing shows parameter values, so every selected profile must pass its password
 			// check first.
-			if (!(ShowMillStrategy.PasswordControl(mMillStrategyProfiles, true, null, null, this)))
+			if (!(ShowMillStrategy.PasswordControl(selectedProfiles, true, null, null, this)))
 				return;
 
 			base.buttonPrint_Click(sender, e);
@@ -1043,30 +1043,30 @@ namespace qualaRen.Settings.Panels
 				return groups;
 			}
 
-			System.Collections.Generic.List<MillStrategyProfile> mMillStrategyProfiles = new System.Collections.Generic.List<MillStrategyProfile>();
+			System.Collections.Generic.List<MillStrategyProfile> selectedProfiles = new System.Collections.Generic.List<MillStrategyProfile>();
 			foreach (GenericSettingsBasePanel.ProfileItem pItem in profileOLV.SelectedObjects)
 			{
 				if(pItem != null && pItem.ItemObject != null)
 				{
-					mMillStrategyProfiles.Add(pItem.ItemObject as MillStrategyProfile);
+					selectedProfiles.Add(pItem.ItemObject as MillStrategyProfile);
 				}
 			}
 
-			foreach (MillStrategyProfile kmg in mMillStrategyProfiles)
+			foreach (MillStrategyProfile profile in selectedProfiles)
 			{
 				TextLineGroup lineGroup;
 
 				lineGroup = new TextLineGroup();
-				lineGroup.Add(new TextLine(kmg.Name, true));
+				lineGroup.Add(new TextLine(profile.Name, true));
 				lineGroup.Add(new TextLine ("=", false));
 				lineGroup.Add(new TextLine("", false));
-				if (kmg.MaterialFilter != null && kmg.MaterialFilter.Name != null)
-					lineGroup.Add(new TextLine(MultiLanguageUtil.TranslateStringID("General_Material", "Material"), kmg.MaterialFilter.Name, true, false));
+				if (profile.MaterialFilter != null && profile.MaterialFilter.Name != null)
+					lineGroup.Add(new TextLine(MultiLanguageUtil.TranslateStringID("General_Material", "Material"), profile.MaterialFilter.Name, true, false));
 				else
 					lineGroup.Add(new TextLine(MultiLanguageUtil.TranslateStringID("General_Material", "Material"), "-", true, false));
 				
-				MillTemplateType[] types = kmg.GetAllTypeFilters();
-				Machinetool[] machines = kmg.GetAllMachinetoolFilters();
+				MillTemplateType[] types = profile.GetAllTypeFilters();
+				Machinetool[] machines = profile.GetAllMachinetoolFilters();
 				// Part types and machines are printed only when both lists exist. Each part type
 				// lists every machine with a "(default)" mark where this profile is the default
 				// for that combination.
@@ -1081,7 +1081,7 @@ namespace qualaRen.Settings.Panels
 						
 						foreach (Machinetool f in machines)
 						{
-							if (mMillStartProfileSet.IsADefault(t, kmg.MaterialFilter, f, kmg))
+							if (mMillStartProfileSet.IsADefault(t, profile.MaterialFilter, f, profile))
 								st = def;
 							else
 								st = "";
@@ -1099,7 +1099,7 @@ namespace qualaRen.Settings.Panels
 				PropertyInfo pInfo = null;
 				lineGroup = new TextLineGroup();
 				lineGroup.Add( new TextLine(MultiLanguageUtil.TranslateStringID("TP_cat_general", "General settings"), true));
-				IProperties prop = kmg.MillingStrategy.GlobalParameters;
+				IProperties prop = profile.MillingStrategy.GlobalParameters;
 				String[] propName = prop.GetProperties();
 				if (propName != null)
 				{
@@ -1157,7 +1157,7 @@ namespace qualaRen.Settings.Panels
 				}
 				groups.Add(lineGroup);
 
-				MillStrategyJob[] jobs = kmg.MillingStrategy.GetJobs();
+				MillStrategyJob[] jobs = profile.MillingStrategy.GetJobs();
 
 				// Jobs are numbered from 1, and the number is appended straight after the
 				// translated word, as in "Job1".

@@ -124,12 +124,12 @@ namespace qualaRen.Windows.PropertyGrid
             mComboBoxProfileNames.SelectedIndexChanged += new EventHandler(mComboBoxProfileNames_SelectedIndexChanged);
             ProfileSelectedIndexChanged();
 			ControlUtil.SetDialogPosition(this, Globals.GetApplicationForm());
-			int num = SystemInformation.CaptionHeight + SystemInformation.FrameBorderSize.Height * 2;
+			int captionAndBordersHeight = SystemInformation.CaptionHeight + SystemInformation.FrameBorderSize.Height * 2;
 			// The minimum height is caption plus two frame borders, plus the fixed rows of the
 			// content table, plus the data panel's own minimum. For example, a caption of 23 and
 			// borders of 4 give 31 before the table and panel heights are added.
-			int num2 = (int)((float)num + ControlUtil.GetTableAbsoluteHeight(CustomTableLayoutPanelContent) + (float)mMillStrategyDataPanel.GetMinimumHeight());
-			MinimumSize = new Size(MinimumSize.Width, num2);
+			int minimumHeight = (int)((float)captionAndBordersHeight + ControlUtil.GetTableAbsoluteHeight(CustomTableLayoutPanelContent) + (float)mMillStrategyDataPanel.GetMinimumHeight());
+			MinimumSize = new Size(MinimumSize.Width, minimumHeight);
 			// This check comes after mMillStrategyDataPanel has already been dereferenced above,
 			// so it never guards that line; InsertPanels always creates the panel in the
 			// constructor.
@@ -144,16 +144,15 @@ namespace qualaRen.Windows.PropertyGrid
 		{
 			if (mProfiles != null && mProfiles.Length > 0)
 			{
-				int num = 0;
-				MillStrategyProfile[] array = mProfiles;
-                foreach (MillStrategyProfile paramSetProfile in array)
+				int profileIndex = 0;
+                foreach (MillStrategyProfile paramSetProfile in mProfiles)
 				{
 					mComboBoxProfileNames.Items.Add(paramSetProfile);
 					if (mProfile != null && mProfile.ID == paramSetProfile.ID)
 					{
-						mComboBoxProfileNames.SelectedIndex = num;
+						mComboBoxProfileNames.SelectedIndex = profileIndex;
 					}
-					num++;
+					profileIndex++;
 				}
 			}
 		}
@@ -270,8 +269,7 @@ namespace qualaRen.Windows.PropertyGrid
 				MillStrategyProfile[] all = mMillStrategyProfileSet.GetAll();
 				if (all != null)
 				{
-					MillStrategyProfile[] array = all;
-                    foreach (MillStrategyProfile millStrategyProfile in array)
+                    foreach (MillStrategyProfile millStrategyProfile in all)
 					{
 						if (millStrategyProfile.Name == textBoxProfileName.Text)
 						{
@@ -348,16 +346,14 @@ namespace qualaRen.Windows.PropertyGrid
 
 				if (allTypeFilters != null)
 				{
-					MillTemplateType[] array = allTypeFilters;
-                    foreach (MillTemplateType millTemplateType in array)
+                    foreach (MillTemplateType millTemplateType in allTypeFilters)
 					{
                         millStrategyProfile.AddTypeFilter(millTemplateType);
 					}
 				}
 				if (allMachinetoolFilters != null)
 				{
-					Machinetool[] array2 = allMachinetoolFilters;
-                    foreach (Machinetool machinetool in array2)
+                    foreach (Machinetool machinetool in allMachinetoolFilters)
 					{
                         millStrategyProfile.AddMachinetoolFilter(machinetool);
 					}
