@@ -147,7 +147,6 @@ namespace qualaRen
 
             // p1.  place CONTENT_Container in mSplitContainer.Panel1  
             // forget initial tablelayout - PanelContent is parent of  CustomTableLayoutPanelContents
-            // (CIM-47)
             CustomTableLayoutPanelMain.Controls.Remove(CustomTableLayoutPanelContents);
             mSplitContainer.Panel1.Controls.Add(CustomTableLayoutPanelContents);
             mSplitContainer.Panel1MinSize = 10;

@@ -2849,8 +2849,7 @@ namespace qualaRen
 
 			InitializeGraphicsEvents();
 
-			NestedPart[] parts2 = Model.GetParts();
-			foreach (NestedPart npart in parts2)
+			foreach (NestedPart npart in Model.GetParts())
 			{
 				if( npart != null && npart.Part != null)
 				{

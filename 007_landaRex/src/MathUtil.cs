@@ -18,7 +18,7 @@ namespace landaRex
             // 2) gives 234.1, then 235, then 2.35. Ceiling(-2.341, 2) gives -234.1, then -234,
             // then -2.34, because rounding goes toward positive infinity.
             int fact = (int)Math.Pow(10, numDigits);
-            double tmpVal = (double)val * fact;
+            double tmpVal = val * fact;
             Int32 val1 = (int)Math.Ceiling(tmpVal);
             return val1 / (double)fact;
         }
@@ -34,7 +34,7 @@ namespace landaRex
             // Rounds toward negative infinity, using the same limits as Ceiling. For example,
             // Floor(2.349, 2) gives 234.9, then 234, then 2.34. Floor(-2.341, 2) gives -2.35.
             int fact = (int)Math.Pow(10, numDigits);
-            double tmpVal = (double)val * fact;
+            double tmpVal = val * fact;
             Int32 val1 = (int)Math.Floor(tmpVal);
             return (double)val1 / (double)fact;
         }

@@ -239,7 +239,7 @@ namespace valneVex.Components
 							{
 								// Widths keep their proportions, e.g. columns of 100 and 300 in an
 								// 800 wide control become 200 and 600.
-								float multiplierForColumnWidth = (float) ((float)col.Width / (float)totalWidth);
+								float multiplierForColumnWidth = (float)col.Width / totalWidth;
 								col.Width = (int) ((float)columnWidth * multiplierForColumnWidth);
 							}
 						  

@@ -41,8 +41,7 @@ namespace qualaRen.Commands
     /// </summary>
     public override List<Type> GetValidCommandsInContext(CommandContext cc)
     {
-      var vc = base.GetValidCommandsInContext(cc);
-      return vc;
+      return base.GetValidCommandsInContext(cc);
     }
 
     void InitializeCommandMessages()

@@ -55,8 +55,7 @@ namespace qualaRen.Commands
 
 		public override List<Type> GetValidCommandsInContext(CommandContext cc)
 		{
-			List<Type> result = base.GetValidCommandsInContext(cc);
-			return result;
+			return base.GetValidCommandsInContext(cc);
 		}
 
 		private void InitializeCommandMessages()

@@ -81,8 +81,7 @@ namespace qualaRen.Commands
 
         public override List<System.Type> GetValidCommandsInContext(CommandContext cc)
         {
-            List<System.Type> cmds = base.GetValidCommandsInContext(cc);
-            return cmds;
+            return base.GetValidCommandsInContext(cc);
         }
 
         public override bool PreExecute(CommandContext cc)

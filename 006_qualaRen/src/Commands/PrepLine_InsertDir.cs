@@ -50,8 +50,7 @@ namespace qualaRen.Commands
 
         public override List<Type> GetValidCommandsInContext(CommandContext cc)
         {
-            List<Type> commands = base.GetValidCommandsInContext(cc);
-            return commands;
+            return base.GetValidCommandsInContext(cc);
         }
 
         public override bool PreExecute(CommandContext cc)
