@@ -6,8 +6,7 @@ namespace Sylenix
 {
     namespace Dental
     {
-        // The draw and edit controls free their native control when they are released (the
-        // paths each first-commit Dispose(bool) takes).
+        // The draw and edit controls free their native control when they are released.
 
         public partial class PartDrawControl
         {
@@ -83,7 +82,7 @@ namespace Sylenix
                 Dispose(false);
             }
 
-            private unsafe void gsp()
+            private unsafe void ReleaseUnmanaged()
             {
                 NativeAllocator.Delete(mpControl);
                 mpControl = null;
@@ -97,7 +96,7 @@ namespace Sylenix
                 Dispose(false);
             }
 
-            private unsafe void gsr()
+            private unsafe void ReleaseUnmanaged()
             {
                 ObserverRegistry.Detach(mObserver);
                 NativeAllocator.Delete(mpControl);

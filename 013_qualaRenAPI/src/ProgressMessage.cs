@@ -63,30 +63,30 @@ namespace qualaRen.API
         /// </summary>
         public bool FromXML(XmlNode node)
         {
-            var lwrName = node.Name;
-            if (lwrName.ToLowerInvariant() != "progressmsg")
+            var nodeName = node.Name;
+            if (nodeName.ToLowerInvariant() != "progressmsg")
             {
                 return false;
             }
 
             var docAttributes = node.Attributes;
-            foreach (XmlAttribute lwrName2 in docAttributes)
+            foreach (XmlAttribute attribute in docAttributes)
             {
-                var lwrName2Name = lwrName2.Name.ToLowerInvariant();
-                if (lwrName2Name == "max")
+                var attributeName = attribute.Name.ToLowerInvariant();
+                if (attributeName == "max")
                 {
                     // Unlike stat, a malformed max or prg throws a FormatException out of this
                     // method.
-                    mMaxValue = Double.Parse(lwrName2.Value, CultureInfo.InvariantCulture);
+                    mMaxValue = Double.Parse(attribute.Value, CultureInfo.InvariantCulture);
                 }
-                else if (lwrName2Name == "prg")
+                else if (attributeName == "prg")
                 {
-                    mProgressValue = Double.Parse(lwrName2.Value, CultureInfo.InvariantCulture);
+                    mProgressValue = Double.Parse(attribute.Value, CultureInfo.InvariantCulture);
                 }
-                else if (lwrName2Name == "stat")
+                else if (attributeName == "stat")
                 {
                     Int32 status = 0;
-                    if (Int32.TryParse(lwrName2.Value, out status))
+                    if (Int32.TryParse(attribute.Value, out status))
                     {
                         switch (status)
                         {

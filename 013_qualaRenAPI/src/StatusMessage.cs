@@ -85,26 +85,26 @@ namespace qualaRen.API
         /// </summary>
         public bool FromXML(XmlNode node)
         {
-            var lwrName = node.Name;
-            if (lwrName.ToLowerInvariant() != "statusmsg")
+            var nodeName = node.Name;
+            if (nodeName.ToLowerInvariant() != "statusmsg")
             {
                 return false;
             }
 
             var docAttributes = node.Attributes;
-            foreach (XmlAttribute lwrName2 in docAttributes)
+            foreach (XmlAttribute attribute in docAttributes)
             {
-                var lwrName2Name = lwrName2.Name.ToLowerInvariant();
-                if (lwrName2Name == "type")
+                var attributeName = attribute.Name.ToLowerInvariant();
+                if (attributeName == "type")
                 {
-                    this.Message = lwrName2.Value;
+                    this.Message = attribute.Value;
                 }
             }
 
             for (var child = node.FirstChild; child != null; child = child.NextSibling)
             {
-                var nam2 = child.Name.ToLowerInvariant();
-                if (nam2 == "params")
+                var childName = child.Name.ToLowerInvariant();
+                if (childName == "params")
                 {
                     var item = child.FirstChild;
                     while (item != null)
@@ -116,12 +116,12 @@ namespace qualaRen.API
 
                             for (var body = item.FirstChild; body != null; body = body.NextSibling)
                             {
-                                var attrNm = body.Name.ToLowerInvariant();
-                                if (attrNm == "key")
+                                var bodyName = body.Name.ToLowerInvariant();
+                                if (bodyName == "key")
                                 {
                                     key = body.InnerText;
                                 }
-                                else if (attrNm == "val")
+                                else if (bodyName == "val")
                                 {
                                     val = body.InnerText;
                                 }

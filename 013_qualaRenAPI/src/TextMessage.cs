@@ -81,29 +81,29 @@ namespace qualaRen.API
         /// </summary>
         public bool FromXML(XmlNode node)
         {
-            var lwrName = node.Name;
-            if (lwrName.ToLowerInvariant() != "txtmsg")
+            var nodeName = node.Name;
+            if (nodeName.ToLowerInvariant() != "txtmsg")
             {
                 return false;
             }
 
             var docAttributes = node.Attributes;
-            foreach (XmlAttribute lwrName2 in docAttributes)
+            foreach (XmlAttribute attribute in docAttributes)
             {
-                var lwrName2Name = lwrName2.Name.ToLowerInvariant();
-                if (lwrName2Name == "level")
+                var attributeName = attribute.Name.ToLowerInvariant();
+                if (attributeName == "level")
                 {
                     Int32 level = 0;
-                    if (Int32.TryParse(lwrName2.Value, out level))
+                    if (Int32.TryParse(attribute.Value, out level))
                     {
                         // Only 1 maps to UserMessage. Any other integer becomes InstanceName.
                         this.Level = level == 1 ? MsgLevel.UserMessage : MsgLevel.InstanceName;
                     }
                 }
-                else if (lwrName2Name == "severity")
+                else if (attributeName == "severity")
                 {
                     Int32 severity = 0;
-                    if (Int32.TryParse(lwrName2.Value, out severity))
+                    if (Int32.TryParse(attribute.Value, out severity))
                     {
                         switch (severity)
                         {
@@ -121,10 +121,10 @@ namespace qualaRen.API
                         }
                     }
                 }
-                else if (lwrName2Name == "overwrite")
+                else if (attributeName == "overwrite")
                 {
                     // "1" or "true" in any case means true. Every other value clears the flag.
-                    var val = lwrName2.Value.ToLowerInvariant();
+                    var val = attribute.Value.ToLowerInvariant();
                     if (val == "1" || val == "true")
                     {
                         this.OverwriteLast = true;

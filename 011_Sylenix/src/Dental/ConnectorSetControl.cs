@@ -91,12 +91,12 @@ namespace Sylenix.Dental
         [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool d)
         {
-            // Both explicit disposal (true) and finalization (false) reach gsp.
+            // Both explicit disposal (true) and finalization (false) reach ReleaseUnmanaged.
             if (d)
             {
                 this.Destruct();
             }
-            this.gsp();
+            this.ReleaseUnmanaged();
         }
         public void Dispose()
         {
@@ -220,7 +220,7 @@ namespace Sylenix.Dental
             {
                 this.Destruct();
             }
-            this.gsr();
+            this.ReleaseUnmanaged();
         }
         public void Dispose()
         {
