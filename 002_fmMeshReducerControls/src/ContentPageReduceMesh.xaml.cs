@@ -399,7 +399,7 @@ namespace fmMeshReducer.Controls {
             // With no input file, this stores a lone backslash.
             UserActionRecordings.SetFromString("inputDirectory", directoryName + "\\");
             UserActionRecordings.SetFromFloating("paramTolerance", (double)ContentPageReduceMeshToleranceUpDown.Value,
-                                                                     (int)ContentPageReduceMeshToleranceUpDown.DecimalPlaces);
+                                                                     ContentPageReduceMeshToleranceUpDown.DecimalPlaces);
             UserActionRecordings.SetFromInt("paramAngle", (int)ContentPageReduceMeshAngleUpDown.Value);
             UserActionRecordings.SetFromBool("inputMeshPreview",  PreviewInputCheckBox.IsChecked.Value);
             UserActionRecordings.SetFromBool("outputMeshPreview", PreviewOutputCheckBox.IsChecked.Value);

@@ -111,7 +111,7 @@ namespace Sylenix
                 {
                     modelDatabaseManagerItem* pM = mpInfo;
                     // Counts the entries in mLinkedModelPos and gives 0 when there is no record.
-                    return (uint)(pM != null ? pM->mLinkedModelPos.size() : 0);
+                    return pM != null ? pM->mLinkedModelPos.size() : 0;
                 }
             }
 

@@ -26,7 +26,7 @@ namespace Sylenix
 
                 if (mgr_id != 0)
                 {
-                    SetUnmanaged((int)mgr_id + 8);
+                    SetUnmanaged((int)mgr_id + kPtrOffsetTouchableObj);
                 }
             }
 

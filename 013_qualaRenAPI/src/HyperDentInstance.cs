@@ -350,8 +350,7 @@ namespace qualaRen.API
                 }
                 catch (Exception exp)
                 {
-                    var x = exp.Message;
-                    return x;
+                    return exp.Message;
                 }
             }
         }
@@ -370,8 +369,7 @@ namespace qualaRen.API
                 }
                 catch (Exception exp)
                 {
-                    var x = exp.Message;
-                    return x;
+                    return exp.Message;
                 }
             }
         }

@@ -217,7 +217,7 @@ namespace Sylenix.Engine.Tests
             XmlElement tool = Assert.Single(Read008(folder, "tools", out root));
             Assert.Equal("Ball 2", tool.GetAttribute("name"));
             Assert.Equal("1", tool.GetAttribute("radius"));
-            Assert.Equal("B-calc", ((XmlElement)root["blank"]).GetAttribute("name"));
+            Assert.Equal("B-calc", root["blank"].GetAttribute("name"));
             List<XmlElement> paths = Read008(folder, "toolpaths", out root);
             Assert.Equal(new[] { "0", "1" }, paths.ConvertAll(p => p.GetAttribute("partindex")));
             Assert.All(paths, p => Assert.True(File.Exists(Path.Combine(folder, p.InnerText))));
@@ -249,7 +249,7 @@ namespace Sylenix.Engine.Tests
             Assert.Equal(new[] { "crown11", "crown21" }, parts.ConvertAll(p => p.GetAttribute("name")));
             Assert.Equal(new[] { "0", "1" }, parts.ConvertAll(p => p.GetAttribute("index")));
             Assert.Single(Read008(target, "tools", out root));
-            Assert.Equal("Merged", ((XmlElement)root["blank"]).GetAttribute("name"));
+            Assert.Equal("Merged", root["blank"].GetAttribute("name"));
             List<XmlElement> paths = Read008(target, "toolpaths", out root);
             Assert.Equal(new[] { "0", "1" }, paths.ConvertAll(p => p.GetAttribute("partindex")));
             Assert.All(paths, p => Assert.True(File.Exists(Path.Combine(target, p.InnerText))));

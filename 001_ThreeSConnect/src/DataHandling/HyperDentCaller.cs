@@ -104,7 +104,7 @@ namespace ThreeSConnect.DataHandling
                             XmlNode fileNode = macroDocument1.CreateElement("file");
                             // The mesh path is written exactly as stored in the PartItem; no path
                             // conversion happens here.
-                            fileNode.InnerText = partItem.MeshFilePath as string;
+                            fileNode.InnerText = partItem.MeshFilePath;
                             loadpartsNode.AppendChild(fileNode);
                         }
                     }

@@ -74,7 +74,7 @@ namespace Sylenix.Dental
             {
                 // The bound handle sits 8 bytes past the value read, so a value of 1000 binds
                 // 1008.
-                int handle = (int)hMesh + 8;
+                int handle = (int)hMesh + kPtrOffsetTouchableObj;
                 SetUnmanaged(handle);
             }
         }
@@ -92,7 +92,7 @@ namespace Sylenix.Dental
             uint hMesh = (UInt32)(*((Int32*)pSLMSS + 1));
             if (hMesh != 0)
             {
-                int handle = (int)hMesh + 8;
+                int handle = (int)hMesh + kPtrOffsetTouchableObj;
                 SetUnmanaged(handle);
             }
         }
