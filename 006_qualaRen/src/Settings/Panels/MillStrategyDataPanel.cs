@@ -276,14 +276,14 @@ namespace qualaRen.Settings.Panels {
 											}
 								}
 
-								public void SetSelectedObjectData () {
+								public void SetSelectedObjectData (MillStrategyProfile partTypeProfile = null) {
 											// All refresh steps run inside one build-mode scope,
 											// so the check handlers that test IsInBuildMode ignore
 											// the changes made here.
 											this.mBuildModeUtil = BuildModeUtil.Start();
 											using(this.mBuildModeUtil) {
 														this.SetSelectedMaterial();
-														this.UpdatePartTypeItems(this.profile);
+														this.UpdatePartTypeItems(partTypeProfile ?? this.profile);
 														this.UpdateMachineItems(this.profile == null);
 														this.InsertDefaults();
 														this.ListViewDefaultsResize();
@@ -1124,7 +1124,7 @@ namespace qualaRen.Settings.Panels {
 
 
 														// The material name is kept because
-														// the refresh below resets the combo box
+														// SetSelectedObjectData below resets the combo box
 														// from the profile's own material.
 														string selectedMaterial = this.comboBoxMaterials.SelectedItem.ToString();
 
@@ -1179,15 +1179,7 @@ namespace qualaRen.Settings.Panels {
 														// The panel is rebuilt only when the strategy's
 														// valid part types may not match the list anymore.
 														if(added) {
-																	this.mBuildModeUtil = BuildModeUtil.Start();
-																	using(this.mBuildModeUtil) {
-																				this.SetSelectedMaterial();
-																				this.UpdatePartTypeItems(editedProfile);
-																				this.UpdateMachineItems(this.profile == null);
-																				this.InsertDefaults();
-																				this.ListViewDefaultsResize();
-																				this.ListViewLayout();
-																	}
+																	this.SetSelectedObjectData(editedProfile);
 																	this.comboBoxMaterials.SelectedItem = selectedMaterial;
 														}
 											}
