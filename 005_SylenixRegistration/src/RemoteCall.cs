@@ -355,9 +355,8 @@ namespace Sylenix.Registration
 
             try
             {
-                // FileMode.OpenOrCreate does not truncate. If an older, longer temp.csv exists,
-                // its tail remains after the new data.
-                FileStream temp = new FileStream(Directory.GetCurrentDirectory() + "\\temp.csv", FileMode.OpenOrCreate);
+                // FileMode.Create empties a temp.csv left over from an earlier download.
+                FileStream temp = new FileStream(Directory.GetCurrentDirectory() + "\\temp.csv", FileMode.Create);
                 HttpWebResponse _response = request.GetResponse() as HttpWebResponse;
                 Stream DataStream = _response.GetResponseStream();
                 DataStream.CopyTo(temp);

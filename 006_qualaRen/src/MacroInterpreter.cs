@@ -1628,7 +1628,7 @@ namespace qualaRen
 
                 // get direction
                 SetSingleConnector.DirectionIdEnum did =
-                        SetSingleConnector.DirectionIdEnum.YNegative;
+                        SetSingleConnector.DirectionIdEnum.FreeXY;
 
                 // get ConnectorProfile
                 ConnectorProfile ptmp = ReadConnectorProfileFromAttribs(attribs, form);

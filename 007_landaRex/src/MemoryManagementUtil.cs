@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
 namespace landaRex
@@ -51,9 +52,9 @@ namespace landaRex
 
             Type type = obj.GetType();
 
-            // Value types and strings are returned unchanged, so reference fields inside a struct
-            // stay shared with the source.
-            if (type.IsValueType || type == typeof(string))
+            // Value types, strings and delegates are returned unchanged, so reference fields inside
+            // a struct, and the targets of event handlers, stay shared with the source.
+            if (type.IsValueType || type == typeof(string) || obj is Delegate)
             {
                 return obj;
             }
@@ -93,9 +94,8 @@ namespace landaRex
                 if (circular.ContainsKey(obj))
                     return circular[obj];
 
-                // Needs a public parameterless constructor on the runtime type; otherwise
-                // CreateInstance throws.
-                object toret = Activator.CreateInstance(obj.GetType());
+                // A class without a public parameterless constructor is made without running one.
+                object toret = type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type) : FormatterServices.GetUninitializedObject(type);
                 circular[obj] = toret;
 
                 // Private fields declared in base classes are not returned by this lookup.
@@ -105,7 +105,7 @@ namespace landaRex
                 {
                     var value = field.GetValue(obj);
 
-                    // Null fields keep whatever value the constructor assigned.
+                    // Null fields keep whatever value the constructor, if one ran, assigned.
                     if (value != null)
                     {
                         object v = circular.ContainsKey(value) ? circular[value] : Process(value, circular);

@@ -122,5 +122,25 @@ namespace landaRex.Tests
             System.Collections.BitArray bits = ConverterUtil.IntToBits(unchecked((int)0x80000001));
             Assert.True(bits[0] && bits[31] && !bits[1]);
         }
+
+        private class Node
+        {
+            public Node Next;
+            public System.Tuple<string> Name;
+            public System.EventHandler Changed;
+        }
+
+        [Fact]
+        public void MemoryManagementUtil_DeepCopiesAGraphWithAHandlerAndACycle()
+        {
+            Node node = new Node { Name = System.Tuple.Create("a") };
+            node.Next = node;
+            node.Changed += (sender, e) => { };
+            Node copy = MemoryManagementUtil.DeepCopy(node);
+            Assert.NotSame(node, copy);
+            Assert.Same(copy, copy.Next);
+            Assert.Equal("a", copy.Name.Item1);
+            Assert.Same(node.Changed, copy.Changed);
+        }
     }
 }

@@ -192,7 +192,7 @@ namespace qualaRen.Tests
                 + "<loadparts><file>" + Data("tetrahedron.stl") + "</file><file>" + Data("abutment.hdpart") + "</file></loadparts>"
                 + "<createdefaultconnectors/>"
                 + "<rotatepartsforsingleconnect directionid=\"y\"/>"
-                + "<createsingleconnectors directionid=\"-x\"/>"
+                + "<createsingleconnectors directionid=\"-x\"/><createsingleconnectors directionid=\"-y\"/>"
                 + "<selectparts><name>abutment</name></selectparts>"
                 + "<createsinglescrewchannelconnector profilename=\"Screw channel\"/>"
                 + "</camorder>");
@@ -200,7 +200,7 @@ namespace qualaRen.Tests
             {
                 Assert.True(Pump(() => form.Model.GetParts().Length == 2 && form.Model.GetParts()[1].GetConnectors().Any(c => c.BlankDependent)));
                 NestedPart tetrahedron = form.Model.GetParts()[0], abutment = form.Model.GetParts()[1];
-                Assert.Equal(2u, tetrahedron.CountConnectors());
+                Assert.Equal(3u, tetrahedron.CountConnectors());
                 Assert.Equal(20, tetrahedron.BoundingBox.Width, 6);
                 Connector screw = Assert.Single(abutment.GetConnectors());
                 Assert.Equal(2.2 + 2 * 2, screw.Diameter, 6);

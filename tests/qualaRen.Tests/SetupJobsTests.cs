@@ -356,7 +356,8 @@ namespace qualaRen.Tests
 
         /// <summary>
         /// Job 10: an abutment with its screw channel is placed in a prefabricated blank (the blank's
-        /// implant interface at the origin) and moved along the channel's axis in the panel.
+        /// implant interface at the origin), moved along the channel's axis in the panel and turned
+        /// about it.
         /// </summary>
         [Fact]
         public void AbutmentIsPlacedInThePrefabStockAndMovedAlongItsScrewChannel()
@@ -378,6 +379,24 @@ namespace qualaRen.Tests
                 Vector3d moved = np.PartToWorldTransformation * channel.Center - centre;
                 AssertEqual(np.PartToWorldTransformation * channel.MainAxis * -(1 / channel.MainAxis.Length) * moved.Length, moved);
                 Assert.True(moved.Length > 0);
+
+                // Turned by a point of the part onto a point of the blank, seen from the top: about
+                // the channel's own axis, which stays where it is.
+                Sylenix.Graphics.Scene scene = (Sylenix.Graphics.Scene)p.Cc.Scene;
+                scene.SetTopViewImmediate(new Point3d(0, 0, 0));
+                scene.ZoomAll();
+                centre = np.PartToWorldTransformation * channel.Center;
+                Point3d corner = np.PartToWorldTransformation * new Point3d(10, 0, 0);
+                Find<valneVex.External.Components.SplitButton>(panel, "buttonRotation").PerformClick();
+                foreach (Point3d at in new[] { np.PartToWorldTransformation * new Point3d(8, 1, 0), new Point3d(3, 3, 0) })
+                {
+                    Point3d win = scene.WorldToWinCoordinates(at);
+                    MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, (int)Math.Round(win.X), (int)Math.Round(scene.ViewportHeight() + win.Y), 0);
+                    Mouse("Down", e);
+                    Mouse("Up", e);
+                }
+                Assert.True((np.PartToWorldTransformation * new Point3d(10, 0, 0) - corner).Length > 1);
+                AssertEqual(new Vector3d(0, 0, 0), np.PartToWorldTransformation * channel.Center - centre);
                 PanelButton(panel, "Close").PerformClick();
             }
         }

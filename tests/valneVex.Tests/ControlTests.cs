@@ -26,6 +26,16 @@ namespace valneVex.Tests
         }
 
         [Fact]
+        public void DataPanelRowHoldsAValueOutsideTheDefaultRange()
+        {
+            using (valneVex.Settings.Panels.GenericDataPanel panel = new valneVex.Settings.Panels.GenericDataPanel())
+            {
+                NumericUpDown row = (NumericUpDown)panel.CreateDataRow("Height", "mm", typeof(NumericUpDown), 250.0, 24, false);
+                Assert.Equal(250m, row.Value);
+            }
+        }
+
+        [Fact]
         public void SplitButtonRunsTheChosenMode()
         {
             using (SplitButton button = new SplitButton())

@@ -212,7 +212,7 @@ namespace zalviNor.Settings
                 xmlDoc.AppendChild(xmlDeclaration);
 
                 // A null or invalid class name makes CreateElement throw. The error is shown, and
-                // the partly built document is still saved below.
+                // the settings file is left as it was.
                 var root = xmlDoc.CreateElement(mClassName + "Settings");
                 xmlDoc.AppendChild(root);
 
@@ -236,6 +236,7 @@ namespace zalviNor.Settings
             {
                 var msg = new LocString("Msg_ESettingsXMLCreation", "Error while creating settings XML.");
                 InformationBox.ShowMessageBox(msg.GetString() + "\n" + err.Message, errorTitle.GetString(), InformationBoxButtons.OK, InformationBoxIcon.Error);
+                return;
             }
 
 

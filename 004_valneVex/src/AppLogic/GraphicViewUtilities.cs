@@ -154,13 +154,13 @@ namespace valneVex.AppLogic
             {
                 BoundingBox3d bb = pLine.BoundingBox;
                 // A PrepLine's box is moved into world space through the transformation of the
-                // part that owns it. Only the two corners are transformed, and the box returned is
-                // the PrepLine's own object, changed in place.
+                // part that owns it. Only the two corners are transformed, into a new box, so the
+                // PrepLine's own box stays in part space.
                 NestedPart pNestedPart = Globals.GetCommandContext().Model.FindPartOf(pLine);
                 if (pNestedPart != null && pNestedPart.Part != null)
                 {
-                    bb.Minimum = pNestedPart.PartToWorldTransformation * bb.Minimum;
-                    bb.Maximum = pNestedPart.PartToWorldTransformation * bb.Maximum;
+                    bb = new BoundingBox3d(pNestedPart.PartToWorldTransformation * bb.Minimum,
+                        pNestedPart.PartToWorldTransformation * bb.Maximum);
                 }
                 return bb;
             }

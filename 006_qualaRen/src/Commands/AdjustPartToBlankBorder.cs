@@ -228,7 +228,8 @@ namespace qualaRen.Commands
 
             Vector3d screwAxis = screws[0].MainAxis;
             screwAxis = (rtrafo * this.mSelectedPart.PartToWorldTransformation) * screwAxis;
-            Matrix3d screwTrafo     = Matrix3d.CreateFromVectorAndPoint(screwAxis, null);
+            Point3d screwCenter     = (rtrafo * this.mSelectedPart.PartToWorldTransformation) * screws[0].Center;
+            Matrix3d screwTrafo     = Matrix3d.CreateFromVectorAndPoint(screwAxis, screwCenter);
             Matrix3d screwTrafoInv  = screwTrafo.Inverse();
 
             // Z is zeroed so both points are projected onto the plane normal to the screw axis;
@@ -246,9 +247,8 @@ namespace qualaRen.Commands
             // angle is not meaningful.
             double theta = vec1.AngleTo(vec2, rotAxisScrew);
 
-            // The rotation is about an axis through the world origin, not through the screw
-            // channel position, because the screw frame is built with a null point.
-            Matrix3d rotTrafo =  Matrix3d.CreateRotationMatrix(theta, screwTrafo * rotAxisScrew, new Point3d(0.0, 0.0, 0.0));
+            // The rotation is about the screw channel's own axis, so the part keeps its place.
+            Matrix3d rotTrafo =  Matrix3d.CreateRotationMatrix(theta, screwTrafo * rotAxisScrew, screwCenter);
 
             // theta is formatted as it comes from AngleTo and then reported with the degrees unit
             // in TransformPart.
@@ -264,6 +264,7 @@ namespace qualaRen.Commands
 
             Vector3d screwAxis = screws[0].MainAxis;
             screwAxis = (rtrafo * this.mSelectedPart.PartToWorldTransformation) * screwAxis;
+            Point3d screwCenter     = (rtrafo * this.mSelectedPart.PartToWorldTransformation) * screws[0].Center;
             Matrix3d screwTrafo     = Matrix3d.CreateFromVectorAndPoint(screwAxis, null);
             Matrix3d screwTrafoInv  = screwTrafo.Inverse();
 
@@ -276,7 +277,7 @@ namespace qualaRen.Commands
             Vector3d rotAxisScrew = new Vector3d(0.0, 0.0, 1.0);
             double theta = partPointSelVecScrew.AngleTo(blankPointSelVecScrew, rotAxisScrew);
 
-            Matrix3d rotTrafo =  Matrix3d.CreateRotationMatrix(theta, screwTrafo * rotAxisScrew, new Point3d(0.0, 0.0, 0.0));
+            Matrix3d rotTrafo =  Matrix3d.CreateRotationMatrix(theta, screwTrafo * rotAxisScrew, screwCenter);
 
             mTrafoToString = string.Format(FormatString, theta);
             

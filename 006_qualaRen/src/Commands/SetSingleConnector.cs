@@ -19,16 +19,12 @@ namespace qualaRen.Commands {
 
 		#region Properties
 
-		/// <summary>
-		/// YNegative and FreeXY share the value 3, so a comparison with either one also matches the
-		/// other.
-		/// </summary>
 		public enum DirectionIdEnum {
 			XNegative = 1,
 			XPositive = 0,
 			YNegative = 3,
 			YPositive = 2,
-			FreeXY = 3,
+			FreeXY = 5,
 			FreeXYZ = 4,
 		}
 
@@ -126,7 +122,7 @@ namespace qualaRen.Commands {
 						if (part != null && part.Part != null) {
 							// The point-based overload is used here. It is skipped without notice
 							// if either point is null, and the flag is true only for FreeXYZ.
-							if (DirectionId == DirectionIdEnum.YNegative || DirectionId == DirectionIdEnum.FreeXYZ) {
+							if (DirectionId == DirectionIdEnum.FreeXY || DirectionId == DirectionIdEnum.FreeXYZ) {
 								if (FreeStart != null && FreeEnd != null) part.CreateSingleConnector(cc.Model, FreeStart, FreeEnd, (DirectionId == DirectionIdEnum.FreeXYZ), ConnectorProfile.Size, ConnectorProfile.Angle, ConnectorProfile.DistToPrep, ConnectorProfile.CutDepthPercentage, ConnectorProfile.CutSafetyDistToPart, Autoconnect);
 							} else {
 								part.CreateSingleConnector(cc.Model, DirectionId, ConnectorProfile.Size, ConnectorProfile.Angle, ConnectorProfile.DistToPrep, ConnectorProfile.CutDepthPercentage, ConnectorProfile.CutSafetyDistToPart, Autoconnect);

@@ -318,13 +318,15 @@ namespace valneVex.Settings.Panels
                 NumericUpDown dataContainer = new NumericUpDown();
 
                 // Only decimal, double and int are applied; float or long values are ignored. A
-                // new NumericUpDown accepts 0 to 100, and a Value outside that range throws
-                // ArgumentOutOfRangeException.
+                // new NumericUpDown accepts 0 to 100, so the range is widened to hold the value.
                 if (dataComponent.GetType() == typeof(decimal) ||
                     dataComponent.GetType() == typeof(double) ||
                     dataComponent.GetType() == typeof(int))
                 {
-                    dataContainer.Value = Convert.ToDecimal(dataComponent);
+                    decimal value = Convert.ToDecimal(dataComponent);
+                    dataContainer.Minimum = Math.Min(dataContainer.Minimum, value);
+                    dataContainer.Maximum = Math.Max(dataContainer.Maximum, value);
+                    dataContainer.Value = value;
                 }
 
                 control = dataContainer;
