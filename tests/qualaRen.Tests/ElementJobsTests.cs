@@ -31,18 +31,6 @@ namespace qualaRen.Tests
             return part;
         }
 
-        /// <summary>A left click (press and release) in the view on the world point.</summary>
-        private static void ClickAt(Point3d world, int clicks = 1)
-        {
-            Scene scene = (Scene)valneVex.Globals.GetCommandContext().Scene;
-            Point3d at = scene.WorldToWinCoordinates(world);
-            int x = (int)Math.Round(at.X), y = (int)Math.Round(scene.ViewportHeight() + at.Y);
-            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, clicks, x, y, 0);
-            Mouse("Down", e);
-            Mouse("Up", e);
-            Application.DoEvents();
-        }
-
         private static void Press(Control panel, string name)
         {
             Control[] found = panel.Controls.Find(name, true);

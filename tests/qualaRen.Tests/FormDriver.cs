@@ -252,6 +252,18 @@ namespace qualaRen.Tests
             Raise(View, "OnMouse" + what, e);
         }
 
+        /// <summary>A left click (press and release) in the view on the world point.</summary>
+        public static void ClickAt(Sylenix.Geo.Point3d world, int clicks = 1)
+        {
+            Sylenix.Graphics.Scene scene = (Sylenix.Graphics.Scene)valneVex.Globals.GetCommandContext().Scene;
+            Sylenix.Geo.Point3d at = scene.WorldToWinCoordinates(world);
+            int x = (int)Math.Round(at.X), y = (int)Math.Round(scene.ViewportHeight() + at.Y);
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, clicks, x, y, 0);
+            Mouse("Down", e);
+            Mouse("Up", e);
+            Application.DoEvents();
+        }
+
         /// <summary>Sets the selection to the objects, as the program does.</summary>
         public static void Select(fmHyperDentForm form, params object[] objects)
         {

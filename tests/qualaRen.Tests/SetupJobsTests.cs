@@ -388,13 +388,8 @@ namespace qualaRen.Tests
                 centre = np.PartToWorldTransformation * channel.Center;
                 Point3d corner = np.PartToWorldTransformation * new Point3d(10, 0, 0);
                 Find<valneVex.External.Components.SplitButton>(panel, "buttonRotation").PerformClick();
-                foreach (Point3d at in new[] { np.PartToWorldTransformation * new Point3d(8, 1, 0), new Point3d(3, 3, 0) })
-                {
-                    Point3d win = scene.WorldToWinCoordinates(at);
-                    MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, (int)Math.Round(win.X), (int)Math.Round(scene.ViewportHeight() + win.Y), 0);
-                    Mouse("Down", e);
-                    Mouse("Up", e);
-                }
+                ClickAt(np.PartToWorldTransformation * new Point3d(8, 1, 0));
+                ClickAt(new Point3d(3, 3, 0));
                 Assert.True((np.PartToWorldTransformation * new Point3d(10, 0, 0) - corner).Length > 1);
                 AssertEqual(new Vector3d(0, 0, 0), np.PartToWorldTransformation * channel.Center - centre);
                 PanelButton(panel, "Close").PerformClick();
